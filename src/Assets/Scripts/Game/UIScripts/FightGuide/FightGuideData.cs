@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace FightGuide.Data
+{
+    public class FightGuideData
+    {
+        public bool yunbingche;
+        public bool surname;
+        public bool injured;
+        public bool dancerKing;
+        public static int nowId = -1;
+
+    }
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+using MelvaLio.Base.Utils;
+using MelvaLio.Bll;
+using UnityEngine.UI;
+using MelvaLio;
+using MelvaLio.Base.ScriptEvent;
+using MelvaLio.Base.ScriptEvent.Event;
+using Veltevia.Model;
+
+public class PVEloadingControl : BasicPageControl
+{
+	public UIGameLoading uiGameLoading;
+
+
+	public override void SetPageActive()
+	{
+		base.SetPageActive();
+		InitData();
+		InitEffect();
+	}
+	
+	#region 数据
+	
+	private void InitData()
+	{
+		
+		PVELevelBasicData myLevel = MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.CurrentPVELevelData;
+		string chapterStr = myLevel.Chapter.ToString();
+
+		string spriteResPath="Sprite/BackGround/"+chapterStr+"/LoadingPVE"+chapterStr;
+		if (MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.CurrentGameMode==GameMode.CaiTing)
+		{
+			//专属彩蛋
+			spriteResPath = "Sprite/BackGround/CT/LoadingPVECT";
+		}
+
+
+		Sprite bgSprite = Resources.Load<GameObject>(spriteResPath).GetComponent<SpriteRenderer>().sprite;
+		if(bgSprite == null)
+		{
+			spriteResPath = "Sprite/BackGround/1/LoadingPVE1";
+			bgSprite = Resources.Load<Sprite>(spriteResPath);
+		}
+		uiGameLoading.LoadingBG.sprite = bgSprite;
+
+		uiGameLoading.LoadingBGR.sprite = Resources.Load<GameObject>(spriteResPath + "_R").GetComponent<SpriteRenderer>().sprite;
+		uiGameLoading.Text_WaitToGame.text = Singleton<SimpleDataConfigBll>.Instance.GetBattleTips();
+	}
+
+	private void InitEffect()
+	{
+		if (uiGameLoading.LoadingBGR)
+		{
+			UICommonAnimation ca = uiGameLoading.LoadingBGR.GetComponent<UICommonAnimation>();
+			if (ca == null)
+				return;
+			ca.PlayForward();
+		}
+	}
+
+	[System.Serializable]
+	public class UIGameLoading
+	{
+		public Text Text_LoadingRate;
+		public Slider Slider_LoadingRate;
+		public Text Text_WaitToGame;
+		public Image LoadingBG;
+		public Image LoadingBGR;
+	}
+	#endregion
+}

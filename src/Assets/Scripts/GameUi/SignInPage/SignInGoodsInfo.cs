@@ -1,0 +1,15 @@
+using UnityEngine;
+using MelvaLio.Model;
+using Veltevia;
+
+public class SignInGoodsInfo 
+{ 
+	public int VIPLv; 
+	public string IconName = string.Empty; 
+	public int GoodsCount; 
+	public bool IsCheckOut;  
+	public int Multips = 2; 
+	public bool IsNowTime; 
+	public QualityEnum Quality;
+	public bool Isfragment;
+}

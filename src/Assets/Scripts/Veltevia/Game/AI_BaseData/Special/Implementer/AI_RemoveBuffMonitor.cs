@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class RemoveBuffMonitor : MonitorBase
+{
+    private AIGetFunction aiFunction;
+    private int specialNum;
+    private bool isUpdate = true;
+
+    public RemoveBuffMonitor( int num , SpecialState state , AIGetFunction function , AIWaveData data )
+        : base( state , function , data )
+    {
+        specialNum = num;
+        aiFunction = function;
+    }
+
+    public override void UpdateListening()
+    {
+        if( !isUpdate )
+        {
+            return;
+        }
+
+        isUpdate = false;
+        aiFunction.AI_SpecialMessage.DoSpecial( specialNum );
+    }
+}

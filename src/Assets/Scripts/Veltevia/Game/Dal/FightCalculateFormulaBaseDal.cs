@@ -1,0 +1,13 @@
+using System.Linq;
+
+namespace MelvaLio.Dal
+{
+    public class FightCalculateFormulaBaseDal : GameBaseDal
+    {
+        public static DataTable GetAllData()
+        {
+            string sql = "select propKey,propVal from fightcalcbase;";
+            return GetSqliteDatabase().ExecuteQuery(sql);
+        }
+    }
+}

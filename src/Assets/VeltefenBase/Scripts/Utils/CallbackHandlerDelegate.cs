@@ -1,0 +1,4 @@
+namespace MelvaLio.Base.Utils
+{
+	public delegate void CallbackHandlerDelegate(object parameter);
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+internal class NetTest : MonoBehaviour {	
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using MelvaLio.Framework.Input;
+
+/// <summary>
+/// Input base touch.
+/// </summary>
+public class InputBaseTouch : MonoBehaviour
+{
+    public bool IsActive = false;
+
+    public Rect TouchZone;
+
+    public float SensitivityX = 1.0f;
+
+   public float SensitivityY = 1.0f;
+
+
+   public virtual void UpdateData(Rect rect, float senx, float seny)
+   {
+       TouchZone = rect;
+       SensitivityX = senx;
+       SensitivityY = seny;
+   }
+
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MoveSystemOne : MoveSystem 
+{
+    public MoveSystemOne() 
+    {
+    }
+
+
+    public void UpdateMoveSystem()
+    {
+    
+    }
+}

@@ -1,0 +1,29 @@
+using MelvaLio.Commom;
+using Game.InGame.Message;
+using UnityEngine;
+
+/// <summary>
+/// 新增AI
+/// AI中数据载入名、类型 AIType
+/// 构造 赋值StateMove、StateShoot、StateIdleStand、State、GetFunction
+/// </summary>
+public class FrenzySnakeEye : AI
+{
+    /// <summary>
+    /// 1、构造 赋值StateMove、StateShoot、StateIdleStand、State、GetFunction
+    /// 2、添加AI相关
+    /// 3、数据载入名、AI类型 AIType，AI索引添加在 HUINTER 后面
+    /// </summary>
+    public FrenzySnakeEye(AIGetFunction function)
+    {
+        StateMove = new AIStateMove(function, this, 45);
+        StateShoot = new AIStateShoot(function, this, 45);
+        StateIdleStand = new AIStateIdleStand(function, this, 45);
+
+        //火箭攻击
+        StateRocket = new AIStateRocket(function, this, 45);
+        
+        State = StateIdleStand;
+        GetFunction = function;
+    }
+}

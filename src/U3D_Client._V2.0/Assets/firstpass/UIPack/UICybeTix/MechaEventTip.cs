@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MechaEventTip : MonoBehaviour {
+
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
