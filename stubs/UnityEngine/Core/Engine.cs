@@ -213,7 +213,7 @@ namespace UnityEngine
         public static void RunSeconds(float seconds)
         {
             float end = Time.time + seconds;
-            while (Time.time < end)
+            while (Time.time < end - 1e-4f)
             {
                 RunFrame();
             }
