@@ -1,0 +1,8 @@
+// Stand-in of UnityEngine.Collider: a shape that can be switched on and off; nothing collides with it.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+    }
+}
