@@ -24,6 +24,16 @@ namespace UnityEngine
             set { if (m_GameObject != null) { m_GameObject.name = value; } else { base.name = value; } }
         }
 
+        public Rigidbody rigidbody
+        {
+            get { return GetComponent<Rigidbody>(); }
+        }
+
+        public AudioSource audio
+        {
+            get { return GetComponent<AudioSource>(); }
+        }
+
         public string tag
         {
             get { return m_GameObject.tag; }

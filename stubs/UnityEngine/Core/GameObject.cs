@@ -59,6 +59,11 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
         public string tag
         {
             get { return m_Tag; }
