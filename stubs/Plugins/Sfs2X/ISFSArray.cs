@@ -1,0 +1,12 @@
+// Stands for SmartFoxServer 2X's Sfs2X.Entities.Data.ISFSArray: the indexed, typed container the game sends and receives.
+namespace Sfs2X.Entities.Data
+{
+    public interface ISFSArray
+    {
+        int Size();
+        ISFSObject GetSFSObject(int index);
+
+        void AddLong(long val);
+        void AddSFSObject(ISFSObject val);
+    }
+}
