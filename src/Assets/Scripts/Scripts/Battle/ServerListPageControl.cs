@@ -5,7 +5,6 @@ using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 using MelvaLio.Net;
-using SmartFoxClientApi.Logic;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.View;
-using SmartFox2X.Services;
 using Assets.Scripts.@Game.Resource;
 //好友系统:处理好友系统中数据
 public class FriendSystem : Singleton<FriendSystem> {

@@ -4,7 +4,6 @@ using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Utils;
 using Assets.Scripts.MelvaLio.Model;
-using SmartFox2X.Entities.Data;
 using UnityEngine;
 
 //金钱核心区战斗的界面控制器
