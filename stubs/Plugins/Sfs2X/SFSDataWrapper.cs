@@ -3,10 +3,10 @@ namespace Sfs2X.Entities.Data
 {
     public class SFSDataWrapper
     {
-        // Type codes of the SFS2X protocol, in the order the game's DataWrapper maps them.
+        // Type codes, in the order the game's DataWrapper maps them to its own DataType.
         public const int NULL = 0, BOOL = 1, BYTE = 2, SHORT = 3, INT = 4, LONG = 5, FLOAT = 6, DOUBLE = 7, UTF_STRING = 8,
-            BOOL_ARRAY = 9, BYTE_ARRAY = 10, SHORT_ARRAY = 11, INT_ARRAY = 12, LONG_ARRAY = 13, FLOAT_ARRAY = 14,
-            DOUBLE_ARRAY = 15, UTF_STRING_ARRAY = 16, SFS_ARRAY = 17, SFS_OBJECT = 18, CLASS = 19;
+            BOOL_ARRAY = 9, SHORT_ARRAY = 10, INT_ARRAY = 11, LONG_ARRAY = 12, FLOAT_ARRAY = 13, DOUBLE_ARRAY = 14,
+            UTF_STRING_ARRAY = 15, SFS_ARRAY = 16, SFS_OBJECT = 17, CLASS = 18;
 
         private readonly int type;
         private readonly object data;
