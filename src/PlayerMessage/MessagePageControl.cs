@@ -5,7 +5,6 @@ using MelvaLio.Game.Gameplay;
 using MelvaLio.Game.VO;
 using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVC;
-using LitJson;
 using MelvaLio.Net;
 
 using MelvaLio.Bll;

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using Veltevia;
 using MelvaLio.Game.Gameplay;
 using MelvaLio.Game.VO;
-using LitJson;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Managers.Pooling;

@@ -6,7 +6,6 @@ using MelvaLio.Bll.MF;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Model.MF;
-using Sfs2X.Util;
 using UnityEngine;
 
 namespace MelvaLio.Model

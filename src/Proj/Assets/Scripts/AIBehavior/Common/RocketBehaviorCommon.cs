@@ -1,5 +1,4 @@
 using System;
-using cn.sharesdk.unity3d;
 using UnityEngine;
 
 public class RocketBehaviorCommon : RocketBehavior

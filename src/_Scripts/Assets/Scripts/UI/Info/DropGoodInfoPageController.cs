@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using SmartFoxClientAPI.Data;
 using MelvaLio.Bll;
 using MelvaLio.Model.MF;
 using MelvaLio.Bll.MF;

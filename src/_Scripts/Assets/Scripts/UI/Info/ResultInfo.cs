@@ -4,7 +4,6 @@ using MelvaLio.Model;
 
 using Veltevia.Resource;
 
-using SmartFoxClientAPI.Data;
 
 using UnityEngine.UI;
 using MelvaLio.Model.MF;

@@ -6,9 +6,7 @@ using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using LitJson;
 using MelvaLio.Base.Logs;
-using SmartFoxClientAPI.Data;
 
 
 public class MissionLockTipPageControl : BasicPageControl

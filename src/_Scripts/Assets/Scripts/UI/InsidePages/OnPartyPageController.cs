@@ -8,9 +8,7 @@ using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using LitJson;
 using MelvaLio.Base.Logs;
-using SmartFoxClientAPI.Data;
 
 [System.Serializable]
 public class UIDescrtionTable

@@ -2,7 +2,6 @@ using Veltevia.Resource;
 using UnityEngine;
 
 using System.Collections.Generic;
-using SmartFoxClientAPI.Data;
 using Veltevia;
 
 using MicroGame;
@@ -13,7 +12,6 @@ using MelvaLio.Model;
 using MelvaLio.Model.MF;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll.MF;
-using LitJson;
 using MelvaLio.Bll;
 
 public class TeamConntroller : BasicPageControl

@@ -2,7 +2,6 @@ using UnityEngine;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using LitJson;
 using UnityEngine.UI;
 using MelvaLio.Model.MF;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Sfs2X;
 using Sfs2X.Core;
-using Sfs2X.Logging;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using MelvaLio.Commom;
