@@ -29,6 +29,11 @@ namespace UnityEngine
             get { return GetComponent<Rigidbody>(); }
         }
 
+        public Camera camera
+        {
+            get { return GetComponent<Camera>(); }
+        }
+
         public AudioSource audio
         {
             get { return GetComponent<AudioSource>(); }

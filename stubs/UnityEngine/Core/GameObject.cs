@@ -75,6 +75,11 @@ namespace UnityEngine
             get { return m_ActiveSelf; }
         }
 
+        public bool active
+        {
+            get { return activeInHierarchy; }
+        }
+
         public bool activeInHierarchy
         {
             get

@@ -86,6 +86,11 @@ namespace UnityEngine
             get { return m_Main ?? (m_Main = Resources.Load(name)); }
         }
 
+        public Object[] LoadAll()
+        {
+            return new[] { mainAsset };
+        }
+
         public void Unload(bool unloadAllLoadedObjects)
         {
         }

@@ -56,16 +56,4 @@ namespace UnityEngine
             return new Vector3((2f * vx - 1f) * h * Aspect, (2f * vy - 1f) * h, 1f);
         }
     }
-
-    // Component.camera, the legacy shortcut to the Camera beside a component.
-    public static class ComponentCameraExtension
-    {
-        extension(Component component)
-        {
-            public Camera camera
-            {
-                get { return component.GetComponent<Camera>(); }
-            }
-        }
-    }
 }
