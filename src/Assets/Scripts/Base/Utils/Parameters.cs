@@ -1,3 +1,4 @@
+using System.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,9 +36,9 @@ namespace MelvaLio.Base.Utils
 
         public Parameters(DataRow row)
         {
-            foreach(string key in row.Keys)
+            foreach(DataColumn col in row.Table.Columns)
             {
-                dataHolder[key] = new DataWrapper(row[key]);
+                dataHolder[col.ColumnName] = new DataWrapper(row[col]);
             }
         }
 

@@ -3,7 +3,6 @@ using MelvaLio.Model;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Veltevia.Common.Data;
 namespace MelvaLio.Bll
 {
     /// <summary>

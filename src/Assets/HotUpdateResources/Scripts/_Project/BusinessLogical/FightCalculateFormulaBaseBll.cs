@@ -1,4 +1,3 @@
-using Veltevia.Common.Data;
 using MelvaLio.Dal;
 using MelvaLio.Model;
 using System;

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Linq;
 
 namespace MelvaLio.Dal

@@ -1,0 +1,42 @@
+using System;
+using System.Data;
+
+namespace MelvaLio.Model
+{
+    public class EmployFightCellUnlockModel
+    {
+        public EmployFightCellUnlockModel(DataRow row)
+        {
+            if (row["fightCell"] != null && row["fightCell"].ToString() != string.Empty)
+            {
+                FightCell = int.Parse(row["fightCell"].ToString());
+            }
+            if (row["needUserLevel"] != null && row["needUserLevel"].ToString() != string.Empty)
+            {
+                NeedUserLevel = int.Parse(row["needUserLevel"].ToString());
+            }
+            if (row["needVIPLevel"] != null && row["needVIPLevel"].ToString() != string.Empty)
+            {
+                NeedVIPLevel = int.Parse(row["needVIPLevel"].ToString());
+            }
+        }
+
+        public int FightCell
+        {
+            get;
+            private set;
+        }
+
+        public int NeedUserLevel
+        {
+            get;
+            private set;
+        }
+
+        public int NeedVIPLevel
+        {
+            get;
+            private set;
+        }
+    }
+}
