@@ -3,6 +3,7 @@ using System;
 using System.Data;
 using System.IO;
 using Microsoft.Data.Sqlite;
+using UnityEngine;
 
 namespace MelvaLio.Dal
 {
@@ -18,9 +19,10 @@ namespace MelvaLio.Dal
             this.dbName = dbName;
         }
 
+        //数据库文件在沙盒目录下(见VersionUpdateManager)
         public string DbPath
         {
-            get { return Path.GetFullPath(dbName); }
+            get { return Path.Combine(Application.persistentDataPath, dbName); }
         }
 
         public DataTable ExecuteQuery(string sql)
