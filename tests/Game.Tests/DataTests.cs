@@ -1,4 +1,10 @@
+using System;
+using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using MelvaLio.Bll;
+using MelvaLio.Bll.MF;
+using MelvaLio.Dal;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 using Xunit;
@@ -7,6 +13,45 @@ namespace Game.Tests
 {
     public class DataTests
     {
+        // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
+        static DataTests()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+        }
+
+        static void Insert(string sql)
+        {
+            GameBaseDal.GetSqliteDatabase().ExecuteScript(sql);
+        }
+
+        [Fact]
+        public void WeaponLevelPropertiesComeFromTheTable()
+        {
+            Insert("insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (3,1,'atk',12.5),(3,1,'hp',40),(4,1,'atk',14);");
+            Dictionary<string, double> props = WeaponLevelPropBll.Instance.GetWeaponLevelProp(1, 3);
+            Assert.Equal(12.5, props["atk"]);
+            Assert.Equal(40d, props["hp"]);
+            Assert.Null(WeaponLevelPropBll.Instance.GetWeaponLevelProp(1, 9));
+        }
+
+        [Fact]
+        public void LocalizedTextIsFoundByItsCode()
+        {
+            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
+            Assert.Equal("ok", LocalizationBll.Instance.GetContentByCode(1001));
+            Assert.Equal("1002", LocalizationBll.Instance.GetContentByCode(1002));
+        }
+
+        [Fact]
+        public void SensitiveWordsAreMaskedAndRefusedInNames()
+        {
+            Insert("insert into nicknamesensitive(word) values ('bad');");
+            Assert.Equal("a *** day", NickNameSensitiveBll.Instance.ReturnNewChatText("a bad day"));
+            Assert.False(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("badguys"));
+            Assert.True(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("goodguys"));
+        }
         [Fact]
         public void ModelReadsItsRowAndLeavesBlankCellsUnset()
         {
