@@ -49,6 +49,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
         AuthenticationFailed = 5,
         Disconnecting = 6,
         Disconnected = 7,
+        Reconnecting = 8,
     }
 
     public enum ConnectionState

@@ -1,5 +1,4 @@
  using System.Timers;
- using MelvaLio.Base.Session;
  using UnityEngine;
 
  namespace MelvaLio.Base.Timer

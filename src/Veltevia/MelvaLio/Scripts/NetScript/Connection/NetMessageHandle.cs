@@ -227,7 +227,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
             Connection.RegisterHandler("gsrf", HandleGetRecommentResponse);
 
         }
-        public static Action OnResponseErrorAction = null;
+        public static System.Action OnResponseErrorAction = null;
         private void OnResponseError()
         {
             if (null != OnResponseErrorAction)
