@@ -92,5 +92,46 @@ namespace Game.Tests
             Assert.Equal(501u, received.userId);
             Assert.Equal("0x001", received.wildcard);
         }
+
+        [Fact]
+        public void FailedConnectionEndsTheAuthenticationWithLogOut()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            StandInServer.ConnectionFails = true;
+            MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.Disconnect();
+            var action = new MelvaLio.Scripts.NetScript.Action.NewAuthenticatePlayerAction(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+
+            action.Start();
+            Engine.RunFrame();
+
+            Assert.Equal(MelvaLio.Scripts.NetScript.Action.ActionState.FINISHED, action.State);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Action.VelteviaActionErrorType.LogOut, action.Result.Error);
+        }
+
+        [Fact]
+        public void RestartDisconnectsTheJoinedClientAndStartsTheGameAgain()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            var client = MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance;
+            client.Disconnect();
+            var auth = new MelvaLio.Scripts.NetScript.Action.NewAuthenticatePlayerAction(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            auth.Start();
+            Engine.RunFrame();
+            Assert.True(auth.Result.IsSuccess);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Authorized, client.GetCurrentClientState);
+
+            MelvaLio.Commom.MonoSingleton<MelvaLio.Scripts.NetScript.Game.GameHandler>.Instance.Create();
+            var restart = new MelvaLio.Scripts.NetScript.Action.RestartGameAction();
+            restart.Start();
+            Assert.Equal(MelvaLio.Scripts.NetScript.Action.ActionState.STARTED, restart.State);
+            Engine.RunFrame();
+            Engine.RunFrame();
+
+            Assert.Equal(MelvaLio.Scripts.NetScript.Action.ActionState.FINISHED, restart.State);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, client.GetCurrentClientState);
+            Assert.Equal("InitGame", Application.loadedLevelName);
+        }
     }
 }
