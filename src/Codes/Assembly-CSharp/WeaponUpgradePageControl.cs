@@ -17,13 +17,13 @@ public class WeaponUpgradePageControl : BasicPageControl
     private void OnEnable()
     {
         WeaponUpgradeLevelPageControl.WillbeUp += UpdateData;
-        WeaponUpgradeStarPageControl.WillBeUpLevel += UpdateData;
+        WeaponUpStarButtonControl.WillBeUpLevel += UpdateData;
     }
 
     private void OnDisable()
     {
         WeaponUpgradeLevelPageControl.WillbeUp -= UpdateData;
-        WeaponUpgradeStarPageControl.WillBeUpLevel -= UpdateData;
+        WeaponUpStarButtonControl.WillBeUpLevel -= UpdateData;
     }
 
     void Start()

@@ -1,0 +1,4 @@
+//军团活跃度页面
+public class ActivePage : BasicPageControl
+{
+}

@@ -1,0 +1,4 @@
+//枪械升星页面(升星按钮逻辑在WeaponUpStarButtonControl)
+public class WeaponUpgradeStarPageControl : BasicPageControl
+{
+}
