@@ -47,6 +47,7 @@ namespace Game.Tests
         {
             AllPageManager manager = NewManager();
             NewPage<ChatPageControl>("Chat_Page");
+            Resources.Register("Audio/UI_Button_Common", new AudioClip { name = "UI_Button_Common", length = 0.5f });
 
             manager.ChangePageWithButtonClick("Chat_Page");
 
