@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MelvaLio.InGame.UI.Page;
 using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
 

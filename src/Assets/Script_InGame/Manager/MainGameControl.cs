@@ -1,13 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.EventSystem;
-using MelvaLio.Game.EventSystem.Event;
 using MelvaLio.Game.PVC;
 using MelvaLio.Bll;
-using Veltevia.Net;
-using Veltevia.Net.Handler;
-using Veltevia.Net.Packet;
 using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game;
-using MelvaLio.Net.Base;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Game.PVC;

@@ -1,14 +1,9 @@
 using UnityEngine;
 using System.Collections;
 using MelvaLio.Commom;
-using MelvaLio.InGame.Effect;
-using MelvaLio.InGame.Sound;
 using MelvaLio.InGame.Data;
 using System.Collections.Generic;
 using MelvaLio.InGame;
-using MelvaLio.Framework.Sound;
-using MelvaLio.InGame.AI;
-using MelvaLio.InGame.Event;
 /// <summary>
 /// Game scene manager.情景管理器
 /// </summary>

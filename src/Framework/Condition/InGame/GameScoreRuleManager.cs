@@ -1,9 +1,5 @@
 using UnityEngine;
-using MelvaLio.Framework.Systems;
-using MelvaLio.Framework.Variable;
-using MelvaLio.InGame.Evolution;
 using MelvaLio.InGame;
-using MelvaLio.InGame.AI;
 
 /// <summary>
 /// 分数计算方法统一管理器

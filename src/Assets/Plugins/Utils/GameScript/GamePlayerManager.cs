@@ -1,10 +1,8 @@
-using MelvaLio.Base.Library;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game.PVP;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
-using MelvaLio.GVE;
 using MelvaLio.Model;
 using Sfs2X.Entities.Data;
 using System;

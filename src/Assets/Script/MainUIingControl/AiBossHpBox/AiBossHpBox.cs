@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.Gui;
 using System.Collections.Generic;
-using Veltevia;
 using MelvaLio.Base.Utils;
 using MelvaLio.Commom;
 using MelvaLio.Game.PVC;

@@ -1,12 +1,7 @@
 using MelvaLio.Base.Utils;
 using MelvaLio.InGame.Data;
-using MelvaLio.Config;
-using MelvaLio.Res;
 using MelvaLio.Commom;
 using UnityEngine;
-using Veltevia.Gameing;
-using MelvaLio.Ui;
-using Veltevia.Base;
 
 /// <summary>
 /// 玩家中的简易信息

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelvaLio.Framework.Input;
 
 /// <summary>
 /// Input base touch.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using MelvaLio.Framework.Event;
-using MelvaLio.Framework.Input;
 
 /// <summary>
 /// Input mouse look in touch.

@@ -5,7 +5,6 @@ using MelvaLio.Bll;
 using Sfs2X.Entities.Data;
 using MelvaLio.Base.Utils;
 using MelvaLio.Base.Bll;
-using MelvaLio.Base.Bll.Command;
 using UnityEngine.UI;
 
 public class UIReviveInGVE : MonoBehaviour 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelvaLio.Commom;
 using Sfs2X.Entities.Data;
-using VelteviaCommon.MsgPacket;
 
 [RequireComponent (typeof(CharacterController))]
 public class RoleMovementControl : MonoBehaviour  

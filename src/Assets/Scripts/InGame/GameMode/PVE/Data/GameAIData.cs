@@ -2,16 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Policy;
 using UnityEngine;
-using MelvaLio.Base.Net;
-using MelvaLio.Base.Enumerate;
-using MelvaLio.Base.Manager;
 using MelvaLio.Base.Utils;
-using MelvaLio.Common.MyMessage;
-using MelvaLio.Resource.Manager;
-using MelvaLio.Resource.Table;
-using MelvaLio.Game.Msg.RequestCls;
-using MelvaLio.Game.Msg.ResponseCls;
-using MelvaLio.Common.Enums;
 using MelvaLio.Bll;
 
 public class GameAIData

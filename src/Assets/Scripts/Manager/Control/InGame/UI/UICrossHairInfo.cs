@@ -1,15 +1,9 @@
 using UnityEngine;
 using UnityEngine.Audio;
-using MelvaLio.Framework.Model.Vo;
 using MelvaLio.InGame.Data;
-using MelvaLio.Framework.Model.ItemData;
-using MelvaLio.Interface;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 using UnityEngine.UI;
-using Veltevia.Framework.Manager;
-using MelvaLio.Model.Request.Web;
-using MelvaLio.Framework.Common.Enums;
 
 /// <summary>
 /// 游戏中UI准星类 

@@ -6,7 +6,6 @@ using MelvaLio.Bll.MF;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
 using System.Collections.Generic;
-using MelvaLio.Bll.Command;
 using System;
 
 

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using MelvaLio.Base.UI;
-using MelvaLio.Game.DataBase;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio;

@@ -3,13 +3,8 @@ using UnityEngine.UI;
 using MelvaLio;
 using MelvaLio.InGame.Data;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.UI;
-using MelvaLio.Base.SmartFox2X.Requests;
-using MelvaLio.ClientServerCommunicationBll;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.Game.DataBase;
-using MelvaLio.Base.SmartFox2X;
 using MelvaLio.Game.DataAnalytics;
 using MelvaLio.Game.PVE;
 

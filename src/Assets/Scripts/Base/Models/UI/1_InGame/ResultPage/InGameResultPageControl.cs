@@ -1,4 +1,3 @@
-using MelvaLio.Base.UI;
 using UnityEngine;
 using MelvaLio.InGame.Data;
 
