@@ -49,6 +49,7 @@ namespace MelvaLio.InGame.Data
 
     public enum PlayerStatus
     {
+        NONE = -1,
         DEACTIVE = 0,
         ENTRANCE = 1,
         HIDDEN = 2,
