@@ -9,7 +9,6 @@ using MelvaLio.Model;
 using System.Collections.Generic;
 using MelvaLio.InGame.Data;
 using MelvaLio.Commom;
-using Veltevia.GameServer;
 
 
 public static class UICommonUtils {

@@ -1,10 +1,5 @@
 using MelvaLio.Scripts.NetScript.HTTP;
-using MelvaLio.Scripts.Scripts.Model.Entitys;
-using MelvaLio.Scripts.Scripts.Model.Entitys.Item;
-using MelvaLio.Scripts.Scripts.Utils;
-using MelvaLio.Scripts.Utils;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Session;
 
 namespace MelvaLio.Base.Localization
 {

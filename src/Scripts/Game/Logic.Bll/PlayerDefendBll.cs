@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using UnityDLL;
 
 
 namespace MelvaLio.Bll

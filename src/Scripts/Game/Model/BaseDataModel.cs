@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Data;
-using MelvaLio.Commom.Utils;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model

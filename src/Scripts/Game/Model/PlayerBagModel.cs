@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
-using MelvaLio.Base.Base.GameState;
 using MelvaLio.Base.Utils;
 using Sfs2X.Entities.Data;
 
-using Veltevia.UI;
 
 namespace MelvaLio.Model
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelvaLio.Bll;
-using MelvaLio.Base.Base.GameState;
 using MelvaLio.Base.Utils;
 using Sfs2X.Entities.Data;
 

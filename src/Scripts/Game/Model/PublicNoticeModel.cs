@@ -1,6 +1,5 @@
 using System;
 using MelvaLio.Commom;
-using MelvaLio.Commom.Utils;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using MelvaLio.Commom;
-using MelvaLio.Commom.Utils;
-using Veltevia.UI;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model

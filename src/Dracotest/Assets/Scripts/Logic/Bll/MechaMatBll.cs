@@ -4,7 +4,6 @@ using System.Linq;
 using MelvaLio.Dal;
 using System.Data;
 using MelvaLio.Model;
-using MelvaLio.Logic;
 
 namespace MelvaLio.Bll
 {

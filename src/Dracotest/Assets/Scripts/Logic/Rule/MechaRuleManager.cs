@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelvaLio.Base.Main;
 using MelvaLio.Base.Utils;
 using System.Collections.Generic;
 using MelvaLio.Bll;

@@ -3,10 +3,8 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Bll.MF;
 using Sfs2X.Entities.Data;
-using MelvaLio.Common;
 using MelvaLio.Model.MF;
 using System.Resources;
-using MelvaLio.Base.Collections;
 
 namespace MelvaLio.Model
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
-using MelvaLio.Common;
 using MelvaLio.Bll.MF;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Collections;
 
 namespace MelvaLio.Model
 {
