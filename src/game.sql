@@ -61,7 +61,7 @@ CREATE TABLE pvesectiontaskconfig (chapter INTEGER, section INTEGER, isSpecial T
 -- RecruitSpecialPracticeConfig: read with select *, columns not known from the code
 CREATE TABLE resourcetype (resourceId INTEGER, resourceName TEXT, descript TEXT, quality INTEGER, iconname TEXT, resourceCode TEXT);
 CREATE TABLE sectionbuffer (id INTEGER, name TEXT, buyLimit INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
-CREATE TABLE sectionbufferprop (id INTEGER, propId INTEGER, propDesc TEXT, target TEXT, propKey TEXT, percent REAL);
+CREATE TABLE sectionbufferprop (id INTEGER, propId INTEGER, propDesc TEXT, target INTEGER, propKey TEXT, percent REAL);
 CREATE TABLE systemconfig (strKey TEXT, value TEXT);
 CREATE TABLE systempresentbatteryconfig (id INTEGER, descript TEXT, startHour INTEGER, endHour INTEGER, batteryVal INTEGER);
 CREATE TABLE topweaponprop (weaponId INTEGER, propkey TEXT, propVal REAL);

@@ -72,5 +72,33 @@ namespace Game.Tests
             Assert.Equal(42, MaterialsIdConvertUtils.GetPlayerWeaponIndexNum(id, 1001, 7));
             Assert.Equal(0L, MaterialsIdConvertUtils.BuildNewPlayerWeaponId(0, 7, 42));
         }
+        [Fact]
+        public void ComponentUpgradeCostAddsTheMaterialsOfEachLevel()
+        {
+            Insert("insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (2,1,2,1,5),(2,1,3,1,7),(2,1,3,2,1),(1,1,3,1,9);");
+            Dictionary<int, int> cost = WeaponComponentUpgradeCostBll.Instance.GetUpgradeComponetNeeAllMaterialsMap(WeaponComponentTypeEnum.GUNBODY, 1, 3, WeaponTypeEnum.Rifle, 1);
+            Assert.Equal(2, cost.Count);
+            Assert.Equal(12, cost[121]);
+            Assert.Equal(1, cost[122]);
+        }
+
+        [Fact]
+        public void EmployeeLevelPropertiesAreFoundByLevelAndGrade()
+        {
+            Insert("insert into employeelevelprop(level,grade,propKey,propVal) values (5,'A','hp',300),(5,'A','atk',42.5),(5,'B','hp',200);");
+            Dictionary<string, double> props = EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(5, "A");
+            Assert.Equal(300d, props["hp"]);
+            Assert.Equal(42.5, props["atk"]);
+            Assert.Null(EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(6, "A"));
+        }
+
+        [Fact]
+        public void GameRulesAndRewardsAreReadPerMode()
+        {
+            Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
+            Assert.Equal("kill them all", GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.PVP));
+            Assert.Equal("crystal", GameRuleBll.Instance.GetRewardByGameModel((int)GameModel.PVC));
+            Assert.Null(GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.GVE));
+        }
     }
 }

@@ -6,8 +6,6 @@ using Sfs2X.Core;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
-using MelvaLio.Game.Data;
-using MelvaLio.Game.Net;
 using MelvaLio.Game.DataAnalytics;
 
 public class DataAnalyticsConnection : MelvaLio.Commom.MonoSingleton<DataAnalyticsConnection>

@@ -1,5 +1,4 @@
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Session;
 using UnityEngine;
 
 namespace MelvaLio.Game.DataAnalytics

@@ -40,6 +40,14 @@ namespace MelvaLio.Dal
                 while (reader.Read())
                 {
                     reader.GetValues(values);
+                    //整数列按int给出(模型里有(int)row[...]的拆箱)
+                    for (int i = 0; i < values.Length; i++)
+                    {
+                        if (values[i] is long && (long)values[i] >= int.MinValue && (long)values[i] <= int.MaxValue)
+                        {
+                            values[i] = (int)(long)values[i];
+                        }
+                    }
                     table.Rows.Add(values);
                 }
             }
