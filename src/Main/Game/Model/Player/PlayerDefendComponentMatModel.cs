@@ -1,0 +1,20 @@
+using Sfs2X.Entities.Data;
+
+namespace MelvaLio.Model
+{
+    /// <summary>
+    /// 玩家拥有的防具配件材料
+    /// </summary>
+    public class PlayerDefendComponentMatModel
+    {
+        public PlayerDefendComponentMatModel(ISFSObject sfsObj)
+        {
+            ComponentMatId = sfsObj.GetInt("componentMatId");
+            Number = sfsObj.GetInt("number");
+        }
+
+        public int ComponentMatId { get; set; }
+
+        public int Number { get; set; }
+    }
+}
