@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using MelvaLio.Base.Utils;
-using MelvaLio.Domain;
 using MelvaLio.Bll;
-using MelvaLio.Domain.Manager;
 using MelvaLio.Model;
 
 public class NewRecruitsTaskControl : BasicPageControl

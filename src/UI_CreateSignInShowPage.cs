@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Domain;
 
 public class SignInShowPageControl : BasicPageControl
 {

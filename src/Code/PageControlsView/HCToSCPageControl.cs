@@ -3,10 +3,8 @@ using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Data;
 using MelvaLio.Game;
 using MelvaLio.Game.DataAnalytics;
-using MelvaLio.DataAnalytics;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Data;
-using MelvaLio.Base.Manager;
 using MelvaLio.Bll;
 
 public class HCWarmmingPageControl : BasicPageControl

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Veltevia;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Json.StaticData;
 using System;
-using Veltevia.Common.VelteviaBase;
 
 public class GoodBasicItem : MonoBehaviour {
     [System.Serializable]

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using MelvaLio.Bll;
-using MelvaLio.Common.Flash;
-using MelvaLio.Manager;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using UnityEngine;

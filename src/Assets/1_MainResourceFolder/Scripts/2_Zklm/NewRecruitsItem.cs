@@ -1,4 +1,3 @@
-using MelvaLio.Game.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Model;

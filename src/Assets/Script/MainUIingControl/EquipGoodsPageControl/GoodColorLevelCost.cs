@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.Common.Language;
 using System.Collections.Generic;
 using MelvaLio.Model.MF;
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
-using MelvaLio.Data;
 using MelvaLio;
 using UnityEngine.UI;
-using MelvaLio.Base.ScriptEvent;
-using MelvaLio.Base.ScriptEvent.Event;
 
 
 public class ShopGoodMaterialItem : ShopGoodBasicItem

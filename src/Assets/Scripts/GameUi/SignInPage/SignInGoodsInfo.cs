@@ -1,6 +1,5 @@
 using UnityEngine;
 using MelvaLio.Model;
-using Veltevia;
 
 public class SignInGoodsInfo 
 { 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelvaLio.Model;
 using MelvaLio.Commom;
-using Veltevia;
 using MelvaLio;
 using UnityEngine.UI;
 public class SignInItems : MonoBehaviour {

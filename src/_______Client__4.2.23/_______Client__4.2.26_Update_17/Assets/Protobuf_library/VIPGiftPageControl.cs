@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Base.Bll;
-using MelvaLio.Base.UIConfig;
 using MelvaLio.Base.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;

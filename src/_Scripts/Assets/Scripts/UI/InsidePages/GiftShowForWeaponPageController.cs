@@ -6,7 +6,6 @@ using UnityEngine.UI;
 
 using System;
 using System.Collections.Generic;
-using Veltevia.Resource;
 
 public class GiftShowForWeaponPageController : BasicPageControl
 {

@@ -3,8 +3,6 @@ using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Game.DataAnalytics;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Scripts.Utils;
-using Assets.Scripts.Game.Model;
 
 public class PopUpBuyMoneyBox : BasicPageControl {
 
