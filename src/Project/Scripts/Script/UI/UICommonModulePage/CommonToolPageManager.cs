@@ -2,21 +2,12 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 
-using Veltevia;
 using MelvaLio;
-using MelvaLio.Module;
-using MelvaLio.Notify;
-using MelvaLio.Play;
-using MelvaLio.Protocol;
-using MelvaLio.View;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 
-using MelvaLio.Base.Interface;
-using MelvaLio.Base.Notify;
 using MelvaLio.Base.Utils;
 
-using com.dravinex.protocol;
 
 using UnityEngine;
 
