@@ -1,0 +1,57 @@
+using MelvaLio.Base.Utils;
+using MelvaLio.Model;
+
+namespace MelvaLio.Bll
+{
+    /// <summary>
+    /// 玩家数据的统一入口：基本信息、资源与电池
+    /// </summary>
+    public class PlayerData : Singleton<PlayerData>
+    {
+        public PlayerGameDataInfoModel BaseData
+        {
+            get { return PlayerGameDataInfoBll.GetPlayerInfo(); }
+        }
+
+        public int UserVipLevel
+        {
+            get { return BaseData == null ? 0 : BaseData.UserVIPLevel; }
+            set { BaseData.UserVIPLevel = value; }
+        }
+
+        public int HardMoney
+        {
+            get { return PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney); }
+        }
+
+        public int Get(ResourceTypeEnum resourceType)
+        {
+            return PlayerResourceBll.GetPlayerResourceByType(resourceType);
+        }
+
+        public bool Check(ResourceTypeEnum resourceType, int num)
+        {
+            return PlayerResourceBll.CheckPlayerResourceIsEnough(resourceType, num).IsSuccess;
+        }
+
+        public void Add(ResourceTypeEnum resourceType, int num)
+        {
+            PlayerResourceBll.AddPlayerResource(resourceType, num);
+        }
+
+        public bool Dec(ResourceTypeEnum resourceType, int num)
+        {
+            return PlayerResourceBll.RemovePlayerResource(resourceType, num);
+        }
+
+        public bool AddBattery(int battery)
+        {
+            return BaseData.AddBattery(battery);
+        }
+
+        public bool DecBattery(int battery)
+        {
+            return BaseData.DeductBattery(battery);
+        }
+    }
+}
