@@ -1,16 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Veltevia;
-using MelvaLio.Game.Gameplay;
-using MelvaLio.Game.VO;
 using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVC;
-using MelvaLio.Net;
 
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.UI;
 
 public class MessagePageControl : BasicPageControl
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using MelvaLio.Base.Utils;
-using MelvaLio.UI;
 using MelvaLio.Bll;
 using UnityEngine.UI;
 

@@ -6,7 +6,6 @@ using UnityEngine.EventSystems;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using PririTra;
 
 public class GetInviteItem : MonoBehaviour
 {

@@ -213,7 +213,7 @@ public class LegionSettingPage : BasicPageControl
     public void OutLegion()
     {
         //更改条件2  如果战队人数大于1人且并且为队长则不能退出战队  必须转移队长
-        if (HasLegionPage.Instance.allLegionMemberList.Count > 1 && (HasLegionPage.Duty)HasLegionPage.Instance.duty == HasLegionPage.Duty.normal)
+        if (HasLegionPage.Instance.allLegionMemberList.Count > 1 && (HasLegionPage.Duty)HasLegionPage.Instance.duty == HasLegionPage.Duty.high)
         {
             HasLegionPage.Instance.uiInfo.LegionIcon.sprite = UICommonUtils.LoadSprite(HasLegionPage.Instance.legionBaseInfo.LegionIcon);
             CommonToolPageManager.Instance.Current_Tips = "需转移战队长才可退出战队";

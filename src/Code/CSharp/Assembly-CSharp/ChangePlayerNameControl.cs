@@ -5,10 +5,8 @@ using UnityEngine.UI;
 
 using MelvaLio.Model;
 using MelvaLio;
-using MelvaLio.Business;
 
 using MelvaLio.Base.Utils;
-using MelvaLio.Net.Base;
 
 
 public class ChangePlayerNameControl : BasicPageControl

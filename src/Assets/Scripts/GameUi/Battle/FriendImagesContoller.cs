@@ -1,7 +1,5 @@
 using UnityEngine;
-using Veltevia.Common;
 using UnityEngine.UI;
-using Veltevia;
 using MelvaLio;
 using MelvaLio.Base.Utils;
 public class FriendImagesContoller : MonoBehaviour {

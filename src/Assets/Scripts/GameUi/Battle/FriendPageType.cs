@@ -1,5 +1,4 @@
 using UnityEngine;
-using Veltevia.Common;
 using MelvaLio.Base.Utils;
 using MelvaLio;
 using UnityEngine.UI;

@@ -2,19 +2,10 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using MelvaLio.Base.Utils;
-using Veltevia.Common;
 using MelvaLio;
 using MelvaLio.Bll;
 using UnityEngine.UI;
-using MelvaLio.Base.ScriptEvent;
-using MelvaLio.Base.ScriptEvent.Event;
-using MelvaLio.Base.Utils.Debug;
-using MelvaLio.Base.Utils.Scenes;
-using Veltevia.Model;
 using MelvaLio.Model;
-using MelvaLio.Utils;
-using Veltevia;
-using MelvaLio.View;
 
 /// <summary>
 /// 好友列表滚动视图的控制器

@@ -1,4 +1,3 @@
-using MelvaLio.Base.Core;
 using UnityEngine;
 using System;
 using UnityEngine.UI;

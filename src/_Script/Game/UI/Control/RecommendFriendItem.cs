@@ -1,5 +1,4 @@
 using UnityEngine;
-using Veltevia;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;

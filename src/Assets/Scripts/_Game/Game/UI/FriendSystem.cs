@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.View;
-using Assets.Scripts.@Game.Resource;
 //好友系统:处理好友系统中数据
 public class FriendSystem : Singleton<FriendSystem> {
     public int SelectFriendID { get; set; }

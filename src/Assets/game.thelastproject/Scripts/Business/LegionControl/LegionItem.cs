@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.Config;
 
 public class LegionItem : MonoBehaviour {
 

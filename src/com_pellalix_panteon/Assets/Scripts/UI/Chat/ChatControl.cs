@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
-using Veltevia.Common;
 using MelvaLio.Bll;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Model;
-using Veltevia.Common.Log;
 using YunvaIM;
-using MelvaLio.Base.Asset;
 
 public class ChatControl : BasicPageControl
 {
