@@ -55,5 +55,58 @@ namespace Game.Tests
             Assert.True(source.isPlaying);
             Assert.Equal("UI_Button_Common", source.clip.name);
         }
+
+        static CommonToolPageManager NewToolPageManager()
+        {
+            EngineRun.NewScene();
+            var root = new GameObject("CommonToolPageManager");
+            root.AddComponent<GameAudioManager>();
+            root.AddComponent<MusicManager>();
+            root.AddComponent<SystemControl>();
+            var manager = root.AddComponent<CommonToolPageManager>();
+            manager.AllPageList = new System.Collections.Generic.List<CommonToolPageManager.CommonPageItem>();
+            return manager;
+        }
+
+        [Fact]
+        public void OpeningTheTreasureBoxPagePlaysItsMusicOnTheMusicManager()
+        {
+            CommonToolPageManager manager = NewToolPageManager();
+            var box = NewPage<ShopBoxPageControl>("ShopBoxShowPage");
+            box.boxParticle = new GameObject("BoxParticle");
+            manager.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShopBoxShowPage", BasicPageCon = box });
+            Resources.Register("Audio/Menu_Horror11", new AudioClip { name = "Menu_Horror11", length = 3f });
+
+            manager.OpenToolPageWithName("ShopBoxShowPage", false);
+
+            Assert.True(box.PageObj.activeSelf);
+            Assert.Contains(MusicManager.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "Menu_Horror11");
+            Assert.Equal(new[] { "ShopBoxShowPage" }, manager.OpenPageName);
+        }
+
+        [Fact]
+        public void ASimpleTipLoadsItsPageShowsTheTextAndClosesItselfAfterAWhile()
+        {
+            CommonToolPageManager manager = NewToolPageManager();
+            manager.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "SimpleErrorTipsPage" });
+            var prefab = new GameObject("19_SimpleErrorTipsPage");
+            var control = new GameObject("SimpleErrorTipsPageControl").AddComponent<SimpleErrorTipsPageControl>();
+            control.transform.SetParent(prefab.transform, false);
+            control.PageObj = control.gameObject;
+            control.Text_Tips = new GameObject("Text_Tips").AddComponent<UnityEngine.UI.Text>();
+            control.Text_Tips.transform.SetParent(control.transform, false);
+            control.gameObject.SetActive(false);
+            Resources.Register("Prefabs/CommonToolPage/19_SimpleErrorTipsPage", prefab);
+
+            ShowPageTip.GetInstance().ShowSimpleErrorTip("金币不足");
+
+            var shown = (SimpleErrorTipsPageControl)manager.GetControl("SimpleErrorTipsPage");
+            Assert.NotSame(control, shown);
+            Assert.Equal("SimpleErrorTipsPage", shown.transform.parent.name);
+            Assert.True(shown.PageObj.activeSelf);
+            Assert.Equal("金币不足", shown.Text_Tips.text);
+            Engine.RunSeconds(2f);
+            Assert.False(shown.PageObj.activeSelf);
+        }
     }
 }
