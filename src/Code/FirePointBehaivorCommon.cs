@@ -1,11 +1,5 @@
 using UnityEngine;
-using MelvaLio.Game.MessagingServerClient;
-using MelvaLio.Game.MessagingServerClient.Logic;
-using MelvaLio.Game.Logic.Session;
 using MelvaLio.InGame.Data;
-using MelvaLio.Game.SessionDefine.Type;
-using GameDefine;
-using MelvaLio.UITools.Component;
 
 public class FirePointBehaivorCommon : FirePointBehavior
 {

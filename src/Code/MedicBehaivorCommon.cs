@@ -1,13 +1,6 @@
 using UnityEngine;
-using MelvaLio.Game.MessagingServerClient;
-using MelvaLio.Game.MessagingServerClient.Logic;
-using MelvaLio.Game.Logic.Session;
-using MelvaLio.Game.MessagingServerClient.Protocol;
-using MelvaLio.Base.Logic.Session;
 using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
-using GameDefine;
-using MelvaLio.UITools.Component;
 
 public class MedicBehaivorCommon : MedicBehavior
 {

@@ -1,12 +1,4 @@
 using UnityEngine;
-using MelvaLio.Game.MessagingServerClient;
-using MelvaLio.Game.MessagingServerClient.Logic;
-using MelvaLio.Game.Logic.Session;
-using MelvaLio.Game.MessagingServerClient.Protocol;
-using MelvaLio.Game.Logic.Session.Unity.Audio;
-using MelvaLio.Game.Logic.Session.Unity.EffectLib;
-using MelvaLio.Game.Communication.DataModle;
-using GameDefine;
 
 public class RocketBehaviorRuinman :RocketBehavior
 {

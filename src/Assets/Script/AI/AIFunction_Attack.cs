@@ -4,7 +4,6 @@ using MelvaLio.Commom;
 using MelvaLio.Game.Rule;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Game.UI;
 using System;
 
 public class AIFunction_Attack : MonoBehaviour

@@ -1,10 +1,7 @@
 using MelvaLio.Bll;
 using MelvaLio.Commom;
-using MelvaLio.Control;
 using MelvaLio.InGame.Data;
-using MelvaLio.InGame.Scene;
 using MelvaLio.Model;
-using MelvaLio.PVP;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using System;

@@ -4,7 +4,6 @@ using MelvaLio.Model;
 using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
 using MelvaLio.Bll;
-using MelvaLio.Bll.Data;
 
 //AI控制的方法
 public class AIFunction_Buff : MonoBehaviour

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using MelvaLio.Bll;
-using MelvaLio.Bll.Data;
 using MelvaLio.Commom;
-using MelvaLio.Controller;
 using MelvaLio.InGame.Data;
-using MelvaLio.Manager;
-using MelvaLio.MapEditor.Model;
 using MelvaLio.Model;
 using UnityEngine;
-using MelvaLio.Unit;
 using MelvaLio.Base.Utils;
 
 //存储AI运行时需要的数据

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using NetMessage;
 public class AIFunction_SpecialMessage : MonoBehaviour {
     private AIGetFunction getFunction;
     private Vector3 TargetPostion = Vector3.zero;

@@ -1,4 +1,3 @@
-using Assets.Scripts.Test;
 using System.Collections.Generic;
 using UnityEngine;
 using MelvaLio.Model;

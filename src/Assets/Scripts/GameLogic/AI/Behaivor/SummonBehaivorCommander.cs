@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelvaLio.Commom;
-using Veltevia.GameData;
 using UnityEngine;
 public class SummonBehaivorCommander : SummonBehaivor
 {

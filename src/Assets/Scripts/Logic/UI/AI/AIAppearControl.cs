@@ -1,12 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
-using MelvaLio.Common;
 using MelvaLio.Base.Utils;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using MelvaLio.Bll;
 using System;
-using VelteviaRuntime.Core;
 
 public class AIAppearControl : BasicPageControl
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using MelvaLio.Utils.Extension;
 using MelvaLio.Bll;
 using MelvaLio.Game.Rule;
 using MelvaLio.Commom;

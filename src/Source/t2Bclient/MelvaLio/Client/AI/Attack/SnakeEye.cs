@@ -1,5 +1,4 @@
 using MelvaLio.Commom;
-using Game.InGame.Message;
 using UnityEngine;
 
 /// <summary>

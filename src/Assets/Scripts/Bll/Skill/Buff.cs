@@ -1,0 +1,4 @@
+// Base of the buffs an AI carries.
+public abstract class Buff
+{
+}
