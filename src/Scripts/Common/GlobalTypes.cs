@@ -53,6 +53,7 @@ public enum AIBornType
     CHOOSEAIDIE = 1,
     TOTALDEAD = 2,
     UNCONDITIONAL = 3,
+    CALLED = 4,
 }
 
 public enum AIMonsterType
