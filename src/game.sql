@@ -1,4 +1,5 @@
 -- Schema of the game's configuration tables (game.db): the tables and columns that the Dals read.
+CREATE TABLE AIScriptConfig (Id INTEGER, FirstWeapon TEXT, SecondWeapon TEXT, LHand TEXT, RHand TEXT, Particle TEXT, GunPos TEXT, Sample_ParSpark TEXT, ObjHead TEXT);
 CREATE TABLE Advanced (type INTEGER, colorLevel INTEGER, coefficient REAL);
 CREATE TABLE challengemonster (sectionId INTEGER, sectiontype INTEGER, monsterId INTEGER, level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE coefficient (type INTEGER, grade TEXT, star INTEGER, coefficient REAL);
