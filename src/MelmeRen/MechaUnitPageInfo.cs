@@ -1,15 +1,13 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Veltevia;
 using MelvaLio;
-using Veltevia.Tool;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using System.Collections.Generic;
 
-using MechaEnum;
+using static MechaEnum;
 /// <summary>
 /// mecha unit ui
 /// </summary>

@@ -1,11 +1,8 @@
 using UnityEngine;
-using Veltevia.Tool;
 using UnityEngine.UI;
 using MelvaLio;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.MelvaLio.Component;
-using Veltevia.Scene;
 /// <summary>
 /// mecha up grdie material 
 /// </summary>

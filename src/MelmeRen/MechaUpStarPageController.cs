@@ -1,7 +1,5 @@
 using MelvaLio;
 using UnityEngine;
-using Veltevia;
-using Veltevia.Tool;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;

@@ -1,15 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Veltevia;
-using MelvaLio.Game.Gameplay;
-using MelvaLio.Game.VO;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Base.Managers.Pooling;
 using MelvaLio.Base.Utils;
 
-using MelvaLio.UI;
 
 public class EmployeePageControl : BasicPageControl
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelvaLio.Bll;
-using MelvaLio.Manager;
 using MelvaLio.Model;
 using UnityEngine;
 using UnityEngine.UI;

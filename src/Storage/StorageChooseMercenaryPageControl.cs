@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MelvaLio.Bll;
-using MelvaLio.Manager;
 using MelvaLio.Model;
 using UnityEngine;
 using UnityEngine.UI;
@@ -145,7 +144,7 @@ public class StorageChooseMercenaryPageControl : BasicPageControl
 
         if (result.IsSuccess)
         {
-            MusicManager.Instance.PlayAudio("SZ_ywd"); 
+            MusicManager.Instance.PlayAudio("SZ_ywd", false, 0); 
             CommonToolPageManager.Instance.Current_Tips = "上阵成功！！";
             CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage");
 

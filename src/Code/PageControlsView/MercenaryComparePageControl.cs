@@ -1,5 +1,6 @@
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
+using MelvaLio.Model;
 
 using UnityEngine;
 using UnityEngine.UI;

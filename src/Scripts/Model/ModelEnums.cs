@@ -50,6 +50,9 @@ namespace MelvaLio.Model
         Employee_Upgrade = 3,
         Weapon_Upgrade = 4,
         Load_Tool_Upgrade = 5,
+        EmployeeExpCardLow = 9,
+        EmployeeExpCardMdeium = 10,
+        EmployeeExpCardHigh = 11,
         GiftBox = 15,
     }
 
@@ -150,6 +153,7 @@ namespace MelvaLio.Model
         Buffer = 9,
         Experience = 10,
         MechaMat = 11,
+        ChallengeMedalGoodsType = 12,
     }
 
     public enum MechaModeEnum

@@ -4,6 +4,7 @@ namespace Sfs2X.Entities.Data
     public interface ISFSArray
     {
         int Size();
+        int Count { get; }
         ISFSObject GetSFSObject(int index);
 
         void AddLong(long val);

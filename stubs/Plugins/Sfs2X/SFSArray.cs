@@ -18,6 +18,7 @@ namespace Sfs2X.Entities.Data
         }
 
         public int Size() { return dataHolder.Count; }
+        public int Count { get { return dataHolder.Count; } }
         public ISFSObject GetSFSObject(int index) { return Get<ISFSObject>(index); }
 
         public void AddLong(long val) { Add(SFSDataWrapper.LONG, val); }

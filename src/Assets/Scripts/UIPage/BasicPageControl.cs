@@ -13,9 +13,13 @@ public class BasicPageControl : MonoBehaviour
 
     private Action<BasicPageControl> closeBack;
 
+    //页面是否已加载
+    protected bool Loaded;
+
     //页面第一次实例化后调用
     public virtual void OnLoad()
     {
+        Loaded = true;
     }
 
     public virtual void SetPageActive()

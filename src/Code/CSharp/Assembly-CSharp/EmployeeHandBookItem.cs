@@ -1,11 +1,8 @@
 using MelvaLio.Base.Utils;
-using MelvaLio.Net.Base;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Game.Model;
-using MelvaLio.Game.Config;
 
 public class EmployeeHandBookItem : MonoBehaviour {
 

@@ -68,7 +68,7 @@ public class MercenaryAdvanceInfoItem : MonoBehaviour
         //获得离下一个星级需要的佣兵数量
         PlayerEmployeeModel mercenary = MelvaLio.Bll.PlayerEmployeeBll.GetPlayerEmployeeInfo(playerEmployeeid);
         var consump = MelvaLio.Bll.PlayerEmployeeBll.GetEmployeeUpgradeStarLevelCost(mercenary);
-        maxChooseNumber = Mathf.Max(1, consump.EmployeeCount);
+        maxChooseNumber = Mathf.Max(1, consump.EmpCount);
 
         //更新选择的数量
         if (uiMercenaryAdvanceInfoItem.Text_ChooseNumberRate)
@@ -79,11 +79,11 @@ public class MercenaryAdvanceInfoItem : MonoBehaviour
         string maxStarIcon = string.Empty;
         string currentstarIcon = string.Empty;
         int currentStarLevel = mercenary.CurrentLevel;
-        UICommonUtils.GetStarModeByStarLevel(consump.EmployeeStarLevel, out maxStarIcon, out currentstarIcon, out currentStarLevel);
+        UICommonUtils.GetStarModeByStarLevel(consump.EmpStarLevel, out maxStarIcon, out currentstarIcon, out currentStarLevel);
 
         if (uiMercenaryAdvanceInfoItem.Text_Count)
         {
-            uiMercenaryAdvanceInfoItem.Text_Count.text = string.Format("建议添加{0}个", consump.EmployeeCount.ToString());
+            uiMercenaryAdvanceInfoItem.Text_Count.text = string.Format("建议添加{0}个", consump.EmpCount.ToString());
         }
 
         if (uiMercenaryAdvanceInfoItem.Text_StarLevel)
@@ -104,11 +104,11 @@ public class MercenaryAdvanceInfoItem : MonoBehaviour
         if(uiMercenaryAdvanceInfoItem.TextMercenaryUpgradeTip)
         {
             string reqTip = "星";
-            if(consump.EmployeeStarLevel > 5)
+            if(consump.EmpStarLevel > 5)
             {
                 reqTip = "月亮";
             }
-            uiMercenaryAdvanceInfoItem.TextMercenaryUpgradeTip.text =  string.Format("建议添加{0}个{1}{2}{3}",consump.EmployeeCount,currentStarLevel,reqTip,mercenary.EmployeeBaseProp.EmployeeName) ;
+            uiMercenaryAdvanceInfoItem.TextMercenaryUpgradeTip.text =  string.Format("建议添加{0}个{1}{2}{3}",consump.EmpCount,currentStarLevel,reqTip,mercenary.EmployeeBaseProp.EmployeeName) ;
         }
     }
 

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using VelteviaRuntime.PublicStruct;
 using MelvaLio.Base.Utils;
 
     public class MechaUpStarPageInfo : MonoBehaviour

@@ -84,8 +84,8 @@ public class MechaCannonPageInfo : MonoBehaviour
 		MechaPageController.Instance.UIMechaNameColor(mechaPageModel.CannonStageLevel, CannonLevel);
 		Slider_StarRate.maxValue = 10; //星级最大值
 		Slider_StarRate.value = mechaPageModel.CannonStarLevel; //星级
-		Slider_Experience.maxValue = mechaPageModel.CannonMaxEx; //经验值最大值
-		Slider_Experience.value = mechaPageModel.CannonEx; //经验值
+		Slider_Experience.maxValue = (float)mechaPageModel.CannonMaxEx; //经验值最大值
+		Slider_Experience.value = (float)mechaPageModel.CannonEx; //经验值
 		CannonMaxEx.text = Slider_Experience.maxValue.ToString(); //最大经验值文本
 		CannonEx.text = Slider_Experience.value.ToString(); //经验值文本
 		MetalNum.text = nowCannon.FirePower.text = "火力：" + mechaPageModel.CannonFriePower; //火力

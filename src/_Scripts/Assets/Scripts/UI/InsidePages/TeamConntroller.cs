@@ -1,10 +1,7 @@
-using Veltevia.Resource;
 using UnityEngine;
 
 using System.Collections.Generic;
-using Veltevia;
 
-using MicroGame;
 
 
 using UnityEngine.UI;

@@ -83,9 +83,9 @@ public class NewMercenaryUpgradeStarPageControl : MonoBehaviour
         for (int i = 0; i < goodCard.Count; i++) {
             useMercenaryIdList.Clear();
 
-            int needEmployeeNum = upstarCost.EmployeeCount;
+            int needEmployeeNum = upstarCost.EmpCount;
 
-            int maxnum = Mathf.Max(1, upstarCost.EmployeeCount);
+            int maxnum = Mathf.Max(1, upstarCost.EmpCount);
             List<PlayerEmployeeModel> useList =
                 PlayerEmployeeBll.GetUpgradeEmployeeStarLevelUseEmployeeList(employee);
 
@@ -96,7 +96,7 @@ public class NewMercenaryUpgradeStarPageControl : MonoBehaviour
             int chooseNum = useList.Count;
 
             Parameters Params = new Parameters();
-            Params.PutClass<PlayerEmployeeModel>("Employee", employee);
+            Params.PutClass("Employee", employee);
 
             Text_MercenaryNum.text = string.Format("{0}/{1}", chooseNum, maxnum);
             IsEnoughEmployee = chooseNum >= maxnum;

@@ -6,7 +6,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using MelvaLio.Bll;
-using MelvaLio.Game.ConsumeSupplier;
 using UnityEngine.UI;
 
 public class MercenaryPartUpgradePageControl : BasicPageControl
