@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using MelvaLio.Model;
 using Sfs2X.Entities;
 using Sfs2X.Entities.Data;

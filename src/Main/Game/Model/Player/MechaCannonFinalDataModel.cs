@@ -1,0 +1,21 @@
+namespace MelvaLio.Model
+{
+    /// <summary>
+    /// 主炮当前等级的最终属性
+    /// </summary>
+    public class MechaCannonFinalDataModel
+    {
+        public MechaCannonFinalDataModel(MechaCannonUpGradeModel upGrade)
+        {
+            ATK = upGrade.DMG;
+            reload = upGrade.reload;
+            Area = upGrade.area;
+            clip = upGrade.burst;
+        }
+
+        public double ATK { get; private set; }
+        public double reload { get; private set; }
+        public double Area { get; private set; }
+        public double clip { get; private set; }
+    }
+}
