@@ -1,5 +1,3 @@
-using MelvaLio.Base.Utils;
-using MelvaLio.Bll;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model
@@ -7,7 +5,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家的机甲主炮
     /// </summary>
-    public class PlayerMechaCannonModel
+    public partial class PlayerMechaCannonModel
     {
         public PlayerMechaCannonModel()
         {
@@ -19,34 +17,10 @@ namespace MelvaLio.Model
             cannonLevel = sfsObj.GetInt("cannonLevel");
             cannonExp = sfsObj.GetInt("cannonExp");
             FirePower = sfsObj.GetDouble("firePower");
-            UpdateMechaCannonUpGradeInfo();
-        }
-
-        /// <summary>
-        /// 新开启机甲系统时的一级主炮
-        /// </summary>
-        public PlayerMechaCannonModel(int playerId)
-        {
-            cannonLevel = 1;
-            UpdateMechaCannonUpGradeInfo();
         }
 
         public int cannonLevel;
         public int cannonExp;
         public double FirePower;
-
-        public MechaCannonFinalDataModel CannonFinalData { get; private set; }
-
-        /// <summary>
-        /// 按当前等级重新取主炮属性
-        /// </summary>
-        public void UpdateMechaCannonUpGradeInfo()
-        {
-            MechaCannonUpGradeModel upGrade = Singleton<MechaSystemManager>.Instance.GetMechaCannonUpGradeModel(cannonLevel);
-            if (upGrade != null)
-            {
-                CannonFinalData = new MechaCannonFinalDataModel(upGrade);
-            }
-        }
     }
 }
