@@ -13,4 +13,13 @@ public class InGameDataSingleton : MonoSingleton<InGameDataSingleton>
     {
         GameStatisticsManager.InitializeData();
     }
+
+    // A logout drops the battle's data: the next login starts from fresh settings and statistics.
+    public void Logout()
+    {
+        IsGamePause = false;
+        GameDataMan = new InGameSettingDataManager();
+        GameStatisticsManager = new InGameStatisticsManager();
+        GameStatisticsManager.InitializeData();
+    }
 }

@@ -6,6 +6,14 @@ using MelvaLio.Model;
 
 public class InGameSettingDataManager
 {
+    // The one the battle uses, kept by InGameDataSingleton.
+    public static InGameSettingDataManager Instance
+    {
+        get { return InGameDataSingleton.Instance.GameDataMan; }
+    }
+
+    public InGameSettingData SettingData = new InGameSettingData();
+
     public MainGameMode CurrentGameMode;
     public MainGameDifficulty CurrentDifficulty;
     public int CurrentPVPMode;
@@ -65,5 +73,10 @@ public class InGameSettingDataManager
         GameSettingModel setting = settings.Find(s => s.Id == (int)CurrentGameMode);
         ThisGameSettingData = setting ?? (settings.Count > 0 ? settings[0] : new GameSettingModel());
         return level;
+    }
+
+    public void SaveData()
+    {
+        SettingData.SaveData();
     }
 }
