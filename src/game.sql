@@ -23,6 +23,10 @@ CREATE TABLE gameproptype (propKey TEXT, propName TEXT, targetObject INTEGER, ca
 CREATE TABLE GameRuleConfig (GameModel INTEGER, Rule TEXT, Reward TEXT);
 CREATE TABLE GameSettingConfig (Id INTEGER, MechaMode INTEGER, CameraLimitX REAL, CameraLimitY REAL, IsUseVisual TEXT);
 CREATE TABLE gradeconfig (grade TEXT, orderIndex INTEGER);
+CREATE TABLE gveboxrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, box_type TEXT, box_reward TEXT);
+CREATE TABLE gveconfig (bid INTEGER, type INTEGER, name TEXT, playernum INTEGER, description TEXT, openlevel INTEGER, battery INTEGER, forces INTEGER, fire INTEGER, sidlist TEXT, rewardlist TEXT, awardexp INTEGER, replaymoneynum INTEGER);
+CREATE TABLE gvecostrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, gold_num INTEGER);
+CREATE TABLE gvesmallsectionconfig (sId INTEGER, bId INTEGER, name TEXT, descripction TEXT, type TEXT, award_item TEXT, timeout INTEGER);
 CREATE TABLE leadupgradereward (level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE LevelResourcesConfig (Id INTEGER, Tips TEXT, AIList TEXT, Scene TEXT, LightMapping TEXT, LightProbs TEXT, Skybox TEXT, Weather TEXT);
 CREATE TABLE localization (id INTEGER, language TEXT, content TEXT);

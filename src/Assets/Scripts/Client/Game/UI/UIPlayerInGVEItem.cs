@@ -34,7 +34,7 @@ public class UIPlayerInGVEItem : MonoBehaviour
 
         if (Image_Local)
         {
-            if (stance == MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.Stance)
+            if (stance == MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance)
             {
                 Image_Local.gameObject.SetActive(true);
             }
@@ -106,7 +106,7 @@ public class UIPlayerInGVEItem : MonoBehaviour
             {
                 if (Text_ReviveCoinNumber)
                 {
-                    int _cost = MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.
+                    int _cost = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.
                         RevivePlayerCost(StanceId);
                     Text_ReviveCoinNumber.text = string.Format("X{0}", _cost);
                 }
@@ -202,7 +202,7 @@ public class UIPlayerInGVEItem : MonoBehaviour
     {
         if (currentPlayerData.Health <= 0)
         {
-            bool success = MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.RevivePlayer(StanceId);
+            bool success = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.RevivePlayer(StanceId);
 
             if (!success)
             {

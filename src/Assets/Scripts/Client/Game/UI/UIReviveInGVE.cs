@@ -4,7 +4,6 @@ using MelvaLio.InGame.Data;
 using MelvaLio.Bll;
 using Sfs2X.Entities.Data;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Bll;
 using UnityEngine.UI;
 
 public class UIReviveInGVE : MonoBehaviour 
@@ -69,8 +68,8 @@ public class UIReviveInGVE : MonoBehaviour
         {
             if (Text_ReviveCoinNeed)
             {
-                int _cost = MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.
-                    RevivePlayerCost(MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.Stance);
+                int _cost = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.
+                    RevivePlayerCost(MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance);
                 Text_ReviveCoinNeed.text = string.Format("X{0}", _cost);
             }
 
@@ -180,8 +179,8 @@ public class UIReviveInGVE : MonoBehaviour
 
     public void OnClick_RevivePlayer()
     {
-        Debug.LogError(string.Format("复活玩家{0}", MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.Stance));
-        bool success = MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.RevivePlayer(MelvaLio.Base.Utils.Singleton<MelvaLio.Base.Bll.GVEManagerBll>.Instance.Stance);
+        Debug.LogError(string.Format("复活玩家{0}", MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance));
+        bool success = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.RevivePlayer(MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance);
 
         if (!success)
         {
