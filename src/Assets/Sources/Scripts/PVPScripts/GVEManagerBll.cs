@@ -8,6 +8,8 @@ using MelvaLio.Commom;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.Dal;
+using MelvaLio.Model.MF;
+using MelvaLio.Bll.MF;
 
 public class GVEManagerBll : Singleton<GVEManagerBll>
 {

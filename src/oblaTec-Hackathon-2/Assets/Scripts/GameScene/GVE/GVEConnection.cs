@@ -8,7 +8,6 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using MelvaLio.Base.Timer;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Project.Scripts.UI.Error;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 

@@ -1,5 +1,6 @@
 using MelvaLio.Bll;
 using MelvaLio.Model;
+using MelvaLio.Game.Model;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
