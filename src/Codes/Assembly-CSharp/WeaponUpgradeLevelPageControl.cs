@@ -11,7 +11,6 @@ using MelvaLio.Model.MF;
 using MelvaLio.Bll;
 using MelvaLio.Bll.MF;
 using MelvaLio.Scripts.NetScript;
-using XYPool;
 
 public class WeaponUpgradeLevelPageControl : BasicPageControl
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Veltevia;
 
-using MicroGame;
 
 
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using SlgGame.Action;
 
 public class MercenaryNewUpgradePageControl : BasicPageControl
 {

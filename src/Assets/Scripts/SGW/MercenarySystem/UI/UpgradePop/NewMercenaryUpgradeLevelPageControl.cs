@@ -1,4 +1,3 @@
-using SlgGame.Action;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -8,7 +8,6 @@ using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Config;
-using Liberty;
 
 public class RankPageControl : BasicPageControl
 {
