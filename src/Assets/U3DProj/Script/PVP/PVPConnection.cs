@@ -9,7 +9,6 @@ using Sfs2X.Requests;
 using MelvaLio.Base.Timer;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game.PVP;
-using MelvaLio.Game.Project.Scripts.UI.Error;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 

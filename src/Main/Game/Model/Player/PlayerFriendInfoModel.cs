@@ -14,9 +14,18 @@ namespace MelvaLio.Model
             FriendFightPower = sfsObj.GetDouble("fightPower");
             FriendFirePower = sfsObj.GetDouble("firePower");
             FriendEmployeeDic = new Dictionary<long, PlayerEmployeeModel>();
+            FriendWeaponList = new List<PlayerWeaponModel>();
             if (sfsObj.ContainsKey("primaryWeapon"))
             {
                 FriendPrimaryWeapon = new PlayerWeaponModel(sfsObj.GetSFSObject("primaryWeapon"));
+            }
+            if (sfsObj.ContainsKey("weapons"))
+            {
+                ISFSArray weapons = sfsObj.GetSFSArray("weapons");
+                for (int i = 0; i < weapons.Size(); i++)
+                {
+                    FriendWeaponList.Add(new PlayerWeaponModel(weapons.GetSFSObject(i)));
+                }
             }
             if (sfsObj.ContainsKey("employees"))
             {
@@ -38,5 +47,7 @@ namespace MelvaLio.Model
         public PlayerWeaponModel FriendPrimaryWeapon { get; private set; }
 
         public Dictionary<long, PlayerEmployeeModel> FriendEmployeeDic { get; private set; }
+
+        public List<PlayerWeaponModel> FriendWeaponList { get; private set; }
     }
 }

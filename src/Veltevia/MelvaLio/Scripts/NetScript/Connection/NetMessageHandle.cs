@@ -4,7 +4,6 @@ using Sfs2X.Core;
 using Sfs2X.Entities.Data;
 using System;
 using MelvaLio.Model;
-using MelvaLio.Model.Battle;
 using MelvaLio.Commom;
 using MelvaLio.Scripts.NetScript;
 using System.Collections.Generic;
@@ -251,7 +250,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
 
             parameter.PutInt("loginType", (int)LoginType.LOGIN_TYPE_GUEST);
             parameter.PutUtfString("guid", DeviceIdentifierManage.Instance.GetIdentifier());
-            parameter.PutUtfString("machineCode", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.MachineCode);
+            parameter.PutUtfString("machineCode", NorlaroSDKManager.Instance().LoginInfo.MachineCode);
             Connection.Send(new VelteviaNetRequest("playerLogin", parameter));
         }
 
@@ -266,7 +265,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
             parameter.PutInt("loginType", (int)LoginType.LOGIN_TYPE_ACCOUNT_NAME);
             parameter.PutUtfString("loginName", userId);
             parameter.PutUtfString("password", password);
-            parameter.PutUtfString("machineCode", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.MachineCode);
+            parameter.PutUtfString("machineCode", NorlaroSDKManager.Instance().LoginInfo.MachineCode);
             Connection.Send(new VelteviaNetRequest("playerLogin", parameter));
         }
         /// <summary>
@@ -282,8 +281,8 @@ namespace MelvaLio.Scripts.NetScript.Connection
             parameter.PutUtfString("aid", accountId);
             parameter.PutUtfString("id", sessionId);
             parameter.PutUtfString("way", platformType);
-            parameter.PutUtfString("machineCode", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.MachineCode);
-            parameter.PutUtfString("test", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.Test);
+            parameter.PutUtfString("machineCode", NorlaroSDKManager.Instance().LoginInfo.MachineCode);
+            parameter.PutUtfString("test", NorlaroSDKManager.Instance().LoginInfo.Test);
             Connection.Send(new VelteviaNetRequest("playerLogin", parameter));
         }
         private void HandlePlayerLogin(ISFSObject response)
@@ -307,7 +306,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
             parameter.PutInt("loginType", (int)LoginType.LOGIN_TYPE_ACCOUNT_REGISTER);
             parameter.PutUtfString("loginName", userId);
             parameter.PutUtfString("password", password);
-            parameter.PutUtfString("machineCode", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.MachineCode);
+            parameter.PutUtfString("machineCode", NorlaroSDKManager.Instance().LoginInfo.MachineCode);
             Connection.Send(new VelteviaNetRequest("playerLogin", parameter));
         }
 
@@ -357,8 +356,8 @@ namespace MelvaLio.Scripts.NetScript.Connection
         {
             ISFSObject parameter = new SFSObject();
             parameter.PutUtfString("guid", DeviceIdentifierManage.Instance.GetIdentifier());
-            parameter.PutUtfString("pushsendId", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.Cid);
-            parameter.PutUtfString("machineCode", Scripts.SDK.NorlaroSDKManager.Instance().LoginInfo.MachineCode);
+            parameter.PutUtfString("pushsendId", NorlaroSDKManager.Instance().LoginInfo.Cid);
+            parameter.PutUtfString("machineCode", NorlaroSDKManager.Instance().LoginInfo.MachineCode);
             AddCommonParaToRequest(parameter);
             Connection.Send(new VelteviaNetRequest("getPlayerData", parameter));
         }
