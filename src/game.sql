@@ -16,7 +16,7 @@ CREATE TABLE employexpval (level INTEGER, grade TEXT, expVal INTEGER, reourceId 
 CREATE TABLE employfightcellunlock (fightCell INTEGER, needUserLevel INTEGER, needVIPLevel INTEGER);
 CREATE TABLE employlevelmapstar (level INTEGER, starLevel INTEGER, qualityId INTEGER, empStarLevel INTEGER, empCount INTEGER, needResourceId INTEGER, needResourceNum INTEGER);
 CREATE TABLE employprop (id INTEGER, name TEXT, descript TEXT, weaponType INTEGER, grade TEXT, skillIds TEXT, defaultWeapon INTEGER, initStarLevel INTEGER, starLevelLimit INTEGER, initLevel INTEGER, levelLimit INTEGER, canBuy INTEGER, buyInitStarLevl INTEGER, buyInitLevel INTEGER, isNewPlayerDefault INTEGER, image TEXT);
--- empoyeeskill: read with select *, columns not known from the code
+CREATE TABLE empoyeeskill (id INTEGER, name TEXT, descript TEXT, color INTEGER, scope REAL, scope_radii REAL, "release" INTEGER, "trigger" INTEGER, cd INTEGER, time INTEGER, restore REAL, attack REAL, damage REAL, star INTEGER, gold INTEGER, material INTEGER);
 CREATE TABLE empoyeeskillprop (skillId INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE fightcalcbase (propKey TEXT, propVal REAL);
 CREATE TABLE gameproptype (propKey TEXT, propName TEXT, targetObject INTEGER, calcBaseVal REAL);
@@ -27,16 +27,16 @@ CREATE TABLE leadupgradereward (level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE LevelResourcesConfig (Id INTEGER, Tips TEXT, AIList TEXT, Scene TEXT, LightMapping TEXT, LightProbs TEXT, Skybox TEXT, Weather TEXT);
 CREATE TABLE localization (id INTEGER, language TEXT, content TEXT);
 CREATE TABLE materialsprice (materialsType INTEGER, materialsId INTEGER, resourceId INTEGER, priceType INTEGER, price INTEGER, discount REAL);
--- mechabasedataconfig: read with select *, columns not known from the code
--- mechacannonbasedataconfig: read with select *, columns not known from the code
--- mechacannonupgradeconfig: read with select *, columns not known from the code
--- mechalevelupgradeconfig: read with select *, columns not known from the code
--- mechamaterialconfig: read with select *, columns not known from the code
--- mechaskillbasedataconfig: read with select *, columns not known from the code
--- mechaskillleveldataconfig: read with select *, columns not known from the code
--- mechastareffectconfig: read with select *, columns not known from the code
--- mechastarupgradeconfig: read with select *, columns not known from the code
--- mechaunitupgradeconfig: read with select *, columns not known from the code
+CREATE TABLE mechabasedataconfig (mechaId INTEGER, mechaName TEXT, maxEnergy INTEGER, secRecover REAL, killRecover REAL, secDMG REAL, hpDMG REAL, DMG REAL, CRT REAL, fireRate REAL, pierce REAL, Clip REAL, Acc REAL, pHP REAL, pDEF REAL, pCRT REAL, pReload REAL, pItemCD REAL, pMove REAL, pDR REAL, pSkill REAL);
+CREATE TABLE mechacannonbasedataconfig (cannonId INTEGER, cannonName TEXT, cannonIcon TEXT);
+CREATE TABLE mechacannonupgradeconfig (Lv INTEGER, costRe TEXT, costMat TEXT, starLevel INTEGER, type INTEGER, Exp INTEGER, DMG REAL, reload REAL, area REAL, burst REAL);
+CREATE TABLE mechalevelupgradeconfig (Lv INTEGER, costRe TEXT, costItem TEXT, DMG REAL, clip REAL, pHP REAL, pDEF REAL);
+CREATE TABLE mechamaterialconfig (mechaMatId INTEGER, name TEXT, colorLevel INTEGER, iconName TEXT, description TEXT);
+CREATE TABLE mechaskillbasedataconfig (skillId INTEGER, skillType INTEGER, deepType INTEGER, skillIcon TEXT, skillName TEXT, description TEXT);
+CREATE TABLE mechaskillleveldataconfig (skillId INTEGER, skillType INTEGER, deepType INTEGER, sourceLevel INTEGER, skillLevel INTEGER, skillArea REAL, lifeTime REAL, coldTime REAL, skillEffect REAL, skillChance REAL, otherProp TEXT);
+CREATE TABLE mechastareffectconfig (starLevel INTEGER, color INTEGER, levelLimit INTEGER, skillLimit INTEGER, unLockMechaId INTEGER);
+CREATE TABLE mechastarupgradeconfig (star INTEGER, costItem TEXT);
+CREATE TABLE mechaunitupgradeconfig (unitType INTEGER, Lv INTEGER, EXP INTEGER);
 CREATE TABLE mfweaponbaseinfo (id INTEGER, weaponCode TEXT, name TEXT, weaponType INTEGER, initLevel INTEGER, levelLimit INTEGER, initColorLevel INTEGER, colorLevelLimit INTEGER, starLevel INTEGER, descript TEXT, image TEXT);
 CREATE TABLE mfweaponcolorlevelprop (colorLevel INTEGER, starLevel INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE mfweaponcomponent (id INTEGER, name TEXT, type INTEGER, weaponType INTEGER, colorLevel INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
@@ -48,7 +48,7 @@ CREATE TABLE mfweaponfragment (id INTEGER, name TEXT, weaponId INTEGER, number I
 CREATE TABLE mfweaponlevelprop (level INTEGER, starLevel INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE mfweaponpropinitval (weaponId INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE mfweaponupgradeconfig (level INTEGER, starLevel INTEGER, needExpVal INTEGER, needResourceId INTEGER, needResourceVal INTEGER);
--- MissionInfo: read with select *, columns not known from the code
+CREATE TABLE MissionInfo (id INTEGER, next_mission INTEGER, name TEXT, request TEXT, deeptype INTEGER, finish TEXT, type INTEGER, ptype INTEGER, iconname TEXT, uipage TEXT, reward TEXT);
 CREATE TABLE newmfweaponcolorlevelprop (weaponid INTEGER, colorlv INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE nicknamesensitive (word TEXT);
 CREATE TABLE playernicknamelib (id INTEGER, firstName TEXT, lastName TEXT);
@@ -57,8 +57,8 @@ CREATE TABLE protagonistexpval (level INTEGER, expVal INTEGER);
 CREATE TABLE protagonistprop (id INTEGER, name TEXT, descript TEXT, initLevel INTEGER, levelLimit INTEGER, initMilitaryRank INTEGER, initGrade INTEGER, initBattery INTEGER, grade TEXT, image TEXT);
 CREATE TABLE pvesectionmonsterprop (sectionId INTEGER, chapter INTEGER, section INTEGER, isSpecial TEXT, hardType INTEGER, monsterId INTEGER, level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE pvesectiontaskconfig (chapter INTEGER, section INTEGER, isSpecial TEXT, taskId INTEGER, description TEXT, damageWay INTEGER, targetEnemyId INTEGER, targetAiId INTEGER, usePropId INTEGER, useWeaponId INTEGER, number INTEGER);
--- RandomGiftBoxConfig: read with select *, columns not known from the code
--- RecruitSpecialPracticeConfig: read with select *, columns not known from the code
+CREATE TABLE RandomGiftBoxConfig (id INTEGER, type INTEGER, cId INTEGER, tip TEXT, cost TEXT);
+CREATE TABLE RecruitSpecialPracticeConfig (day INTEGER, reward TEXT, task TEXT, about TEXT);
 CREATE TABLE resourcetype (resourceId INTEGER, resourceName TEXT, descript TEXT, quality INTEGER, iconname TEXT, resourceCode TEXT);
 CREATE TABLE sectionbuffer (id INTEGER, name TEXT, buyLimit INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
 CREATE TABLE sectionbufferprop (id INTEGER, propId INTEGER, propDesc TEXT, target INTEGER, propKey TEXT, percent REAL);
@@ -66,7 +66,7 @@ CREATE TABLE systemconfig (strKey TEXT, value TEXT);
 CREATE TABLE systempresentbatteryconfig (id INTEGER, descript TEXT, startHour INTEGER, endHour INTEGER, batteryVal INTEGER);
 CREATE TABLE topweaponprop (weaponId INTEGER, propkey TEXT, propVal REAL);
 -- VIPGiftBag: read with select *, columns not known from the code
--- VIPInfo: read with select *, columns not known from the code
+CREATE TABLE VIPInfo (VIPid INTEGER, description TEXT, textType INTEGER);
 CREATE TABLE weaponbaseinfo (id INTEGER, weaponCode TEXT, name TEXT, weaoneType INTEGER, initLevel INTEGER, levelLimit INTEGER, initStarLevel INTEGER, starLevelLimit INTEGER, grade TEXT, descript TEXT, image TEXT);
 CREATE TABLE weaponcomponent (id INTEGER, name TEXT, type INTEGER, weaponType INTEGER, qualityId INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
 CREATE TABLE weaponcomponentlevelprop (level INTEGER, grade TEXT, componentType INTEGER, propKey TEXT, propVal REAL);

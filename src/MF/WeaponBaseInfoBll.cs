@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using MelvaLio.Model;
-using MelvaLio.Dal;
 using MelvaLio.Model.MF;
 using MelvaLio.Dal.MF;
 using MelvaLio.Commom;

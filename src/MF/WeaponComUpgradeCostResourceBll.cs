@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
-using MelvaLio.Dal;
 using MelvaLio.Dal.MF;
 
 namespace MelvaLio.Bll.MF

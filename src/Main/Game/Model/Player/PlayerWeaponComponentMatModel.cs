@@ -1,4 +1,5 @@
 using MelvaLio.Bll.MF;
+using MelvaLio.Model.MF;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-namespace MelvaLio.Model
+namespace MelvaLio.Model.MF
 {
     public class WeaponComponentMatModel
     {
