@@ -3,9 +3,6 @@ using UnityEngine.UI;
 using MelvaLio.Commom;
 using MelvaLio.Bll;
 using MelvaLio.Scripts.Init;
-using MelvaLio.Commom.Text;
-using MelvaLio.Commom.Timer.Event;
-using MelvaLio.Commom.Timer;
 using MelvaLio.Model;
 
 public class InitPageControl : BasicPageControl {

@@ -2,11 +2,8 @@ using UnityEngine;
 using System;
 using MelvaLio.Scripts.Init;
 using MelvaLio.Commom;
-using MelvaLio.Commom.Text;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Commom.Timer.Event;
-using MelvaLio.Commom.Timer;
 using UnityEngine.UI;
 
 public class LoadingGameManager : MonoBehaviour {

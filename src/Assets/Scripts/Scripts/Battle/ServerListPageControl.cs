@@ -4,7 +4,6 @@ using System.Linq;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Model;
-using MelvaLio.Net;
 using UnityEngine;
 using UnityEngine.UI;
 
