@@ -1,4 +1,5 @@
-// Stand-in of UnityEngine.WWW: really reads http(s):// addresses (in the background) and file:// paths.
+// Stand-in of UnityEngine.WWW: really reads http(s):// addresses (in the background) and file:// paths; the setting
+// UNITY_WWW_HOST ("host:port") sends every http(s) address to that host instead, so a run can serve the game's addresses locally.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -18,7 +19,9 @@ namespace UnityEngine
             this.url = url;
             if (url.StartsWith("http://") || url.StartsWith("https://"))
             {
-                m_Task = s_Client.GetByteArrayAsync(url);
+                string host = Environment.GetEnvironmentVariable("UNITY_WWW_HOST");
+                string address = string.IsNullOrEmpty(host) ? url : "http://" + host + new Uri(url).PathAndQuery;
+                m_Task = s_Client.GetByteArrayAsync(address);
             }
             else
             {
