@@ -34,6 +34,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DownloadPageShowsTheStartsProgressOnlyWhileOpen()
+        {
+            EngineRun.NewScene();
+            GameObject control = new GameObject("Download_Control");
+            DownloadPageControl download = control.AddComponent<DownloadPageControl>();
+            download.sliderDownloadProgress = new GameObject("Slider").AddComponent<Slider>();
+            download.textDownloadProgress = new GameObject("Text").AddComponent<Text>();
+            Engine.RunFrame();
+            Assert.Equal("0%", download.textDownloadProgress.text);
+
+            MelvaLio.Scripts.Init.DownLoadManager.SetProgress(0.75f);
+            Assert.Equal("75%", download.textDownloadProgress.text);
+            Assert.Equal(0.75f, download.sliderDownloadProgress.value);
+
+            control.SetActive(false);
+            MelvaLio.Scripts.Init.DownLoadManager.SetProgress(1f);
+            Assert.Equal("75%", download.textDownloadProgress.text);
+        }
+
+        [Fact]
         public void ResourcePageDownloadsALevelsBundlesFromTheDistributorAndCloses()
         {
             EngineRun.NewScene();
