@@ -132,7 +132,7 @@ public static class Program
         foreach (string small in smallPages)
         {
             GameObject control = Page(Child(login, "LoginIn_Page"), small, small + "Control");
-            Set(login, "LoginInPageControl", "SmallPage_" + small, control.GetComponent(Game.GetType(small + "Control") ?? typeof(Transform)));
+            Set(login, "LoginInPageControl", "SmallPage_" + small, Get(control, small + "Control"));
         }
 
         GameObject init = Page(canvas, "Init", "InitPageControl");
@@ -140,13 +140,13 @@ public static class Program
         GameObject notice = Page(canvas, "Notice", "NoticePageControl");
         Set(notice, "NoticePageControl", "TextTitle", Child(notice, "Notice_Page/Title").AddComponent<Text>());
         Set(notice, "NoticePageControl", "TextNoticeDescription", Child(notice, "Notice_Page/Description").AddComponent<Text>());
-        Set(init, "InitPageControl", "serverListControl", serverList.GetComponent(Game.GetType("ServerListPageControl") ?? typeof(Transform)));
+        Set(init, "InitPageControl", "serverListControl", Get(serverList, "ServerListPageControl"));
         Set(init, "InitPageControl", "ServerListPage", Child(serverList, "ServerList_Page"));
         Set(init, "InitPageControl", "TextCurrentServerName", Child(init, "Init_Page/ServerName").AddComponent<Text>());
         Set(init, "InitPageControl", "LoginInObj", Child(init, "Init_Page/LoginIn"));
         Set(init, "InitPageControl", "LoadingTipsObj", Child(init, "Init_Page/LoadingTips"));
         Set(init, "InitPageControl", "NoticePagObj", Child(notice, "Notice_Page"));
-        Set(init, "InitPageControl", "NoticePagCon", notice.GetComponent(Game.GetType("NoticePageControl") ?? typeof(Transform)));
+        Set(init, "InitPageControl", "NoticePagCon", Get(notice, "NoticePageControl"));
 
         GameObject loading = new GameObject("LoadingManager(Clone)");
         Add(loading, "GameUpdateManager");
@@ -191,6 +191,12 @@ public static class Program
             return;
         }
         obj.AddComponent(type);
+    }
+
+    static Component Get(GameObject obj, string component)
+    {
+        Type type = Game.GetType(component);
+        return type == null ? null : obj.GetComponent(type);
     }
 
     static void Set(GameObject obj, string component, string field, object value)
