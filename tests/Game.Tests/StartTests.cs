@@ -54,6 +54,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void StartNoticesShowTheServersNoticesAndTheLobbyKeepsThemForLater()
+        {
+            EngineRun.NewScene();
+            MelvaLio.Bll.DataControlCenter.Instance.ServerList.ServerNoticeList = new List<MelvaLio.Model.NoticeModel>
+            {
+                new MelvaLio.Model.NoticeModel { Title = "Update", Content = "New maps. " },
+                new MelvaLio.Model.NoticeModel { Title = "Event", Content = "Double gold." }
+            };
+            NoticePage_OnlyOne.Instance().OnlyOne = false;
+            NoticePageControl notice = NoticePage();
+
+            notice.SetPageActive();
+            Assert.True(notice.PageObj.activeSelf);
+            Assert.Equal("Event", notice.TextTitle.text);
+            Assert.Equal("New maps. Double gold.", notice.TextNoticeDescription.text);
+            Assert.False(NoticePage_OnlyOne.Instance().OnlyOne);
+
+            // the lobby's notice page (another scene) keeps the notices once it has shown them
+            NoticePageControl lobby = NoticePage();
+            lobby.isInMainUI = true;
+            lobby.SetPageActive();
+            Assert.True(lobby.PageObj.activeSelf);
+            Assert.True(NoticePage_OnlyOne.Instance().OnlyOne);
+            Assert.Equal(2, NoticePage_OnlyOne.Instance().strNoticeList.Count);
+        }
+
+        static NoticePageControl NoticePage()
+        {
+            NoticePageControl notice = new GameObject("Notice_Control").AddComponent<NoticePageControl>();
+            notice.PageObj = new GameObject("Notice_Page");
+            notice.PageObj.SetActive(false);
+            notice.TextTitle = new GameObject("Title").AddComponent<Text>();
+            notice.TextNoticeDescription = new GameObject("Description").AddComponent<Text>();
+            return notice;
+        }
+
+        [Fact]
         public void ResourcePageDownloadsALevelsBundlesFromTheDistributorAndCloses()
         {
             EngineRun.NewScene();
