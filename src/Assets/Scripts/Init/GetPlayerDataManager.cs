@@ -33,7 +33,7 @@ namespace MelvaLio.Scripts.Init
                 SetStatus(GetPlayerDataStatusEnum.NetworkFailt);
                 return;
             }
-            if (VelteviaClient.Instance.wasAuthenticated)
+            if (VelteviaClient.Instance.GetCurrentClientState == ClientStateEnum.Authorized)
             {
                 RequestPlayerData();
                 return;
