@@ -36,19 +36,17 @@ namespace MelvaLio.Scripts.Init
         public static InitStatusEnum currentStatus;
         public static LoginErrorTypeEnum LoginErrorType;
 
-        private static CheckClientVersionManager instance;
         private InitStatusEnum handledStatus;
         private bool gettingServerList;
         private float waitTimer;
 
         void Awake()
         {
-            instance = this;
             DataControlCenter.OnNetworkSelectedActino = OnNetworkSelected;
             DataControlCenter.OnLoginAction = OnLogin;
             DataControlCenter.OnOthrePlatformUserLoginAction = OnOthrePlatformUserLogin;
             DataControlCenter.OnLoginErrorAction = OnLoginError;
-            NetMessageHandle.OnResponseErrorAction = OnResponseError;
+            NetMessageHandle.OnResponseErrorAction += OnResponseError;
         }
 
         void Start()
@@ -58,10 +56,7 @@ namespace MelvaLio.Scripts.Init
 
         void OnDestroy()
         {
-            if (instance == this)
-            {
-                instance = null;
-            }
+            NetMessageHandle.OnResponseErrorAction -= OnResponseError;
         }
 
         public static void ReConnect()
