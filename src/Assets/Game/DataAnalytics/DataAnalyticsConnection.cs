@@ -7,6 +7,7 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using MelvaLio.Game.DataAnalytics;
+using MelvaLio.Base.Utils;
 
 public class DataAnalyticsConnection : MelvaLio.Commom.MonoSingleton<DataAnalyticsConnection>
 {
