@@ -24,6 +24,7 @@ CREATE TABLE gameproptype (propKey TEXT, propName TEXT, targetObject INTEGER, ca
 CREATE TABLE GameRuleConfig (GameModel INTEGER, Rule TEXT, Reward TEXT);
 CREATE TABLE GameSettingConfig (Id INTEGER, MechaMode INTEGER, CameraLimitX REAL, CameraLimitY REAL, IsUseVisual TEXT);
 CREATE TABLE gradeconfig (grade TEXT, orderIndex INTEGER);
+CREATE TABLE guidetrigger (id INTEGER, dataKey TEXT, value INTEGER);
 CREATE TABLE gveboxrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, box_type TEXT, box_reward TEXT);
 CREATE TABLE gveconfig (bid INTEGER, type INTEGER, name TEXT, playernum INTEGER, description TEXT, openlevel INTEGER, battery INTEGER, forces INTEGER, fire INTEGER, sidlist TEXT, rewardlist TEXT, awardexp INTEGER, replaymoneynum INTEGER);
 CREATE TABLE gvecostrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, gold_num INTEGER);
@@ -54,6 +55,7 @@ CREATE TABLE mfweaponlevelprop (level INTEGER, starLevel INTEGER, propkey TEXT, 
 CREATE TABLE mfweaponpropinitval (weaponId INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE mfweaponupgradeconfig (level INTEGER, starLevel INTEGER, needExpVal INTEGER, needResourceId INTEGER, needResourceVal INTEGER);
 -- MissionInfo: read with select *, columns not known from the code
+CREATE TABLE newguideconfig (id INTEGER, stepId INTEGER, nextStep INTEGER, isForce INTEGER, isKeyStep INTEGER, isReconnect INTEGER, isReconnectPass INTEGER, isRotation INTEGER, isShowPeople INTEGER, guideText TEXT, mark TEXT);
 CREATE TABLE newmfweaponcolorlevelprop (weaponid INTEGER, colorlv INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE nicknamesensitive (word TEXT);
 CREATE TABLE playernicknamelib (id INTEGER, firstName TEXT, lastName TEXT);

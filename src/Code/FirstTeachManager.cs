@@ -2,7 +2,6 @@ using UnityEngine;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.InGame.Data;
-using MelvaLio.Game.Logic.Session.Unity.Audio;
 using MelvaLio.Commom;
 using MelvaLio.Game.DataAnalytics;
 

@@ -1,11 +1,8 @@
 using UnityEngine;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Logic.Session;
-using MelvaLio.Game.Logic.Session.Unity.Audio;
-using MelvaLio.Game.Logic.Session.Unity.EffectLib;
+using MelvaLio.Commom;
 using MelvaLio.InGame.Data;
 using MelvaLio.Game.DataAnalytics;
-using MelvaLio.UITools.Component;
 
 public class Init : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
-using MelvaLio.Game.Communication;
-using MelvaLio.Game.RuntimeData.ShareData;
 using System;
 using System.Collections;
 using System.Collections.Generic;

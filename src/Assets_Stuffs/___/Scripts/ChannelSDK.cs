@@ -5,7 +5,6 @@ using MelvaLio.Commom;
 using MelvaLio.Scripts;
 using MelvaLio.Base.Utils;
 using MelvaLio.Scripts.NetScript.Connection;
-using MelvaLio.View;
 using System;
 
 

@@ -3,8 +3,6 @@ using MelvaLio.Bll;
 using System.Collections.Generic;
 using MelvaLio.Scripts.NetScript.Connection;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Views;
-using BrimeLix.Core.Configuration;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -3,13 +3,7 @@ using MelvaLio.Base.Utils;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.Base.Global;
-using MelvaLio.Base.Common.Config;
-using MelvaLio.Base.Menu.Interface;
-using MelvaLio.Base.GameInterface;
-using MelvaLio.Base.Global.GameDataManager;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.UI.Manager;
 using MelvaLio.Commom;
 using MelvaLio.Bll;
 

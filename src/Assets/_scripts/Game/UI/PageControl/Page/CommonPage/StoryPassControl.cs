@@ -1,15 +1,11 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio;
-using Veltevia;
 using MelvaLio.Base;
 using MelvaLio.Model;
-using MelvaLio.Vo;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
-using MelvaLio.Dao;
 using System;
-using MelvaLio.Config;
 
 public class StoryPassControl : BasicPageControl  {
 
