@@ -25,6 +25,7 @@ CREATE TABLE gameproptype (propKey TEXT, propName TEXT, targetObject INTEGER, ca
 CREATE TABLE GameRuleConfig (GameModel INTEGER, Rule TEXT, Reward TEXT);
 CREATE TABLE GameSettingConfig (Id INTEGER, MechaMode INTEGER, CameraLimitX REAL, CameraLimitY REAL, IsUseVisual TEXT);
 CREATE TABLE gradeconfig (grade TEXT, orderIndex INTEGER);
+CREATE TABLE guidetrigger (id INTEGER, dataKey TEXT, value INTEGER);
 CREATE TABLE gveboxrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, box_type TEXT, box_reward TEXT);
 CREATE TABLE gveconfig (bid INTEGER, type INTEGER, name TEXT, playernum INTEGER, description TEXT, openlevel INTEGER, battery INTEGER, forces INTEGER, fire INTEGER, sidlist TEXT, rewardlist TEXT, awardexp INTEGER, replaymoneynum INTEGER);
 CREATE TABLE gvecostrewardconfig (fuben_id INTEGER, min_score INTEGER, max_score INTEGER, gold_num INTEGER);
@@ -54,8 +55,13 @@ CREATE TABLE mfweaponfragment (id INTEGER, name TEXT, weaponId INTEGER, number I
 CREATE TABLE mfweaponlevelprop (level INTEGER, starLevel INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE mfweaponpropinitval (weaponId INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE mfweaponupgradeconfig (level INTEGER, starLevel INTEGER, needExpVal INTEGER, needResourceId INTEGER, needResourceVal INTEGER);
+<<<<<<< HEAD
 CREATE TABLE MissionInfo (id INTEGER, next_mission INTEGER, name TEXT, request TEXT, deeptype INTEGER, finish TEXT, type INTEGER, ptype INTEGER, iconname TEXT, uipage TEXT, reward TEXT);
 CREATE TABLE monstertips (level INTEGER, isBoss INTEGER, ic INTEGER, tips TEXT);
+=======
+-- MissionInfo: read with select *, columns not known from the code
+CREATE TABLE newguideconfig (id INTEGER, stepId INTEGER, nextStep INTEGER, isForce INTEGER, isKeyStep INTEGER, isReconnect INTEGER, isReconnectPass INTEGER, isRotation INTEGER, isShowPeople INTEGER, guideText TEXT, mark TEXT);
+>>>>>>> analytics
 CREATE TABLE newmfweaponcolorlevelprop (weaponid INTEGER, colorlv INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE nicknamesensitive (word TEXT);
 CREATE TABLE playernicknamelib (id INTEGER, firstName TEXT, lastName TEXT);
