@@ -5,7 +5,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家的机甲主炮
     /// </summary>
-    public class PlayerMechaCannonModel
+    public partial class PlayerMechaCannonModel
     {
         public PlayerMechaCannonModel()
         {
@@ -16,9 +16,11 @@ namespace MelvaLio.Model
         {
             cannonLevel = sfsObj.GetInt("cannonLevel");
             cannonExp = sfsObj.GetInt("cannonExp");
+            FirePower = sfsObj.GetDouble("firePower");
         }
 
         public int cannonLevel;
         public int cannonExp;
+        public double FirePower;
     }
 }

@@ -6,7 +6,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家拥有的机甲
     /// </summary>
-    public class PlayerMechaModel
+    public partial class PlayerMechaModel
     {
         public PlayerMechaModel(ISFSObject sfsObj)
         {
