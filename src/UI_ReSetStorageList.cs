@@ -3,8 +3,6 @@ using MelvaLio.Base.Utils;
 using UnityEngine.UI;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.Domain;
-using MelvaLio.Domain.Manager;
 
 public class ReSetStorageList : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.UI;
 using MelvaLio.Bll.MF;
 using MelvaLio.Model.MF;
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Base.Managers.Pooling;
-using MelvaLio.UI;
 using MelvaLio.Bll.MF;
 using MelvaLio.Model.MF;
 

@@ -1,14 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Veltevia;
-using MelvaLio.Game.Gameplay;
-using MelvaLio.Game.VO;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Base.Managers.Pooling;
 using MelvaLio.Base.Utils;
-using MelvaLio.UI;
 using MelvaLio.Bll.MF;
 using MelvaLio.Model.MF;
 

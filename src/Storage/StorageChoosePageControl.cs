@@ -1,8 +1,5 @@
 using MelvaLio.Bll;
-using MelvaLio.Common.Flash;
-using MelvaLio.Manager;
 using MelvaLio.Model;
-using MelvaLio.UI.Common;
 using UnityEngine;
 using UnityEngine.UI;
 

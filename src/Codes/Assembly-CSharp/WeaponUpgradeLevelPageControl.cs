@@ -2,16 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game.DataAnalytics;
-using Veltevia.Base.Utils;
-using Veltevia.Base.RW;
 using MelvaLio;
-using MelvaLio.Const;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
 using MelvaLio.Bll;
 using MelvaLio.Bll.MF;
 using MelvaLio.Scripts.NetScript;
-using XYPool;
 
 public class WeaponUpgradeLevelPageControl : BasicPageControl
 {

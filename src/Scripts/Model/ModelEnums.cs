@@ -412,5 +412,6 @@ namespace MelvaLio.Model
         SniperRifle = 2,
         ShotGun = 3,
         MachineGun = 4,
+        Max = 5,
     }
 }

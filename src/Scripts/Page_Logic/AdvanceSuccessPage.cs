@@ -1,6 +1,5 @@
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Model.Const;
 using MelvaLio.Game.DataAnalytics;
 using System;
 using System.Collections.Generic;

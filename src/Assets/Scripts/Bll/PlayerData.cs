@@ -53,5 +53,10 @@ namespace MelvaLio.Bll
         {
             return BaseData.DeductBattery(battery);
         }
+
+        public Parameters GetField(MaterialsTypeEnum type, int matId)
+        {
+            return PrimaryData.Instance.GetMaterialsInfo(type, matId);
+        }
     }
 }

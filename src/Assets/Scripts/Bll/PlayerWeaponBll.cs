@@ -1070,6 +1070,68 @@ namespace MelvaLio.Bll
             return PlayerResourceBll.CheckPlayerResourceIsEnough((ResourceTypeEnum)resourceCost.ResourceId, resourceCost.ResourceNum);
         }
 
+        /// <summary>
+        /// 部件升一级
+        /// </summary>
+        public static ResultActionDataModel<UpgradeResultModel> UpgradeWeaponComponentLevel(long playerWeaponId, WeaponComponentTypeEnum comType)
+        {
+            return UpgradeWeaponComponentLevel(playerWeaponId, comType, true);
+        }
+
+        /// <summary>
+        /// 部件一键升级：一直升到材料、资源或武器等级不够为止
+        /// </summary>
+        public static ResultActionDataModel<UpgradeResultModel> OneKeyUpgradeWeaponComponentLevel(long playerWeaponId, WeaponComponentTypeEnum comType)
+        {
+            ResultActionDataModel<UpgradeResultModel> resultAction = new ResultActionDataModel<UpgradeResultModel>();
+            ResultActionModel result = CanUpgradWeaponComponentLevel(playerWeaponId, comType);
+            if (!result.IsSuccess)
+            {
+                resultAction.ErrorCode = result.ErrorCode;
+                return resultAction;
+            }
+            UpgradeResultModel upgradeResult = new UpgradeResultModel();
+            upgradeResult.StartLevel = GetPlayerWeaponInfo(playerWeaponId).WeaponComponentDic[comType].Level;
+            while (UpgradeWeaponComponentLevel(playerWeaponId, comType, false).IsSuccess)
+            {
+            }
+            upgradeResult.UpgradeOverLevel = GetPlayerWeaponInfo(playerWeaponId).WeaponComponentDic[comType].Level;
+            NetMessageHandle.Instance.RequestPlayerWeaponComponentOnekeyUpgrade(playerWeaponId, (int)comType);
+            resultAction.IsSuccess = true;
+            resultAction.ResultData = upgradeResult;
+            return resultAction;
+        }
+
+        private static ResultActionDataModel<UpgradeResultModel> UpgradeWeaponComponentLevel(long playerWeaponId, WeaponComponentTypeEnum comType, bool sendServerRequest)
+        {
+            ResultActionDataModel<UpgradeResultModel> resultAction = new ResultActionDataModel<UpgradeResultModel>();
+            ResultActionModel result = CanUpgradWeaponComponentLevel(playerWeaponId, comType);
+            if (!result.IsSuccess)
+            {
+                resultAction.ErrorCode = result.ErrorCode;
+                return resultAction;
+            }
+            PlayerWeaponModel weapon = GetPlayerWeaponInfo(playerWeaponId);
+            PlayerWeaponComponentLevelModel com = weapon.WeaponComponentDic[comType];
+            int toLevel = com.Level + 1;
+            Dictionary<int, int> matCost = GetUpgradeWeaponComponentMatCost(playerWeaponId, comType, toLevel);
+            foreach (int matId in matCost.Keys)
+            {
+                PlayerWeaponComponentMatBll.DeductWeaponComponentMat(matId, matCost[matId]);
+            }
+            WeaponComUpgradeCostResourceModel resourceCost = GetUpgradeWeaponComponentResourceCost(playerWeaponId, comType, toLevel);
+            PlayerResourceBll.RemovePlayerResource(resourceCost.ResourceId, resourceCost.ResourceNum);
+            resultAction.ResultData = new UpgradeResultModel(com.Level, toLevel);
+            com.Level = toLevel;
+            SetComponentInfo(weapon, com);
+            if (sendServerRequest)
+            {
+                NetMessageHandle.Instance.RequestComponentUpgrade(playerWeaponId, (int)comType);
+            }
+            resultAction.IsSuccess = true;
+            return resultAction;
+        }
+
         #endregion
     }
 }

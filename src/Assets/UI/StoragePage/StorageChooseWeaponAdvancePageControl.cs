@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Assets.Script.ConfigModel;
 using MelvaLio.Bll;
-using MelvaLio.Manager;
 using MelvaLio.Model;
 using UnityEngine;
 

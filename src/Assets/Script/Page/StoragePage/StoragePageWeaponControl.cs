@@ -377,7 +377,7 @@ public class StoragePageWeaponControl : MonoBehaviour
         {
             if (list[i].UseOverTime != null)
             {
-                if (UICommonUtils.IsTimeout((long)list[i].UseOverTime))
+                if (UICommonUtils.IsTimeout((DateTime)list[i].UseOverTime))
                 {
                     list.RemoveAt(i);
                     i--;

@@ -1,13 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Veltevia.Bll.Model;
 using MelvaLio;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game.DataAnalytics;
 using MelvaLio.Scripts;
-using MelvaLio.Draranixad;
-using Veltevia.Data.Model;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.Bll.MF;

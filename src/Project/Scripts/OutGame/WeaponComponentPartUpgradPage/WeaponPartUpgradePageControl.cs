@@ -3,7 +3,6 @@ using MelvaLio.Bll.MF;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
-using MelvaLio.Base.Assist;
 using MelvaLio.Base.Utils;
 using MelvaLio.Game.DataAnalytics;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Base.UIConfig;
 using MelvaLio.Base.Utils;
 using UnityEngine;
 using UnityEngine.EventSystems;

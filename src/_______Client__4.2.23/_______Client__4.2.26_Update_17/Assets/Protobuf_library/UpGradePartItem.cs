@@ -1,6 +1,4 @@
 using MelvaLio.Bll;
-using MelvaLio.Logic;
-using MelvaLio.Base.UIConfig;
 using MelvaLio.Base.Utils;
 using UnityEngine;
 using UnityEngine.UI;

@@ -58,7 +58,7 @@ namespace MelvaLio.Bll
                 int consumeId = int.Parse(dr["consumeId"].ToString());
                 if (consumeMap.ContainsKey(consumeId))
                 {
-                    consumeMap[consumeId].ExpVal = (int)double.Parse(dr["propValue"].ToString());
+                    consumeMap[consumeId].PropDic[(ConsumePropTypeEnum)int.Parse(dr["propId"].ToString())] = (int)double.Parse(dr["propValue"].ToString());
                 }
             }
         }

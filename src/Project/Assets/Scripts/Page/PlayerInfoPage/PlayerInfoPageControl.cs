@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.Define;
 using MelvaLio.Base.Utils;
 using UnityEngine.UI;
 

@@ -3,7 +3,6 @@ using MelvaLio.Model;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using MelvaLio.Bll;
-using MelvaLio.Define;
 using MelvaLio.Base.Utils;
 using System;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelvaLio.Define;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using UnityEngine.UI;

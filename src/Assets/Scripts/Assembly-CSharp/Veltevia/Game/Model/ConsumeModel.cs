@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 
 namespace MelvaLio.Model
@@ -7,6 +8,7 @@ namespace MelvaLio.Model
     {
         public ConsumeModel(DataRow row)
         {
+            PropDic = new Dictionary<ConsumePropTypeEnum, int>();
             if (row["id"] != null && row["id"].ToString() != string.Empty)
             {
                 Id = int.Parse(row["id"].ToString());
@@ -51,7 +53,18 @@ namespace MelvaLio.Model
 
         public int Quality { get; private set; }
 
-        //经验卡含有的经验值(consumeprop表)
-        public int ExpVal { get; set; }
+        //道具属性(consumeprop表)
+        public Dictionary<ConsumePropTypeEnum, int> PropDic { get; private set; }
+
+        //经验卡含有的经验值
+        public int ExpVal
+        {
+            get
+            {
+                int val;
+                PropDic.TryGetValue(ConsumePropTypeEnum.ExpVal, out val);
+                return val;
+            }
+        }
     }
 }

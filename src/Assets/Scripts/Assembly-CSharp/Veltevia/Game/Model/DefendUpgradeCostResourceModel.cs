@@ -29,7 +29,7 @@ namespace MelvaLio.Model
             }
             if (row["resourceId"] != null && row["resourceId"].ToString() != string.Empty)
             {
-                ResourceId = int.Parse(row["resourceId"].ToString());
+                ResourceId = (ResourceTypeEnum)int.Parse(row["resourceId"].ToString());
             }
             if (row["resourceNum"] != null && row["resourceNum"].ToString() != string.Empty)
             {
@@ -61,7 +61,7 @@ namespace MelvaLio.Model
             set;
         }
 
-        public int ResourceId
+        public ResourceTypeEnum ResourceId
         {
             get;
             set;

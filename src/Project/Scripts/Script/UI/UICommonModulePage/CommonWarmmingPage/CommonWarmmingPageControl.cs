@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.Base.Interface;
-using MelvaLio.Base.Notify;
 using MelvaLio.Base.Utils;
 using System.Collections.Generic;
 using System.Linq;

@@ -25,7 +25,7 @@ namespace MelvaLio.Model.MF
             }
             if (row["resourceId"] != null && row["resourceId"].ToString() != string.Empty)
             {
-                ResourceId = int.Parse(row["resourceId"].ToString());
+                ResourceId = (ResourceTypeEnum)int.Parse(row["resourceId"].ToString());
             }
             if (row["resourceNum"] != null && row["resourceNum"].ToString() != string.Empty)
             {
@@ -51,7 +51,7 @@ namespace MelvaLio.Model.MF
             set;
         }
 
-        public int ResourceId
+        public ResourceTypeEnum ResourceId
         {
             get;
             set;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using MelvaLio.Scripts.Utils;
 
 public class ShowRoleInfo : MonoBehaviour
 {

@@ -5,11 +5,9 @@ using MelvaLio.Game.DataAnalytics;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
-using MelvaLio.Scripts.Utils;
 using MelvaLio.Scripts.NetScript;
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.Game.Scripts.Utils;
 
 public class WeaponUpGradeControl : BasicPageControl
 {
@@ -324,7 +322,7 @@ public class WeaponUpGradeControl : BasicPageControl
         {
             ConsumeModel model = ConsumeBll.Instance.GetConsumeInfo(12 + i);
             Parameters Params = new Parameters();    //控件数据集合
-            Params.PutClass<ConsumeModel>("Consume", model);
+            Params.PutClass("Consume", model);
             ExpCardList[i].InitDate(Params);
             PlayerConsumeModel model2 = PlayerConsumeBll.GetPlayerConsumeModel(12 + i);
             if (model2 != null)
