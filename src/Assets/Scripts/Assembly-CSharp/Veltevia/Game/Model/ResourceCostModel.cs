@@ -11,7 +11,7 @@ namespace MelvaLio.Model
 
         public static implicit operator ResourceCostModel(DefendUpgradeCostResourceModel cost)
         {
-            return new ResourceCostModel { ResourceId = cost.ResourceId, ResourceNum = cost.ResourceNum };
+            return new ResourceCostModel { ResourceId = (int)cost.ResourceId, ResourceNum = cost.ResourceNum };
         }
     }
 }
