@@ -1,7 +1,6 @@
 -- Schema of the game's configuration tables (game.db): the tables and columns that the Dals read.
 CREATE TABLE AIScriptConfig (Id INTEGER, FirstWeapon TEXT, SecondWeapon TEXT, LHand TEXT, RHand TEXT, Particle TEXT, GunPos TEXT, Sample_ParSpark TEXT, ObjHead TEXT);
 CREATE TABLE Advanced (type INTEGER, colorLevel INTEGER, coefficient REAL);
-CREATE TABLE aiscriptconfig (id INTEGER, firstWeapon TEXT, secondWeapon TEXT, lHand TEXT, rHand TEXT, particle TEXT, gunPos TEXT, sampleParSpark TEXT, objHead TEXT);
 CREATE TABLE challengemonster (sectionId INTEGER, sectiontype INTEGER, monsterId INTEGER, level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE coefficient (type INTEGER, grade TEXT, star INTEGER, coefficient REAL);
 CREATE TABLE consume (id INTEGER, name TEXT, type INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER, colorlv INTEGER);
@@ -55,13 +54,9 @@ CREATE TABLE mfweaponfragment (id INTEGER, name TEXT, weaponId INTEGER, number I
 CREATE TABLE mfweaponlevelprop (level INTEGER, starLevel INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE mfweaponpropinitval (weaponId INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE mfweaponupgradeconfig (level INTEGER, starLevel INTEGER, needExpVal INTEGER, needResourceId INTEGER, needResourceVal INTEGER);
-<<<<<<< HEAD
 CREATE TABLE MissionInfo (id INTEGER, next_mission INTEGER, name TEXT, request TEXT, deeptype INTEGER, finish TEXT, type INTEGER, ptype INTEGER, iconname TEXT, uipage TEXT, reward TEXT);
 CREATE TABLE monstertips (level INTEGER, isBoss INTEGER, ic INTEGER, tips TEXT);
-=======
--- MissionInfo: read with select *, columns not known from the code
 CREATE TABLE newguideconfig (id INTEGER, stepId INTEGER, nextStep INTEGER, isForce INTEGER, isKeyStep INTEGER, isReconnect INTEGER, isReconnectPass INTEGER, isRotation INTEGER, isShowPeople INTEGER, guideText TEXT, mark TEXT);
->>>>>>> analytics
 CREATE TABLE newmfweaponcolorlevelprop (weaponid INTEGER, colorlv INTEGER, propkey TEXT, propVal REAL);
 CREATE TABLE nicknamesensitive (word TEXT);
 CREATE TABLE playernicknamelib (id INTEGER, firstName TEXT, lastName TEXT);

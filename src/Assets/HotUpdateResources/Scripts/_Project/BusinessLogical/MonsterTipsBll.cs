@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Dal;
@@ -14,14 +13,7 @@ namespace MelvaLio.Bll
 
         protected override void Initialize()
         {
-            try
-            {
-                MonsterTips = GameBaseDal.GetData("select level,isBoss,ic,tips from monstertips;");
-            }
-            catch (Exception)
-            {
-                return;
-            }
+            MonsterTips = GameBaseDal.GetData("select level,isBoss,ic,tips from monstertips;");
         }
     }
 }
