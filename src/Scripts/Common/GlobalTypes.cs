@@ -375,6 +375,7 @@ public enum PropType
     Grenade = 3,
     PointFire = 4,
     Invincible = 5,
+    None = NONE,
 }
 
 public interface ReloadBehavior

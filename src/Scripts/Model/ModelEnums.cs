@@ -154,6 +154,10 @@ namespace MelvaLio.Model
         Experience = 10,
         MechaMat = 11,
         ChallengeMedalGoodsType = 12,
+        None = 0,
+        WEAPON = Weapon,
+        EquipFregment = WeaponFragment,
+        PlayerExp = Experience,
     }
 
     public enum MechaModeEnum
@@ -161,6 +165,7 @@ namespace MelvaLio.Model
         NONE = 0,
         MIXMODE = 1,
         PUREMODE = 2,
+        NOUSE = NONE,
     }
 
     public enum MissionCompleteEnum
@@ -237,6 +242,9 @@ namespace MelvaLio.Model
         Common = 1,
         Difficulty = 2,
         Nightmare = 3,
+        KPveSectionHardLevelNormal = Common,
+        KPveSectionHardLevelDifficult = Difficulty,
+        KPveSectionHardLevelEpic = Nightmare,
     }
 
     public enum PveTaskDamageWayEnum
@@ -329,6 +337,7 @@ namespace MelvaLio.Model
         One_Moon = 6,
         TWo_Moon = 7,
         Three_Moon = 8,
+        None = UnKnow,
     }
 
     public enum StoreWeaponBuyType
@@ -390,6 +399,7 @@ namespace MelvaLio.Model
         UnUse = 0,
         Primary = 1,
         Secondary = 2,
+        None = UnUse,
     }
 
     public enum WeaponTakeTypeEnum

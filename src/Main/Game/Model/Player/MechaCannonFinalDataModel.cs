@@ -17,5 +17,10 @@ namespace MelvaLio.Model
         public double reload { get; private set; }
         public double Area { get; private set; }
         public double clip { get; private set; }
+        //主炮升级表不含以下属性
+        public double Acc { get; set; }
+        public double fireRate { get; set; }
+        public double CRT { get; set; }
+        public double pierce { get; set; }
     }
 }

@@ -459,6 +459,7 @@ public class UICommonPageData : MonoBehaviour
         WeaponAdvance,
         /// <summary> 武器涂装类 </summary>
         WeaponSetting,
+        Default = None,
     }
     public StorageChooseType OnfocusStorageChoose_Type;
 

@@ -45,6 +45,8 @@ namespace MelvaLio.Model
 
         public ConsumeTypeEnum Type { get; private set; }
 
+        public ConsumeTypeEnum ConsumeType { get { return Type; } }
+
         public string descript { get; private set; }
 
         public string IconName { get; private set; }

@@ -61,6 +61,8 @@ namespace MelvaLio.Model
             private set;
         }
 
+        public QualityEnum Quality { get { return (QualityEnum)QualityId; } }
+
         public string Descript
         {
             get;

@@ -38,5 +38,17 @@ namespace MelvaLio.Model
             get;
             private set;
         }
+
+        //true: 等级与VIP等级都需达到; false: 达到其一即可
+        public bool IsAnd
+        {
+            get;
+            private set;
+        }
+
+        public void SetIsAnd(bool isAnd)
+        {
+            IsAnd = isAnd;
+        }
     }
 }

@@ -67,6 +67,10 @@ namespace MelvaLio.Model
             private set;
         }
 
+        public int EmployeeStarLevel { get { return EmpStarLevel; } }
+
+        public int EmployeeCount { get { return EmpCount; } }
+
         public int NeedResourceId
         {
             get;
