@@ -29,6 +29,11 @@ namespace UnityEngine
             get { return GetComponent<Rigidbody>(); }
         }
 
+        public Collider collider
+        {
+            get { return GetComponent<Collider>(); }
+        }
+
         public Camera camera
         {
             get { return GetComponent<Camera>(); }

@@ -395,7 +395,7 @@ public class MainGameControl : MonoBehaviour
 		this.ChangeGameStatus (MainGameControl.GameStatus.INGAME);
 		InputInGameManager.thisobj.SetInputActive (true);
 
-        MelvaLio.Game.Prop.GamePropManager.Instance.InitData();
+        GamePropManager.Instance.InitData();
 
         CloseMechaUI();
 	}

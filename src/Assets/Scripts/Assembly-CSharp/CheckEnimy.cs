@@ -7,7 +7,6 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Game.PVP;
 using MelvaLio.Model;
 using MelvaLio.Bll;
-using PririTra;
 using MelvaLio.Commom;
 
 public class CheckEnimy : BasicPageControl

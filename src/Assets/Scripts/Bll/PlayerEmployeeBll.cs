@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelvaLio.Bll.MF;
 using MelvaLio.Commom;
-using MelvaLio.GameData;
 using MelvaLio.Model;
 using MelvaLio.Model.MF;
 using MelvaLio.Scripts.NetScript.Connection;

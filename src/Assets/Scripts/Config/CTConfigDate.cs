@@ -2,12 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml;
-using Veltevia.Common;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio;
-using MelvaLio.Base.ScriptEvent;
-using MelvaLio.Base.ScriptEvent.Event;
 
 /// <summary>
 /// 关卡基础数据的解析文档，值不会改变

@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;
-using MelvaLio.Net.Base;
-using MelvaLio.Game.Config;
 using MelvaLio.Bll;
-using MelvaLio.Business;
 using MelvaLio.Model;
 
 public class PVCRuleControl : BasicPageControl {

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.Net.Base;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Game.Config;
 
 public class PVEGiftItem : MonoBehaviour
 {

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
-using MelvaLio.Net.Base;
-using MelvaLio.Game.Bll;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 

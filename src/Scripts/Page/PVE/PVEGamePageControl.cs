@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
-using MelvaLio.Game.Effect;
-using MelvaLio.Game.GameEvent;
 using MelvaLio.Game.PVE;
 using UnityEngine;
 using UnityEngine.UI;

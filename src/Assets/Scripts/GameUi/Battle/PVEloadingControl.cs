@@ -3,9 +3,6 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using UnityEngine.UI;
 using MelvaLio;
-using MelvaLio.Base.ScriptEvent;
-using MelvaLio.Base.ScriptEvent.Event;
-using Veltevia.Model;
 
 public class PVEloadingControl : BasicPageControl
 {

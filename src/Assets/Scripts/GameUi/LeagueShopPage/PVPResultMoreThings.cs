@@ -1,15 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;
-using Veltevia.UIElement;
 using MelvaLio;
 using MelvaLio.Bll;
-using MelvaLio.Base.ScriptEvent;
-using MelvaLio.Base.ScriptEvent.Event;
-using Veltevia.Model;
 using MelvaLio.Model;
-using MelvaLio.Data;
-using Veltevia;
 
 public class PVPResultMoreThings : BasicPageControl
 {

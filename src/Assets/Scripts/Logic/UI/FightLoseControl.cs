@@ -4,7 +4,6 @@ using MelvaLio.Common;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
 using MelvaLio;
-using VelteviaRuntime.Core.Weapon;
 
 public class FightLoseControl : BasicPageControl
 {

@@ -5,9 +5,7 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.Game.DataAnalytics;
-using Assets.Scripts.I2.Loc;
 using MelvaLio.Scripts.NetScript.Connection;
-using MelvaLio.Scripts.Model.Public;
 
 
 //主页面UI控制脚本

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Veltevia;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;

@@ -1,4 +1,3 @@
-using MelvaLio.Base.Core;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;

@@ -2,7 +2,6 @@ using UnityEngine;
 using MelvaLio.Game.PVE;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Net;
 
 public class PVETest : MonoBehaviour {
     void Start () {

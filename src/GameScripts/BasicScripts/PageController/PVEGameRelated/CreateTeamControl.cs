@@ -6,7 +6,6 @@ using MelvaLio.Base.Utils;
 using MelvaLio.InGame.Data;
 using MelvaLio.Commom;
 using MelvaLio.Model;
-using MelvaLio.InGame.GameState;
 using System;
 
 public class CreateTeamControl : BasicPageControl

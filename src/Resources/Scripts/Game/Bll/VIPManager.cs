@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using MelvaLio.Dal;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;

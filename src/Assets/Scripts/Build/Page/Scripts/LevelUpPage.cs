@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Game.RuntimeData.ShareData;
 using MelvaLio.Commom;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Veltevia.Global.BulletHell;
 using UnityEngine;
 
 public class ShieldBunkerControl : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;
-using MelvaLio.Com.Other;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 using MelvaLio.Bll;

@@ -2,8 +2,6 @@ using UnityEngine.UI;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Model;
-using MelvaLio.Utils;
-using Assets.Scripts.MelvaLio.Model;
 using UnityEngine;
 
 //金钱核心区战斗的界面控制器

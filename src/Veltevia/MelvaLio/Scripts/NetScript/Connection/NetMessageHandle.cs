@@ -5,6 +5,7 @@ using Sfs2X.Entities.Data;
 using System;
 using MelvaLio.Model;
 using MelvaLio.Commom;
+using MelvaLio.Base.Utils;
 using MelvaLio.Scripts.NetScript;
 using System.Collections.Generic;
 using System.Text;

@@ -2,7 +2,6 @@ using UnityEngine;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
 
-using Veltevia.Resource;
 
 
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Logs;
 
 
 public class MissionLockTipPageControl : BasicPageControl

@@ -1,7 +1,6 @@
 using UnityEngine;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
-using Veltevia.Resource;
 using MelvaLio.Model.MF;
 using MelvaLio.Bll.MF;
 using UnityEngine.UI;

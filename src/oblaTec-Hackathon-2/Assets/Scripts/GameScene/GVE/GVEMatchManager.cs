@@ -7,9 +7,7 @@ using Sfs2X.Entities;
 using Sfs2X.Entities.Data;
 using MelvaLio.Commom;
 using MelvaLio.Base.Utils;
-using MelvaLio.Base.Core;
 using MelvaLio.Bll;
-using MelvaLio.Resource;
 
 /// <summary>
 /// GVE匹配管理器.

@@ -1,10 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MelvaLio.View;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
-using MelvaLio.Module;
 
 public class DropOutInfo : BasicPageControl 
 {

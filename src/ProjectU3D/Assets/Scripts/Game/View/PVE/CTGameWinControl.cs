@@ -2,7 +2,6 @@ using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.Com.Other;
 using MelvaLio.Game.PVC;
 using System;
 using System.Collections.Generic;

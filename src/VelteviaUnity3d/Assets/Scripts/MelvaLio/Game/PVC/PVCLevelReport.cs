@@ -1,5 +1,4 @@
 using MelvaLio.Commom;
-using MelvaLio.Base.Manager;
 using MelvaLio.Base.Utils;
 using UnityEngine;
 

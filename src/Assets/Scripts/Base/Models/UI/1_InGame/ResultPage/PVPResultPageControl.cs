@@ -1,5 +1,3 @@
-using MelvaLio.Base.UI;
-using MelvaLio.Game.DataBase;
 using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio.Base.Utils;

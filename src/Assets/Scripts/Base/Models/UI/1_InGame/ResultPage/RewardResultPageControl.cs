@@ -1,5 +1,3 @@
-using MelvaLio.Base.UI;
-using MelvaLio.Game.DataBase;
 using UnityEngine;
 using MelvaLio;
 

@@ -3,11 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using MelvaLio;
 using MelvaLio.Base;
-using Veltevia;
 using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
-using MelvaLio.Config;
 
 public class RankPageControl : BasicPageControl
 {
