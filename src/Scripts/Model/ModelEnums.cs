@@ -50,6 +50,8 @@ namespace MelvaLio.Model
         Employee_Upgrade = 3,
         Weapon_Upgrade = 4,
         Load_Tool_Upgrade = 5,
+        Material = 6,
+        InstanceProp = 7,
         EmployeeExpCardLow = 9,
         EmployeeExpCardMdeium = 10,
         EmployeeExpCardHigh = 11,

@@ -21,6 +21,14 @@ namespace Sfs2X.Entities.Data
         public int Count { get { return dataHolder.Count; } }
         public ISFSObject GetSFSObject(int index) { return Get<ISFSObject>(index); }
 
+        public System.Collections.IEnumerator GetEnumerator()
+        {
+            foreach (SFSDataWrapper item in dataHolder)
+            {
+                yield return item.Data;
+            }
+        }
+
         public void AddLong(long val) { Add(SFSDataWrapper.LONG, val); }
         public void AddSFSObject(ISFSObject val) { Add(SFSDataWrapper.SFS_OBJECT, val); }
     }

@@ -2,6 +2,7 @@ using UnityEngine;
 using MelvaLio.Bll;
 using UnityEngine.UI;
 using MelvaLio.Commom;
+using MelvaLio.Base.Utils;
 
 /// <summary>
 /// Gve result page control.

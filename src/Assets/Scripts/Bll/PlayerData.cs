@@ -39,6 +39,42 @@ namespace MelvaLio.Bll
             PlayerResourceBll.AddPlayerResource(resourceType, num);
         }
 
+        public int Get(MaterialsTypeEnum type, int matId)
+        {
+            switch (type)
+            {
+                case MaterialsTypeEnum.Consumption:
+                    PlayerConsumeModel consume = PlayerConsumeBll.GetPlayerConsumeModel(matId);
+                    return consume == null ? 0 : consume.Number;
+                case MaterialsTypeEnum.DefendComponen:
+                    PlayerDefendComponentMatModel defend = PlayerDefendComponentMatBll.GetPlayerDefendComponentMatModel(matId);
+                    return defend == null ? 0 : defend.Number;
+                case MaterialsTypeEnum.WeaponComponent:
+                    PlayerWeaponComponentMatModel component = PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(matId);
+                    return component == null ? 0 : component.Number;
+                case MaterialsTypeEnum.WeaponFragment:
+                    PlayerWeaponFragmentModel fragment = PlayerWeaponFragmentBll.GetPlayerWeaponFragmentModel(matId);
+                    return fragment == null ? 0 : fragment.Number;
+                case MaterialsTypeEnum.MechaMat:
+                    PlayerMechaMatModel mecha = PlayerMechaMatBll.GetPlayerMechaMatById(matId);
+                    return mecha == null ? 0 : mecha.Number;
+            }
+            return 0;
+        }
+
+        public void Add(MaterialsTypeEnum type, int matId, int num)
+        {
+            switch (type)
+            {
+                case MaterialsTypeEnum.Consumption:
+                    PlayerConsumeBll.AddPlayerConsume(matId, num);
+                    break;
+                case MaterialsTypeEnum.MechaMat:
+                    PlayerMechaMatBll.AddPlayerMechaMat(matId, num);
+                    break;
+            }
+        }
+
         public bool Dec(ResourceTypeEnum resourceType, int num)
         {
             return PlayerResourceBll.RemovePlayerResource(resourceType, num);

@@ -241,9 +241,9 @@ public class RoleStatusManager : MonoBehaviour
         ChangePlayerStatus(PlayerStatus.LOADING);
     }
 
-    public void UpdatePlayerFireInPvp(bool fireing)
+    public void UpdatePlayerFireInPvp(int fireing)
     {
-        ChangePlayerStatus(fireing ? PlayerStatus.MODE2_ATTACK : PlayerStatus.MODE2_READYTOATTACK);
+        ChangePlayerStatus(fireing == 0 ? PlayerStatus.MODE2_ATTACK : PlayerStatus.MODE2_READYTOATTACK);
     }
 
     public void UpdatePlayerRotationInPvp(Vector3 angle)

@@ -1202,7 +1202,7 @@ public class GamePlayerManager : MonoBehaviour
 
     public void SetMechaClose()
     {
-        if (this.currentGameMode == MainGameMode.PVE && (Mecha.Instance != null) && (Mecha.Instance.GetDataSystem.state == DataSystem.StateDefine.SLEEP))
+        if (this.currentGameMode == MainGameMode.PVE && (Mecha.Instance != null) && (Mecha.Instance.GetDataSystem.state == DataSystem.MechaState.WaitAttack))
         {
             return;
         }

@@ -21,9 +21,16 @@ public class AIMessage_Box : MonoBehaviour
         Hp = MaxHp;
     }
 
-    public void SetBoold(int damage)
+    public void InitData(MelvaLio.Model.PlayerEmployeeModel data)
     {
-        Hp = Mathf.Clamp(Hp - damage, 0, MaxHp);
+        Name = data.EmployeeBaseProp.EmployeeName;
+        MaxHp = (int)data.EmployeeLevelPropValDic["hp"];
+        Hp = MaxHp;
+    }
+
+    public void SetBoold(float damage)
+    {
+        Hp = Mathf.Clamp(Hp - (int)damage, 0, MaxHp);
     }
 
     public void AddHealthy(int hp)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using MelvaLio.Model;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
+using MelvaLio.Game.DataAnalytics;
 
 //MissionPage控制脚本
 public class MissionPageControl : BasicPageControl

@@ -93,7 +93,7 @@ public class MercenaryBasicInfoItem : MonoBehaviour
         if (uiMercenaryBasicInfoItem.Image_Star)
         {
             uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(3);
-            if (employeeProperty.CurrentStarLevel > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
+            if ((int)employeeProperty.CurrentStarLevel > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
         }
     }
 
@@ -112,12 +112,12 @@ public class MercenaryBasicInfoItem : MonoBehaviour
             );
         if (uiMercenaryBasicInfoItem.Slider_Experience) uiMercenaryBasicInfoItem.Slider_Experience.value = (float)employeeProperty.ExpValue / MelvaLio.Bll.PlayerEmployeeBll.GetEmployeeLevelNeeExpVal(employeeProperty.playerEmployeeId);
 
-        if (uiMercenaryBasicInfoItem.Slider_StarRate_Now) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Now, employeeProperty.CurrentStarLevel);
-        if (uiMercenaryBasicInfoItem.Slider_StarRate_Top) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Top, employeeProperty.EmployeeBaseProp.StarLevelLimit);
+        if (uiMercenaryBasicInfoItem.Slider_StarRate_Now) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Now, (int)employeeProperty.CurrentStarLevel);
+        if (uiMercenaryBasicInfoItem.Slider_StarRate_Top) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Top, (int)employeeProperty.EmployeeBaseProp.StarLevelLimit);
         if (uiMercenaryBasicInfoItem.Image_Star)
         {
             uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(3);
-            if (employeeProperty.CurrentStarLevel > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
+            if ((int)employeeProperty.CurrentStarLevel > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
         }
     }
 
@@ -134,12 +134,12 @@ public class MercenaryBasicInfoItem : MonoBehaviour
         if (uiMercenaryBasicInfoItem.Text_ExpRate) uiMercenaryBasicInfoItem.Text_ExpRate.text = "满经验";
         if (uiMercenaryBasicInfoItem.Slider_Experience) uiMercenaryBasicInfoItem.Slider_Experience.value = 1;
 
-        if (uiMercenaryBasicInfoItem.Slider_StarRate_Now) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Now, employeeProperty.CurrentStarLevel);
-        if (uiMercenaryBasicInfoItem.Slider_StarRate_Top) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Top, employeeProperty.EmployeeBaseProp.StarLevelLimit);
+        if (uiMercenaryBasicInfoItem.Slider_StarRate_Now) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Now, (int)employeeProperty.CurrentStarLevel);
+        if (uiMercenaryBasicInfoItem.Slider_StarRate_Top) UICommonUtils.UpdateStarSliderDataByLevel(uiMercenaryBasicInfoItem.Slider_StarRate_Top, (int)employeeProperty.EmployeeBaseProp.StarLevelLimit);
         if (uiMercenaryBasicInfoItem.Image_Star)
         {
             uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(3);
-            if (employeeProperty.EmployeeBaseProp.StarLevelLimit > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
+            if ((int)employeeProperty.EmployeeBaseProp.StarLevelLimit > 5) uiMercenaryBasicInfoItem.Image_Star.color = UICommonUtils.GetColorByQuality(4);
         }
     }
 

@@ -439,10 +439,10 @@ public class ShopGoodWeaponItem : ShopGoodBasicItem
             switch (currentStoreWeapon.ResourceId)
             {
                 case ResourceTypeEnum.HardMoney:
-                    Singleton<DataMonitorManager>.Instance.RecordJewelPurchase("枪械", string.Format("购买{0}", currentStoreWeapon.WeaponBaseInfo.Name), currentStoreWeapon.RealCost);
+                    Singleton<DataMonitorManager>.Instance.RecordJewelPurchase("枪械", string.Format("购买{0}", currentStoreWeapon.WeaponBaseInfo.Name), currentStoreWeapon.RealCost, 1);
                     break;
                 case ResourceTypeEnum.SoftMoney:
-                    Singleton<DataMonitorManager>.Instance.RecordGoldPurchase("枪械", string.Format("购买{0}", currentStoreWeapon.WeaponBaseInfo.Name), currentStoreWeapon.RealCost);
+                    Singleton<DataMonitorManager>.Instance.RecordGoldPurchase("枪械", string.Format("购买{0}", currentStoreWeapon.WeaponBaseInfo.Name), currentStoreWeapon.RealCost, 1);
                     break;
             }
             Singleton<DataMonitorManager>.Instance.RecordIncrment(string.Format("Pve.buyWeapon.cost{0}",currentStoreWeapon.ResourceId),currentStoreWeapon.RealCost);

@@ -29,7 +29,7 @@ namespace MelvaLio.Model
             }
             if (row["needResourceId"] != null && row["needResourceId"].ToString() != string.Empty)
             {
-                NeedResourceId = int.Parse(row["needResourceId"].ToString());
+                NeedResourceId = (ResourceTypeEnum)int.Parse(row["needResourceId"].ToString());
             }
             if (row["needResourceNum"] != null && row["needResourceNum"].ToString() != string.Empty)
             {
@@ -67,7 +67,7 @@ namespace MelvaLio.Model
             private set;
         }
 
-        public int NeedResourceId
+        public ResourceTypeEnum NeedResourceId
         {
             get;
             private set;

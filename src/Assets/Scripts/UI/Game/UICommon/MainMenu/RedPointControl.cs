@@ -235,7 +235,7 @@ public class RedPointControl : MonoBehaviour
         WeaponUpgradeConfigModel upgradeNeedModel = WeaponUpgradeConfigBll.Instance.GetTotalCost((int)playerWeaponModel.Quality, playerWeaponModel.Level, playerWeaponModel.Level + 1);
         int needExpNum = WeaponUpgradeConfigBll.Instance.GetWeaponInitLevelToCurLevelTotalExp((int)playerWeaponModel.Quality, playerWeaponModel.Level + 1) - playerWeaponModel.ExpValue;
 
-        if (PlayerWeaponBll.CheckWeaponCanUpgradeLevel(playerWeaponId) && PlayerConsumeBll.GetPlayerAllExpCardExpVal(ConsumeTypeEnum.Weapon_Upgrade) >= needExpNum && PlayerResourceBll.GetPlayerResourceByType(upgradeNeedModel.NeedResourceId) > upgradeNeedModel.NeedResourceVal)
+        if (PlayerWeaponBll.CheckWeaponCanUpgradeLevel(playerWeaponId) && PlayerConsumeBll.GetPlayerAllExpCardExpVal(ConsumeTypeEnum.Weapon_Upgrade) >= needExpNum && PlayerResourceBll.GetPlayerResourceByType((ResourceTypeEnum)upgradeNeedModel.NeedResourceId) > upgradeNeedModel.NeedResourceVal)
         {
             return true; 
         }
