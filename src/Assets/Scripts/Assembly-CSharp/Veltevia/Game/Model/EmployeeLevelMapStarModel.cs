@@ -29,7 +29,7 @@ namespace MelvaLio.Model
             }
             if (row["needResourceId"] != null && row["needResourceId"].ToString() != string.Empty)
             {
-                NeedResourceId = int.Parse(row["needResourceId"].ToString());
+                NeedResourceId = (ResourceTypeEnum)int.Parse(row["needResourceId"].ToString());
             }
             if (row["needResourceNum"] != null && row["needResourceNum"].ToString() != string.Empty)
             {
@@ -67,11 +67,15 @@ namespace MelvaLio.Model
             private set;
         }
 
+<<<<<<< HEAD
         public int EmployeeStarLevel { get { return EmpStarLevel; } }
 
         public int EmployeeCount { get { return EmpCount; } }
 
         public int NeedResourceId
+=======
+        public ResourceTypeEnum NeedResourceId
+>>>>>>> fixes
         {
             get;
             private set;
