@@ -1,5 +1,6 @@
 using UnityEngine;
 using MelvaLio.Bll;
+using MelvaLio.Base.Utils;
 using UnityEngine.UI;
 using MelvaLio.Commom;
 

@@ -25,6 +25,8 @@ namespace MelvaLio.InGame.Data
         PVP = 4,
         TEACHER = 5,
         GVE = 6,
+        CT = PVC,
+        UNDEFINED = -1,
     }
 
     public enum MissionTypes

@@ -166,7 +166,7 @@ public class RoleNetworkControl : MonoBehaviour
         }
 
         //判断移动状态为非移动时不纠正
-        if (roleMovementControl.ThisMoveStatus != RoleMoveStatus.MOVING)
+        if (roleMovementControl.ThisMoveStatus == MoveStatus.NONE)
         {
             return;
         }
@@ -190,7 +190,7 @@ public class RoleNetworkControl : MonoBehaviour
         }
 
         //判断移动状态为非移动时不纠正
-        if (roleMovementControl.ThisMoveStatus != RoleMoveStatus.MOVING)
+        if (roleMovementControl.ThisMoveStatus == MoveStatus.NONE)
         {
             return;
         }

@@ -6,7 +6,7 @@ namespace MelvaLio.Game.PVC
     {
         private List<int> prop;
         private int level;
-        private MelvaLio.Commom.PVC_PLAY_MODE playMode;
+        private PVC_PLAY_MODE playMode;
 
         public bool IsJion;
         public int BuffID;
