@@ -3,6 +3,7 @@ using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
 using UnityEngine.UI;
 using MelvaLio.Commom;
+using MelvaLio.Base.Utils;
 
 /// <summary>
 /// Gve result page control.
