@@ -74,17 +74,14 @@ CREATE TABLE playernicknamelib (id INTEGER, firstName TEXT, lastName TEXT);
 CREATE TABLE playerupgraderewardbattery (beginLevel INTEGER, endLevel INTEGER, batteryVal INTEGER);
 CREATE TABLE protagonistexpval (level INTEGER, expVal INTEGER);
 CREATE TABLE protagonistprop (id INTEGER, name TEXT, descript TEXT, initLevel INTEGER, levelLimit INTEGER, initMilitaryRank INTEGER, initGrade INTEGER, initBattery INTEGER, grade TEXT, image TEXT);
-<<<<<<< HEAD
 CREATE TABLE pvechallengebuy (vipLevel INTEGER, hardLevel INTEGER, buyNum INTEGER, resourceid INTEGER, resourcenum INTEGER);
 CREATE TABLE pvechapter (chapter INTEGER, name TEXT);
 CREATE TABLE pvesection (chapter INTEGER, section INTEGER, isSpecial INTEGER, hardLevel INTEGER, name TEXT);
 CREATE TABLE pvesectionlimit (chapter INTEGER, section INTEGER, isSpecial INTEGER, hardLevel INTEGER, challengeTimeLimit INTEGER, powerLimit INTEGER, expGain INTEGER, moneyGain INTEGER);
-=======
 CREATE TABLE PVCBigSection (Id INTEGER, Name TEXT, OpenLevel INTEGER, CostPower INTEGER, ReplayCount INTEGER, ReplayCost INTEGER);
 CREATE TABLE PVCGrade (BigId INTEGER, Grade TEXT, MaxTime INTEGER);
 CREATE TABLE PVCReward (SectionId INTEGER, Grade TEXT, MatType INTEGER, MatId INTEGER, MatNum INTEGER, Quality INTEGER);
 CREATE TABLE PVCSection (Id INTEGER, BigId INTEGER, BossTime INTEGER, JumpId INTEGER);
->>>>>>> modes
 CREATE TABLE pvesectionmonsterprop (sectionId INTEGER, chapter INTEGER, section INTEGER, isSpecial TEXT, hardType INTEGER, monsterId INTEGER, level INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE pvesectionreward (chapter INTEGER, section INTEGER, isSpecial INTEGER, hardLevel INTEGER, matType INTEGER, matId INTEGER, matCount INTEGER);
 CREATE TABLE pvesectiontaskconfig (chapter INTEGER, section INTEGER, isSpecial TEXT, taskId INTEGER, description TEXT, damageWay INTEGER, targetEnemyId INTEGER, targetAiId INTEGER, usePropId INTEGER, useWeaponId INTEGER, number INTEGER);

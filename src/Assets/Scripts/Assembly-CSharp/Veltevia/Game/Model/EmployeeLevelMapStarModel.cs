@@ -67,15 +67,11 @@ namespace MelvaLio.Model
             private set;
         }
 
-<<<<<<< HEAD
         public int EmployeeStarLevel { get { return EmpStarLevel; } }
 
         public int EmployeeCount { get { return EmpCount; } }
 
-        public int NeedResourceId
-=======
         public ResourceTypeEnum NeedResourceId
->>>>>>> fixes
         {
             get;
             private set;
