@@ -25,6 +25,7 @@ namespace MelvaLio.InGame.Data
         PVP = 4,
         TEACHER = 5,
         GVE = 6,
+        Dungeon = 7,
         CT = PVC,
         UNDEFINED = -1,
     }
