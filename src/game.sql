@@ -87,3 +87,5 @@ CREATE TABLE weaponlevelprop (level INTEGER, grade TEXT, propkey TEXT, propVal R
 CREATE TABLE weaponstarlevelprop (starLevel INTEGER, grade TEXT, propkey TEXT, propVal REAL);
 CREATE TABLE weapontypepropinitval (weaponType INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE weaponupgradestarcost (starLevel INTEGER, grade TEXT, needResourceId INTEGER, needResourceVal INTEGER);
+CREATE TABLE changesoftmoney (startNum INTEGER, endNum INTEGER, diamondCost INTEGER);
+CREATE TABLE changesoftmoneylevel (level INTEGER, softMoney INTEGER);

@@ -56,6 +56,18 @@ namespace MelvaLio.Bll
             return r;
         }
 
+        public static void AddPlayerDefendComponentMat(int id, int num)
+        {
+            if (playerMatDic.ContainsKey(id))
+            {
+                playerMatDic[id].Number += num;
+            }
+            else
+            {
+                playerMatDic[id] = new PlayerDefendComponentMatModel(id, num);
+            }
+        }
+
         public static bool DeductDefendComponentMat(int id, int num)
         {
             if (!CheckPlayerDefendComponentMatIsEnough(id, num).IsSuccess)

@@ -56,6 +56,18 @@ namespace MelvaLio.Bll
             return r;
         }
 
+        public static void AddPlayerWeaponComponentMat(int id, int num)
+        {
+            if (playerMatDic.ContainsKey(id))
+            {
+                playerMatDic[id].Number += num;
+            }
+            else
+            {
+                playerMatDic[id] = new PlayerWeaponComponentMatModel(id, num);
+            }
+        }
+
         public static bool DeductWeaponComponentMat(int id, int num)
         {
             if (!CheckPlayerWeaponComponentMatIsEnough(id, num).IsSuccess)

@@ -56,6 +56,18 @@ namespace MelvaLio.Bll
             return r;
         }
 
+        public static void AddPlayerWeaponFragment(int id, int num)
+        {
+            if (playerMatDic.ContainsKey(id))
+            {
+                playerMatDic[id].Number += num;
+            }
+            else
+            {
+                playerMatDic[id] = new PlayerWeaponFragmentModel(id, num);
+            }
+        }
+
         public static bool DeductWeaponFragment(int id, int num)
         {
             if (!CheckPlayerWeaponFragmentIsEnough(id, num).IsSuccess)

@@ -11,6 +11,7 @@ namespace MelvaLio.Base.Timer
         private static MonoTimerRunner runner;
 
         private double elapsed;
+        private int intervalCount;
 
         public double Interval;
         public bool AutoReset = true;
@@ -27,6 +28,7 @@ namespace MelvaLio.Base.Timer
         {
             Enabled = true;
             elapsed = 0;
+            intervalCount = 0;
             if (!running.Contains(this))
             {
                 running.Add(this);
@@ -65,13 +67,14 @@ namespace MelvaLio.Base.Timer
                 return;
             }
             elapsed = 0;
+            intervalCount++;
             if (!AutoReset)
             {
                 Stop();
             }
             if (Elapsed != null)
             {
-                Elapsed(this, new ElapsedEventArgs(DateTime.Now));
+                Elapsed(this, new ElapsedEventArgs(DateTime.Now, intervalCount));
             }
         }
     }

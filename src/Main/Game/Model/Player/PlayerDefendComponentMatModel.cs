@@ -1,3 +1,4 @@
+using MelvaLio.Bll;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Model
@@ -7,6 +8,12 @@ namespace MelvaLio.Model
     /// </summary>
     public class PlayerDefendComponentMatModel
     {
+        public PlayerDefendComponentMatModel(int id, int number)
+        {
+            ComponentMatId = id;
+            Number = number;
+        }
+
         public PlayerDefendComponentMatModel(ISFSObject sfsObj)
         {
             ComponentMatId = sfsObj.GetInt("componentMatId");
@@ -16,5 +23,10 @@ namespace MelvaLio.Model
         public int ComponentMatId { get; set; }
 
         public int Number { get; set; }
+
+        public DefendComponentModel DefendComponentMatBaseInfo
+        {
+            get { return DefendComponentBll.Instance.GetDefendComponentInfo(ComponentMatId); }
+        }
     }
 }

@@ -65,6 +65,11 @@ namespace MelvaLio.Model
             get { return EmployeePropBll.Instance.GetEmployeePropModel(EmployId); }
         }
 
+        public EmployeeSkillModel2 EmployeeSkillInfo
+        {
+            get { return EmployeeSkillBll.Instance.GetEmployeeSkill(EmployeeBaseProp.SkillIdList[0]); }
+        }
+
         public Dictionary<DefendTypeEnum, PlayerDefendModel> EmployeeDefendDic
         {
             get { return employeeDefendDic; }

@@ -8,6 +8,12 @@ namespace MelvaLio.Model
     /// </summary>
     public class PlayerMechaMatModel
     {
+        public PlayerMechaMatModel(int id, int number)
+        {
+            MechaMatId = id;
+            Number = number;
+        }
+
         public PlayerMechaMatModel(ISFSObject sfsObj)
         {
             MechaMatId = sfsObj.GetInt("mechaMatId");

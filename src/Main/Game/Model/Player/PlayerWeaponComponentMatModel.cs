@@ -9,6 +9,12 @@ namespace MelvaLio.Model
     /// </summary>
     public class PlayerWeaponComponentMatModel
     {
+        public PlayerWeaponComponentMatModel(int id, int number)
+        {
+            ComponentMatId = id;
+            Number = number;
+        }
+
         public PlayerWeaponComponentMatModel(ISFSObject sfsObj)
         {
             ComponentMatId = sfsObj.GetInt("componentMatId");

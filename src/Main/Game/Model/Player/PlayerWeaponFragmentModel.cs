@@ -8,6 +8,12 @@ namespace MelvaLio.Model
     /// </summary>
     public class PlayerWeaponFragmentModel
     {
+        public PlayerWeaponFragmentModel(int id, int number)
+        {
+            FragmentId = id;
+            Number = number;
+        }
+
         public PlayerWeaponFragmentModel(ISFSObject sfsObj)
         {
             FragmentId = sfsObj.GetInt("fragmentId");

@@ -15,6 +15,10 @@ namespace MelvaLio.Model
             {
                 PropId = int.Parse(row["propId"].ToString());
             }
+            if (row["propDesc"] != null && row["propDesc"].ToString() != string.Empty)
+            {
+                PropDesc = row["propDesc"].ToString();
+            }
             if (row["target"] != null && row["target"].ToString() != string.Empty)
             {
                 TargetRole = (RoleTypeEnum)int.Parse(row["target"].ToString());
@@ -32,6 +36,8 @@ namespace MelvaLio.Model
         public int Id { get; private set; }
 
         public int PropId { get; private set; }
+
+        public string PropDesc { get; private set; }
 
         public RoleTypeEnum TargetRole { get; private set; }
 
