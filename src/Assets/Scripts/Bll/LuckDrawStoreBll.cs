@@ -1,3 +1,4 @@
+// The shop's treasure boxes (luck draws) from the store reply, and the goods a draw gave from the draw reply.
 using System;
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
