@@ -84,6 +84,13 @@ namespace Game.Tests
             card.PutInt("number", smallCards);
             consumes.AddSFSObject(card);
             PlayerConsumeBll.InitData(consumes);
+            ISFSArray defends = new SFSArray();
+            ISFSObject clothes = new SFSObject();
+            clothes.PutInt("defendId", (int)DefendTypeEnum.DefendBulletproofClothes);
+            clothes.PutInt("userType", (int)RoleTypeEnum.Leader);
+            clothes.PutInt("level", 1);
+            defends.AddSFSObject(clothes);
+            PlayerDefendBll.InitPlayerDefendData(defends);
 
             var root = new GameObject("CommonToolPageManager");
             root.AddComponent<GameAudioManager>();
@@ -98,6 +105,71 @@ namespace Game.Tests
             var page = new GameObject(name).AddComponent<T>();
             page.PageObj = page.gameObject;
             return page;
+        }
+
+        static UnityEngine.UI.Text NewText(string name)
+        {
+            return new GameObject(name).AddComponent<UnityEngine.UI.Text>();
+        }
+
+        static T Child<T>(Component parent, string name) where T : Component
+        {
+            var child = new GameObject(name).AddComponent<T>();
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        // The level page as its prefab sets it: the weapon's info items, the upgrade info with its texts, the chosen-goods row.
+        static WeaponUpgradeInfoItem NewLevelPage(out WeaponUpgradeLevelPageControl page)
+        {
+            page = NewPage<WeaponUpgradeLevelPageControl>("WeaponUpgradeLevelPage");
+            foreach (string name in new[] { "CurrentWeaponDepthInfo", "WeaponSlider_MaxProp" })
+            {
+                var depth = Child<WeaponDepthInfoItem>(page, name);
+                depth.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem();
+                depth.uiWeaponDepthInfoItem = new WeaponDepthInfoItem.UIWeaponDepthInfoItem();
+            }
+            Child<WeaponBasicInfoItem>(page, "WeaponAddBasicInfo").uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem();
+            Child<UpgradeObjectsControl>(page, "UpgradeObjects");
+            var info = Child<WeaponUpgradeInfoItem>(page, "WeaponUpgradeInfo");
+            info.uiWeaponUpgradeInfoItem = new WeaponUpgradeInfoItem.UIWeaponUpgradeInfoItem
+            {
+                Text_ChooseNumberRate = NewText("Text_ChooseNumberRate"),
+                Text_ChooseAddExp = NewText("Text_ChooseAddExp"),
+                Text_MoneyCost = NewText("Text_MoneyCost"),
+                Text_NeededExp = NewText("Text_NeededExp"),
+            };
+            Engine.RunFrame();
+            return info;
+        }
+
+        static void ChooseCards(int consumeId, int number)
+        {
+            UICommonPageData.Instance.UpdateTempChooseGoodDic(new UICommonPageData.ChooseGood { Goodid = consumeId, Type = UICommonPageData.ChooseGoodType.Consumption, Number = number });
+            UICommonPageData.Instance.UpdateChooseGoodList();
+        }
+
+        [Fact]
+        public void ExpCardsChosenOnTheLevelPageShowTheirCostAndRaiseTheWeaponsLevel()
+        {
+            NewLobby(1000, 5);
+            WeaponUpgradeLevelPageControl page;
+            WeaponUpgradeInfoItem info = NewLevelPage(out page);
+            UICommonPageData.Instance.OnfocusWeapon_Id = M4;
+            page.SetPageActive();
+            Assert.Equal("100", info.uiWeaponUpgradeInfoItem.Text_NeededExp.text);
+
+            ChooseCards(SmallCard, 3);
+            Assert.Equal("1/6", info.uiWeaponUpgradeInfoItem.Text_ChooseNumberRate.text);
+            Assert.Equal("300", info.uiWeaponUpgradeInfoItem.Text_ChooseAddExp.text);
+            Assert.Equal("210", info.uiWeaponUpgradeInfoItem.Text_MoneyCost.text);
+
+            page.OnClick_UpgradeWeaponLevel();
+            Assert.Equal(4, PlayerWeaponBll.GetPlayerWeaponInfo(M4).Level);
+            Assert.Equal(790, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(2, PlayerConsumeBll.GetPlayerConsumeModel(SmallCard).Number);
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "weaponUpgrade");
+            Assert.Equal(M4, call.Params.GetLong("playerWeaponId"));
         }
 
         [Fact]
