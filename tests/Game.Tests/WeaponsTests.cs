@@ -16,7 +16,7 @@ namespace Game.Tests
 {
     public class WeaponsTests
     {
-        const long M4 = 900100001L, M4Copy = 900100002L, AK = 900200001L, Used = 900200002L;
+        const long M4 = 900100001L, M4Copy = 900100002L, M4Max = 900100003L, AK = 900200001L, Used = 900200002L;
         const int SmallCard = 9012, BigCard = 9014;
 
         // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels), their sale price,
@@ -37,6 +37,8 @@ namespace Game.Tests
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);");
+            // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
+            MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
 
         static ISFSObject Weapon(long id, int weaponId, int level, int quality, int userType = 0, int onHand = 0)
@@ -71,6 +73,7 @@ namespace Game.Tests
             weapons.AddSFSObject(Weapon(M4Copy, 9001, 3, 1));
             weapons.AddSFSObject(Weapon(AK, 9002, 2, 1));
             weapons.AddSFSObject(Weapon(Used, 9002, 1, 1, 2));
+            weapons.AddSFSObject(Weapon(M4Max, 9001, 10, 1));
             PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
             ISFSArray resources = new SFSArray();
             ISFSObject gold = new SFSObject();
@@ -173,6 +176,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeaponAtItsColourLevelCapIsAdvancedWithASameNameWeaponAndCards()
+        {
+            NewLobby(1000, 5);
+            var button = new GameObject("WeaponUpStarButton").AddComponent<WeaponUpStarButtonControl>();
+            for (int i = 0; i < 2; i++)
+            {
+                var cost = new GameObject("Cost" + i).AddComponent<GoodColorLevelCost>();
+                cost.gameObject.AddComponent<EventTrigerListener>();
+                cost.Text_Count = NewText("Text_Count");
+                button.Costlist.Add(cost);
+            }
+            Engine.RunFrame();
+            UICommonPageData.Instance.OnfocusWeapon_Id = M4Max;
+
+            button.InitData();
+            Assert.Equal("<color=#30e300>1/1</color>", button.Costlist[0].Text_Count.text);
+            button.OnClick_AdvanceWeaponStarConfirm();
+
+            Assert.Equal(QualityEnum.Green, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
+            Assert.Null(PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy));
+            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(SmallCard).Number);
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "pclup");
+            Assert.Equal(M4Max, call.Params.GetLong("playerWeaponId"));
+        }
+
+
+        [Fact]
         public void SellingAWeaponPaysItsPriceRemovesItAndTellsTheServer()
         {
             NewLobby(1000, 0);
@@ -198,7 +228,7 @@ namespace Game.Tests
             Assert.Equal(LocalizetionKeyConstant.WeaponIsUse, PlayerWeaponBll.SalePlayerWeapon(Used).ErrorCode);
             PlayerWeaponBll.GetPlayerWeaponInfo(AK).TakeType = WeaponTakeTypeEnum.Hire;
             Assert.Equal(LocalizetionKeyConstant.WeaponTakeTypeLimitUserDontSale, PlayerWeaponBll.SalePlayerWeapon(AK).ErrorCode);
-            Assert.Equal(4, PlayerWeaponBll.GetPlayerAllWeapon().Count);
+            Assert.Equal(5, PlayerWeaponBll.GetPlayerAllWeapon().Count);
             Assert.Equal(1000, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Empty(StandInServer.Received);
         }
