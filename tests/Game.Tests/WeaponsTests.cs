@@ -18,10 +18,14 @@ namespace Game.Tests
     {
         const long M4 = 900100001L, M4Copy = 900100002L, M4Max = 900100003L, AK = 900200001L, Used = 900200002L;
         const int SmallCard = 9012, BigCard = 9014;
+        // A rifle's (1) muzzle (4) material of colour 1.
+        const int MuzzleMat = 141;
 
         // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels), their sale price,
-        // the exp per level and two weapon exp cards. The Blls read their tables once, so the rows go in before any test.
-        static WeaponsTests()
+        // the exp per level, two weapon exp cards and the rifle's muzzle with its upgrade costs (the game reads part costs at
+        // star 1). The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void InsertConfig()
         {
             if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
             {
@@ -36,7 +40,10 @@ namespace Game.Tests
                 + "insert into mfweaponupgradeconfig(level,starLevel,needExpVal,needResourceId,needResourceVal) values "
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
-                + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);");
+                + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);"
+                + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9401,'muzzle',1,1,4);"
+                + "insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (4,1,2,1,3),(4,1,3,1,3),(4,1,4,1,3);"
+                + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (4,1,2,2,40),(4,1,3,2,40),(4,1,4,2,40);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
@@ -56,7 +63,7 @@ namespace Game.Tests
         }
 
         // The player's data as the server's login answer fills it in, a connected game connection, and the lobby's managers.
-        static void NewLobby(int softMoney, int smallCards)
+        static void NewLobby(int softMoney, int smallCards, int muzzleMats = 0)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
@@ -74,7 +81,19 @@ namespace Game.Tests
             weapons.AddSFSObject(Weapon(AK, 9002, 2, 1));
             weapons.AddSFSObject(Weapon(Used, 9002, 1, 1, 2));
             weapons.AddSFSObject(Weapon(M4Max, 9001, 10, 1));
-            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            ISFSArray components = new SFSArray();
+            ISFSObject muzzle = new SFSObject();
+            muzzle.PutLong("playerWeaponId", M4Copy);
+            muzzle.PutInt("type", (int)WeaponComponentTypeEnum.MUZZLE);
+            muzzle.PutInt("level", 1);
+            components.AddSFSObject(muzzle);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, components);
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("componentMatId", MuzzleMat);
+            mat.PutInt("number", muzzleMats);
+            mats.AddSFSObject(mat);
+            PlayerWeaponComponentMatBll.InitData(mats);
             ISFSArray resources = new SFSArray();
             ISFSObject gold = new SFSObject();
             gold.PutInt("resourceId", (int)ResourceTypeEnum.SoftMoney);
@@ -199,6 +218,60 @@ namespace Game.Tests
             Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(SmallCard).Number);
             ExtensionCall call = StandInServer.Received.Single(c => c.Command == "pclup");
             Assert.Equal(M4Max, call.Params.GetLong("playerWeaponId"));
+        }
+
+
+        [Fact]
+        public void APartUpgradeTakesItsMaterialsAndGoldAndTellsTheServer()
+        {
+            NewLobby(1000, 0, 5);
+
+            ResultActionDataModel<UpgradeResultModel> result = PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE);
+
+            Assert.True(result.IsSuccess);
+            Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.MUZZLE].Level);
+            Assert.Equal(2, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+            Assert.Equal(960, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "componentUpgrade");
+            Assert.Equal(M4Copy, call.Params.GetLong("weaponId"));
+            Assert.Equal((int)WeaponComponentTypeEnum.MUZZLE, call.Params.GetInt("type"));
+        }
+
+        [Fact]
+        public void APartStopsAtItsWeaponsLevelAndWantsItsMaterialsAndGold()
+        {
+            NewLobby(1000, 0, 2);
+            Assert.Equal(LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
+            Assert.Equal(1, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.MUZZLE].Level);
+
+            NewLobby(1000, 0, 9);
+            Assert.Equal(3, PlayerWeaponBll.OneKeyUpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ResultData.UpgradeOverLevel);
+            Assert.Equal(LocalizetionKeyConstant.DontFindWeaponComponentLevelMaxWeaponLevel, PlayerWeaponBll.CanUpgradWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
+            Assert.Equal(3, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+            Assert.Single(StandInServer.Received, c => c.Command == "wcomkup");
+
+            NewLobby(30, 0, 5);
+            Assert.Equal(LocalizetionKeyConstant.PlayerSoftMoneyNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
+            Assert.Equal(5, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+        }
+
+        [Fact]
+        public void ALevelUpgradeWantsGoldAndCardsAndStopsAtTheColourLevelsCap()
+        {
+            NewLobby(100, 5);
+            var cards = new Dictionary<int, int> { { SmallCard, 3 } };
+            Assert.Equal(LocalizetionKeyConstant.PlayerSoftMoneyNotEnough, PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long>(), cards).ErrorCode);
+            Assert.Equal(LocalizetionKeyConstant.DontHaveAnyUpgradeWeaponLevelMaterials, PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long>(), new Dictionary<int, int>()).ErrorCode);
+            Assert.False(PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long>(), new Dictionary<int, int> { { SmallCard, 6 } }).IsSuccess);
+            Assert.Equal(LocalizetionKeyConstant.UpgradeWeaponLevelUseWeaponDontHaveUsingWeapon, PlayerWeaponBll.UpgradeWeaponLevel(AK, new List<long> { Used }, null).ErrorCode);
+            Assert.Equal(1, PlayerWeaponBll.GetPlayerWeaponInfo(M4).Level);
+            Assert.Empty(StandInServer.Received);
+
+            NewLobby(5000, 20);
+            Assert.True(PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long> { AK }, new Dictionary<int, int> { { SmallCard, 12 } }).IsSuccess);
+            Assert.Equal(10, PlayerWeaponBll.GetPlayerWeaponInfo(M4).Level);
+            Assert.Null(PlayerWeaponBll.GetPlayerWeaponInfo(AK));
+            Assert.Equal(LocalizetionKeyConstant.PleaseToUpgradeStarLevelFirst, PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long>(), cards).ErrorCode);
         }
 
 

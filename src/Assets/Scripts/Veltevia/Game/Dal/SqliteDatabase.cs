@@ -13,16 +13,17 @@ namespace MelvaLio.Dal
         public const string SCHEMA_FILE = "game.sql";
 
         private string dbName;
+        private string dbPath;
 
         public SqliteDatabase(string dbName)
         {
             this.dbName = dbName;
         }
 
-        //数据库文件在沙盒目录下(见VersionUpdateManager)
+        //数据库文件在沙盒目录下(见VersionUpdateManager)，首次使用时定下
         public string DbPath
         {
-            get { return Path.Combine(Application.persistentDataPath, dbName); }
+            get { return dbPath ?? (dbPath = Path.Combine(Application.persistentDataPath, dbName)); }
         }
 
         public DataTable ExecuteQuery(string sql)
