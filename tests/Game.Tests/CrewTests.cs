@@ -1,3 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
+using MelvaLio.Bll;
+using MelvaLio.Dal;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -43,6 +51,106 @@ namespace Game.Tests
             Assert.False(camp.ChoiceActive.activeSelf);
             Assert.Equal("当前选择      未选择", camp.TheChoiceName.text);
             Assert.Equal("战力        <color=red>0</color>", camp.TheChoicePower.text);
+        }
+
+        const long Ace = 5001, King = 5002, AceTwin = 5003;
+
+        // Fight cell 1 opens at player level 1, cell 2 at level 10 (or VIP 9), cell 3 at level 30 and VIP 9.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void InsertConfig()
+        {
+            if (System.Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            {
+                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "crew-tests-" + System.Guid.NewGuid().ToString("N"));
+                System.IO.Directory.CreateDirectory(dir);
+                System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            }
+            GameBaseDal.GetSqliteDatabase().ExecuteScript(
+                "insert into employfightcellunlock(fightCell,needUserLevel,needVIPLevel) values (1,1,9),(2,10,9),(3,30,9);");
+        }
+
+        static ISFSObject Employee(long id, int employId, int level, int fightCell)
+        {
+            ISFSObject e = new SFSObject();
+            e.PutLong("playerEmployeeId", id);
+            e.PutInt("playerId", 7);
+            e.PutInt("employId", employId);
+            e.PutInt("starLevel", 1);
+            e.PutInt("level", level);
+            e.PutInt("expValue", 0);
+            e.PutInt("fightCell", fightCell);
+            return e;
+        }
+
+        // A level-5 player logged in with three mercenaries (Ace in cell 1; AceTwin is another Ace), and the lobby's managers.
+        static void NewLobby()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(conn);
+            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
+            servers.SetCurrentServer(3);
+            ISFSObject info = new SFSObject();
+            ISFSObject player = new SFSObject();
+            player.PutInt("playerId", 7);
+            player.PutInt("userLevel", 5);
+            info.PutSFSObject("PlayeInfo", player);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(info);
+            ISFSArray employees = new SFSArray();
+            employees.AddSFSObject(Employee(Ace, 301, 5, 1));
+            employees.AddSFSObject(Employee(King, 302, 5, 0));
+            employees.AddSFSObject(Employee(AceTwin, 301, 3, 0));
+            PlayerEmployeeBll.InitEmployeeModel(employees);
+
+            new GameObject("StoragePageMercenaryControl").AddComponent<StoragePageMercenaryControl>();
+            var root = new GameObject("CommonToolPageManager");
+            root.AddComponent<GameAudioManager>();
+            root.AddComponent<MusicManager>();
+            root.AddComponent<SystemControl>();
+            root.AddComponent<CommonToolPageManager>().AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            root.AddComponent<AllPageManager>();
+            root.AddComponent<UICommonPageData>();
+            Engine.RunFrame();
+        }
+
+        [Fact]
+        public void AMercenaryChosenForAFightCellTakesThePlaceOfTheOneInIt()
+        {
+            NewLobby();
+            var page = new GameObject("StorageChooseMercenaryPage").AddComponent<StorageChooseMercenaryPageControl>();
+            page.PageObj = page.gameObject;
+            UICommonPageData.Instance.OnfocusTeam_ModeId = 1;
+            UICommonPageData.Instance.CurrentCompare_EmployeeId = Ace;
+            UICommonPageData.Instance.CurrentChoose_EmployeeId = King;
+
+            page.OnClick_EquipChooseMercenary();
+
+            Assert.Equal(1, PlayerEmployeeBll.GetPlayerEmployeeInfo(King).FightCell);
+            Assert.Equal(0, PlayerEmployeeBll.GetPlayerEmployeeInfo(Ace).FightCell);
+            Assert.Equal("上阵成功！！", CommonToolPageManager.Instance.Current_Tips);
+            List<ExtensionCall> calls = StandInServer.Received.FindAll(c => c.Command == "peioofc");
+            Assert.Equal(new[] { 0, 1 }, calls.Select(c => c.Params.GetInt("type")));
+            Assert.Equal(new[] { Ace, King }, calls.Select(c => c.Params.GetLong("empId")));
+            Assert.Equal(1, calls[1].Params.GetInt("cell"));
+        }
+
+        [Fact]
+        public void AMercenaryIsRefusedALockedCellASecondPlaceOrATwinInTheTeam()
+        {
+            NewLobby();
+            Assert.Equal(11019, PlayerEmployeeBll.EmployeeGetInFightCell(King, 2).ErrorCode);
+            Assert.Equal(11018, PlayerEmployeeBll.EmployeeGetInFightCell(Ace, 1).ErrorCode);
+            Assert.Equal(11021, PlayerEmployeeBll.EmployeeGetInFightCell(AceTwin, 1).ErrorCode);
+            Assert.Equal(0, PlayerEmployeeBll.GetPlayerEmployeeInfo(King).FightCell);
+            Assert.Equal(0, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin).FightCell);
+            Assert.Empty(StandInServer.Received);
+
+            Assert.True(PlayerEmployeeBll.EmployeeOutFightCell(Ace).IsSuccess);
+            Assert.Empty(PlayerEmployeeBll.GetAllInfightCellemployee());
         }
     }
 }
