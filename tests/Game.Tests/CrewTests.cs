@@ -54,8 +54,10 @@ namespace Game.Tests
         }
 
         const long Ace = 5001, King = 5002, AceTwin = 5003;
+        const int MercCard = 9031;
 
-        // Fight cell 1 opens at player level 1, cell 2 at level 10 (or VIP 9), cell 3 at level 30 and VIP 9.
+        // Fight cell 1 opens at player level 1, cell 2 at level 10 (or VIP 9), cell 3 at level 30 and VIP 9; two grade-A
+        // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10) and a 150-exp mercenary card.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -66,7 +68,14 @@ namespace Game.Tests
                 System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
             }
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
-                "insert into employfightcellunlock(fightCell,needUserLevel,needVIPLevel) values (1,1,9),(2,10,9),(3,30,9);");
+                "insert into employfightcellunlock(fightCell,needUserLevel,needVIPLevel) values (1,1,9),(2,10,9),(3,30,9);"
+                + "insert into employprop(id,name,descript,weaponType,grade,skillIds,defaultWeapon,initStarLevel,starLevelLimit,initLevel,levelLimit,canBuy,buyInitStarLevl,buyInitLevel,isNewPlayerDefault,image) values "
+                + "(301,'Ace','',1,'A','1',9001,1,5,1,60,1,1,1,0,'ace'),(302,'King','',1,'A','1',9001,1,5,1,60,1,1,1,0,'king');"
+                + "insert into employexpval(level,grade,expVal,reourceId,recourceNum) values "
+                + "(1,'A',100,2,10),(2,'A',100,2,20),(3,'A',100,2,30),(4,'A',100,2,40),(5,'A',100,2,50),(6,'A',100,2,60),(7,'A',100,2,70),(8,'A',100,2,80),(9,'A',100,2,90),(10,'A',100,2,100);"
+                + "insert into employlevelmapstar(level,starLevel,qualityId,empStarLevel,empCount,needResourceId,needResourceNum) values (10,1,1,1,1,2,500);"
+                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9031,'merc card',3,'','c31',99,1);"
+                + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);");
         }
 
         static ISFSObject Employee(long id, int employId, int level, int fightCell)
@@ -82,8 +91,8 @@ namespace Game.Tests
             return e;
         }
 
-        // A level-5 player logged in with three mercenaries (Ace in cell 1; AceTwin is another Ace), and the lobby's managers.
-        static void NewLobby()
+        // A level-5 player logged in with gold, mercenary cards and three mercenaries (Ace in cell 1; AceTwin is another Ace), and the lobby's managers.
+        static void NewLobby(int gold = 1000, int cards = 0)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
@@ -105,6 +114,18 @@ namespace Game.Tests
             employees.AddSFSObject(Employee(King, 302, 5, 0));
             employees.AddSFSObject(Employee(AceTwin, 301, 3, 0));
             PlayerEmployeeBll.InitEmployeeModel(employees);
+            ISFSArray resources = new SFSArray();
+            ISFSObject money = new SFSObject();
+            money.PutInt("resourceId", (int)ResourceTypeEnum.SoftMoney);
+            money.PutInt("resourceValue", gold);
+            resources.AddSFSObject(money);
+            PlayerResourceBll.InitPlayerResource(resources);
+            ISFSArray consumes = new SFSArray();
+            ISFSObject card = new SFSObject();
+            card.PutInt("consumeId", MercCard);
+            card.PutInt("number", cards);
+            consumes.AddSFSObject(card);
+            PlayerConsumeBll.InitData(consumes);
 
             new GameObject("StoragePageMercenaryControl").AddComponent<StoragePageMercenaryControl>();
             var root = new GameObject("CommonToolPageManager");
@@ -151,6 +172,36 @@ namespace Game.Tests
 
             Assert.True(PlayerEmployeeBll.EmployeeOutFightCell(Ace).IsSuccess);
             Assert.Empty(PlayerEmployeeBll.GetAllInfightCellemployee());
+        }
+
+        [Fact]
+        public void MercenaryCardsRaiseAMercenaryUpToThePlayersLevelForGold()
+        {
+            NewLobby(1000, 3);
+
+            ResultActionDataModel<UpgradeResultModel> result = PlayerEmployeeBll.UpgradeEmployeeLevel(AceTwin, new Dictionary<int, int> { { MercCard, 2 } });
+
+            Assert.Equal(5, result.ResultData.UpgradeOverLevel);
+            Assert.Equal(5, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin).CurrentLevel);
+            Assert.Equal(99, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin).ExpValue);
+            Assert.Equal(910, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(MercCard).Number);
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "employUpgrade");
+            Assert.Equal(AceTwin, call.Params.GetLong("playerEmployId"));
+        }
+
+        [Fact]
+        public void AMercenaryLevelUpgradeWantsCardsGoldAndALowerLevelThanThePlayer()
+        {
+            NewLobby(50, 3);
+            var cards = new Dictionary<int, int> { { MercCard, 2 } };
+            Assert.Equal(11010, PlayerEmployeeBll.UpgradeEmployeeLevel(Ace, cards).ErrorCode);
+            Assert.Equal(11012, PlayerEmployeeBll.UpgradeEmployeeLevel(AceTwin, new Dictionary<int, int>()).ErrorCode);
+            Assert.False(PlayerEmployeeBll.UpgradeEmployeeLevel(AceTwin, new Dictionary<int, int> { { MercCard, 4 } }).IsSuccess);
+            Assert.Equal(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough, PlayerEmployeeBll.UpgradeEmployeeLevel(AceTwin, cards).ErrorCode);
+            Assert.Equal(3, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin).CurrentLevel);
+            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(MercCard).Number);
+            Assert.Empty(StandInServer.Received);
         }
     }
 }
