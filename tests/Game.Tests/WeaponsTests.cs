@@ -21,9 +21,10 @@ namespace Game.Tests
         // A rifle's (1) muzzle (4) material of colour 1.
         const int MuzzleMat = 141;
 
-        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels), their sale price,
-        // the exp per level, two weapon exp cards and the rifle's muzzle with its upgrade costs (the game reads part costs at
-        // star 1). The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
+        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's attack is 20 plus
+        // 10 at level 1 or 40 at level 10 (level props are read at star 1), times 1.5 for star 5 and 1.2 at colour 2; fire
+        // power counts attack twice), their sale price, the exp per level, two weapon exp cards and the rifle's muzzle with its
+        // upgrade costs (the game reads part costs at star 1 too). The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -42,6 +43,11 @@ namespace Game.Tests
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);"
                 + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9401,'muzzle',1,1,4);"
+                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
+                + "insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (1,1,'atk',10),(10,1,'atk',40);"
+                + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
+                + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
+                + "insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','atk',2,2);"
                 + "insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (4,1,2,1,3),(4,1,3,1,3),(4,1,4,1,3);"
                 + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (4,1,2,2,40),(4,1,3,2,40),(4,1,4,2,40);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
@@ -272,6 +278,24 @@ namespace Game.Tests
             Assert.Equal(10, PlayerWeaponBll.GetPlayerWeaponInfo(M4).Level);
             Assert.Null(PlayerWeaponBll.GetPlayerWeaponInfo(AK));
             Assert.Equal(LocalizetionKeyConstant.PleaseToUpgradeStarLevelFirst, PlayerWeaponBll.UpgradeWeaponLevel(M4, new List<long>(), cards).ErrorCode);
+        }
+
+
+        [Fact]
+        public void AWeaponsInfoShowsItsLevelAndFirePowerFromTheTablesAndItsColourLevel()
+        {
+            NewLobby(1000, 0);
+            var item = new GameObject("WeaponBasicInfo").AddComponent<WeaponBasicInfoItem>();
+            item.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem { Text_Level = NewText("Text_Level"), Text_Power = NewText("Text_Power") };
+
+            item.UpdateData(M4);
+            Assert.Equal("1", item.uiWeaponBasicInfoItem.Text_Level.text);
+            Assert.Equal("90", item.uiWeaponBasicInfoItem.Text_Power.text);
+
+            PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality = QualityEnum.Green;
+            item.UpdateData(M4Max);
+            Assert.Equal("10", item.uiWeaponBasicInfoItem.Text_Level.text);
+            Assert.Equal("216", item.uiWeaponBasicInfoItem.Text_Power.text);
         }
 
 
