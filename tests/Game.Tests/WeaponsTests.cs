@@ -81,6 +81,13 @@ namespace Game.Tests
             servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
             servers.SetCurrentServer(3);
 
+            ISFSObject info = new SFSObject();
+            ISFSObject player = new SFSObject();
+            player.PutInt("playerId", 7);
+            player.PutInt("userLevel", 5);
+            info.PutSFSObject("PlayeInfo", player);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(info);
+            PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             ISFSArray weapons = new SFSArray();
             weapons.AddSFSObject(Weapon(M4, 9001, 1, 1, 1, 1));
             weapons.AddSFSObject(Weapon(M4Copy, 9001, 3, 1));
@@ -120,6 +127,7 @@ namespace Game.Tests
             defends.AddSFSObject(clothes);
             PlayerDefendBll.InitPlayerDefendData(defends);
 
+            new GameObject("StoragePageWeaponControl").AddComponent<StoragePageWeaponControl>();
             var root = new GameObject("CommonToolPageManager");
             root.AddComponent<GameAudioManager>();
             root.AddComponent<SystemControl>();
@@ -296,6 +304,59 @@ namespace Game.Tests
             item.UpdateData(M4Max);
             Assert.Equal("10", item.uiWeaponBasicInfoItem.Text_Level.text);
             Assert.Equal("216", item.uiWeaponBasicInfoItem.Text_Power.text);
+        }
+
+
+        [Fact]
+        public void TheSettingsPagePutsTheChosenWeaponInTheLeadersFreeSecondHand()
+        {
+            NewLobby(1000, 0);
+            var page = NewPage<WeaponSettingPageControl>("WeaponSettingPage");
+            page.NowWeapon = Child<WeaponBasicInfoItem>(page, "NowWeapon");
+            page.ChooseWeapon = Child<WeaponBasicInfoItem>(page, "ChooseWeapon");
+            foreach (WeaponBasicInfoItem item in new[] { page.NowWeapon, page.ChooseWeapon })
+            {
+                item.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem { Text_Name = NewText("Text_Name"), Text_Power = NewText("Text_Power") };
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                var slot = Child<GoodWeaponItem>(page, "Slot" + i);
+                slot.uiGoodWeaponItem = new GoodWeaponItem.UIGoodWeaponItem();
+                page.GoodWeaponItemCaseList.Add(new WeaponSettingPageControl.GoodWeaponItemCase { Item = slot });
+            }
+            Engine.RunFrame();
+            UICommonPageData.Instance.OnfocusWeapon_Id = AK;
+            page.SetPageActive();
+            Assert.Equal(M4, page.GoodWeaponItemCaseList[0].EquipWeaponId);
+            Assert.Equal(0L, page.GoodWeaponItemCaseList[4].EquipWeaponId);
+            Assert.Equal("未装备", page.NowWeapon.uiWeaponBasicInfoItem.Text_Name.text);
+
+            page.OnClick_EquipmentWeaponMode(4);
+            page.OnClick_EquipChooseWeapon();
+
+            PlayerWeaponModel ak = PlayerWeaponBll.GetPlayerWeaponInfo(AK);
+            Assert.Equal(RoleTypeEnum.Leader, ak.UserType);
+            Assert.Same(ak, PlayerWeaponBll.GetLeaderSecondaryWeapon());
+            Assert.Equal(M4, PlayerWeaponBll.GetLeaderPrimaryWeapon().PlayerWeaponId);
+            Assert.Equal("武器装备成功!", CommonToolPageManager.Instance.Current_Tips);
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "equWeapon");
+            Assert.Equal(AK, call.Params.GetLong("weaponId"));
+            Assert.Equal(2, call.Params.GetInt("handType"));
+        }
+
+        [Fact]
+        public void ANewPrimaryTakesTheOldOneOffAndWeaponsInHandOrWithAMercenaryAreNotTaken()
+        {
+            NewLobby(1000, 0);
+            Assert.Equal(LocalizetionKeyConstant.ReplaceWeaponEqualsUsedWeapon, PlayerWeaponBll.ReplaceLeaderWeapon(M4, WeaponOnHandTypeEnum.Primary).ErrorCode);
+            Assert.Equal(LocalizetionKeyConstant.ThisWeaponIsHave, PlayerWeaponBll.ReplaceLeaderWeapon(M4, WeaponOnHandTypeEnum.Secondary).ErrorCode);
+            Assert.Equal(LocalizetionKeyConstant.WeaponIsUse, PlayerWeaponBll.ReplaceLeaderWeapon(Used, WeaponOnHandTypeEnum.Primary).ErrorCode);
+            Assert.Empty(StandInServer.Received);
+
+            Assert.True(PlayerWeaponBll.ReplaceLeaderWeapon(M4Copy, WeaponOnHandTypeEnum.Primary).IsSuccess);
+            Assert.Equal(M4Copy, PlayerWeaponBll.GetLeaderPrimaryWeapon().PlayerWeaponId);
+            Assert.Equal(RoleTypeEnum.UnKnow, PlayerWeaponBll.GetPlayerWeaponInfo(M4).UserType);
+            Assert.Equal(WeaponOnHandTypeEnum.UnUse, PlayerWeaponBll.GetPlayerWeaponInfo(M4).OnhandType);
         }
 
 
