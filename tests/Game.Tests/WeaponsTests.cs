@@ -361,6 +361,18 @@ namespace Game.Tests
 
 
         [Fact]
+        public void TheStorageListsTheLeadersWeaponFirstThenMercenariesThenByColourAttackAndLevel()
+        {
+            NewLobby(1000, 0);
+            StoragePageWeaponControl storage = GameObject.Find("StoragePageWeaponControl").GetComponent<StoragePageWeaponControl>();
+
+            List<PlayerWeaponModel> list = storage.SortWeapon();
+
+            Assert.Equal(new[] { M4, M4Max, Used, M4Copy, AK }, list.Select(w => w.PlayerWeaponId));
+        }
+
+
+        [Fact]
         public void SellingAWeaponPaysItsPriceRemovesItAndTellsTheServer()
         {
             NewLobby(1000, 0);
