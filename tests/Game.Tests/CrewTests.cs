@@ -57,7 +57,9 @@ namespace Game.Tests
         const int MercCard = 9031;
 
         // Fight cell 1 opens at player level 1, cell 2 at level 10 (or VIP 9), cell 3 at level 30 and VIP 9; two grade-A
-        // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10) and a 150-exp mercenary card.
+        // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10), a 150-exp mercenary card, and mecha
+        // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
+        // ones shorter than 16 characters).
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -75,7 +77,9 @@ namespace Game.Tests
                 + "(1,'A',100,2,10),(2,'A',100,2,20),(3,'A',100,2,30),(4,'A',100,2,40),(5,'A',100,2,50),(6,'A',100,2,60),(7,'A',100,2,70),(8,'A',100,2,80),(9,'A',100,2,90),(10,'A',100,2,100);"
                 + "insert into employlevelmapstar(level,starLevel,qualityId,empStarLevel,empCount,needResourceId,needResourceNum) values (10,1,1,1,1,2,500);"
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9031,'merc card',3,'','c31',99,1);"
-                + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);");
+                + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);"
+                + "insert into systemconfig(strKey,value) values ('MechaMaxStarLevel','3');"
+                + "insert into mechastarupgradeconfig(star,costItem) values (1,'11-801-5-0-1-1-0-0'),(2,'11-801-9-0-1-1-0-0');");
         }
 
         static ISFSObject Employee(long id, int employId, int level, int fightCell)
@@ -92,13 +96,15 @@ namespace Game.Tests
         }
 
         // A level-5 player logged in with gold, mercenary cards and three mercenaries (Ace in cell 1; AceTwin is another Ace), and the lobby's managers.
+        static NewSmartFoxNetConnection Connection;
+
         static void NewLobby(int gold = 1000, int cards = 0)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
-            var conn = new NewSmartFoxNetConnection();
-            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
-            new NetMessageHandle(conn);
+            Connection = new NewSmartFoxNetConnection();
+            Connection.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(Connection);
             ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
             servers.CleanData();
             servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
@@ -202,6 +208,54 @@ namespace Game.Tests
             Assert.Equal(3, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin).CurrentLevel);
             Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(MercCard).Number);
             Assert.Empty(StandInServer.Received);
+        }
+
+        [Fact]
+        public void AMechasStarIsRaisedWhenTheServerAgreesAndItsMaterialsAreTakenThen()
+        {
+            NewLobby();
+            var mechas = MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance;
+            ISFSObject data = new SFSObject();
+            data.PutBool("success", true);
+            ISFSArray list = new SFSArray();
+            ISFSObject mecha = new SFSObject();
+            mecha.PutLong("playerMechaId", 71);
+            mecha.PutInt("mechaId", 1);
+            mecha.PutInt("mechaLv", 1);
+            mecha.PutInt("mechaStarLv", 1);
+            mecha.PutInt("cannonId", 1);
+            mecha.PutInt("skillLv", 1);
+            mecha.PutInt("useType", 1);
+            mecha.PutDouble("fightPower", 0);
+            mecha.PutDouble("firePower", 0);
+            list.AddSFSObject(mecha);
+            data.PutSFSArray("mechaData", list);
+            mechas.InitPlayerMechaData(data);
+            ISFSObject mats = new SFSObject();
+            mats.PutInt("unlock", 1);
+            ISFSArray matList = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("mechaMatId", 801);
+            mat.PutInt("number", 8);
+            matList.AddSFSObject(mat);
+            mats.PutSFSArray("mechaMatData", matList);
+            mechas.InitPlayerMechaMatData(mats);
+            StandInServer.OnExtension("msug", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutLong("pMechaId", call.Params.GetLong("playerMechaId"));
+                call.Reply("msug", reply);
+            });
+
+            Assert.True(mechas.RequestPlayerMechaStarUpGrade(71).IsSuccess);
+            Assert.Equal(1, mechas.GetPlayerMechaModel(71).mechaStarLv);
+            Connection.ProcessEvents();
+
+            Assert.Equal(2, mechas.GetPlayerMechaModel(71).mechaStarLv);
+            Assert.Equal(3, PlayerMechaMatBll.GetPlayerMechaMatById(801).Number);
+            Assert.False(mechas.RequestPlayerMechaStarUpGrade(71).IsSuccess);
+            Assert.Equal(2, mechas.GetPlayerMechaModel(71).mechaStarLv);
         }
     }
 }
