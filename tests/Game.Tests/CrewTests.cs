@@ -53,11 +53,12 @@ namespace Game.Tests
             Assert.Equal("战力        <color=red>0</color>", camp.TheChoicePower.text);
         }
 
-        const long Ace = 5001, King = 5002, AceTwin = 5003;
+        const long Ace = 5001, King = 5002, AceTwin = 5003, AceOld = 5004;
         const int MercCard = 9031;
 
         // Fight cell 1 opens at player level 1, cell 2 at level 10 (or VIP 9), cell 3 at level 30 and VIP 9; two grade-A
-        // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10), a 150-exp mercenary card, and mecha
+        // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10; star 2 takes a level-11 mercenary, one
+        // same mercenary and 300 gold, half the used one's exp coming back as cards), a 150-exp mercenary card, and mecha
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
         // ones shorter than 16 characters).
         [System.Runtime.CompilerServices.ModuleInitializer]
@@ -75,14 +76,14 @@ namespace Game.Tests
                 + "(301,'Ace','',1,'A','1',9001,1,5,1,60,1,1,1,0,'ace'),(302,'King','',1,'A','1',9001,1,5,1,60,1,1,1,0,'king');"
                 + "insert into employexpval(level,grade,expVal,reourceId,recourceNum) values "
                 + "(1,'A',100,2,10),(2,'A',100,2,20),(3,'A',100,2,30),(4,'A',100,2,40),(5,'A',100,2,50),(6,'A',100,2,60),(7,'A',100,2,70),(8,'A',100,2,80),(9,'A',100,2,90),(10,'A',100,2,100);"
-                + "insert into employlevelmapstar(level,starLevel,qualityId,empStarLevel,empCount,needResourceId,needResourceNum) values (10,1,1,1,1,2,500);"
+                + "insert into employlevelmapstar(level,starLevel,qualityId,empStarLevel,empCount,needResourceId,needResourceNum) values (10,1,1,1,1,2,500),(20,2,2,1,1,2,300);"
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9031,'merc card',3,'','c31',99,1);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);"
-                + "insert into systemconfig(strKey,value) values ('MechaMaxStarLevel','3');"
+                + "insert into systemconfig(strKey,value) values ('MechaMaxStarLevel','3'),('EMPLOY_STAR_UPGRADE_EMPLOY_EXP_BASE','0.5');"
                 + "insert into mechastarupgradeconfig(star,costItem) values (1,'11-801-5-0-1-1-0-0'),(2,'11-801-9-0-1-1-0-0');");
         }
 
-        static ISFSObject Employee(long id, int employId, int level, int fightCell)
+        static ISFSObject Employee(long id, int employId, int level, int fightCell, int exp = 0)
         {
             ISFSObject e = new SFSObject();
             e.PutLong("playerEmployeeId", id);
@@ -90,7 +91,7 @@ namespace Game.Tests
             e.PutInt("employId", employId);
             e.PutInt("starLevel", 1);
             e.PutInt("level", level);
-            e.PutInt("expValue", 0);
+            e.PutInt("expValue", exp);
             e.PutInt("fightCell", fightCell);
             return e;
         }
@@ -118,7 +119,8 @@ namespace Game.Tests
             ISFSArray employees = new SFSArray();
             employees.AddSFSObject(Employee(Ace, 301, 5, 1));
             employees.AddSFSObject(Employee(King, 302, 5, 0));
-            employees.AddSFSObject(Employee(AceTwin, 301, 3, 0));
+            employees.AddSFSObject(Employee(AceTwin, 301, 3, 0, 300));
+            employees.AddSFSObject(Employee(AceOld, 301, 11, 0));
             PlayerEmployeeBll.InitEmployeeModel(employees);
             ISFSArray resources = new SFSArray();
             ISFSObject money = new SFSObject();
@@ -256,6 +258,25 @@ namespace Game.Tests
             Assert.Equal(3, PlayerMechaMatBll.GetPlayerMechaMatById(801).Number);
             Assert.False(mechas.RequestPlayerMechaStarUpGrade(71).IsSuccess);
             Assert.Equal(2, mechas.GetPlayerMechaModel(71).mechaStarLv);
+        }
+
+        [Fact]
+        public void AMercenaryPastItsStarsLevelCapTakesASameMercenaryAndGoldForItsNextStar()
+        {
+            NewLobby(1000, 0);
+            Assert.Equal(11017, PlayerEmployeeBll.UpgradeEmployeeStarLevel(AceTwin, new List<long> { AceOld }).ErrorCode);
+            Assert.Equal(11025, PlayerEmployeeBll.UpgradeEmployeeStarLevel(AceOld, new List<long> { King }).ErrorCode);
+            Assert.Equal(11013, PlayerEmployeeBll.UpgradeEmployeeStarLevel(AceOld, new List<long>()).ErrorCode);
+            Assert.Empty(StandInServer.Received);
+
+            Assert.True(PlayerEmployeeBll.UpgradeEmployeeStarLevel(AceOld, new List<long> { AceTwin }).IsSuccess);
+
+            Assert.Equal(StarLevelEnum.Two_Star, PlayerEmployeeBll.GetPlayerEmployeeInfo(AceOld).CurrentStarLevel);
+            Assert.Null(PlayerEmployeeBll.GetPlayerEmployeeInfo(AceTwin));
+            Assert.Equal(700, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(MercCard).Number);
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "employStarUpgrade");
+            Assert.Equal(AceOld, call.Params.GetLong("playerEmployId"));
         }
     }
 }
