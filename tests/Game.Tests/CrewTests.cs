@@ -103,6 +103,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             StandInServer.Reset();
+            MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
             Connection = new NewSmartFoxNetConnection();
             Connection.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
             new NetMessageHandle(Connection);

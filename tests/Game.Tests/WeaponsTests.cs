@@ -20,11 +20,13 @@ namespace Game.Tests
         const int SmallCard = 9012, BigCard = 9014;
         // A rifle's (1) muzzle (4) material of colour 1.
         const int MuzzleMat = 141;
+        static readonly int ClothesMat = MelvaLio.Commom.MaterialsIdConvertUtils.GetDefendMeatialsId((int)DefendTypeEnum.DefendBulletproofClothes, 1);
 
         // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's attack is 20 plus
         // 10 at level 1 or 40 at level 10 (level props are read at star 1), times 1.5 for star 5 and 1.2 at colour 2; fire
         // power counts attack twice), their sale price, the exp per level, two weapon exp cards and the rifle's muzzle with its
-        // upgrade costs (the game reads part costs at star 1 too). The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
+        // upgrade costs (the game reads part costs at star 1 too), and the leader's grade-A bulletproof clothes going to levels
+        // 2 and 3 for four colour-1 clothes materials and 100 gold each. The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -48,6 +50,8 @@ namespace Game.Tests
                 + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
                 + "insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','atk',2,2);"
+                + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
+                + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
                 + "insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (4,1,2,1,3),(4,1,3,1,3),(4,1,4,1,3);"
                 + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (4,1,2,2,40),(4,1,3,2,40),(4,1,4,2,40);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
@@ -68,14 +72,17 @@ namespace Game.Tests
             return w;
         }
 
+        static NewSmartFoxNetConnection Connection;
+
         // The player's data as the server's login answer fills it in, a connected game connection, and the lobby's managers.
         static void NewLobby(int softMoney, int smallCards, int muzzleMats = 0)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
-            var conn = new NewSmartFoxNetConnection();
-            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
-            new NetMessageHandle(conn);
+            MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
+            Connection = new NewSmartFoxNetConnection();
+            Connection.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(Connection);
             ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
             servers.CleanData();
             servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
@@ -124,8 +131,15 @@ namespace Game.Tests
             clothes.PutInt("defendId", (int)DefendTypeEnum.DefendBulletproofClothes);
             clothes.PutInt("userType", (int)RoleTypeEnum.Leader);
             clothes.PutInt("level", 1);
+            clothes.PutUtfString("grade", "A");
             defends.AddSFSObject(clothes);
             PlayerDefendBll.InitPlayerDefendData(defends);
+            ISFSArray clothesMats = new SFSArray();
+            ISFSObject clothesMat = new SFSObject();
+            clothesMat.PutInt("componentMatId", ClothesMat);
+            clothesMat.PutInt("number", 6);
+            clothesMats.AddSFSObject(clothesMat);
+            PlayerDefendComponentMatBll.InitData(clothesMats);
 
             new GameObject("StoragePageWeaponControl").AddComponent<StoragePageWeaponControl>();
             var root = new GameObject("CommonToolPageManager");
@@ -369,6 +383,34 @@ namespace Game.Tests
             List<PlayerWeaponModel> list = storage.SortWeapon();
 
             Assert.Equal(new[] { M4, M4Max, Used, M4Copy, AK }, list.Select(w => w.PlayerWeaponId));
+        }
+
+
+        [Fact]
+        public void ALeadersPartIsUpgradedForItsMaterialsAndGoldUntilTheyRunOut()
+        {
+            NewLobby(1000, 0);
+            const DefendTypeEnum clothes = DefendTypeEnum.DefendBulletproofClothes;
+
+            StandInServer.OnExtension("defendUpgrade", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("defendUpgrade", reply);
+            });
+
+            Assert.True(PlayerDefendBll.UpgradeLeaderDefend(clothes).IsSuccess);
+
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
+            Assert.Equal(2, PlayerDefendComponentMatBll.GetPlayerDefendComponentMatModel(ClothesMat).Number);
+            Assert.Equal(900, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal((int)clothes, StandInServer.Received.Single(c => c.Command == "defendUpgrade").Params.GetInt("defendId"));
+            // a second upgrade waits for the server's answer to the first, then finds too few materials
+            Assert.False(PlayerDefendBll.UpgradeLeaderDefend(clothes).IsSuccess);
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
+            Connection.ProcessEvents();
+            Assert.Equal(LocalizetionKeyConstant.PlayerDefendComponentMatNumIsNotEnough, PlayerDefendBll.UpgradeLeaderDefend(clothes).ErrorCode);
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
         }
 
 
