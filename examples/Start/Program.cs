@@ -22,6 +22,7 @@ public static class Program
         Console.WriteLine("Game's http addresses go to " + Environment.GetEnvironmentVariable("UNITY_WWW_HOST"));
         AnswerAsServer();
         Engine.SceneLoaded += OnSceneLoaded;
+        RegisterSprites();
         MakeInitGameScene();
 
         string page = string.Empty;
@@ -81,7 +82,12 @@ public static class Program
     // The stand-in server answers connection and login itself; these are the game's own commands this run needs.
     static void AnswerAsServer()
     {
-        StandInServer.OnExtension("checkVersion", call => call.Reply("checkVersion", Ok()));
+        StandInServer.OnExtension("checkVersion", call =>
+        {
+            ISFSObject reply = Ok();
+            reply.PutBool("needUpgrade", false);
+            call.Reply("checkVersion", reply);
+        });
         StandInServer.OnExtension("playerLogin", call =>
         {
             ISFSObject reply = Ok();
@@ -95,7 +101,25 @@ public static class Program
             reply.PutSFSArray("notices", new SFSArray());
             call.Reply("getServerList", reply);
         });
-        StandInServer.OnExtension("getPlayerData", call => call.Reply("getPlayerData", Ok()));
+        StandInServer.OnExtension("getPlayerData", call => call.Reply("getPlayerData", PlayerData()));
+    }
+
+    // A new player's data: the base info and the lists the game reads without asking whether they are there (all empty).
+    static ISFSObject PlayerData()
+    {
+        ISFSObject reply = Ok();
+        ISFSObject info = new SFSObject();
+        info.PutInt("playerId", 1001);
+        info.PutUtfString("nickName", "Player1001");
+        info.PutInt("userLevel", 1);
+        reply.PutSFSObject("PlayeInfo", info);
+        string[] lists = { "resource", "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment",
+            "defendComponent", "consume", "record", "preBatteryRe" };
+        foreach (string list in lists)
+        {
+            reply.PutSFSArray(list, new SFSArray());
+        }
+        return reply;
     }
 
     static ISFSObject Ok()
@@ -137,6 +161,7 @@ public static class Program
 
         GameObject init = Page(canvas, "Init", "InitPageControl");
         GameObject serverList = Page(canvas, "ServerList", "ServerListPageControl");
+        ServerListPrefab(serverList);
         GameObject notice = Page(canvas, "Notice", "NoticePageControl");
         Set(notice, "NoticePageControl", "TextTitle", Child(notice, "Notice_Page/Title").AddComponent<Text>());
         Set(notice, "NoticePageControl", "TextNoticeDescription", Child(notice, "Notice_Page/Description").AddComponent<Text>());
@@ -153,6 +178,61 @@ public static class Program
         Add(loading, "LoadingGameManager");
         Set(loading, "LoadingGameManager", "UILoadingStatus", Child(canvas, "LoadingStatus").AddComponent<Text>());
         Add(Child(loading, "NetworkManager/CheckClientVersionManager"), "MelvaLio.Scripts.Init.CheckClientVersionManager");
+    }
+
+    // The sprite assets the start pages load (Resources/Sprite/...): the server status icons.
+    static void RegisterSprites()
+    {
+        for (int status = 1; status <= 4; status++)
+        {
+            GameObject icon = new GameObject("Icon_ServerStatus" + status);
+            icon.AddComponent<SpriteRenderer>().sprite = Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), Vector2.zero);
+            Resources.Register("Sprite/Icon_ServerStatus" + status, icon);
+        }
+    }
+
+    // The server list page's prefab fields: the group, server and "my servers" lists with their item templates, and the current server.
+    static void ServerListPrefab(GameObject control)
+    {
+        GameObject page = Child(control, "ServerList_Page");
+        GameObject group = List(control, "CreateServerGroup", Child(page, "Groups"), "GroupItem");
+        Add(Child(group, "List"), "GroupParent");
+        Add(Child(group, "GroupItem"), "GroupChild");
+        Set(Child(group, "GroupItem"), "GroupChild", "GraphicsList", new System.Collections.Generic.List<GameObject>());
+        Child(group, "GroupItem").AddComponent<Button>();
+        GameObject item = Child(List(control, "CreateServerItem", Child(page, "SmallPage_ServerList"), "ServerItem"), "ServerItem");
+        item.AddComponent<Button>();
+        Child(item, "Image_Server_Item_HighLight");
+        Child(item, "Text_Server_Item_Name").AddComponent<Text>();
+        Child(item, "Text_Server_Item_Status").AddComponent<Text>();
+        Child(item, "Image_Server_Item_Status").AddComponent<Image>();
+        GameObject mine = Child(List(control, "CreateServerPlayer", Child(page, "SmallPage_ServerPlayerList"), "PlayerItem"), "PlayerItem");
+        mine.AddComponent<Button>();
+        Child(mine, "Text_Player_ServerName").AddComponent<Text>();
+        Child(mine, "Image_Player_ServerStatus").AddComponent<Image>();
+        Set(control, "ServerListPageControl", "SmallPage_ServerListObj", Child(page, "SmallPage_ServerList"));
+        Set(control, "ServerListPageControl", "SmallPage_ServerPlayerListObj", Child(page, "SmallPage_ServerPlayerList"));
+
+        Type uiType = Game.GetType("ServerListPageControl+UIServerListPageControl");
+        object ui = Activator.CreateInstance(uiType);
+        Child(page, "CurrentServer").AddComponent<Button>();
+        uiType.GetField("Text_CurrentServerName").SetValue(ui, Child(page, "CurrentServer/Name").AddComponent<Text>());
+        uiType.GetField("Text_CurrentServerStatus").SetValue(ui, Child(page, "CurrentServer/Status").AddComponent<Text>());
+        uiType.GetField("Image_CurrentServerStatus").SetValue(ui, Child(page, "CurrentServer/StatusImage").AddComponent<Image>());
+        uiType.GetField("Text_ServerItemTitleName").SetValue(ui, Child(page, "SmallPage_ServerList/Title").AddComponent<Text>());
+        uiType.GetField("Text_UIServerPlayer").SetValue(ui, Child(page, "Tab_ServerPlayer").AddComponent<Text>());
+        Set(control, "ServerListPageControl", "uiServerListPageControl", ui);
+    }
+
+    // A list maker (UICreateChildren) under HOLDER: its list parent "List" and its inactive item template ITEM; set as FIELD.
+    static GameObject List(GameObject control, string field, GameObject holder, string item)
+    {
+        UICreateChildren maker = holder.AddComponent<UICreateChildren>();
+        maker.Parent_List = Child(holder, "List").transform;
+        maker.Item = Child(holder, item);
+        maker.Item.SetActive(false);
+        Set(control, "ServerListPageControl", field, maker);
+        return holder;
     }
 
     // A page: its control object NAME_Control with the control component, and the page object NAME_Page it opens.
