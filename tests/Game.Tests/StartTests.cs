@@ -5,12 +5,258 @@ using System.Net;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class StartTests
+    public class StartTests : IDisposable
     {
+        public void Dispose()
+        {
+            if (web != null)
+            {
+                web.Stop();
+                web = null;
+                Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
+            }
+        }
+
+        [Fact]
+        public void LaunchChecksTheVersionWithTheServerListFromTheLocalAddressAndOpensTheLoginPage()
+        {
+            LaunchInitGame();
+            Assert.True(Control<TestChooseNetworkPageControl>("TestChooseNetwork").PageObj.activeSelf);
+
+            ToLoginPage();
+
+            Assert.Equal(new[] { "Local 1", "Local 2" }, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.ServerList.ServerList.ConvertAll(server => server.ServerName));
+            ISFSObject check = LastRequest("checkVersion");
+            string[] version = MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.CurrentVersion.Split('.');
+            Assert.Equal(int.Parse(version[0]), check.GetInt("mainVersion"));
+            Assert.Equal(int.Parse(version[1]), check.GetInt("childVersion"));
+            Assert.True(Control<LoginInPageControl>("LoginIn").PageObj.activeSelf);
+            Assert.False(Control<DownloadPageControl>("Download").PageObj.activeSelf);
+            Assert.True(Control<LoginInWithQuicklyControl>("LoginInWithQuickly").PageObj.activeSelf);   // first login: the quick page
+            Assert.Equal("100%", Control<DownloadPageControl>("Download").textDownloadProgress.text);
+        }
+
+        [Fact]
+        public void AClientOlderThanTheServersVersionIsToldToDownloadTheGameAgain()
+        {
+            LaunchInitGame(needUpgrade: true);
+            Control<TestChooseNetworkPageControl>("TestChooseNetwork").Onclick_NetworkModeconfirm();
+            RunUntil(() => ErrorNoticeControl.Instance.PageObj.activeSelf);
+
+            Assert.Equal("游戏版本过低，需要从应用商店重新下载", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Assert.NotEqual("LoginIn_Page", Current);
+        }
+
+        [Fact]
+        public void AFailedConnectionShowsTheErrorNotice()
+        {
+            LaunchInitGame();
+            StandInServer.ConnectionFails = true;
+            Control<TestChooseNetworkPageControl>("TestChooseNetwork").Onclick_NetworkModeconfirm();
+            RunUntil(() => ErrorNoticeControl.Instance.PageObj.activeSelf);
+
+            Assert.Equal("网络连接失败,请关闭游戏进程，重新进入！！", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Assert.Equal(MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.ConnectFault, MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus);
+            Assert.DoesNotContain(StandInServer.Received, call => call.Command == "checkVersion");
+        }
+
+        [Fact]
+        public void QuickLoginSendsAGuestLoginAndAReturningGuestGetsTheVisitorPage()
+        {
+            LaunchInitGame();
+            ToLoginPage();
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_QuicklyLoginIn();
+            RunUntil(() => Current == "Init_Page");
+            Assert.Equal((int)MelvaLio.Model.LoginType.LOGIN_TYPE_GUEST, LastRequest("playerLogin").GetInt("loginType"));
+            Assert.Equal(1001, LastRequest("getServerList").GetInt("playerUniqueId"));
+
+            // next launch: logged in before, no saved account -> the visitor page, whose button logs in as guest again
+            LoginInPageControl login = Control<LoginInPageControl>("LoginIn");
+            AllPageManager.Instance.ChangePageWithButtonClick("LoginIn_Page", false);
+            Assert.Equal(LoginInPageControl.LoginInMainMode.Vistor, login.loginInMainMode);
+            Assert.True(login.SmallPage_LoginInWithVisitor.PageObj.activeSelf);
+            Assert.False(login.SmallPage_LoginInWithQuickly.PageObj.activeSelf);
+            StandInServer.Received.Clear();
+            Control<LoginInWithVisitorControl>("LoginInWithVisitor").Onclick_VistorLoginIn();
+            Engine.RunFrame();
+            Assert.Equal((int)MelvaLio.Model.LoginType.LOGIN_TYPE_GUEST, LastRequest("playerLogin").GetInt("loginType"));
+        }
+
+        [Fact]
+        public void UserNameLoginRefusesAnEmptyNameOrPasswordAndSavesTheAccountAfterLoggingIn()
+        {
+            LaunchInitGame();
+            ToLoginPage();
+            LoginInUserNameControl page = Control<LoginInUserNameControl>("LoginInUserName");
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_UserNameLoginIn();
+            Assert.True(page.PageObj.activeSelf);
+
+            page.OnClick_LoginInWithUserName();
+            Assert.Equal("账户名为空", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            page.InputUserName.text = "ann2024";
+            page.OnValueChange_UserName();
+            page.OnClick_LoginInWithUserName();
+            Assert.Equal("密码为空", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Engine.RunFrame();
+            Assert.DoesNotContain(StandInServer.Received, call => call.Command == "playerLogin");
+
+            page.InputPassward.text = "secret99";
+            page.OnValueChange_Passward();
+            page.OnClick_LoginInWithUserName();
+            RunUntil(() => Current == "Init_Page");
+            ISFSObject sent = LastRequest("playerLogin");
+            Assert.Equal((int)MelvaLio.Model.LoginType.LOGIN_TYPE_ACCOUNT_NAME, sent.GetInt("loginType"));
+            Assert.Equal("ann2024", sent.GetUtfString("loginName"));
+            Assert.Equal("secret99", sent.GetUtfString("password"));
+
+            // the account is kept: the login page now opens on it
+            AllPageManager.Instance.ChangePageWithButtonClick("LoginIn_Page", false);
+            Assert.Equal(LoginInPageControl.LoginInMainMode.UserName, Control<LoginInPageControl>("LoginIn").loginInMainMode);
+            Assert.Equal("secret99", Control<LoginInPageControl>("LoginIn").UserDic["ann2024"]);
+            Assert.Equal("ann2024", Control<LoginInWithUserNameControl>("LoginInWithUserName").TextCurrentUserName.text);
+        }
+
+        [Fact]
+        public void RegisterChecksNameAndPasswordsBeforeSendingTheNewAccount()
+        {
+            LaunchInitGame();
+            ToLoginPage();
+            LoginInRegisterControl page = Control<LoginInRegisterControl>("LoginInRegister");
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_RegisterLoginIn();
+            Assert.True(page.PageObj.activeSelf);
+
+            page.OnClick_Register();
+            Assert.Equal("账户名为空", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Type(page, "ann", "secret99", "secret99");
+            page.OnClick_Register();
+            Assert.Equal("用户名格式需为字母和数字，长度为6-16位", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Type(page, "ann2024", string.Empty, string.Empty);
+            page.OnClick_Register();
+            Assert.Equal("密码为空", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Type(page, "ann2024", "secret99", "secret98");
+            page.OnClick_Register();
+            Assert.Equal("两次输入密码不相同", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Engine.RunFrame();
+            Assert.DoesNotContain(StandInServer.Received, call => call.Command == "playerLogin");
+
+            Type(page, "ann2024", "secret99", "secret99");
+            page.OnClick_Register();
+            Engine.RunFrame();
+            ISFSObject sent = LastRequest("playerLogin");
+            Assert.Equal((int)MelvaLio.Model.LoginType.LOGIN_TYPE_ACCOUNT_REGISTER, sent.GetInt("loginType"));
+            Assert.Equal("ann2024", sent.GetUtfString("loginName"));
+        }
+
+        [Fact]
+        public void TheServerListShowsTheServersAndAChosenServerBecomesTheOneToEnter()
+        {
+            LaunchInitGame();
+            ToLoginPage();
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_QuicklyLoginIn();
+            RunUntil(() => Current == "Init_Page");
+
+            InitPageControl init = Control<InitPageControl>("Init");
+            ServerListPageControl list = Control<ServerListPageControl>("ServerList");
+            Assert.Equal("Local 1", init.TextCurrentServerName.text);
+            Assert.True(init.LoginInObj.activeSelf);
+            Transform servers = list.CreateServerItem.Parent_List;
+            Assert.Equal("Local 1", servers.GetChild(0).Find("Text_Server_Item_Name").GetComponent<Text>().text);
+            Assert.Equal("Local 2", servers.GetChild(1).Find("Text_Server_Item_Name").GetComponent<Text>().text);
+            Assert.Contains("火爆", servers.GetChild(1).Find("Text_Server_Item_Status").GetComponent<Text>().text);
+            Assert.False(servers.GetChild(2).gameObject.activeSelf);
+
+            servers.GetChild(1).GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(2, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.ServerList.CurrentServer.ServerId);
+            Assert.Equal("Local 2", init.TextCurrentServerName.text);
+            Assert.True(servers.GetChild(1).Find("Image_Server_Item_HighLight").gameObject.activeSelf);
+            Assert.False(servers.GetChild(0).Find("Image_Server_Item_HighLight").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void EnteringGetsThePlayersDataAndLoadsTheLobbyOrShowsTheServersError()
+        {
+            LaunchInitGame();
+            ToLoginPage();
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_QuicklyLoginIn();
+            RunUntil(() => Current == "Init_Page");
+            StandInServer.OnExtension("getPlayerData", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                reply.PutUtfString("errorCode", "Server busy");
+                call.Reply("getPlayerData", reply);
+            });
+            Control<InitPageControl>("Init").OnClick_SelectServerOver();
+            Text status = LoadingGameManager.Instance.UILoadingStatus;
+            RunUntil(() => status.text == "Server busy");
+            Assert.Equal("InitGame", Application.loadedLevelName);
+
+            StandInServer.OnExtension("getPlayerData", call =>
+            {
+                ISFSObject reply = Ok();
+                ISFSObject info = new SFSObject();
+                info.PutInt("playerId", 77);
+                info.PutUtfString("nickName", "Ann");
+                info.PutInt("userLevel", 5);
+                reply.PutSFSObject("PlayeInfo", info);
+                ISFSArray resources = new SFSArray();
+                ISFSObject gold = new SFSObject();
+                gold.PutInt("resourceId", (int)MelvaLio.Model.ResourceTypeEnum.SoftMoney);
+                gold.PutInt("resourceValue", 1500);
+                resources.AddSFSObject(gold);
+                reply.PutSFSArray("resource", resources);
+                foreach (string list in new[] { "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
+                {
+                    reply.PutSFSArray(list, new SFSArray());
+                }
+                call.Reply("getPlayerData", reply);
+            });
+            Control<InitPageControl>("Init").OnClick_SelectServerOver();
+            RunUntil(() => Application.loadedLevelName == "MainGameUI");
+
+            Assert.Equal(1001, LastRequest("getPlayerData").GetInt("UUID"));
+            Assert.Equal("Ann", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
+            Assert.Equal(5, MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().UserLevel);
+            Assert.Equal(1500, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(MelvaLio.Model.ResourceTypeEnum.SoftMoney));
+            Assert.Equal(1, PlayerPrefs.GetInt("LoginSuccess"));
+        }
+
+        // What the player types, with the value-changed events the prefab wires to the page.
+        static void Type(LoginInRegisterControl page, string name, string password, string confirm)
+        {
+            page.InputUserName.text = name;
+            page.OnValueChange_UserName();
+            page.InputPassward.text = password;
+            page.OnValueChange_Passward();
+            page.InputPasswardConfirm.text = confirm;
+            page.OnValueChange_PasswardConfirm();
+        }
+
+        [Fact]
+        public void AWrongPasswordReplyShowsTheLoginError()
+        {
+            LaunchInitGame();
+            StandInServer.OnExtension("playerLogin", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                reply.PutInt("errCode", (int)MelvaLio.Model.LoginErrorTypeEnum.LoginPasswordError);
+                call.Reply("playerLogin", reply);
+            });
+            ToLoginPage();
+            Control<LoginInPageControl>("LoginIn").LoginInWithUserName("ann2024", "wrong99");
+            RunUntil(() => ErrorNoticeControl.Instance.PageObj.activeSelf);
+
+            Assert.Equal("登录密码不正确!!", ErrorNoticeControl.Instance.UIErrorDescription.text);
+            Assert.Equal("LoginIn_Page", Current);
+            Assert.DoesNotContain(StandInServer.Received, call => call.Command == "getServerList");
+        }
         [Fact]
         public void LoadingAnimationTurnsItsImagesEachFrameUntilStopped()
         {
@@ -137,6 +383,198 @@ namespace Game.Tests
                 Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
                 web.Stop();
             }
+        }
+
+
+        // ---- The InitGame flow: the scene the start example makes, the server's replies, and the player's presses ----
+
+        const string ServerListXml = "<RECORDS><RECORD><serverId>1</serverId><serverName>Local 1</serverName><serverIP>127.0.0.1</serverIP>"
+            + "<serverPort>9933</serverPort><gameZoneName>Zone</gameZoneName><status>1</status><tag>1</tag></RECORD>"
+            + "<RECORD><serverId>2</serverId><serverName>Local 2</serverName><serverIP>127.0.0.2</serverIP>"
+            + "<serverPort>9934</serverPort><gameZoneName>Zone</gameZoneName><status>3</status><tag>1</tag></RECORD></RECORDS>";
+
+        static HttpListener web;
+
+        // Builds the InitGame scene, serves the server list from this machine, registers the server's replies and opens the game.
+        static void LaunchInitGame(bool needUpgrade = false)
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            if (web == null)
+            {
+                web = Serve(new Dictionary<string, string> { { "/game/android/serverlisttest.xml", ServerListXml } });
+            }
+            Environment.SetEnvironmentVariable("UNITY_WWW_HOST", new List<string>(web.Prefixes)[0].Substring(7).TrimEnd('/'));
+            new TestChooseNetworkPageControl().OnClick_TestCancleUserData();
+            for (int status = 1; status <= 4; status++)
+            {
+                GameObject icon = new GameObject("Icon_ServerStatus" + status);
+                icon.AddComponent<SpriteRenderer>();
+                Resources.Register("Sprite/Icon_ServerStatus" + status, icon);
+            }
+            StandInServer.OnExtension("checkVersion", call =>
+            {
+                ISFSObject reply = Ok();
+                reply.PutBool("needUpgrade", needUpgrade);
+                reply.PutInt("mainVersion", 9);
+                reply.PutInt("childVersion", 0);
+                reply.PutBool("sameSDK", false);
+                call.Reply("checkVersion", reply);
+            });
+            StandInServer.OnExtension("playerLogin", call =>
+            {
+                ISFSObject reply = Ok();
+                reply.PutInt("playerUniqueId", 1001);
+                call.Reply("playerLogin", reply);
+            });
+            StandInServer.OnExtension("getServerList", call =>
+            {
+                ISFSObject reply = Ok();
+                reply.PutSFSArray("playerAllInfo", new SFSArray());
+                reply.PutSFSArray("notices", new SFSArray());
+                call.Reply("getServerList", reply);
+            });
+
+            GameObject canvas = new GameObject("Canvas");
+            canvas.AddComponent<AllPageManager>();
+            canvas.AddComponent<GameAudioManager>();
+            Page<TestChooseNetworkPageControl>(canvas, "TestChooseNetwork");
+            DownloadPageControl download = Page<DownloadPageControl>(canvas, "Download");
+            download.sliderDownloadProgress = Child(download.PageObj, "Slider").AddComponent<Slider>();
+            download.textDownloadProgress = Child(download.PageObj, "Text").AddComponent<Text>();
+            ErrorNoticeControl error = Page<ErrorNoticeControl>(canvas, "ErrorNotice");
+            error.UIErrorDescription = Child(error.PageObj, "Text").AddComponent<Text>();
+            error.FudongTipsPage = Child(error.gameObject, "FudongTips");
+            error.FudongTipsText = Child(error.gameObject, "FudongTips/Text").AddComponent<Text>();
+
+            LoginInPageControl login = Page<LoginInPageControl>(canvas, "LoginIn");
+            login.SmallPage_LoginInWithQuickly = Page<LoginInWithQuicklyControl>(login.PageObj, "LoginInWithQuickly");
+            LoginInWithVisitorControl visitor = Page<LoginInWithVisitorControl>(login.PageObj, "LoginInWithVisitor");
+            visitor.CommonAni = Child(visitor.PageObj, "List").AddComponent<UICommonAnimation>();
+            visitor.EffectArrowButton = Child(visitor.PageObj, "Arrow").transform;
+            login.SmallPage_LoginInWithVisitor = visitor;
+            LoginInWithUserNameControl accounts = Page<LoginInWithUserNameControl>(login.PageObj, "LoginInWithUserName");
+            accounts.SampleUserNameItem = Child(accounts.PageObj, "UserItem");
+            accounts.SampleUserNameItem.AddComponent<LoginUserItem>().TextUserName = Child(accounts.SampleUserNameItem, "Name").AddComponent<Text>();
+            accounts.UserListParentObj = Child(accounts.PageObj, "Users").transform;
+            accounts.LoginTransform = Child(accounts.PageObj, "Users").AddComponent<LoginUserNameGroupTransform>();
+            accounts.LoginTransform.UserNameGroup = Child(accounts.PageObj, "Users");
+            accounts.CommonAni = Child(accounts.PageObj, "Users").AddComponent<UICommonAnimation>();
+            accounts.EffectArrowButton = Child(accounts.PageObj, "Arrow").transform;
+            accounts.EffectMaskImage = Child(accounts.PageObj, "Mask").AddComponent<Image>();
+            accounts.TextCurrentUserName = Child(accounts.PageObj, "CurrentUser").AddComponent<Text>();
+            login.SmallPage_LoginInWithUserName = accounts;
+            LoginInUserNameControl userName = Page<LoginInUserNameControl>(login.PageObj, "LoginInUserName");
+            userName.InputUserName = Child(userName.PageObj, "Name").AddComponent<InputField>();
+            userName.InputPassward = Child(userName.PageObj, "Password").AddComponent<InputField>();
+            login.SmallPage_LoginInUserName = userName;
+            LoginInRegisterControl register = Page<LoginInRegisterControl>(login.PageObj, "LoginInRegister");
+            register.InputUserName = Child(register.PageObj, "Name").AddComponent<InputField>();
+            register.InputPassward = Child(register.PageObj, "Password").AddComponent<InputField>();
+            register.InputPasswardConfirm = Child(register.PageObj, "Confirm").AddComponent<InputField>();
+            login.SmallPage_LoginInRegister = register;
+
+            InitPageControl init = Page<InitPageControl>(canvas, "Init");
+            ServerListPageControl serverList = ServerListPage(canvas);
+            NoticePageControl notice = Page<NoticePageControl>(canvas, "Notice");
+            notice.TextTitle = Child(notice.PageObj, "Title").AddComponent<Text>();
+            notice.TextNoticeDescription = Child(notice.PageObj, "Description").AddComponent<Text>();
+            init.serverListControl = serverList;
+            init.ServerListPage = serverList.PageObj;
+            init.TextCurrentServerName = Child(init.PageObj, "ServerName").AddComponent<Text>();
+            init.LoginInObj = Child(init.PageObj, "LoginIn");
+            init.LoadingTipsObj = Child(init.PageObj, "LoadingTips");
+            init.NoticePagObj = notice.PageObj;
+            init.NoticePagCon = notice;
+
+            GameObject loading = new GameObject("LoadingManager(Clone)");
+            loading.AddComponent<GameUpdateManager>();
+            loading.AddComponent<LoadingGameManager>().UILoadingStatus = Child(canvas, "LoadingStatus").AddComponent<Text>();
+            Child(loading, "NetworkManager/CheckClientVersionManager").AddComponent<MelvaLio.Scripts.Init.CheckClientVersionManager>();
+            RunUntil(() => Current == "TestChooseNetwork_Page");
+        }
+
+        // The server list page with the lists its prefab holds: groups, servers (name, status, highlight) and the current server.
+        static ServerListPageControl ServerListPage(GameObject canvas)
+        {
+            ServerListPageControl page = Page<ServerListPageControl>(canvas, "ServerList");
+            page.CreateServerGroup = ListMaker(Child(page.PageObj, "Groups"));
+            Child(page.PageObj, "Groups/List").AddComponent<GroupParent>();
+            GroupChild group = page.CreateServerGroup.Item.AddComponent<GroupChild>();
+            group.GraphicsList = new List<GameObject>();
+            page.CreateServerGroup.Item.AddComponent<Button>();
+            page.CreateServerItem = ListMaker(Child(page.PageObj, "Servers"));
+            GameObject item = page.CreateServerItem.Item;
+            item.AddComponent<Button>();
+            Child(item, "Image_Server_Item_HighLight");
+            Child(item, "Text_Server_Item_Name").AddComponent<Text>();
+            Child(item, "Text_Server_Item_Status").AddComponent<Text>();
+            Child(item, "Image_Server_Item_Status").AddComponent<Image>();
+            page.CreateServerPlayer = ListMaker(Child(page.PageObj, "MyServers"));
+            page.SmallPage_ServerListObj = Child(page.PageObj, "Servers");
+            page.uiServerListPageControl = new ServerListPageControl.UIServerListPageControl();
+            Child(page.PageObj, "Current").AddComponent<Button>();
+            page.uiServerListPageControl.Image_CurrentServerStatus = Child(page.PageObj, "Current/Status").AddComponent<Image>();
+            page.uiServerListPageControl.Text_CurrentServerName = Child(page.PageObj, "Current/Name").AddComponent<Text>();
+            return page;
+        }
+
+        static UICreateChildren ListMaker(GameObject holder)
+        {
+            UICreateChildren maker = holder.AddComponent<UICreateChildren>();
+            maker.Parent_List = Child(holder, "List").transform;
+            maker.Item = Child(holder, "Item");
+            maker.Item.SetActive(false);
+            return maker;
+        }
+
+        // A page as the scene holds it: NAME_Control with its control component, and its page object NAME_Page.
+        static T Page<T>(GameObject parent, string name) where T : BasicPageControl
+        {
+            GameObject control = Child(parent, name + "_Control");
+            T page = control.AddComponent<T>();
+            page.PageObj = Child(control, name + "_Page");
+            page.PageObj.SetActive(false);
+            return page;
+        }
+
+        static T Control<T>(string name) where T : Component
+        {
+            return GameObject.Find(name + "_Control").GetComponent<T>();
+        }
+
+        static string Current
+        {
+            get { return AllPageManager.Instance.currentPageName; }
+        }
+
+        static void RunUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 400 && !done(); i++)
+            {
+                Engine.RunFrame();
+                Thread.Sleep(2);
+            }
+            Assert.True(done());
+        }
+
+        static ISFSObject Ok()
+        {
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", true);
+            return reply;
+        }
+
+        static void ToLoginPage()
+        {
+            Control<TestChooseNetworkPageControl>("TestChooseNetwork").Onclick_NetworkModeconfirm();
+            RunUntil(() => Current == "LoginIn_Page");
+            Engine.RunFrame();   // the login page's small pages start once it is shown
+        }
+
+        static ISFSObject LastRequest(string command)
+        {
+            return StandInServer.Received.FindLast(call => call.Command == command).Params;
         }
 
         static GameObject Child(GameObject parent, string path)
