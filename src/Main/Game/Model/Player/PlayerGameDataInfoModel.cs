@@ -95,7 +95,7 @@ namespace MelvaLio.Model
 
             if (bitObj.ContainsKey("userVIPExperience"))
             {
-                this.userVipExp = bitObj.GetInt("userVipExp");
+                this.userVipExp = bitObj.GetInt("userVIPExperience");
                 Singleton<DataMonitorManager>.Instance.Record("playinfo.userVipExp", this.userVipExp, "server");
             }
             if (bitObj.ContainsKey("pvpLevel"))
