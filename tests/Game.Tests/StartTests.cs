@@ -203,7 +203,7 @@ namespace Game.Tests
                 ISFSObject info = new SFSObject();
                 info.PutInt("playerId", 77);
                 info.PutUtfString("nickName", "Ann");
-                info.PutInt("userLevel", 5);
+                info.PutInt("userLevel", 1);   // a new player: no skin chosen yet
                 reply.PutSFSObject("PlayeInfo", info);
                 ISFSArray resources = new SFSArray();
                 ISFSObject gold = new SFSObject();
@@ -222,9 +222,48 @@ namespace Game.Tests
 
             Assert.Equal(1001, LastRequest("getPlayerData").GetInt("UUID"));
             Assert.Equal("Ann", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
-            Assert.Equal(5, MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().UserLevel);
             Assert.Equal(1500, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(MelvaLio.Model.ResourceTypeEnum.SoftMoney));
             Assert.Equal(1, PlayerPrefs.GetInt("LoginSuccess"));
+
+            // in the lobby a new player's main page opens the create-role page first; creating sends the chosen name
+            CreateRolePageControl createRole = LobbyWithCreateRolePage();
+            AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
+            Assert.True(createRole.PageObj.activeSelf);
+            Assert.Equal("CreateRolePage", AllPageManager.Instance.currentPageName);
+            Assert.InRange(createRole.InputName.text.Length, 1, 7);
+            createRole.InputName.text = "Ann";
+            createRole.OnClick_CreateNickName();
+            Engine.RunFrame();
+            Assert.Equal("Ann", LastRequest("modifyNickname").GetUtfString("nickName"));
+            Assert.Equal(1, LastRequest("modifyNickname").GetInt("type"));
+        }
+
+        // The lobby scene's part that a new player meets: the main page and the create-role page with their prefab fields.
+        static CreateRolePageControl LobbyWithCreateRolePage()
+        {
+            GameObject canvas = new GameObject("Canvas");
+            canvas.AddComponent<AllPageManager>();
+            canvas.AddComponent<GameAudioManager>();
+            new GameObject("3DShow").AddComponent<ShowModelController>().Model_parent = new GameObject("Model").transform;
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>().AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            MainUIPageControl main = Page<MainUIPageControl>(canvas, "MainUI");
+            main.Image_NewButton = Child(main.PageObj, "New").AddComponent<Image>();
+            main.Image_FristButton = Child(main.PageObj, "First").AddComponent<Button>();
+            Child(main.gameObject, "PlayerInfo").AddComponent<PlayerBasicInfoItem>().uiPlayerBasicInfoItem = new PlayerBasicInfoItem.UIPlayerBasicInfoItem();
+            GameObject role = Child(canvas, "CreateRole_Control");
+            CreateRolePageControl createRole = role.AddComponent<CreateRolePageControl>();
+            createRole.PageObj = Child(role, "CreateRolePage");
+            createRole.PageObj.SetActive(false);
+            createRole.InputName = Child(createRole.PageObj, "InputName").AddComponent<InputField>();
+            createRole.Text_Name = Child(createRole.PageObj, "NameLabel").AddComponent<Text>();
+            createRole.Text_Name.text = "昵称";
+            createRole.Man = Child(createRole.PageObj, "Man").AddComponent<Image>();
+            createRole.ManName = Child(createRole.PageObj, "ManName").AddComponent<Image>();
+            createRole.Women = Child(createRole.PageObj, "Women").AddComponent<Image>();
+            createRole.WomenName = Child(createRole.PageObj, "WomenName").AddComponent<Image>();
+            Engine.RunFrame();
+            return createRole;
         }
 
         // What the player types, with the value-changed events the prefab wires to the page.

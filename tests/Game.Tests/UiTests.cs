@@ -108,5 +108,76 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.False(shown.PageObj.activeSelf);
         }
+
+        [Fact]
+        public void TheMainPageShowsThePlayersNameLevelAndMoneyFromThePlayersData()
+        {
+            AllPageManager manager = NewManager();
+            var info = new Sfs2X.Entities.Data.SFSObject();
+            info.PutInt("playerId", 77);
+            info.PutUtfString("nickName", "Ann");
+            info.PutInt("userLevel", 1);
+            info.PutInt("skinId", 2);
+            var data = new Sfs2X.Entities.Data.SFSObject();
+            data.PutSFSObject("PlayeInfo", info);
+            MelvaLio.Bll.PlayerGameDataInfoBll.SetPlayerGameDataInfo(data);
+            var resources = new Sfs2X.Entities.Data.SFSArray();
+            resources.AddSFSObject(Resource(MelvaLio.Model.ResourceTypeEnum.SoftMoney, 1500));
+            resources.AddSFSObject(Resource(MelvaLio.Model.ResourceTypeEnum.HardMoney, 30));
+            MelvaLio.Bll.PlayerResourceBll.InitPlayerResource(resources);
+
+            var models = new GameObject("3DShow").AddComponent<ShowModelController>();
+            models.Model_parent = new GameObject("Model").transform;
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>().AllPageList = new System.Collections.Generic.List<CommonToolPageManager.CommonPageItem>();
+            var main = NewPage<MainUIPageControl>("MainUI_Page");
+            main.Image_NewButton = new GameObject("New").AddComponent<UnityEngine.UI.Image>();
+            main.Image_FristButton = new GameObject("First").AddComponent<UnityEngine.UI.Button>();
+            var basic = Child(main.gameObject, "PlayerInfo").AddComponent<PlayerBasicInfoItem>();
+            basic.uiPlayerBasicInfoItem = new PlayerBasicInfoItem.UIPlayerBasicInfoItem
+            {
+                Text_NickName = Child(basic.gameObject, "Name").AddComponent<UnityEngine.UI.Text>(),
+                Text_Level = Child(basic.gameObject, "Level").AddComponent<UnityEngine.UI.Text>(),
+            };
+            // the task bar's prefab is whole before its Awake runs
+            var bar = new GameObject("TaskBar_Control");
+            bar.SetActive(false);
+            var taskBar = bar.AddComponent<TaskBarPageControl>();
+            taskBar.PageObj = Child(bar, "TaskBar_Page");
+            Child(taskBar.PageObj, "TitleBG").AddComponent<CanvasGroup>();
+            taskBar.PageName = Child(taskBar.PageObj, "TitleBG").AddComponent<UnityEngine.UI.Text>();
+            var money = Child(bar, "Money").AddComponent<UserBasicInfoItem>();
+            money.uiUserBasicInfoItem = new UserBasicInfoItem.UIUserBasicInfoItem
+            {
+                Text_SoftMoney = Child(money.gameObject, "Soft").AddComponent<UnityEngine.UI.Text>(),
+                Text_HardMoney = Child(money.gameObject, "Hard").AddComponent<UnityEngine.UI.Text>(),
+            };
+            bar.SetActive(true);
+            Engine.RunFrame();
+
+            manager.ChangePageWithButtonClick("MainUI_Page", false);
+            taskBar.SetPageActive();
+
+            Assert.True(main.PageObj.activeSelf);
+            Assert.Equal("Ann", basic.uiPlayerBasicInfoItem.Text_NickName.text);
+            Assert.Equal("1", basic.uiPlayerBasicInfoItem.Text_Level.text);
+            Assert.Equal("1500", money.uiUserBasicInfoItem.Text_SoftMoney.text);
+            Assert.Equal("30", money.uiUserBasicInfoItem.Text_HardMoney.text);
+        }
+
+        static Sfs2X.Entities.Data.ISFSObject Resource(MelvaLio.Model.ResourceTypeEnum type, int value)
+        {
+            var resource = new Sfs2X.Entities.Data.SFSObject();
+            resource.PutInt("resourceId", (int)type);
+            resource.PutInt("resourceValue", value);
+            return resource;
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child;
+        }
     }
 }
