@@ -54,6 +54,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnUpdateForTheSameSdkOpensTheNewVersionsDownloadAddressInsteadOfTheLogin()
+        {
+            LaunchInitGame(needUpgrade: true, sameSDK: true);
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Control<TestChooseNetworkPageControl>("TestChooseNetwork").Onclick_NetworkModeconfirm();
+                RunUntil(() => MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus == MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.UpdateResource);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("OpenURL http://127.0.0.1/game-9.0.apk", log.ToString());
+            Assert.Equal(9, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.Version.MainVersion);
+            Assert.Equal("Download_Page", Current);
+        }
+
+        [Fact]
         public void AFailedConnectionShowsTheErrorNotice()
         {
             LaunchInitGame();
@@ -435,7 +457,7 @@ namespace Game.Tests
         static HttpListener web;
 
         // Builds the InitGame scene, serves the server list from this machine, registers the server's replies and opens the game.
-        static void LaunchInitGame(bool needUpgrade = false)
+        static void LaunchInitGame(bool needUpgrade = false, bool sameSDK = false)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
@@ -457,7 +479,13 @@ namespace Game.Tests
                 reply.PutBool("needUpgrade", needUpgrade);
                 reply.PutInt("mainVersion", 9);
                 reply.PutInt("childVersion", 0);
-                reply.PutBool("sameSDK", false);
+                reply.PutBool("sameSDK", sameSDK);
+                ISFSArray downloads = new SFSArray();
+                ISFSObject download = new SFSObject();
+                download.PutInt("version", 9);
+                download.PutUtfString("url", "http://127.0.0.1/game-9.0.apk");
+                downloads.AddSFSObject(download);
+                reply.PutSFSArray("downloadUrl", downloads);
                 call.Reply("checkVersion", reply);
             });
             StandInServer.OnExtension("playerLogin", call =>
