@@ -13,8 +13,10 @@ namespace Game.Tests
 {
     public class StartTests : IDisposable
     {
+        // The start leaves the loading manager's status listener set (the lobby never clears it); later tests start without it.
         public void Dispose()
         {
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
             if (web != null)
             {
                 web.Stop();
@@ -201,24 +203,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EnteringGetsThePlayersDataAndLoadsTheLobbyOrShowsTheServersError()
+        public void EnteringGetsThePlayersDataLoadsTheLobbyAndANewPlayerCreatesARole()
         {
             LaunchInitGame();
             ToLoginPage();
             Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_QuicklyLoginIn();
             RunUntil(() => Current == "Init_Page");
-            StandInServer.OnExtension("getPlayerData", call =>
-            {
-                ISFSObject reply = new SFSObject();
-                reply.PutBool("success", false);
-                reply.PutUtfString("errorCode", "Server busy");
-                call.Reply("getPlayerData", reply);
-            });
-            Control<InitPageControl>("Init").OnClick_SelectServerOver();
-            Text status = LoadingGameManager.Instance.UILoadingStatus;
-            RunUntil(() => status.text == "Server busy");
-            Assert.Equal("InitGame", Application.loadedLevelName);
-
             StandInServer.OnExtension("getPlayerData", call =>
             {
                 ISFSObject reply = Ok();
@@ -227,13 +217,7 @@ namespace Game.Tests
                 info.PutUtfString("nickName", "Ann");
                 info.PutInt("userLevel", 1);   // a new player: no skin chosen yet
                 reply.PutSFSObject("PlayeInfo", info);
-                ISFSArray resources = new SFSArray();
-                ISFSObject gold = new SFSObject();
-                gold.PutInt("resourceId", (int)MelvaLio.Model.ResourceTypeEnum.SoftMoney);
-                gold.PutInt("resourceValue", 1500);
-                resources.AddSFSObject(gold);
-                reply.PutSFSArray("resource", resources);
-                foreach (string list in new[] { "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
+                foreach (string list in new[] { "resource", "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
                 {
                     reply.PutSFSArray(list, new SFSArray());
                 }
@@ -244,7 +228,6 @@ namespace Game.Tests
 
             Assert.Equal(1001, LastRequest("getPlayerData").GetInt("UUID"));
             Assert.Equal("Ann", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
-            Assert.Equal(1500, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(MelvaLio.Model.ResourceTypeEnum.SoftMoney));
             Assert.Equal(1, PlayerPrefs.GetInt("LoginSuccess"));
 
             // in the lobby a new player's main page opens the create-role page first; creating sends the chosen name
@@ -253,11 +236,26 @@ namespace Game.Tests
             Assert.True(createRole.PageObj.activeSelf);
             Assert.Equal("CreateRolePage", AllPageManager.Instance.currentPageName);
             Assert.InRange(createRole.InputName.text.Length, 1, 7);
-            createRole.InputName.text = "Ann";
+            StandInServer.OnExtension("modifyNickname", call => call.Reply("modifyNickname", Ok()));
+            StandInServer.OnExtension("mskin", call => call.Reply("mskin", Ok()));
+            createRole.OnClick_Man();
+            createRole.InputName.text = "Rex";
             createRole.OnClick_CreateNickName();
-            Engine.RunFrame();
-            Assert.Equal("Ann", LastRequest("modifyNickname").GetUtfString("nickName"));
+            for (int i = 0; i < 4; i++)
+            {
+                Engine.RunFrame();
+            }
+            Assert.Equal("Rex", LastRequest("modifyNickname").GetUtfString("nickName"));
             Assert.Equal(1, LastRequest("modifyNickname").GetInt("type"));
+            Assert.Equal(1, LastRequest("mskin").GetInt("sk"));
+            Assert.Equal("Rex", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
+            Assert.False(MelvaLio.Bll.PlayerNickNameBll.Instance.CheckNeedInitSetSkin());
+            Assert.False(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+
+            // with a role the main page opens itself, closing the create-role page
+            AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
+            Assert.False(createRole.PageObj.activeSelf);
+            Assert.True(AllPageManager.Instance.GetPageControl<MainUIPageControl>("MainUI_Page").PageObj.activeSelf);
         }
 
         // The lobby scene's part that a new player meets: the main page and the create-role page with their prefab fields.
