@@ -133,5 +133,122 @@ namespace Game.Tests
             Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, client.GetCurrentClientState);
             Assert.Equal("InitGame", Application.loadedLevelName);
         }
+
+        // The start's second half as the game joins it: the server chosen from the list, the connection, the handle on it,
+        // and the login data the stand-in server answers "getPlayerData" with.
+        static void StartOnServer(ISFSObject loginData)
+        {
+            StandInServer.Reset();
+            StandInServer.OnExtension("getPlayerData", call => call.Reply("getPlayerData", loginData));
+            var servers = MelvaLio.Bll.DataControlCenter.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "Dawn", ServerIP = "127.0.0.1", ServerPort = 9933 });
+            servers.SetCurrentServer(3);
+            new GameObject("GetPlayerDataManager").AddComponent<MelvaLio.Scripts.Init.GetPlayerDataManager>();
+            Engine.RunFrame();
+            Engine.RunFrame();
+        }
+
+        // A login data reply: the player, two resources and two weapons; every other part empty.
+        static ISFSObject LoginData()
+        {
+            ISFSObject data = new SFSObject();
+            data.PutBool("success", true);
+            ISFSObject player = Row("playerId", 1001, "userLevel", 12);
+            player.PutUtfString("nickName", "Bob");
+            data.PutSFSObject("PlayeInfo", player);
+            data.PutSFSArray("resource", Rows(Row("resourceId", 1, "resourceValue", 250), Row("resourceId", 2, "resourceValue", 9000)));
+            data.PutSFSArray("weapon", Rows(
+                Row("id", 71L, "playerId", 1001, "weaponId", 101, "level", 3, "onHandType", 1, "userType", 1),
+                Row("id", 72L, "playerId", 1001, "weaponId", 205, "level", 1, "onHandType", 2, "userType", 1)));
+            foreach (string part in new[] { "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
+            {
+                data.PutSFSArray(part, new SFSArray());
+            }
+            return data;
+        }
+
+        static ISFSObject Row(params object[] keysAndValues)
+        {
+            ISFSObject row = new SFSObject();
+            for (int i = 0; i < keysAndValues.Length; i += 2)
+            {
+                if (keysAndValues[i + 1] is long)
+                {
+                    row.PutLong((string)keysAndValues[i], (long)keysAndValues[i + 1]);
+                }
+                else
+                {
+                    row.PutInt((string)keysAndValues[i], (int)keysAndValues[i + 1]);
+                }
+            }
+            return row;
+        }
+
+        static ISFSArray Rows(params ISFSObject[] rows)
+        {
+            ISFSArray array = new SFSArray();
+            foreach (ISFSObject row in rows)
+            {
+                array.AddSFSObject(row);
+            }
+            return array;
+        }
+
+        [Fact]
+        public void LoginDataReplyFillsThePlayersResourcesAndWeapons()
+        {
+            EngineRun.NewScene();
+            MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum status = 0;
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = s => status = s;
+            StartOnServer(LoginData());
+            Engine.RunFrame();
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
+
+            ExtensionCall request = StandInServer.Received[0];
+            Assert.Equal("getPlayerData", request.Command);
+            Assert.True(request.Params.ContainsKey("guid"));
+            Assert.Equal(MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum.PlayerDataReady, status);
+            Assert.Equal(1001, MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().PlayerId);
+            Assert.Equal(250, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(9000, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.False(MelvaLio.Bll.PlayerResourceBll.CheckPlayerResourceIsEnough(ResourceTypeEnum.HardMoney, 251).IsSuccess);
+            Assert.Equal(2, MelvaLio.Bll.PlayerWeaponBll.GetPlayerAllWeapon().Count);
+            Assert.Equal(101, MelvaLio.Bll.PlayerWeaponBll.GetLeaderPrimaryWeapon().WeaponId);
+            Assert.Equal(205, MelvaLio.Bll.PlayerWeaponBll.GetLeaderSecondaryWeapon().WeaponId);
+            Assert.True(MelvaLio.Bll.PlayerWeaponBll.PlayerHaverWeapon(205));
+        }
+
+        [Fact]
+        public void RenameRequestReachesTheServerAndItsReplyTheNameBllWhileLaterRequestsWait()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            StandInServer.OnExtension("modifyNickname", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("modifyNickname", reply);
+            });
+            ResultActionModel shown = null;
+            MelvaLio.Base.Utils.CallbackHandlerDelegate page = result => shown = (ResultActionModel)result;
+            var names = MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerNickNameBll>.Instance;
+            names.RegisterHandler(names.ServerReturnModifyNickNameResult, page);
+
+            Assert.True(names.ModifyNickName("Ann", 1).IsSuccess);
+            ExtensionCall call = StandInServer.Received[StandInServer.Received.Count - 1];
+            Assert.Equal("modifyNickname", call.Command);
+            Assert.Equal("Ann", call.Params.GetUtfString("nickName"));
+            Assert.Equal(1, call.Params.GetInt("type"));
+            Assert.True(call.Params.ContainsKey("playerId"));
+            Assert.True(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+            Assert.Null(shown);
+
+            Engine.RunFrame();
+            names.UnregisterHandler(names.ServerReturnModifyNickNameResult, page);
+            Assert.False(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+            Assert.True(shown.IsSuccess);
+            Assert.Equal("Ann", MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.NickName);
+        }
     }
 }
