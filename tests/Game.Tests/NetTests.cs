@@ -250,5 +250,78 @@ namespace Game.Tests
             Assert.True(shown.IsSuccess);
             Assert.Equal("Ann", MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.NickName);
         }
+
+        [Fact]
+        public void ServerListIsReadOverHttpFromTheAddressTheSettingPointsAtAndAMissingOneShowsTheError()
+        {
+            EngineRun.NewScene();
+            var files = new System.Collections.Generic.Dictionary<string, string>();
+            System.Net.HttpListener web = Serve(files);
+            System.Environment.SetEnvironmentVariable("UNITY_WWW_HOST", new System.Collections.Generic.List<string>(web.Prefixes)[0].Substring(7).TrimEnd('/'));
+            try
+            {
+                var notice = new GameObject("ErrorNotice").AddComponent<ErrorNoticeControl>();
+                notice.UIErrorDescription = new GameObject("Description").AddComponent<UnityEngine.UI.Text>();
+                var updater = new GameObject("GameUpdateManager").AddComponent<GameUpdateManager>();
+                Engine.RunFrame();
+                var servers = MelvaLio.Bll.DataControlCenter.Instance.ServerList;
+                servers.CleanData();
+                GameUpdateManager.IsUpdateOver = false;
+
+                updater.DownServerList();
+                for (int i = 0; i < 200 && string.IsNullOrEmpty(notice.UIErrorDescription.text); i++)
+                {
+                    Engine.RunFrame();
+                    System.Threading.Thread.Sleep(5);
+                }
+                Assert.StartsWith("服务器列表更新失败", notice.UIErrorDescription.text);
+                Assert.Empty(servers.ServerList);
+
+                files["/pub/serverlist.xml"] = "<RECORDS><RECORD><serverId>4</serverId><serverName>Dawn</serverName><serverIP>10.1.2.3</serverIP>"
+                    + "<serverPort>9933</serverPort><status>1</status></RECORD><RECORD><serverId>5</serverId><serverName>Dusk</serverName>"
+                    + "<serverIP>10.1.2.4</serverIP><serverPort>9934</serverPort></RECORD></RECORDS>";
+                updater.DownServerList();
+                for (int i = 0; i < 200 && !GameUpdateManager.IsUpdateOver; i++)
+                {
+                    Engine.RunFrame();
+                    System.Threading.Thread.Sleep(5);
+                }
+                Assert.Equal(2, servers.ServerList.Count);
+                servers.SetCurrentServer("Dusk");
+                Assert.Equal(5, servers.CurrentServer.ServerId);
+                Assert.Equal("10.1.2.4", servers.CurrentServer.ServerIP);
+                Assert.Equal(9934, servers.CurrentServer.ServerPort);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
+                web.Stop();
+            }
+        }
+
+        // A local web server answering the given paths with the given texts (and 404 otherwise).
+        static System.Net.HttpListener Serve(System.Collections.Generic.Dictionary<string, string> files)
+        {
+            var web = new System.Net.HttpListener();
+            web.Prefixes.Add("http://127.0.0.1:" + (19500 + System.Environment.ProcessId % 500) + "/");
+            web.Start();
+            new System.Threading.Thread(() =>
+            {
+                while (web.IsListening)
+                {
+                    System.Net.HttpListenerContext context;
+                    try { context = web.GetContext(); } catch (System.Exception) { return; }
+                    string text;
+                    context.Response.StatusCode = files.TryGetValue(context.Request.Url.AbsolutePath, out text) ? 200 : 404;
+                    if (text != null)
+                    {
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(text);
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                    }
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return web;
+        }
     }
 }
