@@ -299,6 +299,37 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void LoginElsewhereShowsTheOffLineMaskThenDisconnectsAndStartsAgain()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            var offLine = new GameObject("CompellentOffLine");
+            offLine.SetActive(false);
+            var control = offLine.AddComponent<CompellentOffLine>();
+            control.OffLineMask = new GameObject("Mask");
+            control.OffLineMask.SetActive(false);
+            control.text_tips = new GameObject("Tips").AddComponent<UnityEngine.UI.Text>();
+            control.Canves = new GameObject("Canvas");
+            offLine.SetActive(true);
+            string loaded = null;
+            System.Action<string> onLoaded = level => loaded = level;
+            Engine.SceneLoaded += onLoaded;
+
+            StandInServer.Received[0].Reply("sfolr", new SFSObject());
+            Engine.RunFrame();
+            Assert.True(control.OffLineMask.activeSelf);
+            Assert.Equal("账号在其他地方登录", control.text_tips.text);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Authorized, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
+
+            Engine.RunSeconds(5.5f);
+            Engine.SceneLoaded -= onLoaded;
+            Assert.Equal("InitGame", loaded);
+            Assert.False(control.OffLineMask.activeSelf);
+            Assert.False(MelvaLio.Bll.DataControlCenter.Instance.PlayerDataIsReady);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
+        }
+
         // A local web server answering the given paths with the given texts (and 404 otherwise).
         static System.Net.HttpListener Serve(System.Collections.Generic.Dictionary<string, string> files)
         {
