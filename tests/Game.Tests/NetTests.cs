@@ -330,6 +330,50 @@ namespace Game.Tests
             Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
         }
 
+        [Fact]
+        public void UnansweredRequestWaitsThenTryAgainStartsTheReconnection()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus = MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.None;
+            var network = new GameObject("NetworkManager");
+            network.transform.SetParent(new GameObject("LoadingManager(Clone)").transform);
+            new GameObject("CheckClientVersionManager").transform.SetParent(network.transform);
+            var tips = new GameObject("ReConnectionTipsPageControl").AddComponent<TipsPageControl>();
+            tips.PageObj = new GameObject("TipsPage");
+            tips.errorTips = new GameObject("Tips").AddComponent<UnityEngine.UI.Text>();
+            new GameObject("ReConnection").AddComponent<ReConnection>().tipsPageControl = tips;
+            var suspendObj = new GameObject("SuspendControl");
+            suspendObj.SetActive(false);
+            var suspend = suspendObj.AddComponent<SuspendControl>();
+            suspend.Page = new GameObject("WaitPage");
+            suspend.Anima = new GameObject("Anima");
+            suspend.TryAgainMsgFrame = new GameObject("TryAgain");
+            suspend.TryAgainMsgFrame.SetActive(false);
+            suspendObj.SetActive(true);
+            Engine.RunFrame();
+
+            MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerNickNameBll>.Instance.ModifyNickName("Ann", 1);
+            Assert.True(suspend.Page.activeSelf);
+            Engine.RunSeconds(3f);
+            Assert.True(suspend.Anima.activeSelf);
+            Assert.False(suspend.TryAgainMsgFrame.activeSelf);
+            Engine.RunSeconds(7.5f);
+            Assert.True(suspend.TryAgainMsgFrame.activeSelf);
+            Assert.True(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+
+            suspend.OnClick_TryAgain();
+            Engine.RunFrames(3);
+            Assert.Single(StandInServer.Received.FindAll(c => c.Command == "modifyNickname"));
+            Assert.False(suspend.Page.activeSelf);
+            Assert.True(ReConnection.Instance.IsLinking);
+            Assert.True(tips.PageObj.activeSelf);
+            Assert.False(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
+            Assert.Equal(MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.Connecting, MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus);
+            Assert.Equal("重连中..", tips.errorTips.text);
+        }
+
         // A local web server answering the given paths with the given texts (and 404 otherwise).
         static System.Net.HttpListener Serve(System.Collections.Generic.Dictionary<string, string> files)
         {
