@@ -374,6 +374,52 @@ namespace Game.Tests
             Assert.Equal("重连中..", tips.errorTips.text);
         }
 
+        [Fact]
+        public void WhileARequestWaitsUpgradesAreRefusedUntilItsRetryIsAnswered()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            var names = MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerNickNameBll>.Instance;
+            names.ModifyNickName("Ann", 1);
+            Engine.RunFrame();
+            Assert.True(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+
+            var upgrade = MelvaLio.Bll.PlayerDefendBll.OneKeyUpgradeLeaderDefend(DefendTypeEnum.DefendHelmet);
+            Assert.False(upgrade.IsSuccess);
+            Assert.Equal(30001, upgrade.ErrorCode);
+            Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pdfekup");
+
+            StandInServer.OnExtension("modifyNickname", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("modifyNickname", reply);
+            });
+            MelvaLio.Scripts.NetScript.NetSupplement.Retry();
+            Engine.RunFrame();
+            Assert.Equal(2, StandInServer.Received.FindAll(c => c.Command == "modifyNickname").Count);
+            Assert.False(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+            Assert.Equal("Ann", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
+        }
+
+        [Fact]
+        public void FailedLoginDataReplyEndsTheStartWithTheServersErrorCode()
+        {
+            EngineRun.NewScene();
+            MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum status = 0;
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = s => status = s;
+            ISFSObject failed = new SFSObject();
+            failed.PutBool("success", false);
+            failed.PutUtfString("errorCode", "E17");
+            StartOnServer(failed);
+            Engine.RunFrame();
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
+
+            Assert.Equal(MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum.GetPlayerDataError, status);
+            Assert.Equal("E17", MelvaLio.Bll.DataControlCenter.Instance.errorMessage);
+            Assert.False(MelvaLio.Bll.DataControlCenter.Instance.PlayerDataIsReady);
+        }
+
         // A local web server answering the given paths with the given texts (and 404 otherwise).
         static System.Net.HttpListener Serve(System.Collections.Generic.Dictionary<string, string> files)
         {
