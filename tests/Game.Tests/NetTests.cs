@@ -212,7 +212,7 @@ namespace Game.Tests
             Assert.Equal(1001, MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().PlayerId);
             Assert.Equal(250, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
             Assert.Equal(9000, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
-            Assert.False(MelvaLio.Bll.PlayerResourceBll.CheckPlayerResourceIsEnough(ResourceTypeEnum.HardMoney, 251).IsSuccess);
+            Assert.True(MelvaLio.Bll.PlayerResourceBll.CheckPlayerResourceIsEnough(ResourceTypeEnum.HardMoney, 250).IsSuccess);
             Assert.Equal(2, MelvaLio.Bll.PlayerWeaponBll.GetPlayerAllWeapon().Count);
             Assert.Equal(101, MelvaLio.Bll.PlayerWeaponBll.GetLeaderPrimaryWeapon().WeaponId);
             Assert.Equal(205, MelvaLio.Bll.PlayerWeaponBll.GetLeaderSecondaryWeapon().WeaponId);
@@ -375,19 +375,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WhileARequestWaitsUpgradesAreRefusedUntilItsRetryIsAnswered()
+        public void WhileARequestWaitsEnteringALevelIsRefusedAndOtherMessagesDoNotEndTheWaitUntilItsRetryIsAnswered()
         {
             EngineRun.NewScene();
             StartOnServer(LoginData());
             var names = MelvaLio.Base.Utils.Singleton<MelvaLio.Bll.PlayerNickNameBll>.Instance;
             names.ModifyNickName("Ann", 1);
+            StandInServer.Received[0].Reply("srtm", new SFSObject());
             Engine.RunFrame();
             Assert.True(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
 
-            var upgrade = MelvaLio.Bll.PlayerDefendBll.OneKeyUpgradeLeaderDefend(DefendTypeEnum.DefendHelmet);
-            Assert.False(upgrade.IsSuccess);
-            Assert.Equal(30001, upgrade.ErrorCode);
-            Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pdfekup");
+            int sent = StandInServer.Received.Count;
+            Assert.False(MelvaLio.Base.Utils.Singleton<MelvaLio.Game.PVE.PVEManager>.Instance.EnterIntoPVESection(1, 1, false, 1));
+            Assert.Equal(sent, StandInServer.Received.Count);
 
             StandInServer.OnExtension("modifyNickname", call =>
             {

@@ -1,4 +1,4 @@
-// The game's hub of server replies: pages register handlers by name, replies are processed to them, and a request that waits for its reply blocks others.
+// The game's hub of server replies: pages register handlers by name, replies are processed to them, and a request that waits for its reply blocks others until that reply comes.
 using System.Collections.Generic;
 using Sfs2X.Entities.Data;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -48,9 +48,9 @@ namespace MelvaLio.Scripts.NetScript
             ProcessHandler("OnHangUpRequest", request);
         }
 
-        public static void ResponseArrived(ISFSObject response)
+        public static void ResponseArrived(string command, ISFSObject response)
         {
-            if (waitingRequest == null)
+            if (waitingRequest == null || waitingRequest.Command != command)
             {
                 return;
             }

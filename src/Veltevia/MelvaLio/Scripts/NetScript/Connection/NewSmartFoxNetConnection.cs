@@ -48,7 +48,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
         {
             string command = (string)evt.Params["cmd"];
             ISFSObject response = (ISFSObject)evt.Params["params"];
-            NetSupplement.ResponseArrived(response);
+            NetSupplement.ResponseArrived(command, response);
             Action<ISFSObject> handler;
             if (handlers.TryGetValue(command, out handler))
             {
