@@ -330,11 +330,9 @@ namespace Game.Tests
             Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
         }
 
-        [Fact]
-        public void UnansweredRequestWaitsThenTryAgainStartsTheReconnection()
+        // The reconnection as the lobby holds it: its tips page and the start's loading manager with its version manager.
+        static TipsPageControl ReConnectionScene()
         {
-            EngineRun.NewScene();
-            StartOnServer(LoginData());
             MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus = MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.None;
             var network = new GameObject("NetworkManager");
             network.transform.SetParent(new GameObject("LoadingManager(Clone)").transform);
@@ -343,6 +341,36 @@ namespace Game.Tests
             tips.PageObj = new GameObject("TipsPage");
             tips.errorTips = new GameObject("Tips").AddComponent<UnityEngine.UI.Text>();
             new GameObject("ReConnection").AddComponent<ReConnection>().tipsPageControl = tips;
+            return tips;
+        }
+
+        [Fact]
+        public void ReconnectionThatCannotReachTheServerGivesUpAndAsksForARestart()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            TipsPageControl tips = ReConnectionScene();
+            GameObject version = GameObject.Find("LoadingManager(Clone)/NetworkManager/CheckClientVersionManager");
+            version.AddComponent<MelvaLio.Scripts.Init.CheckClientVersionManager>();
+            Engine.RunFrame();
+            StandInServer.ConnectionFails = true;
+
+            ReConnection.Instance.TrueReConnectionStart();
+            Assert.Equal("重连中.", tips.errorTips.text);
+            Engine.RunFrames(10);
+
+            Assert.False(ReConnection.Instance.IsLinking);
+            Assert.Equal("重连错误，请重启游戏", tips.errorTips.text);
+            Assert.Equal(MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.ConnectFault, MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus);
+            Assert.Equal(MelvaLio.Scripts.NetScript.Connection.ClientStateEnum.Disconnected, MelvaLio.Scripts.NetScript.Connection.VelteviaClient.Instance.GetCurrentClientState);
+        }
+
+        [Fact]
+        public void UnansweredRequestWaitsThenTryAgainStartsTheReconnection()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            TipsPageControl tips = ReConnectionScene();
             var suspendObj = new GameObject("SuspendControl");
             suspendObj.SetActive(false);
             var suspend = suspendObj.AddComponent<SuspendControl>();
