@@ -299,11 +299,9 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void LoginElsewhereShowsTheOffLineMaskThenDisconnectsAndStartsAgain()
+        // The forced off-line page as its prefab sets it: the mask (hidden), its tips text and the canvas it keeps.
+        static CompellentOffLine OffLinePage()
         {
-            EngineRun.NewScene();
-            StartOnServer(LoginData());
             var offLine = new GameObject("CompellentOffLine");
             offLine.SetActive(false);
             var control = offLine.AddComponent<CompellentOffLine>();
@@ -312,6 +310,38 @@ namespace Game.Tests
             control.text_tips = new GameObject("Tips").AddComponent<UnityEngine.UI.Text>();
             control.Canves = new GameObject("Canvas");
             offLine.SetActive(true);
+            return control;
+        }
+
+        [Fact]
+        public void LockedAccountShowsTheReasonAndThePeriodFromTheServersTimes()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            CompellentOffLine control = OffLinePage();
+            ISFSObject locked = new SFSObject();
+            locked.PutUtfString("reason", "cheating");
+            locked.PutLong("bt", 1765324800000L);
+            locked.PutLong("et", 1765411200000L);
+
+            StandInServer.Received[0].Reply("pail", locked);
+            Engine.RunFrame();
+
+            System.DateTime begin = System.DateTimeOffset.FromUnixTimeMilliseconds(1765324800000L).LocalDateTime;
+            System.DateTime end = System.DateTimeOffset.FromUnixTimeMilliseconds(1765411200000L).LocalDateTime;
+            string[] lines = control.text_tips.text.Split('\n');
+            Assert.True(control.OffLineMask.activeSelf);
+            Assert.Equal("封号原因: cheating", lines[1]);
+            Assert.InRange(System.DateTime.Parse(lines[2].Substring(1)), begin.AddSeconds(-1), begin);
+            Assert.InRange(System.DateTime.Parse(lines[3].Substring(2)), end.AddSeconds(-1), end);
+        }
+
+        [Fact]
+        public void LoginElsewhereShowsTheOffLineMaskThenDisconnectsAndStartsAgain()
+        {
+            EngineRun.NewScene();
+            StartOnServer(LoginData());
+            CompellentOffLine control = OffLinePage();
             string loaded = null;
             System.Action<string> onLoaded = level => loaded = level;
             Engine.SceneLoaded += onLoaded;
