@@ -136,8 +136,10 @@ namespace Game.Tests
 
         // The start's second half as the game joins it: the server chosen from the list, the connection, the handle on it,
         // and the login data the stand-in server answers "getPlayerData" with.
-        static void StartOnServer(ISFSObject loginData)
+        // The start's status goes to onStatus only (a start page of an earlier scene may still listen).
+        static void StartOnServer(ISFSObject loginData, System.Action<MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum> onStatus = null)
         {
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = onStatus;
             StandInServer.Reset();
             StandInServer.OnExtension("getPlayerData", call => call.Reply("getPlayerData", loginData));
             var servers = MelvaLio.Bll.DataControlCenter.Instance.ServerList;
@@ -200,8 +202,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum status = 0;
-            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = s => status = s;
-            StartOnServer(LoginData());
+            StartOnServer(LoginData(), s => status = s);
             Engine.RunFrame();
             MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
 
@@ -378,6 +379,8 @@ namespace Game.Tests
         public void ReconnectionThatCannotReachTheServerGivesUpAndAsksForARestart()
         {
             EngineRun.NewScene();
+            Application.LoadLevel("InitGame");
+            Engine.RunFrame();
             StartOnServer(LoginData());
             TipsPageControl tips = ReConnectionScene();
             GameObject version = GameObject.Find("LoadingManager(Clone)/NetworkManager/CheckClientVersionManager");
@@ -465,11 +468,10 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             MelvaLio.Scripts.Init.GetPlayerDataManager.GetPlayerDataStatusEnum status = 0;
-            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = s => status = s;
             ISFSObject failed = new SFSObject();
             failed.PutBool("success", false);
             failed.PutUtfString("errorCode", "E17");
-            StartOnServer(failed);
+            StartOnServer(failed, s => status = s);
             Engine.RunFrame();
             MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
 
