@@ -263,6 +263,8 @@ namespace Game.Tests
             {
                 var notice = new GameObject("ErrorNotice").AddComponent<ErrorNoticeControl>();
                 notice.UIErrorDescription = new GameObject("Description").AddComponent<UnityEngine.UI.Text>();
+                notice.PageObj = new GameObject("ErrorNotice_Page");
+                notice.PageObj.SetActive(false);
                 var updater = new GameObject("GameUpdateManager").AddComponent<GameUpdateManager>();
                 Engine.RunFrame();
                 var servers = MelvaLio.Bll.DataControlCenter.Instance.ServerList;
@@ -276,6 +278,7 @@ namespace Game.Tests
                     System.Threading.Thread.Sleep(5);
                 }
                 Assert.StartsWith("服务器列表更新失败", notice.UIErrorDescription.text);
+                Assert.True(notice.PageObj.activeSelf);
                 Assert.Empty(servers.ServerList);
 
                 files["/pub/serverlist.xml"] = "<RECORDS><RECORD><serverId>4</serverId><serverName>Dawn</serverName><serverIP>10.1.2.3</serverIP>"
