@@ -14,11 +14,15 @@ namespace Game.Tests
     public class DataTests
     {
         // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        static DataTests()
+        // Set once before any test runs, with the rows of the Blls that read their table once (other areas' tests use them too).
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void SetUpData()
         {
             string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
+            Insert("insert into nicknamesensitive(word) values ('bad');");
         }
 
         static void Insert(string sql)
@@ -39,7 +43,6 @@ namespace Game.Tests
         [Fact]
         public void LocalizedTextIsFoundByItsCode()
         {
-            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
             Assert.Equal("ok", LocalizationBll.Instance.GetContentByCode(1001));
             Assert.Equal("1002", LocalizationBll.Instance.GetContentByCode(1002));
         }
@@ -47,7 +50,6 @@ namespace Game.Tests
         [Fact]
         public void SensitiveWordsAreMaskedAndRefusedInNames()
         {
-            Insert("insert into nicknamesensitive(word) values ('bad');");
             Assert.Equal("a *** day", NickNameSensitiveBll.Instance.ReturnNewChatText("a bad day"));
             Assert.False(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("badguys"));
             Assert.True(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("goodguys"));

@@ -1,12 +1,274 @@
+using System;
 using System.Collections.Generic;
+using MelvaLio.Base.Utils;
+using MelvaLio.Commom;
+using MelvaLio.Bll;
+using MelvaLio.Dal;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using YunvaIM;
 
 namespace Game.Tests
 {
     public class SocialTests
     {
+        // The game's connection to the stand-in server, as GetPlayerDataManager makes NetMessageHandle over it.
+        static NewSmartFoxNetConnection Online()
+        {
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect("127.0.0.1", 9933);
+            conn.ProcessEvents();
+            new NetMessageHandle(conn);
+            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
+            servers.SetCurrentServer(3);
+            return conn;
+        }
+
+        // The player's data as the getPlayerData reply fills it in.
+        static void Player(string nickName, int legionId)
+        {
+            ISFSObject info = new SFSObject();
+            ISFSObject player = new SFSObject();
+            player.PutInt("playerId", 1001);
+            player.PutUtfString("nickName", nickName);
+            player.PutInt("userLevel", 5);
+            info.PutSFSObject("PlayeInfo", player);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(info);
+            PlayerGameDataInfoBll.GetPlayerInfo().LegionID = legionId;
+        }
+
+        static CommonToolPageManager Tools()
+        {
+            new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            tools.Current_Tips = string.Empty;
+            return tools;
+        }
+
+        static ISFSObject Reply(bool success, int errorCode)
+        {
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", success);
+            reply.PutInt("errorCode", errorCode);
+            reply.PutInt("errCode", errorCode);
+            return reply;
+        }
+
+        static ChatControl NewChat()
+        {
+            var chat = new GameObject("ChatControl").AddComponent<ChatControl>();
+            chat.WorldInput = new GameObject("WorldInput").AddComponent<InputField>();
+            chat.LegionInput = new GameObject("LegionInput").AddComponent<InputField>();
+            return chat;
+        }
+
+        [Fact]
+        public void WorldAndLegionMessagesGoToTheirYunvaChannelsWithTheSendersInfo()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Player("老王", 7);
+            var chat = NewChat();
+            List<string> calls = YunVaImSDK.instance.Calls;
+
+            chat.WorldInput.text = "集合打GVE";
+            chat.OnClick_SendWorld_Button();
+            Assert.Equal("SendChannelTextMessage 0x001 集合打GVE 1001;0;5", calls[calls.Count - 1]);
+            Assert.Equal(string.Empty, chat.WorldInput.text);
+
+            chat.LegionInput.text = "晚上见";
+            chat.OnClick_SendLegion_Button();
+            Assert.Equal("SendChannelTextMessage 0x0037 晚上见 1001;0;5", calls[calls.Count - 1]);
+        }
+
+        [Fact]
+        public void AnEmptyMessageOrALegionMessageWithoutALegionIsNotSent()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            Player("老王", 0);
+            var chat = NewChat();
+            List<string> calls = YunVaImSDK.instance.Calls;
+            int before = calls.Count;
+
+            chat.WorldInput.text = string.Empty;
+            chat.OnClick_SendWorld_Button();
+            chat.LegionInput.text = "晚上见";
+            chat.OnClick_SendLegion_Button();
+
+            Assert.Equal(before, calls.Count);
+            Assert.Equal("需加入战队才可发送战队聊天", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheMarqueeShowsAServerNoticeOfAGradeReached()
+        {
+            EngineRun.NewScene();
+            Online();
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (3,'黄金',300,399,0);");
+            var page = new GameObject("paomadeng").AddComponent<paomadengControl>();
+            page.PageObj = new GameObject("Panel");
+            page.PageObj.transform.SetParent(page.transform);
+            page.PageObj.SetActive(false);
+            page.showText = new GameObject("Text").AddComponent<Text>();
+            page.showText.transform.SetParent(page.PageObj.transform);
+            page.showObj = new TweenAnimation { tweenType = TweenAnimation.TweenType.PositionTween, TweenObject = page.showText.gameObject };
+            Engine.RunFrame();
+            ISFSObject notice = new SFSObject();
+            notice.PutUtfString("nn", "老王");
+            notice.PutInt("way", 7);
+            notice.PutInt("gl", 3);
+
+            NetMessageHandle.Instance.HandleRequestsendallnotice(notice);
+            Engine.RunSeconds(11f);
+
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("<color=#87d3f8>老王</color>历经千辛万苦，段位成功进阶至黄金", page.showText.text);
+        }
+
+        static LegionCreatePage NewLegionCreatePage()
+        {
+            var page = new GameObject("LegionCreatePage").AddComponent<LegionCreatePage>();
+            page.PageObj = page.gameObject;
+            page.legionName = new GameObject("legionName").AddComponent<Text>();
+            page.legionIcon = new GameObject("legionIcon").AddComponent<Image>();
+            page.Text_createLegionCostDiamond = new GameObject("Cost").AddComponent<Text>();
+            var icon = new GameObject("CorpsHz_1");
+            Sprite sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            sprite.name = "CorpsHz_1";
+            icon.AddComponent<SpriteRenderer>().sprite = sprite;
+            Resources.Register("Sprite/CorpsHz_1", icon);
+            page.SetPageActive();
+            return page;
+        }
+
+        [Fact]
+        public void ALegionNameWithSymbolsOrTooLongOrWithoutDiamondsIsRefused()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            Online();
+            Player("老王", 0);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            var page = NewLegionCreatePage();
+
+            page.legionName.text = "狼群!";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("战队名称有非法字符", tools.Current_Tips);
+            page.legionName.text = "一二三四五六七八";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("战队名称不得超过7个字符", tools.Current_Tips);
+            page.legionName.text = "狼群";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("钻石不足，创建失败", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+        }
+
+        [Fact]
+        public void CreatingALegionSendsItsNameAndIconAndShowsTheServersRefusal()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.HardMoney, 300);
+            StandInServer.OnExtension("lclr", call => call.Reply("lclr", Reply(false, 4101)));
+            var page = NewLegionCreatePage();
+
+            page.legionName.text = "狼群";
+            page.OnClick_CreateLegionButton();
+            conn.ProcessEvents();
+
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal("狼群", sent.GetUtfString("groupName"));
+            Assert.Equal("CorpsHz_1", sent.GetUtfString("groupIcon"));
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(4101), tools.Current_Tips);
+            Assert.Equal(300, PlayerData.Instance.HardMoney);
+        }
+
+        [Fact]
+        public void SigningInToTheLegionHidesTheSignButtonOrSaysItWasDoneToday()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var page = new GameObject("HasLegionPage").AddComponent<HasLegionPage>();
+            page.uiInfo = new HasLegionPage.UIInfo { SignButton = new GameObject("SignButton"), SignImage = new GameObject("SignImage") };
+            page.uiInfo.SignImage.SetActive(false);
+            ISFSObject group = new SFSObject();
+            group.PutInt("groupId", 7);
+            group.PutUtfString("groupName", "狼群");
+            group.PutUtfString("groupIcon", "CorpsHz_1");
+            group.PutInt("groupGrade", 2);
+            group.PutUtfString("notice", "九点训练");
+            group.PutInt("createPlayerId", 1001);
+            group.PutInt("memberNum", 12);
+            group.PutInt("joinCheckMode", 1);
+            group.PutInt("joinUserLevel", 20);
+            group.PutInt("groupActivePoint", 350);
+            ISFSObject info = Reply(true, 0);
+            info.PutSFSObject("group", group);
+            StandInServer.OnExtension("lgpll", call => call.Reply("lgpll", info));
+            bool signed = false;
+            StandInServer.OnExtension("lsi", call => { call.Reply("lsi", Reply(!signed, signed ? 4201 : 0)); signed = true; });
+            page.SendRequestGetLegionBaseInfo();
+            conn.ProcessEvents();
+
+            page.OnClick_LegionSign_Button();
+            conn.ProcessEvents();
+            Assert.True(page.uiInfo.SignImage.activeSelf);
+            Assert.False(page.uiInfo.SignButton.activeSelf);
+            Assert.Equal(7, StandInServer.Received.Find(c => c.Command == "lsi").Params.GetInt("armyId"));
+            Assert.Equal(2, StandInServer.Received.FindAll(c => c.Command == "lgpll").Count);
+
+            page.OnClick_LegionSign_Button();
+            conn.ProcessEvents();
+            Assert.Equal("今天已经签到过了", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void ANameWithSymbolsOrWithoutARenameMedalIsRefusedAndAGoodOneIsSent()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = new GameObject("ChangePlayerNamePage").AddComponent<ChangePlayerNameControl>();
+            page.PageObj = page.gameObject;
+            page.InputName = new GameObject("InputName").AddComponent<InputField>();
+            Singleton<PlayerNickNameBll>.Instance.modifyNameCount = 0;
+
+            page.InputName.text = "王!";
+            page.Onclick_Sure();
+            Assert.Equal("名字有非法字符", tools.Current_Tips);
+            page.InputName.text = "小王";
+            page.Onclick_Sure();
+            Assert.Equal("改名勋章不足", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            Singleton<PlayerNickNameBll>.Instance.modifyNameCount = 1;
+            StandInServer.OnExtension("modifyNickname", call => call.Reply("modifyNickname", Reply(false, 4301)));
+            page.Onclick_Sure();
+            conn.ProcessEvents();
+            Assert.Equal("小王", StandInServer.Received[0].Params.GetUtfString("nickName"));
+            Assert.Equal(2, StandInServer.Received[0].Params.GetInt("type"));
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(4301), tools.Current_Tips);
+            Assert.Equal("老王", PlayerData.Instance.BaseData.NickName);
+        }
         static Text NewText(string name)
         {
             return new GameObject(name).AddComponent<Text>();
