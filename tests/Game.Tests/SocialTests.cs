@@ -274,6 +274,64 @@ namespace Game.Tests
             return new GameObject(name).AddComponent<Text>();
         }
 
+        static FriendControl NewFriendPage()
+        {
+            var page = new GameObject("FriendControl").AddComponent<FriendControl>();
+            page.PageObj = page.gameObject;
+            page.SearchFriendIdText = new GameObject("SearchFriendId").AddComponent<Text>();
+            page.ShowFriendNum = new GameObject("ShowFriendNum").AddComponent<Text>();
+            page.DeteleFriendObj = new GameObject("DeteleFriend");
+            page.ApplyFriend_RedPoint = new GameObject("RedPoint");
+            return page;
+        }
+
+        [Fact]
+        public void AFriendApplicationGoesToTheServerUnlessTheIdCannotExist()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = NewFriendPage();
+            StandInServer.OnExtension("mfa", call => call.Reply("mfa", Reply(true, 0)));
+
+            page.SearchFriendIdText.text = "0";
+            page.OnClick_ApplyToFriend();
+            Assert.Equal("添加的好友不存在", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            page.SearchFriendIdText.text = "1002";
+            page.OnClick_ApplyToFriend();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received[0].Params.GetInt("rId"));
+            Assert.Equal("申请成功", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void PresentingBatteryToAFriendKeepsWhenTheNextPresentIsAllowed()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = NewFriendPage();
+            StandInServer.OnExtension("pbtf", call =>
+            {
+                ISFSObject record = new SFSObject();
+                record.PutInt("friendId", call.Params.GetInt("fId"));
+                record.PutLong("nextCanPresentTime", 86400000L);
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("re", record);
+                call.Reply("pbtf", reply);
+            });
+
+            page.SendFriendPower(1002);
+            conn.ProcessEvents();
+
+            Assert.Equal("赠送成功", tools.Current_Tips);
+            Assert.Equal(new DateTime(1970, 1, 2), PresentFriendBatteryRecordBll.GetPlayerPresentBatteryToFriendRecord(1002).NextCanPresentTime.ToUniversalTime(), TimeSpan.FromSeconds(1));
+        }
+
         [Fact]
         public void AReceivedLegionMessageShowsItsSenderInRedAndOpensAPrivateChatWithHim()
         {
