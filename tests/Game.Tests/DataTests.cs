@@ -14,7 +14,7 @@ namespace Game.Tests
     public class DataTests
     {
         // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        // Set once before any test runs, with the rows of the Blls that read their table once (other areas' tests use them too).
+        // Set once before any test runs, with the Blls that read their table once loaded (other areas' tests use them too).
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void SetUpData()
         {
@@ -23,6 +23,8 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
             Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
             Insert("insert into nicknamesensitive(word) values ('bad');");
+            LocalizationBll.Instance.GetContentByCode(0);
+            NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
         }
 
         static void Insert(string sql)
