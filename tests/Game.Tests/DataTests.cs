@@ -11,20 +11,30 @@ using Xunit;
 
 namespace Game.Tests
 {
+    // The Blls that read their table once are loaded with their rows before any test runs (other areas' tests use them too).
+    static class OnceLoadedData
+    {
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Load()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "data-once-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');"
+                + "insert into nicknamesensitive(word) values ('bad');");
+            LocalizationBll.Instance.GetContentByCode(0);
+            NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
+        }
+    }
+
     public class DataTests
     {
         // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        // Set once before any test runs, with the Blls that read their table once loaded (other areas' tests use them too).
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void SetUpData()
+        static DataTests()
         {
             string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
-            Insert("insert into nicknamesensitive(word) values ('bad');");
-            LocalizationBll.Instance.GetContentByCode(0);
-            NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
         }
 
         static void Insert(string sql)

@@ -332,6 +332,122 @@ namespace Game.Tests
             Assert.Equal(new DateTime(1970, 1, 2), PresentFriendBatteryRecordBll.GetPlayerPresentBatteryToFriendRecord(1002).NextCanPresentTime.ToUniversalTime(), TimeSpan.FromSeconds(1));
         }
 
+        // A list template as a prefab would give it: an inactive row under the list with the row's component.
+        static UICreateChildren NewList<T>(string name, out T row) where T : Component
+        {
+            var list = new GameObject(name).AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = new GameObject("Item");
+            list.Item.SetActive(false);
+            row = list.Item.AddComponent<T>();
+            return list;
+        }
+
+        [Fact]
+        public void TheBlackListShowsItsPlayersAndRemovingOneRefreshesIt()
+        {
+            EngineRun.NewScene();
+            Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
+            ISFSArray blacks = new SFSArray();
+            foreach (int id in new[] { 1002, 1003 })
+            {
+                ISFSObject black = new SFSObject();
+                black.PutInt("blackId", id);
+                blacks.AddSFSObject(black);
+            }
+            Singleton<BlackListBll>.Instance.InitBlakcList(blacks);
+            var page = NewFriendPage();
+            page.Text_BlackNum = new GameObject("BlackNum").AddComponent<Text>();
+            BlackFriendItem row;
+            page.BlackFriendCreateControl = NewList("BlackList", out row);
+            row.Text_Id = new GameObject("Text_Id").AddComponent<Text>();
+            row.Text_Id.transform.SetParent(row.transform);
+            StandInServer.OnExtension("rpib", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("bId", call.Params.GetInt("bId"));
+                call.Reply("rpib", reply);
+            });
+
+            page.SetPageActive();
+            Assert.Equal("黑名单：2/30", page.Text_BlackNum.text);
+            Transform first = page.BlackFriendCreateControl.Parent_List.GetChild(0);
+            Assert.Equal("1002", first.GetComponent<BlackFriendItem>().Text_Id.text);
+
+            first.GetComponent<BlackFriendItem>().OnClick_Remove();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received[0].Params.GetInt("bId"));
+            Assert.Equal("黑名单：1/30", page.Text_BlackNum.text);
+            Assert.Equal(1003, Singleton<BlackListBll>.Instance.GetBlackList()[0].BlackId);
+        }
+
+        [Fact]
+        public void RecommendedPlayersAreListedAndOneCanBeAskedToBeAFriend()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = new GameObject("RecommendFriendPage").AddComponent<RecommendFriendControl>();
+            page.PageObj = page.gameObject;
+            RecommendFriendItem row;
+            page.uicreate = NewList("Recommend", out row);
+            row.Text_Name = new GameObject("Text_Name").AddComponent<Text>();
+            row.Text_Name.transform.SetParent(row.transform);
+            row.Button_AddFriend = new GameObject("Button_AddFriend").AddComponent<Button>();
+            row.Button_AddFriend.transform.SetParent(row.transform);
+            row.Text_Id = new GameObject("Text_Id").AddComponent<Text>();
+            row.Text_Id.transform.SetParent(row.transform);
+            StandInServer.OnExtension("gsrf", call =>
+            {
+                ISFSObject friend = new SFSObject();
+                friend.PutInt("playerId", 1002);
+                friend.PutUtfString("name", "阿狼");
+                foreach (string key in new[] { "level", "skinId", "fight", "fire" }) friend.PutInt(key, 1);
+                ISFSArray friends = new SFSArray();
+                friends.AddSFSObject(friend);
+                ISFSObject reply = new SFSObject();
+                reply.PutSFSArray("rf", friends);
+                call.Reply("gsrf", reply);
+            });
+            StandInServer.OnExtension("mfa", call => call.Reply("mfa", Reply(true, 0)));
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            RecommendFriendItem shown = page.uicreate.Parent_List.GetChild(0).GetComponent<RecommendFriendItem>();
+            Assert.Equal("阿狼", shown.Text_Name.text);
+
+            shown.Button_AddFriend.onClick.Invoke();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received.Find(c => c.Command == "mfa").Params.GetInt("rId"));
+            Assert.Equal("申请成功！", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheMessageSettingsOpenTheTitlePageOnceAndItClosesItself()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var title = new GameObject("ChangePlayerTitlePage").AddComponent<ChangePlayerTitleControl>();
+            title.PageObj = new GameObject("Panel");
+            title.PageObj.SetActive(false);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ChangePlayerTitlePage", BasicPageCon = title });
+            var settings = new GameObject("PlayerMessageSettingPage").AddComponent<PlayerMessageSettingPageControl>();
+
+            settings.OnClick_PlayerTitleButton();
+            settings.OnClick_PlayerTitleButton();
+            Assert.True(title.PageObj.activeSelf);
+            Assert.Single(tools.OpenPageName);
+
+            title.OnClick_CloseItself();
+            Assert.False(title.PageObj.activeSelf);
+            Assert.False(tools.IsCurrentPage("ChangePlayerTitlePage"));
+        }
+
         [Fact]
         public void AReceivedLegionMessageShowsItsSenderInRedAndOpensAPrivateChatWithHim()
         {
