@@ -6,6 +6,8 @@ using MelvaLio.Bll;
 using MelvaLio.Bll.MF;
 using MelvaLio.Dal;
 using MelvaLio.Commom;
+using MelvaLio.Base.Utils;
+using MelvaLio.Game.Rule;
 using MelvaLio.Model;
 using Xunit;
 
@@ -99,6 +101,48 @@ namespace Game.Tests
             Assert.Equal("kill them all", GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.PVP));
             Assert.Equal("crystal", GameRuleBll.Instance.GetRewardByGameModel((int)GameModel.PVC));
             Assert.Null(GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.GVE));
+        }
+            [Fact]
+        public void MechaPropertiesGoThroughTheFightFormulasAndTheirCaps()
+        {
+            // level 10 with D2=0, D3=1, D4=0: every formula divides by 100
+            Insert("insert into fightcalcbase(propKey,propVal) values ('" + RuleConst.MAX_OPEN_LV + "',10),('" + RuleConst.DEF_D1 + "',10),('" + RuleConst.DEF_D2 + "',0),('"
+                + RuleConst.DEF_D3 + "',1),('" + RuleConst.DEF_D4 + "',0),('" + RuleConst.EXCUSE_DAMAGE_RATE + "',0.8),('" + RuleConst.CLIP_SIZE_L1 + "',1),('"
+                + RuleConst.MIN_RATE_CLIP + "',0),('" + RuleConst.MAX_RATE_CLIP + "',0.5),('" + RuleConst.SUNDER_ARMOR_P1 + "',1),('" + RuleConst.MAX_SUNDER_ARMOR_RATE + "',0.3);");
+            var weapon = new Dictionary<string, double> { { "bulletbasenum", 2 }, { "shootperiod", 0.5 }, { "correction", 0.5 }, { "atkloop", 1 } };
+
+            // armour 10 takes half of atk 100; one shot cycle (0.5+0.5) over 2 bullets
+            Assert.Equal(25, MechaRuleManager.GetMechaPropPercent(100, "atk", weapon), 6);
+            // clip 20 gives 20/100 of the 0..0.5 range; clip 200 is capped at 0.5
+            Assert.Equal(2.2, MechaRuleManager.GetMechaPropPercent(20, "clip", weapon), 6);
+            Assert.Equal(3, MechaRuleManager.GetMechaPropPercent(200, "clip", weapon), 6);
+            // pierce 100 would break half the armour but is capped at 30 %
+            Assert.Equal(30, MechaRuleManager.GetMechaPropPercent(100, "per", weapon), 6);
+            Assert.Equal(0, MechaRuleManager.GetMechaPropPercent(100, "unknown", weapon));
+        }
+
+        [Fact]
+        public void MechaFirePowerWeighsEachPropertyByItsBase()
+        {
+            Insert("insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','a',1,2),('hit','h',1,0.5),('speed','s',1,1),('clip','c',1,0.1),('crit','cr',1,3),('per','p',1,1),('res','r',1,0);");
+            var mecha = new MechaFinalDataModel { ATK = 100, Acc = 10, fireRate = 1.2, clip = 30, CRT = 0.5, pierce = 4, reload = 9 };
+            // 200 + 5 + 1.2 + 3 + 1.5 + 4 + 0 = 214.7, rounded
+            Assert.Equal(215, MechaRuleManager.CalculateMechaFirePower(mecha));
+            Assert.Equal(0, MechaRuleManager.CalculateMechaFirePower(new MechaFinalDataModel { ATK = -5 }));
+        }
+
+        [Fact]
+        public void WeaponStarPropertiesFollowItsQuality()
+        {
+            Insert("insert into newmfweaponcolorlevelprop(weaponid,colorlv,propkey,propVal) values (7001,3,'atk',15),(7001,3,'crit',2),(7001,4,'atk',22),(7002,3,'atk',99);");
+            Insert("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel) values (7001,'w7001','rifle',1,1,60,1,5,2);");
+            var weapon = new PlayerWeaponModel { WeaponId = 7001, Quality = QualityEnum.BULE };
+            Assert.Equal(15d, weapon.WeaponStarProp["atk"]);
+            Assert.Equal(2d, weapon.WeaponStarProp["crit"]);
+            weapon.Quality = QualityEnum.PURPLE;
+            Assert.Equal(22d, weapon.WeaponStarProp["atk"]);
+            weapon.Quality = QualityEnum.ORANGE;
+            Assert.Null(weapon.WeaponStarProp);
         }
     }
 }
