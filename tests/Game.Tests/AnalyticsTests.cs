@@ -1,3 +1,8 @@
+using System.Collections.Generic;
+using MelvaLio.Commom;
+using MelvaLio.Game.DataAnalytics;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -34,6 +39,54 @@ namespace Game.Tests
             DebugShowView.Instance.Debug("ping 32ms");
 
             Assert.Equal("ping 32ms", text.text);
+        }
+            [Fact]
+        public void AnalyticsRecordIsSentToTheAnalyticsZoneAsALogin()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            var logins = new List<string>();
+            ISFSObject sent = null;
+            StandInServer.LoginHandler = (user, zone, data) => { logins.Add(zone); sent = data; return null; };
+
+            MonoSingleton<DataAnalyticsConnection>.Instance.LogData(new DaModel(DALogType.PVE_COMPLETE, "1-3"));
+            Engine.RunFrames(10);
+
+            Assert.Equal(new[] { SystemConfig.AnalyticsZone }, logins);
+            Assert.Equal((int)DALogType.PVE_COMPLETE, sent.GetInt("t"));
+            Assert.Equal("1-3", sent.GetUtfString("d"));
+            Assert.Equal(SystemConfig.GameCode, sent.GetInt("g"));
+        }
+
+        [Fact]
+        public void AnalyticsConnectionRetriesAfterAFailedConnect()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            ISFSObject sent = null;
+            StandInServer.LoginHandler = (user, zone, data) => { sent = data; return null; };
+            StandInServer.ConnectionFails = true;
+
+            MonoSingleton<DataAnalyticsConnection>.Instance.LogData(new DaModel(DALogType.SHOP_TEN, "box"));
+            Engine.RunFrames(10);
+            Assert.Null(sent);
+
+            StandInServer.ConnectionFails = false;
+            Engine.RunSeconds(SystemConfig.pvpReconnectDealyTime + 1);
+            Assert.Equal("box", sent.GetUtfString("d"));
+        }
+
+        [Fact]
+        public void MonitoredValueReportsEachChangeWithItsOldValue()
+        {
+            var seen = new List<string>();
+            DataMonitorManager.Instance.RegisterDataHandler("Test.guideStep", (old, now, reason) => seen.Add(old + ">" + now.Data + ":" + reason));
+            DataMonitorManager.Instance.Reson = "guide";
+            DataMonitorManager.Instance.RecordIncrment("Test.guideStep", 1);
+            DataMonitorManager.Instance.RecordIncrment("Test.guideStep", 2);
+
+            Assert.Equal(new[] { "0>1:guide", "1>3:guide" }, seen);
+            Assert.Equal(3, DataMonitorManager.Instance.Get("Test.guideStep"));
         }
     }
 }
