@@ -294,6 +294,20 @@ namespace UnityEngine
                 }
                 return copy;
             }
+            // a [Serializable] class of the game's is copied by value, as the engine serializes it with its owner
+            if (value != null && value.GetType().IsClass && !(value is Delegate) && value.GetType().Assembly != typeof(object).Assembly
+                && value.GetType().IsDefined(typeof(SerializableAttribute), false))
+            {
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        f.SetValue(copy, Remap(f.GetValue(value), map));
+                    }
+                }
+                return copy;
+            }
             return value;
         }
     }

@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MelvaLio.Bll;
+using MelvaLio.Commom;
+using MelvaLio.Dal;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests
+    {
+        static ShopTests()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            // config rows go in before the game's Blls first read their tables
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
+            Icon("Sprite/Icon_Gem");
+            Icon("Sprite/Icon_GoldCoin");
+        }
+
+        // A sprite prefab as the game keeps its icons under Resources/Sprite.
+        static Sprite Icon(string path)
+        {
+            var go = new GameObject(path);
+            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
+            renderer.sprite = Resources.Load<Sprite>(path + ".png");
+            Resources.Register(path, go);
+            return renderer.sprite;
+        }
+
+        // The game's connection to the stand-in server, as the lobby makes it after login.
+        static NewSmartFoxNetConnection Server()
+        {
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
+            if (servers.getServerById(3) == null)
+            {
+                servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "S3" });
+            }
+            servers.SetCurrentServer(3);
+            var connection = new NewSmartFoxNetConnection();
+            connection.Client.Connect(SystemConfig.BalancerServerIp, SystemConfig.BalancerServerPort);
+            new NetMessageHandle(connection);
+            return connection;
+        }
+
+        static void Money(int hard, int soft)
+        {
+            ISFSArray arr = new SFSArray();
+            arr.AddSFSObject(Resource(ResourceTypeEnum.HardMoney, hard));
+            arr.AddSFSObject(Resource(ResourceTypeEnum.SoftMoney, soft));
+            PlayerResourceBll.InitPlayerResource(arr);
+        }
+
+        static ISFSObject Resource(ResourceTypeEnum type, int value)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("resourceId", (int)type);
+            obj.PutInt("resourceValue", value);
+            return obj;
+        }
+
+        static CommonToolPageManager Tips()
+        {
+            new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            return tools;
+        }
+
+        static Text NewText(string name)
+        {
+            return new GameObject(name).AddComponent<Text>();
+        }
+
+        static ShopGoodConsumptionItem ConsumableItem()
+        {
+            var item = new GameObject("Consumable").AddComponent<ShopGoodConsumptionItem>();
+            item.uiShopGoodBasicItem = new uiShopGoodBasicItem
+            {
+                Text_Name = NewText("Text_Name"),
+                Text_Price = NewText("Text_Price"),
+                Image_MoneyTyp = new GameObject("Image_MoneyTyp").AddComponent<Image>()
+            };
+            item.uiShopGoodBasicItem.Text_Name.transform.SetParent(item.transform);
+            item.uiShopGoodBasicItem.Text_Price.transform.SetParent(item.transform);
+            item.uiShopGoodBasicItem.Image_MoneyTyp.transform.SetParent(item.transform);
+            return item;
+        }
+
+        static ISFSObject StoreConsume(int id, int price, double discount)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("consumeId", id);
+            obj.PutInt("saleNum", 1);
+            obj.PutInt("resourceId", (int)ResourceTypeEnum.HardMoney);
+            obj.PutInt("price", price);
+            obj.PutDouble("discount", discount);
+            return obj;
+        }
+
+        [Fact]
+        public void ShopPageAsksForItsConsumablesAndShowsThemWithTheirNamesAndPrices()
+        {
+            EngineRun.NewScene();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("consumeInShop", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray consume = new SFSArray();
+                consume.AddSFSObject(StoreConsume(9101, 100, 0.8));
+                consume.AddSFSObject(StoreConsume(9102, 30, 1));
+                reply.PutSFSArray("consume", consume);
+                call.Reply("consumeInShop", reply);
+            });
+            var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
+            shop.PageObj = new GameObject("Shop_Page");
+            shop.CreateConsumable = new GameObject("CreateConsumable").AddComponent<UICreateChildren>();
+            shop.CreateConsumable.Item = ConsumableItem().gameObject;
+            shop.CreateConsumable.Parent_List = new GameObject("List").transform;
+
+            shop.SetPageActive();
+            Assert.Contains(StandInServer.Received, c => c.Command == "consumeInShop");
+            connection.ProcessEvents();
+
+            var items = shop.CreateConsumable.Parent_List.GetComponentsInChildren<ShopGoodConsumptionItem>();
+            Assert.Equal(2, items.Length);
+            Assert.Equal("Medkit", items[0].uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("80", items[0].uiShopGoodBasicItem.Text_Price.text);
+            Assert.Equal("Grenade", items[1].uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("30", items[1].uiShopGoodBasicItem.Text_Price.text);
+            Assert.True(shop.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void BuyingAConsumableSendsTheGamesRequestAndShowsTheServersAnswer()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("buyConsume", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("buyConsume", reply);
+            });
+            Money(500, 0);
+            ShopGoodConsumptionItem item = ConsumableItem();
+            item.InitData(new ConsumeStoreModel(StoreConsume(9101, 100, 0.8)));
+
+            item.OnClick_Buy();
+            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "buyConsume");
+            Assert.Equal(9101, sent.Params.GetInt("id"));
+            Assert.Equal(1, sent.Params.GetInt("num"));
+            Assert.Equal(3, sent.Params.GetInt("SSID"));
+            Assert.True(NetSupplement.Blocked);
+
+            connection.ProcessEvents();
+            Assert.False(NetSupplement.Blocked);
+            Assert.Equal("购买成功", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void AConsumableTheDiamondsCannotPayIsRefusedWithoutARequest()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            Server();
+            Money(79, 1000);
+            ShopGoodConsumptionItem item = ConsumableItem();
+            item.InitData(new ConsumeStoreModel(StoreConsume(9101, 100, 0.8)));
+
+            item.OnClick_Buy();
+
+            Assert.Empty(StandInServer.Received);
+            Assert.Equal("钻石不足", tools.Current_Tips);
+        }
+
+        static ISFSObject Box(LuckDrawTypeEnum type, int price, int freeNum, int buyNum)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("type", (int)type);
+            obj.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+            obj.PutInt("mId", 9101);
+            obj.PutInt("saleNum", 1);
+            obj.PutInt("resourceId", (int)ResourceTypeEnum.SoftMoney);
+            obj.PutInt("price", price);
+            obj.PutDouble("discount", 1);
+            obj.PutInt("freeNum", freeNum);
+            obj.PutInt("buyNum", buyNum);
+            obj.PutLong("nextFreeTime", 0);
+            return obj;
+        }
+
+        static ShopTreasureBoxInfo BoxInfo()
+        {
+            var box = new GameObject("TreasureBox").AddComponent<ShopTreasureBoxInfo>();
+            box.uiShopTreasureBoxInfo = new ShopTreasureBoxInfo.UIShopTreasureBoxInfo
+            {
+                Text_Price = NewText("Text_Price"),
+                Image_Price = new GameObject("Image_Price").AddComponent<Image>(),
+                Text_Free = NewText("Text_Free")
+            };
+            box.AllOptions = new GameObject("AllOptions");
+            return box;
+        }
+
+        [Fact]
+        public void ATreasureBoxDrawPaysItsPriceAndPutsTheDrawnGoodsInTheStorage()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("ldInShop", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray boxes = new SFSArray();
+                boxes.AddSFSObject(Box(LuckDrawTypeEnum.SoftMoney_One, 200, 0, 0));
+                reply.PutSFSArray("luckData", boxes);
+                call.Reply("ldInShop", reply);
+            });
+            StandInServer.OnExtension("ldData", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray drawn = new SFSArray();
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                mat.PutInt("mId", 9102);
+                mat.PutInt("num", 3);
+                mat.PutInt("colorLevel", 1);
+                drawn.AddSFSObject(mat);
+                reply.PutSFSArray("luckDraw", drawn);
+                call.Reply("ldData", reply);
+            });
+            Money(0, 250);
+            NetMessageHandle.Instance.RequestGetLuckDrawInShop();
+            connection.ProcessEvents();
+            var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
+            ShopTreasureBoxInfo box = BoxInfo();
+            shop.ShopTreasureBoxInfoList.Add(box);
+            shop.UpdateData_TreasureBox();
+            Assert.Equal("200", box.uiShopTreasureBoxInfo.Text_Price.text);
+            int before = PlayerConsumeBll.GetPlayerConsumeModel(9102) == null ? 0 : PlayerConsumeBll.GetPlayerConsumeModel(9102).Number;
+
+            box.OnClick_TreasureBox();
+            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "ldData");
+            Assert.Equal((int)LuckDrawTypeEnum.SoftMoney_One, sent.Params.GetInt("type"));
+            Assert.Equal((int)OpenStatusEnum.Unopen, sent.Params.GetInt("free"));
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.False(box.AllOptions.activeSelf);
+
+            connection.ProcessEvents();
+            Assert.Equal(before + 3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+        }
+    }
+}
