@@ -100,7 +100,7 @@ CREATE TABLE systemconfig (strKey TEXT, value TEXT);
 CREATE TABLE systempresentbatteryconfig (id INTEGER, descript TEXT, startHour INTEGER, endHour INTEGER, batteryVal INTEGER);
 CREATE TABLE topweaponprop (weaponId INTEGER, propkey TEXT, propVal REAL);
 -- VIPGiftBag: read with select *, columns not known from the code
-CREATE TABLE VIPInfo (VIPid INTEGER, description TEXT, textType INTEGER);
+CREATE TABLE VIPInfo (VIPid INTEGER, description TEXT, textType INTEGER, level0 REAL, level1 REAL, level2 REAL, level3 REAL, level4 REAL, level5 REAL, level6 REAL, level7 REAL, level8 REAL, level9 REAL, level10 REAL);
 CREATE TABLE weaponbaseinfo (id INTEGER, weaponCode TEXT, name TEXT, weaoneType INTEGER, initLevel INTEGER, levelLimit INTEGER, initStarLevel INTEGER, starLevelLimit INTEGER, grade TEXT, descript TEXT, image TEXT);
 CREATE TABLE weaponcomponent (id INTEGER, name TEXT, type INTEGER, weaponType INTEGER, qualityId INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
 CREATE TABLE weaponcomponentlevelprop (level INTEGER, grade TEXT, componentType INTEGER, propKey TEXT, propVal REAL);

@@ -24,8 +24,12 @@ namespace Game.Tests
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
             // config rows go in before the game's Blls first read their tables
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
+            // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
+                + "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6);");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
+            Icon("Sprite/VIP_Buy");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -266,6 +270,177 @@ namespace Game.Tests
 
             connection.ProcessEvents();
             Assert.Equal(before + 3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+        }
+    
+        static ISFSObject PlayerInfo(int playerId, int vipLevel)
+        {
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", playerId);
+            info.PutInt("userVIPLevel", vipLevel);
+            ISFSObject response = new SFSObject();
+            response.PutSFSObject("PlayeInfo", info);
+            return response;
+        }
+
+        static ISFSObject ChargeLimit(int diamonds, int reward, int price, bool first)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("b_number", diamonds);
+            obj.PutInt("r_number", reward);
+            obj.PutInt("price", price);
+            obj.PutBool("isFirst", first);
+            return obj;
+        }
+
+        static ChargeMoneyItem ChargeItem()
+        {
+            var item = new GameObject("ChargeItem").AddComponent<ChargeMoneyItem>();
+            item.FirstCharge = new GameObject("FirstCharge");
+            item.FirstCharge.transform.SetParent(item.transform);
+            item.Diamond = NewText("Diamond");
+            item.Diamond.transform.SetParent(item.transform);
+            item.Price = NewText("Price");
+            item.Price.transform.SetParent(item.transform);
+            var reward = new GameObject("Reward");
+            reward.transform.SetParent(item.transform);
+            item.RewardDiamond = NewText("RewardDiamond");
+            item.RewardDiamond.transform.SetParent(reward.transform);
+            return item;
+        }
+
+        [Fact]
+        public void VipPageShowsTheChargeListTheLevelReachedAndItsPrivileges()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 2));
+            VIPManager.Instance.InitServerData(60);
+            StandInServer.OnExtension("gvdcl", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray arr = new SFSArray();
+                arr.AddSFSObject(ChargeLimit(60, 6, 6, true));
+                arr.AddSFSObject(ChargeLimit(300, 0, 30, false));
+                reply.PutSFSArray("arr", arr);
+                call.Reply("gvdcl", reply);
+            });
+            StandInServer.OnExtension("vlrl", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray gifts = new SFSArray();
+                for (int level = 1; level <= 10; level++)
+                {
+                    ISFSObject gift = new SFSObject();
+                    gift.PutBool("isTake", level <= 2);
+                    gift.PutBool("isTaked", level == 1);
+                    gift.PutSFSArray("mat", new SFSArray());
+                    gifts.AddSFSObject(gift);
+                }
+                reply.PutSFSArray("vlrl", gifts);
+                call.Reply("vlrl", reply);
+            });
+            var page = new GameObject("VIP_Control").AddComponent<VIPPageControl>();
+            page.PageObj = new GameObject("VIP_Page");
+            page.Reward = new GameObject("Reward");
+            page.Charge = new GameObject("Charge");
+            page.uiVIPInfo = new VIPPageControl.UIVIPInfo
+            {
+                Text_Go_Button = NewText("Text_Go_Button"),
+                Image_VIP_In_Gift = new GameObject("Image_VIP_In_Gift"),
+                Image_VIP_In_Charge = new GameObject("Image_VIP_In_Charge"),
+                Show_Hiding_ObjList = new List<GameObject>(),
+                Text_ChargeDiamondCount = NewText("Text_ChargeDiamondCount"),
+                Text_PlayerVIPLevel = NewText("Text_PlayerVIPLevel"),
+                Text_NextVIPLevel_Need_Count = NewText("Text_NextVIPLevel_Need_Count"),
+                Slider_VIPDiamond = new GameObject("Slider").AddComponent<Slider>(),
+                Obj_GiftBagLock = new GameObject("Obj_GiftBagLock"),
+                Text_GiftBagLock = NewText("Text_GiftBagLock")
+            };
+            page.ChargeCreate = new GameObject("ChargeCreate").AddComponent<UICreateChildren>();
+            page.ChargeCreate.Item = ChargeItem().gameObject;
+            page.ChargeCreate.Parent_List = new GameObject("ChargeList").transform;
+            page.InfoCreate = new GameObject("InfoCreate").AddComponent<UICreateChildren>();
+            var info = new GameObject("Info").AddComponent<VIPInfoItem>();
+            info.Description = NewText("Description");
+            info.Description.transform.SetParent(info.transform);
+            info.Image_Icon = new GameObject("Icon").AddComponent<Image>();
+            info.Image_Icon.transform.SetParent(info.transform);
+            page.InfoCreate.Item = info.gameObject;
+            page.InfoCreate.Parent_List = new GameObject("InfoList").transform;
+            page.GiftCreate = new GameObject("GiftCreate").AddComponent<UICreateChildren>();
+            page.GiftCreate.Parent_List = new GameObject("GiftList").transform;
+
+            page.SetPageActive();
+            Assert.True(page.Reward.activeSelf);
+            Assert.False(page.Charge.activeSelf);
+            Assert.Equal("前往充值", page.uiVIPInfo.Text_Go_Button.text);
+            connection.ProcessEvents();
+            Assert.Contains(StandInServer.Received, c => c.Command == "vlrl");
+            connection.ProcessEvents();
+
+            var charges = page.ChargeCreate.Parent_List.GetComponentsInChildren<ChargeMoneyItem>();
+            Assert.Equal(2, charges.Length);
+            Assert.Equal("x60", charges[0].Diamond.text);
+            Assert.Equal("￥6", charges[0].Price.text);
+            Assert.True(charges[0].FirstCharge.activeSelf);
+            Assert.False(charges[1].FirstCharge.activeSelf);
+            Assert.Equal("2", page.uiVIPInfo.Text_PlayerVIPLevel.text);
+            Assert.Equal("60/100", page.uiVIPInfo.Text_ChargeDiamondCount.text);
+            Assert.Equal("40", page.uiVIPInfo.Text_NextVIPLevel_Need_Count.text);
+            Assert.Equal(0.2f, page.uiVIPInfo.Slider_VIPDiamond.value, 3);
+            // the level-2 gift is open to take; the level-2 privilege is the one that grew
+            Assert.False(page.uiVIPInfo.Obj_GiftBagLock.activeSelf);
+            VIPInfoItem shown = page.InfoCreate.Parent_List.GetComponentInChildren<VIPInfoItem>();
+            Assert.Equal("buy power 2 times\n", shown.Description.text);
+        }
+
+        [Fact]
+        public void AChargeGoesToTheBillingSdkUnpaidAndOnlyTheServersChargeReplyAddsDiamonds()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 0));
+            VIPManager.Instance.InitServerData(0);
+            Money(5, 0);
+            ChargeMoneyItem item = ChargeItem();
+            item.InitData(new ChargeLimitModel(ChargeLimit(60, 6, 6, true)), 0);
+            Assert.Equal("6", item.RewardDiamond.text);
+            TDGAVirtualCurrency.Orders.Clear();
+
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android");
+            try
+            {
+                item.OnClick_Charge();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+            }
+            TDGAVirtualCurrency.ChargeOrder order = Assert.Single(TDGAVirtualCurrency.Orders);
+            Assert.StartsWith("1001_", order.OrderId);
+            Assert.Equal(6d, order.CurrencyAmount);
+            connection.ProcessEvents();
+            Engine.RunFrame();
+            Assert.False(order.Paid);
+            Assert.Equal(5, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+
+            // the game server tells of the charge it was paid for
+            StandInServer.OnExtension("pdr", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutUtfString("result", "android;6;60;0;0;" + order.OrderId);
+                call.Reply("pdr", reply);
+            });
+            NetMessageHandle.Instance.RequestPlayerDimondChargeReward(60);
+            connection.ProcessEvents();
+            Assert.True(order.Paid);
+            Assert.Equal(65, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(2, PlayerData.Instance.UserVipLevel);
         }
     }
 }

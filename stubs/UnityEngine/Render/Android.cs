@@ -21,8 +21,13 @@ namespace UnityEngine
             return IntPtr.Zero;
         }
 
+        // a static Java object field (the current activity) gives an empty object; other fields their default
         public FieldType GetStatic<FieldType>(string fieldName)
         {
+            if (typeof(FieldType) == typeof(AndroidJavaObject))
+            {
+                return (FieldType)(object)new AndroidJavaObject(fieldName);
+            }
             return default(FieldType);
         }
 
