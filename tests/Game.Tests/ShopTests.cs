@@ -30,6 +30,9 @@ namespace Game.Tests
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
+            Icon("Sprite/icon_med");
+            Icon("Sprite/Icon_Quality_1");
+            Icon("Sprite/Icon_Quality_2");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -79,6 +82,7 @@ namespace Game.Tests
         {
             new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
             new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
             var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
             tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
             return tools;
@@ -441,6 +445,160 @@ namespace Game.Tests
             Assert.True(order.Paid);
             Assert.Equal(65, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
             Assert.Equal(2, PlayerData.Instance.UserVipLevel);
+        }
+    
+        static int Consumables(int id)
+        {
+            PlayerConsumeModel model = PlayerConsumeBll.GetPlayerConsumeModel(id);
+            return model == null ? 0 : model.Number;
+        }
+
+        static KeyPageControl KeyPage()
+        {
+            var page = new GameObject("Key_Control").AddComponent<KeyPageControl>();
+            page.PageObj = new GameObject("Key_Page");
+            page.inputText = NewText("Input");
+            return page;
+        }
+
+        [Fact]
+        public void ARedeemKeyIsSentAndItsGoodsAreShownAndTakenIntoTheStorage()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("prem", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray goods = new SFSArray();
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                mat.PutInt("mId", 9101);
+                mat.PutInt("num", 4);
+                goods.AddSFSObject(mat);
+                reply.PutSFSArray("prem", goods);
+                call.Reply("prem", reply);
+            });
+            var show = new GameObject("ShowRedeem_Control").AddComponent<ShowRedeemItemPageControl>();
+            show.PageObj = new GameObject("ShowRedeem_Page");
+            show.uiCreate = new GameObject("Create").AddComponent<UICreateChildren>();
+            var template = new GameObject("RedeemItem").AddComponent<RedeemKeyItem>();
+            template.gameObject.AddComponent<EventTrigerListener>();
+            template.Name = NewText("Name");
+            template.Name.transform.SetParent(template.transform);
+            template.Number = NewText("Number");
+            template.Number.transform.SetParent(template.transform);
+            template.Quality = new GameObject("Quality").AddComponent<Image>();
+            template.Quality.transform.SetParent(template.transform);
+            show.uiCreate.Item = template.gameObject;
+            show.uiCreate.Parent_List = new GameObject("List").transform;
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShowRedeemItemPage", BasicPageCon = show });
+            KeyPageControl page = KeyPage();
+            page.SetPageActive();
+            page.inputText.text = "GIFT2026";
+            int before = Consumables(9101);
+
+            page.OnClick_Confirm();
+            Assert.Equal("GIFT2026", StandInServer.Received.Find(c => c.Command == "prem").Params.GetUtfString("rc"));
+            connection.ProcessEvents();
+
+            Assert.Equal("兑换成功", tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+            RedeemKeyItem shown = show.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>();
+            Assert.Equal("Medkit", shown.Name.text);
+            Assert.Equal("4", shown.Number.text);
+            show.OnClick_Sure();
+            Assert.Equal(before + 4, Consumables(9101));
+            Assert.False(show.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void AnEmptyOrShortRedeemKeyIsRefusedWithoutARequest()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            Server();
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (28010,'zh_cn','兑换码长度不对');");
+            KeyPageControl page = KeyPage();
+
+            page.inputText.text = "   ";
+            page.OnClick_Confirm();
+            Assert.Equal("请输入兑换码", tools.Current_Tips);
+
+            page.SetPageActive();
+            page.inputText.text = "abc";
+            page.OnClick_Confirm();
+            Assert.Equal("兑换码长度不对", tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Empty(StandInServer.Received);
+        }
+
+        static ISFSObject AccumulatedSignIns(int signNum)
+        {
+            ISFSObject obj = new SFSObject();
+            ISFSArray accu = new SFSArray();
+            foreach (int days in new[] { 7, 3 })
+            {
+                ISFSObject day = new SFSObject();
+                day.PutInt("days", days);
+                day.PutBool("isSign", false);
+                ISFSArray mats = new SFSArray();
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                mat.PutInt("mId", 9102);
+                mat.PutInt("num", days);
+                mats.AddSFSObject(mat);
+                day.PutSFSArray("datMa", mats);
+                accu.AddSFSObject(day);
+            }
+            obj.PutSFSArray("accu", accu);
+            obj.PutInt("signNum", signNum);
+            return obj;
+        }
+
+        static SignInShowPageControl SignInShowPage(AccumulateSignModel model)
+        {
+            var item = new GameObject("AccumulateItem").AddComponent<AccumulateMaterialItem>();
+            item.gameObject.AddComponent<Button>();
+            item.Days = NewText("Days");
+            item.InitAccumulateMaterialItemData(model);
+            item.GetComponent<Button>().onClick.Invoke();
+            var page = new GameObject("SignInShow_Control").AddComponent<SignInShowPageControl>();
+            page.PageObj = new GameObject("SignInShow_Page");
+            return page;
+        }
+
+        [Fact]
+        public void AnAccumulatedSignInRewardIsTakenOnceItsDaysAreReached()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pgasm", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pgasm", reply);
+            });
+            ISFSObject login = AccumulatedSignIns(5);
+            PlayerSignRecordBll.Instance.HandlerGetAccumulateSign(login);
+            int before = Consumables(9102);
+
+            SignInShowPageControl page = SignInShowPage(new AccumulateSignModel(login.GetSFSArray("accu").GetSFSObject(1)));
+            page.OnClick_TakeAccumulateSignMaterial();
+            Assert.Equal(3, StandInServer.Received.Find(c => c.Command == "pgasm").Params.GetInt("days"));
+            connection.ProcessEvents();
+            Assert.Equal("领取成功 ", tools.Current_Tips);
+            Assert.Equal(before + 3, Consumables(9102));
+
+            // taken once: a second take is refused, and so are the 7 days the player has not reached
+            StandInServer.Received.Clear();
+            page.OnClick_TakeAccumulateSignMaterial();
+            page = SignInShowPage(new AccumulateSignModel(login.GetSFSArray("accu").GetSFSObject(0)));
+            page.OnClick_TakeAccumulateSignMaterial();
+            Assert.Empty(StandInServer.Received);
+            Assert.Equal(before + 3, Consumables(9102));
         }
     }
 }
