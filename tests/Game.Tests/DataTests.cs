@@ -16,11 +16,17 @@ namespace Game.Tests
     public class DataTests
     {
         // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        static DataTests()
+        // Set once before any test runs, with the Blls that read their table once loaded (other areas' tests use them too).
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void SetUpData()
         {
             string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
+            Insert("insert into nicknamesensitive(word) values ('bad');");
+            LocalizationBll.Instance.GetContentByCode(0);
+            NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
         }
 
         static void Insert(string sql)
@@ -41,7 +47,6 @@ namespace Game.Tests
         [Fact]
         public void LocalizedTextIsFoundByItsCode()
         {
-            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
             Assert.Equal("ok", LocalizationBll.Instance.GetContentByCode(1001));
             Assert.Equal("1002", LocalizationBll.Instance.GetContentByCode(1002));
         }
@@ -49,7 +54,6 @@ namespace Game.Tests
         [Fact]
         public void SensitiveWordsAreMaskedAndRefusedInNames()
         {
-            Insert("insert into nicknamesensitive(word) values ('bad');");
             Assert.Equal("a *** day", NickNameSensitiveBll.Instance.ReturnNewChatText("a bad day"));
             Assert.False(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("badguys"));
             Assert.True(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("goodguys"));
