@@ -1,3 +1,9 @@
+using System;
+using System.IO;
+using System.Reflection;
+using MelvaLio.Bll;
+using Sfs2X.Entities.Data;
+using MelvaLio.InGame.Data;
 using UnityEngine;
 using Xunit;
 
@@ -5,6 +11,97 @@ namespace Game.Tests
 {
     public class IngameTests
     {
+        static IngameTests()
+        {
+            BattleData.Ensure();
+        }
+
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
+        internal static MainGameControl PveBattle()
+        {
+            var reply = new SFSObject();
+            var info = new SFSObject();
+            info.PutInt("playerId", 42);
+            info.PutInt("skinId", 1);
+            info.PutInt("userLevel", 3);
+            reply.PutSFSObject("PlayeInfo", info);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
+            var data = InGameDataSingleton.Instance.GameDataMan;
+            data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
+            var player = new GameObject("Player_1");
+            var center = new GameObject("RoleCenter");
+            center.transform.SetParent(player.transform);
+            new GameObject("RoleTarget").transform.SetParent(center.transform);
+            player.AddComponent<RoleStatusManager>();
+            Resources.Register(string.Format(MainGameData.Path_Player, 1), player);
+
+            // The level's bundles are listed under StreamingAssets; loading them is the wait before the battle is made.
+            string streaming = Path.Combine(Path.GetTempPath(), "battle-streaming-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(streaming, "AssetBundles"));
+            File.WriteAllText(Path.Combine(streaming, "AssetBundles", "resources.txt"), "0 Common\n");
+            Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", streaming);
+            GameResourcesSystem.Instance.Create();
+            Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", null);
+            var scene = new GameObject("Scene_101");
+            Resources.Register("Scene_101", scene);
+            new GameObject("BunkerFactory").AddComponent<BunkerFactory>();
+            var camera = new GameObject("CameraRoot");
+            var pivotX = new GameObject("PivotX");
+            new GameObject("PivotY").transform.SetParent(camera.transform);
+            pivotX.transform.SetParent(camera.transform.Find("PivotY"));
+            new GameObject("CameraOffsetEffect").transform.SetParent(pivotX.transform);
+            var real = new GameObject("RealCamera");
+            real.transform.SetParent(pivotX.transform.Find("CameraOffsetEffect"));
+            real.AddComponent<Camera>();
+            real.AddComponent<CameraShake>();
+            var follow = camera.AddComponent<CameraEffectFollow>();
+            typeof(CameraEffectFollow).GetField("currentProperty", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, new CameraFollowProperty());
+            camera.AddComponent<CameraOffsetEffect>();
+            camera.AddComponent<CameraEffectCombine>();
+            camera.AddComponent<AutoAimSystem>();
+            camera.AddComponent<CameraFollowControl>();
+            new GameObject("SetScreen").AddComponent<SetScreen>();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
+            new GameObject("MainGameTest").AddComponent<MainGameTest>();
+            new GameObject("AIAppear").AddComponent<AIAppearControl>();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            var input = new GameObject("Input").AddComponent<InputInGameManager>();
+            input.buttons = Array.ConvertAll(new[] { "Fire", "Hidden", "MoveLeft", "MoveRight", "Pause", "Reload", "ChangeWeapon", "ChangeMode", "Skill", "UseProp", "UseProp0", "UseProp1", "UseProp2" }, InputItem);
+            input.axes = Array.ConvertAll(new[] { "Mouse X", "Mouse Y" }, InputItem);
+            new GameObject("GamePropManager").AddComponent<GamePropManager>();
+            var main = new GameObject("MainGameControl");
+            var init = new GameObject("GameInitialize");
+            init.transform.SetParent(main.transform);
+            new GameObject("GamePlayerManager").transform.SetParent(init.transform);
+            new GameObject("GameSceneManager").transform.SetParent(init.transform);
+            init.transform.Find("GamePlayerManager").gameObject.AddComponent<GamePlayerManager>();
+            init.transform.Find("GameSceneManager").gameObject.AddComponent<GameSceneManager>();
+            init.AddComponent<GameInitialize>();
+            return main.AddComponent<MainGameControl>();
+        }
+
+        // One touch control of the battle's page, as InputInGameManager's lists hold them.
+        static InputItemProperty InputItem(string id)
+        {
+            var item = new GameObject(id).AddComponent<InputItemProperty>();
+            item.id = id;
+            return item;
+        }
+
+        [Fact]
+        public void PveBattleIsInitializedFromItsModesData()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            Assert.Equal(MainGameControl.GameStatus.WAITTOBEGIN, game.gameStatus);
+            Assert.Equal(180f, game.gamePastTimer);
+            Assert.Equal("ID42_Stance1", GamePlayerManager.Instance.MainPlayer.name);
+            Assert.True(GameObject.Find("Scene"));
+            Assert.True(RenderSettings.fog);
+        }
+
         [Fact]
         public void DestorySelfRemovesItsObjectAfterItsTime()
         {

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AiTests
+    {
+        static AiTests()
+        {
+            BattleData.Ensure();
+        }
+
+        // An assault trooper as a wave names it: born at its first point, to move on to the second.
+        static AIWaveData Wave(int ic, int health)
+        {
+            var wave = new AIWaveData { IC = ic, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = health, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathPositionList.Add(new Vector3(4f, 0f, 10f));
+            foreach (var p in wave.PathPositionList)
+            {
+                wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.MOVE, 1, 1f) } } });
+            }
+            return wave;
+        }
+
+        static AIFactory Factory()
+        {
+            var prefab = new GameObject("ID1");
+            new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+            new GameObject("gun").transform.SetParent(prefab.transform);
+            new GameObject("head").transform.SetParent(prefab.transform);
+            prefab.SetActive(false);
+            Resources.Register("ID1", prefab);
+            new GameObject("AIAppear").AddComponent<AIAppearControl>();
+            new GameObject("MainGameTest").AddComponent<MainGameTest>();
+            return new GameObject("AIFactory").AddComponent<AIFactory>();
+        }
+
+        [Fact]
+        public void FactoryMakesAnEnemyWithItsKindsComponentsAtItsFirstPoint()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            factory.AIWaveDataList.Add(Wave(7, 100));
+
+            AIGetFunction enemy = factory.CreateAIByIC(7);
+            Engine.RunFrames(3);
+
+            Assert.Equal("7", enemy.gameObject.name);
+            Assert.Equal(new Vector3(0f, 0f, 10f), enemy.transform.position);
+            Assert.IsType<AssaultTrooper>(enemy.GetComponent<AIControl>().GetAI);
+            Assert.Equal("gun", enemy.AI_Attack.GunPos.name);
+            Assert.Equal(100, enemy.AI_Data.MaxHP);
+            Assert.Same(enemy.AI_Data, factory.AllAliveAIDic[7]);
+            Assert.Null(factory.CreateAIByIC(7));
+            Assert.Equal("重复创建AI IC=7", MainGameTest.Instance.DebugText);
+        }
+    
+        [Fact]
+        public void EnemyWalksItsPathOverFrames()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            factory.AIWaveDataList.Add(Wave(8, 100));
+            AIGetFunction enemy = factory.CreateAIByIC(8);
+
+            for (int i = 0; i < 10; i++)
+            {
+                Engine.RunSeconds(0.5f);
+                Console.WriteLine(enemy.transform.position + " " + enemy.GetComponent<AIControl>().GetAI);
+            }
+            Assert.Equal(new Vector3(4f, 0f, 10f), enemy.transform.position);
+        }
+    }
+}
