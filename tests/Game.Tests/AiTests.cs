@@ -12,28 +12,31 @@ namespace Game.Tests
             BattleData.Ensure();
         }
 
-        // An assault trooper as a wave names it: born at its first point, to move on to the second.
-        static AIWaveData Wave(int ic, int health)
+        // An assault trooper as a wave names it: born at its first point, it moves on to the second and does its action there.
+        static AIWaveData Wave(int ic, int health, AIActionType second = AIActionType.IDLE_STAND)
         {
             var wave = new AIWaveData { IC = ic, BornType = AIBornType.UNCONDITIONAL };
             wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = health, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
             wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
             wave.PathPositionList.Add(new Vector3(4f, 0f, 10f));
-            foreach (var p in wave.PathPositionList)
-            {
-                wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.MOVE, 1, 1f) } } });
-            }
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.MOVE, 1, 1f) } } });
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)second, 100, 1f) } } });
             return wave;
         }
 
-        static AIFactory Factory()
+        // The trooper's model as its asset bundle holds it: an animated body, the gun and the head AIScriptConfig names.
+        internal static void RegisterTrooper()
         {
             var prefab = new GameObject("ID1");
             new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
             new GameObject("gun").transform.SetParent(prefab.transform);
             new GameObject("head").transform.SetParent(prefab.transform);
-            prefab.SetActive(false);
             Resources.Register("ID1", prefab);
+        }
+
+        static AIFactory Factory()
+        {
+            RegisterTrooper();
             new GameObject("AIAppear").AddComponent<AIAppearControl>();
             new GameObject("MainGameTest").AddComponent<MainGameTest>();
             return new GameObject("AIFactory").AddComponent<AIFactory>();
@@ -60,19 +63,22 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void EnemyWalksItsPathOverFrames()
+        public void BattleBeginBringsTheWaveAndTheEnemyWalksToItsPointFacingThePlayer()
         {
             EngineRun.NewScene();
-            var factory = Factory();
-            factory.AIWaveDataList.Add(Wave(8, 100));
-            AIGetFunction enemy = factory.CreateAIByIC(8);
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(Wave(8, 100));
+            game.SetGameBegin();
 
-            for (int i = 0; i < 10; i++)
-            {
-                Engine.RunSeconds(0.5f);
-                Console.WriteLine(enemy.transform.position + " " + enemy.GetComponent<AIControl>().GetAI);
-            }
-            Assert.Equal(new Vector3(4f, 0f, 10f), enemy.transform.position);
+            AIFunction_Data enemy = AIFactory.Instance.AllAliveAIDic[8];
+            Assert.Equal(new Vector3(0f, 0f, 10f), enemy.transform.position);
+            Engine.RunSeconds(4f);
+
+            Assert.True(Vector3.Distance(new Vector3(4f, 0f, 10f), enemy.transform.position) < 0.2f);
+            Vector3 toPlayer = (GamePlayerManager.Instance.MainPlayer.transform.position - enemy.transform.position).normalized;
+            Assert.True(Vector3.Dot(toPlayer, enemy.transform.forward) > 0.99f);
         }
     }
 }

@@ -32,8 +32,19 @@ namespace Game.Tests
             var player = new GameObject("Player_1");
             var center = new GameObject("RoleCenter");
             center.transform.SetParent(player.transform);
-            new GameObject("RoleTarget").transform.SetParent(center.transform);
+            var target = new GameObject("RoleTarget");
+            target.transform.SetParent(center.transform);
+            var real = new GameObject("RealRole");
+            real.transform.SetParent(target.transform);
+            real.AddComponent<Animator>();
+            real.AddComponent<RoleAnimatorControl>();
+            player.AddComponent<CharacterController>();
+            player.AddComponent<RoleMovementMode2>().Speed = 5f;
+            player.AddComponent<RoleMovementControl>();
+            player.AddComponent<RoleEntranceControl>();
+            player.AddComponent<RoleHealthControl>();
             player.AddComponent<RoleStatusManager>();
+            player.AddComponent<RoleInputManager>();
             Resources.Register(string.Format(MainGameData.Path_Player, 1), player);
 
             // The level's bundles are listed under StreamingAssets; loading them is the wait before the battle is made.
@@ -51,11 +62,15 @@ namespace Game.Tests
             new GameObject("PivotY").transform.SetParent(camera.transform);
             pivotX.transform.SetParent(camera.transform.Find("PivotY"));
             new GameObject("CameraOffsetEffect").transform.SetParent(pivotX.transform);
-            var real = new GameObject("RealCamera");
-            real.transform.SetParent(pivotX.transform.Find("CameraOffsetEffect"));
-            real.AddComponent<Camera>();
-            real.AddComponent<CameraShake>();
+            var lens = new GameObject("RealCamera");
+            lens.transform.SetParent(pivotX.transform.Find("CameraOffsetEffect"));
+            lens.AddComponent<Camera>();
+            lens.AddComponent<CameraShake>();
             var follow = camera.AddComponent<CameraEffectFollow>();
+            foreach (CameraType type in Enum.GetValues(typeof(CameraType)))
+            {
+                follow.CameraFollowPropertys.Add(new CameraFollowProperty { Type = type });
+            }
             typeof(CameraEffectFollow).GetField("currentProperty", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(follow, new CameraFollowProperty());
             camera.AddComponent<CameraOffsetEffect>();
             camera.AddComponent<CameraEffectCombine>();
@@ -69,7 +84,9 @@ namespace Game.Tests
             var input = new GameObject("Input").AddComponent<InputInGameManager>();
             input.buttons = Array.ConvertAll(new[] { "Fire", "Hidden", "MoveLeft", "MoveRight", "Pause", "Reload", "ChangeWeapon", "ChangeMode", "Skill", "UseProp", "UseProp0", "UseProp1", "UseProp2" }, InputItem);
             input.axes = Array.ConvertAll(new[] { "Mouse X", "Mouse Y" }, InputItem);
-            new GameObject("GamePropManager").AddComponent<GamePropManager>();
+            var props = new GameObject("GamePropManager");
+            new GameObject("GamePropRefresh").AddComponent<GamePropRefreshControl>().transform.SetParent(props.transform);
+            props.AddComponent<GamePropManager>();
             var main = new GameObject("MainGameControl");
             var init = new GameObject("GameInitialize");
             init.transform.SetParent(main.transform);
@@ -100,6 +117,24 @@ namespace Game.Tests
             Assert.Equal("ID42_Stance1", GamePlayerManager.Instance.MainPlayer.name);
             Assert.True(GameObject.Find("Scene"));
             Assert.True(RenderSettings.fog);
+        }
+
+        [Fact]
+        public void MoveRightRollsThePlayerToTheNextPointOfItsPath()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            Engine.RunSeconds(2f);
+            Assert.Equal(PlayerStatus.HIDDEN, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.Equal(Vector3.zero, player.transform.position);
+
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(2f);
+            Assert.Equal(PlayerStatus.ROLLING_RIGHT, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.InRange(player.transform.position.x, 4.2f, 5f);
         }
 
         [Fact]
