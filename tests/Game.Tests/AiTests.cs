@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AiTests
+    {
+        static AiTests()
+        {
+            BattleData.Ensure();
+        }
+
+        // An assault trooper as a wave names it: born at its first point, it moves on to the second and does its action there.
+        static AIWaveData Wave(int ic, int health, AIActionType second = AIActionType.IDLE_STAND)
+        {
+            var wave = new AIWaveData { IC = ic, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = health, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathPositionList.Add(new Vector3(4f, 0f, 10f));
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.MOVE, 1, 1f) } } });
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)second, 100, 1f) } } });
+            return wave;
+        }
+
+        // The trooper's model as its asset bundle holds it: an animated body, the gun and the head AIScriptConfig names.
+        internal static void RegisterTrooper()
+        {
+            var prefab = new GameObject("ID1");
+            new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+            new GameObject("gun").transform.SetParent(prefab.transform);
+            new GameObject("head").transform.SetParent(prefab.transform);
+            Resources.Register("ID1", prefab);
+        }
+
+        static AIFactory Factory()
+        {
+            RegisterTrooper();
+            new GameObject("AIAppear").AddComponent<AIAppearControl>();
+            new GameObject("MainGameTest").AddComponent<MainGameTest>();
+            return new GameObject("AIFactory").AddComponent<AIFactory>();
+        }
+
+        [Fact]
+        public void FactoryMakesAnEnemyWithItsKindsComponentsAtItsFirstPoint()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            factory.AIWaveDataList.Add(Wave(7, 100));
+
+            AIGetFunction enemy = factory.CreateAIByIC(7);
+            Engine.RunFrames(3);
+
+            Assert.Equal("7", enemy.gameObject.name);
+            Assert.Equal(new Vector3(0f, 0f, 10f), enemy.transform.position);
+            Assert.IsType<AssaultTrooper>(enemy.GetComponent<AIControl>().GetAI);
+            Assert.Equal("gun", enemy.AI_Attack.GunPos.name);
+            Assert.Equal(100, enemy.AI_Data.MaxHP);
+            Assert.Same(enemy.AI_Data, factory.AllAliveAIDic[7]);
+            Assert.Null(factory.CreateAIByIC(7));
+            Assert.Equal("重复创建AI IC=7", MainGameTest.Instance.DebugText);
+        }
+    
+        [Fact]
+        public void BattleBeginBringsTheWaveAndTheEnemyWalksToItsPointFacingThePlayer()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(Wave(8, 100));
+            game.SetGameBegin();
+
+            AIFunction_Data enemy = AIFactory.Instance.AllAliveAIDic[8];
+            Assert.Equal(new Vector3(0f, 0f, 10f), enemy.transform.position);
+            Engine.RunSeconds(4f);
+
+            Assert.True(Vector3.Distance(new Vector3(4f, 0f, 10f), enemy.transform.position) < 0.2f);
+            Vector3 toPlayer = (GamePlayerManager.Instance.MainPlayer.transform.position - enemy.transform.position).normalized;
+            Assert.True(Vector3.Dot(toPlayer, enemy.transform.forward) > 0.99f);
+        }
+    }
+}
