@@ -22,7 +22,7 @@ namespace Game.Tests
             string dir = Path.Combine(Path.GetTempPath(), "data-once-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');"
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no'),(28010,'zh_cn','兑换码长度不对');"
                 + "insert into nicknamesensitive(word) values ('bad');");
             LocalizationBll.Instance.GetContentByCode(0);
             NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
