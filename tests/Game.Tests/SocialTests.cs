@@ -137,6 +137,16 @@ namespace Game.Tests
             Assert.Equal("<color=#87d3f8>老王</color>历经千辛万苦，段位成功进阶至黄金", page.showText.text);
         }
 
+        // A sprite prefab as the game keeps its icons under Resources/Sprite.
+        static void Icon(string name)
+        {
+            var icon = new GameObject(name);
+            Sprite sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            sprite.name = name;
+            icon.AddComponent<SpriteRenderer>().sprite = sprite;
+            Resources.Register("Sprite/" + name, icon);
+        }
+
         static LegionCreatePage NewLegionCreatePage()
         {
             var page = new GameObject("LegionCreatePage").AddComponent<LegionCreatePage>();
@@ -144,11 +154,7 @@ namespace Game.Tests
             page.legionName = new GameObject("legionName").AddComponent<Text>();
             page.legionIcon = new GameObject("legionIcon").AddComponent<Image>();
             page.Text_createLegionCostDiamond = new GameObject("Cost").AddComponent<Text>();
-            var icon = new GameObject("CorpsHz_1");
-            Sprite sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
-            sprite.name = "CorpsHz_1";
-            icon.AddComponent<SpriteRenderer>().sprite = sprite;
-            Resources.Register("Sprite/CorpsHz_1", icon);
+            Icon("CorpsHz_1");
             page.SetPageActive();
             return page;
         }
@@ -446,6 +452,91 @@ namespace Game.Tests
             title.OnClick_CloseItself();
             Assert.False(title.PageObj.activeSelf);
             Assert.False(tools.IsCurrentPage("ChangePlayerTitlePage"));
+        }
+
+        static Text ChildText(Component parent, string name)
+        {
+            Text text = new GameObject(name).AddComponent<Text>();
+            text.transform.SetParent(parent.transform);
+            return text;
+        }
+
+        [Fact]
+        public void LegionsAreListedSearchedByNameAndOneIsAskedToJoin()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Icon("CorpsHz_1");
+            Icon("Dan_2");
+            var page = new GameObject("NotLegionPage").AddComponent<NotLegionPage>();
+            page.PageObj = page.gameObject;
+            page.ChooseLegion = new GameObject("ChooseLegion");
+            page.LegionCreatePage = new GameObject("LegionCreatePage").AddComponent<LegionCreatePage>();
+            page.LegionCreatePage.PageObj = page.LegionCreatePage.gameObject;
+            page.UIList = new GameObject("UIList");
+            page.UIList.AddComponent<UISelectList>().Text_Select = ChildText(page.UIList.transform, "Text_Select");
+            page.Text_search = new GameObject("Text_search").AddComponent<Text>();
+            var list = page.gameObject.AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = new GameObject("LegionItem");
+            list.Item.SetActive(false);
+            LegionItem row = list.Item.AddComponent<LegionItem>();
+            row.LegionId = ChildText(row, "LegionId");
+            row.LegionName = ChildText(row, "LegionName");
+            row.LegionActive = ChildText(row, "LegionActive");
+            row.LegionPersonNumber = ChildText(row, "LegionPersonNumber");
+            row.LegionIcon = new GameObject("LegionIcon").AddComponent<Image>();
+            row.LegionIcon.transform.SetParent(row.transform);
+            row.LegionRank = new GameObject("LegionRank").AddComponent<Image>();
+            row.LegionRank.transform.SetParent(row.transform);
+            row.button = new GameObject("button").AddComponent<Button>();
+            row.button.transform.SetParent(row.transform);
+            ChildText(row.button, "Text");
+            StandInServer.OnExtension("lgall", call =>
+            {
+                ISFSArray groups = new SFSArray();
+                int id = 7;
+                foreach (string name in new[] { "狼群", "猛虎" })
+                {
+                    ISFSObject group = new SFSObject();
+                    group.PutInt("groupId", id++);
+                    group.PutUtfString("groupName", name);
+                    group.PutUtfString("groupIcon", "CorpsHz_1");
+                    foreach (string key in new[] { "groupGrade", "joinCheckMode", "joinUserLevel", "memberNum" }) group.PutInt(key, 2);
+                    groups.AddSFSObject(group);
+                }
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSArray("group", groups);
+                call.Reply("lgall", reply);
+            });
+            StandInServer.OnExtension("afja", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("checkMode", 0);
+                call.Reply("afja", reply);
+            });
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            Assert.Equal(2, page.UILegionList.Count);
+
+            page.Text_search.text = string.Empty;
+            page.OnClick_Search_Button();
+            Assert.Equal("战队名称或战队ID不能为空", tools.Current_Tips);
+            page.Text_search.text = "野狗";
+            page.OnClick_Search_Button();
+            Assert.Equal("查找不到该战队！", tools.Current_Tips);
+            page.Text_search.text = "猛虎";
+            page.OnClick_Search_Button();
+            LegionItem found = page.UILegionList[page.UILegionList.Count - 1].GetComponent<LegionItem>();
+            Assert.Equal("战队：猛虎", found.LegionName.text);
+
+            found.button.onClick.Invoke();
+            conn.ProcessEvents();
+            Assert.Equal(8, StandInServer.Received.Find(c => c.Command == "afja").Params.GetInt("armyId"));
+            Assert.Equal("申请成功，等待审核", tools.Current_Tips);
         }
 
         [Fact]
