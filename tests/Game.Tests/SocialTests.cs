@@ -540,6 +540,68 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGoldProstrationToAMemberIsSentAndPaidWhenTheServerAgrees()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.SoftMoney, 10000);
+            var page = new GameObject("ProstrateFunPage").AddComponent<ProstrateFunPage>();
+            page.PageObj = page.gameObject;
+            ISFSObject member = new SFSObject();
+            member.PutInt("playerId", 1003);
+            member.PutUtfString("nickName", "阿狼");
+            foreach (string key in new[] { "activePoint", "position", "iconId", "userlevel" }) member.PutInt(key, 3);
+            StandInServer.OnExtension("lms", call => call.Reply("lms", Reply(true, 0)));
+
+            page.SetProstrateId(new LegionMemberModel(member));
+            page.OnClick_GoldProstrate();
+            conn.ProcessEvents();
+
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal(7, sent.GetInt("armyId"));
+            Assert.Equal(1003, sent.GetInt("sPlayerId"));
+            Assert.Equal(2, sent.GetInt("saluteType"));
+            Assert.Equal(2000, PlayerData.Instance.Get(ResourceTypeEnum.SoftMoney));
+            Assert.Equal("膜拜成功", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheProstrationRewardShowsItsGoldIsTakenOnceAndNotAgainWhenNoneIsLeft()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            var page = new GameObject("ProstratePage").AddComponent<ProstratePage>();
+            page.PageObj = page.gameObject;
+            page.RewardText = new GameObject("RewardText").AddComponent<Text>();
+            StandInServer.OnExtension("gsarc", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("count", 3);
+                call.Reply("gsarc", reply);
+            });
+            StandInServer.OnExtension("gsar", call => call.Reply("gsar", Reply(true, 0)));
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            Assert.Equal("1500", page.RewardText.text);
+            page.OnClick_Get_Button();
+            conn.ProcessEvents();
+            Assert.Equal(1500, PlayerData.Instance.Get(ResourceTypeEnum.SoftMoney));
+            Assert.Equal("领取成功", tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+
+            page.OnClick_Get_Button();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(54101), tools.Current_Tips);
+            Assert.Single(StandInServer.Received.FindAll(c => c.Command == "gsar"));
+        }
+
+        [Fact]
         public void AReceivedLegionMessageShowsItsSenderInRedAndOpensAPrivateChatWithHim()
         {
             EngineRun.NewScene();
