@@ -539,6 +539,42 @@ namespace Game.Tests
             Assert.Equal("申请成功，等待审核", tools.Current_Tips);
         }
 
+        // A legion member as the member list reply gives it.
+        static LegionMemberModel Member(int playerId, string nickName)
+        {
+            ISFSObject member = new SFSObject();
+            member.PutInt("playerId", playerId);
+            member.PutUtfString("nickName", nickName);
+            foreach (string key in new[] { "activePoint", "position", "iconId", "userlevel" }) member.PutInt(key, 3);
+            return new LegionMemberModel(member);
+        }
+
+        [Fact]
+        public void InvitingALegionMemberToPvpSendsTheInviteAndMarksHimInvited()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Online();
+            Player("老王", 7);
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var item = new GameObject("InviteItem").AddComponent<InviteItem>();
+            item.Text_Name = ChildText(item, "Text_Name");
+            item.Text_Button = ChildText(item, "Text_Button");
+            item.InviteButton = new GameObject("InviteButton").AddComponent<Button>();
+            item.Image_Hide = new GameObject("Image_Hide").AddComponent<Image>();
+            item.Image_Hide.gameObject.SetActive(false);
+
+            item.InitLegionFriend(Member(1003, "阿狼"));
+            item.InviteButton.onClick.Invoke();
+
+            Assert.Equal("阿狼", item.Text_Name.text);
+            ISFSObject sent = StandInServer.Received.Find(c => c.Command == "p2fi").Params;
+            Assert.Equal(1003, sent.GetInt("fPlayerId"));
+            Assert.Equal("已邀请", item.Text_Button.text);
+            Assert.True(item.Image_Hide.gameObject.activeSelf);
+            Assert.Equal(1003, UICommonPageData.Instance.CurrentFriendId);
+        }
+
         [Fact]
         public void AGoldProstrationToAMemberIsSentAndPaidWhenTheServerAgrees()
         {
@@ -550,13 +586,9 @@ namespace Game.Tests
             PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.SoftMoney, 10000);
             var page = new GameObject("ProstrateFunPage").AddComponent<ProstrateFunPage>();
             page.PageObj = page.gameObject;
-            ISFSObject member = new SFSObject();
-            member.PutInt("playerId", 1003);
-            member.PutUtfString("nickName", "阿狼");
-            foreach (string key in new[] { "activePoint", "position", "iconId", "userlevel" }) member.PutInt(key, 3);
             StandInServer.OnExtension("lms", call => call.Reply("lms", Reply(true, 0)));
 
-            page.SetProstrateId(new LegionMemberModel(member));
+            page.SetProstrateId(Member(1003, "阿狼"));
             page.OnClick_GoldProstrate();
             conn.ProcessEvents();
 
