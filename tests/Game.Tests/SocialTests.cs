@@ -633,6 +633,80 @@ namespace Game.Tests
             Assert.Single(StandInServer.Received.FindAll(c => c.Command == "gsar"));
         }
 
+        // A chat row as its prefab gives it: one ChatSimpleItem per channel, each with its texts and button.
+        static GameObject ChatRow(string name)
+        {
+            var row = new GameObject(name);
+            row.SetActive(false);
+            ChatSimpleControl control = row.AddComponent<ChatSimpleControl>();
+            ChatSimpleItem[] items = new ChatSimpleItem[5];
+            for (int i = 0; i < items.Length; i++)
+            {
+                var item = new GameObject("Channel" + i).AddComponent<ChatSimpleItem>();
+                item.transform.SetParent(row.transform);
+                item.BaseInfo = new GameObject("BaseInfo");
+                item.BaseInfo.transform.SetParent(item.transform);
+                item.Channel = ChildText(item, "Channel");
+                item.VipLv = ChildText(item, "VipLv");
+                item.PlayerName = ChildText(item, "PlayerName");
+                item.PlayerLv = ChildText(item, "PlayerLv");
+                item.Content = ChildText(item, "Content");
+                item.VipObj = new GameObject("VipObj");
+                item.Btn = new GameObject("Btn").AddComponent<Button>();
+                item.Btn.transform.SetParent(item.transform);
+                items[i] = item;
+            }
+            control.World = items[0];
+            control.ToSomeOne = items[1];
+            control.FromSomeOne = items[2];
+            control.Legion = items[3];
+            control.Team = items[4];
+            return row;
+        }
+
+        static UICreateChildren ChatList(string name)
+        {
+            var list = new GameObject(name).AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = ChatRow("ChatItem");
+            return list;
+        }
+
+        [Fact]
+        public void AWorldMessageFromYunvaIsShownInTheWorldAndAllLists()
+        {
+            EngineRun.NewScene();
+            Player("老王", 0);
+            var chat = NewChat();
+            chat.worldScript = ChatList("World");
+            chat.allScript = ChatList("All");
+            chat.otherChatItem = ChatRow("OtherChatItem");
+            chat.textPrefab = NewText("textPrefab");
+            chat.legionChattext = NewText("legionChattext");
+            chat.gveChattext = NewText("gveChattext");
+            Singleton<ChatControlSingleton>.Instance.charControlInstance = chat;
+            Singleton<ChatControlSingleton>.Instance.AddListener();
+            YunVaImSDK.instance.YunVa_Init(0, 0u, Application.persistentDataPath, false);
+            uint parser = YunVaImInterface.parser_new();
+            YunVaImInterface.parser_set_integer(parser, 1, 501);
+            YunVaImInterface.parser_set_integer(parser, 2, 1);
+            YunVaImInterface.parser_set_string(parser, 3, "谁来组队");
+            YunVaImInterface.parser_set_string(parser, 4, "阿狼");
+            YunVaImInterface.parser_set_string(parser, 5, "1003;2;17");
+            YunVaImInterface.parser_set_string(parser, 6, "0x001");
+
+            YunvaMsgBase.GetMsg(90116, parser);
+            Engine.RunFrame();
+            Singleton<ChatControlSingleton>.Instance.RemoveListener();
+
+            ChatSimpleItem shown = chat.worldItemList[0].GetComponent<ChatSimpleControl>().World;
+            Assert.Equal("[世界]", shown.Channel.text);
+            Assert.Equal("阿狼", shown.PlayerName.text);
+            Assert.Equal("Lv.17", shown.PlayerLv.text);
+            Assert.Single(chat.allItemList);
+            Assert.Equal(1003, chat.allItemList[0].GetComponent<ChatSimpleControl>().model.playerID);
+        }
+
         [Fact]
         public void AReceivedLegionMessageShowsItsSenderInRedAndOpensAPrivateChatWithHim()
         {
