@@ -708,6 +708,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChosenLegionIconGoesToTheCreatePageAndTheLegionPage()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Player("老王", 0);
+            Icon("CorpsHz_3");
+            var create = NewLegionCreatePage();
+            var legion = new GameObject("HasLegionPage").AddComponent<HasLegionPage>();
+            legion.uiInfo = new HasLegionPage.UIInfo { LegionIcon = new GameObject("LegionIcon").AddComponent<Image>() };
+            var page = new GameObject("LegionIconPage").AddComponent<LegionIconPage>();
+            page.PageObj = page.gameObject;
+            page.ChangeIcon = new GameObject("ChangeIcon").AddComponent<Image>();
+            page.UICorpsHz = new List<GameObject>();
+            foreach (string name in new[] { "CorpsHz_1", "CorpsHz_3" })
+            {
+                var toggle = new GameObject(name).AddComponent<Toggle>();
+                new GameObject("bg").transform.SetParent(toggle.transform);
+                Image image = new GameObject("icon").AddComponent<Image>();
+                image.transform.SetParent(toggle.transform);
+                image.sprite = Resources.Load<GameObject>("Sprite/" + name).GetComponent<SpriteRenderer>().sprite;
+                page.UICorpsHz.Add(toggle.gameObject);
+            }
+
+            page.UICorpsHz[1].GetComponent<Toggle>().isOn = true;
+            page.OnClickSelectIcon();
+            Assert.True(page.UICorpsHz[1].transform.GetChild(0).gameObject.activeSelf);
+            Assert.False(page.UICorpsHz[0].transform.GetChild(0).gameObject.activeSelf);
+            page.OnClick_Yes();
+
+            Assert.Equal("CorpsHz_3", create.Icon);
+            Assert.Equal("CorpsHz_3", create.legionIcon.sprite.name);
+            Assert.Equal("CorpsHz_3", legion.uiInfo.LegionIcon.sprite.name);
+            Assert.False(page.PageObj.activeSelf);
+        }
+
+        [Fact]
         public void AReceivedLegionMessageShowsItsSenderInRedAndOpensAPrivateChatWithHim()
         {
             EngineRun.NewScene();
