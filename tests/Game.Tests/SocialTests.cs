@@ -1,15 +1,746 @@
+using System;
 using System.Collections.Generic;
+using MelvaLio.Base.Utils;
+using MelvaLio.Commom;
+using MelvaLio.Bll;
+using MelvaLio.Dal;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using YunvaIM;
 
 namespace Game.Tests
 {
     public class SocialTests
     {
+        // The game's connection to the stand-in server, as GetPlayerDataManager makes NetMessageHandle over it.
+        static NewSmartFoxNetConnection Online()
+        {
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect("127.0.0.1", 9933);
+            conn.ProcessEvents();
+            new NetMessageHandle(conn);
+            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
+            servers.SetCurrentServer(3);
+            return conn;
+        }
+
+        // The player's data as the getPlayerData reply fills it in.
+        static void Player(string nickName, int legionId)
+        {
+            ISFSObject info = new SFSObject();
+            ISFSObject player = new SFSObject();
+            player.PutInt("playerId", 1001);
+            player.PutUtfString("nickName", nickName);
+            player.PutInt("userLevel", 5);
+            info.PutSFSObject("PlayeInfo", player);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(info);
+            PlayerGameDataInfoBll.GetPlayerInfo().LegionID = legionId;
+        }
+
+        static CommonToolPageManager Tools()
+        {
+            new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            tools.Current_Tips = string.Empty;
+            return tools;
+        }
+
+        static ISFSObject Reply(bool success, int errorCode)
+        {
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", success);
+            reply.PutInt("errorCode", errorCode);
+            reply.PutInt("errCode", errorCode);
+            return reply;
+        }
+
+        static ChatControl NewChat()
+        {
+            var chat = new GameObject("ChatControl").AddComponent<ChatControl>();
+            chat.WorldInput = new GameObject("WorldInput").AddComponent<InputField>();
+            chat.LegionInput = new GameObject("LegionInput").AddComponent<InputField>();
+            return chat;
+        }
+
+        [Fact]
+        public void WorldAndLegionMessagesGoToTheirYunvaChannelsWithTheSendersInfo()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Player("老王", 7);
+            var chat = NewChat();
+            List<string> calls = YunVaImSDK.instance.Calls;
+
+            chat.WorldInput.text = "集合打GVE";
+            chat.OnClick_SendWorld_Button();
+            Assert.Equal("SendChannelTextMessage 0x001 集合打GVE 1001;0;5", calls[calls.Count - 1]);
+            Assert.Equal(string.Empty, chat.WorldInput.text);
+
+            chat.LegionInput.text = "晚上见";
+            chat.OnClick_SendLegion_Button();
+            Assert.Equal("SendChannelTextMessage 0x0037 晚上见 1001;0;5", calls[calls.Count - 1]);
+        }
+
+        [Fact]
+        public void AnEmptyMessageOrALegionMessageWithoutALegionIsNotSent()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            Player("老王", 0);
+            var chat = NewChat();
+            List<string> calls = YunVaImSDK.instance.Calls;
+            int before = calls.Count;
+
+            chat.WorldInput.text = string.Empty;
+            chat.OnClick_SendWorld_Button();
+            chat.LegionInput.text = "晚上见";
+            chat.OnClick_SendLegion_Button();
+
+            Assert.Equal(before, calls.Count);
+            Assert.Equal("需加入战队才可发送战队聊天", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheMarqueeShowsAServerNoticeOfAGradeReached()
+        {
+            EngineRun.NewScene();
+            Online();
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (3,'黄金',300,399,0);");
+            var page = new GameObject("paomadeng").AddComponent<paomadengControl>();
+            page.PageObj = new GameObject("Panel");
+            page.PageObj.transform.SetParent(page.transform);
+            page.PageObj.SetActive(false);
+            page.showText = new GameObject("Text").AddComponent<Text>();
+            page.showText.transform.SetParent(page.PageObj.transform);
+            page.showObj = new TweenAnimation { tweenType = TweenAnimation.TweenType.PositionTween, TweenObject = page.showText.gameObject };
+            Engine.RunFrame();
+            ISFSObject notice = new SFSObject();
+            notice.PutUtfString("nn", "老王");
+            notice.PutInt("way", 7);
+            notice.PutInt("gl", 3);
+
+            NetMessageHandle.Instance.HandleRequestsendallnotice(notice);
+            Engine.RunSeconds(11f);
+
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("<color=#87d3f8>老王</color>历经千辛万苦，段位成功进阶至黄金", page.showText.text);
+        }
+
+        // A sprite prefab as the game keeps its icons under Resources/Sprite.
+        static void Icon(string name)
+        {
+            var icon = new GameObject(name);
+            Sprite sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            sprite.name = name;
+            icon.AddComponent<SpriteRenderer>().sprite = sprite;
+            Resources.Register("Sprite/" + name, icon);
+        }
+
+        static LegionCreatePage NewLegionCreatePage()
+        {
+            var page = new GameObject("LegionCreatePage").AddComponent<LegionCreatePage>();
+            page.PageObj = page.gameObject;
+            page.legionName = new GameObject("legionName").AddComponent<Text>();
+            page.legionIcon = new GameObject("legionIcon").AddComponent<Image>();
+            page.Text_createLegionCostDiamond = new GameObject("Cost").AddComponent<Text>();
+            Icon("CorpsHz_1");
+            page.SetPageActive();
+            return page;
+        }
+
+        [Fact]
+        public void ALegionNameWithSymbolsOrTooLongOrWithoutDiamondsIsRefused()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            Online();
+            Player("老王", 0);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            var page = NewLegionCreatePage();
+
+            page.legionName.text = "狼群!";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("战队名称有非法字符", tools.Current_Tips);
+            page.legionName.text = "一二三四五六七八";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("战队名称不得超过7个字符", tools.Current_Tips);
+            page.legionName.text = "狼群";
+            page.OnClick_CreateLegionButton();
+            Assert.Equal("钻石不足，创建失败", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+        }
+
+        [Fact]
+        public void CreatingALegionSendsItsNameAndIconAndShowsTheServersRefusal()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.HardMoney, 300);
+            StandInServer.OnExtension("lclr", call => call.Reply("lclr", Reply(false, 4101)));
+            var page = NewLegionCreatePage();
+
+            page.legionName.text = "狼群";
+            page.OnClick_CreateLegionButton();
+            conn.ProcessEvents();
+
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal("狼群", sent.GetUtfString("groupName"));
+            Assert.Equal("CorpsHz_1", sent.GetUtfString("groupIcon"));
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(4101), tools.Current_Tips);
+            Assert.Equal(300, PlayerData.Instance.HardMoney);
+        }
+
+        [Fact]
+        public void SigningInToTheLegionHidesTheSignButtonOrSaysItWasDoneToday()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var page = new GameObject("HasLegionPage").AddComponent<HasLegionPage>();
+            page.uiInfo = new HasLegionPage.UIInfo { SignButton = new GameObject("SignButton"), SignImage = new GameObject("SignImage") };
+            page.uiInfo.SignImage.SetActive(false);
+            ISFSObject group = new SFSObject();
+            group.PutInt("groupId", 7);
+            group.PutUtfString("groupName", "狼群");
+            group.PutUtfString("groupIcon", "CorpsHz_1");
+            group.PutInt("groupGrade", 2);
+            group.PutUtfString("notice", "九点训练");
+            group.PutInt("createPlayerId", 1001);
+            group.PutInt("memberNum", 12);
+            group.PutInt("joinCheckMode", 1);
+            group.PutInt("joinUserLevel", 20);
+            group.PutInt("groupActivePoint", 350);
+            ISFSObject info = Reply(true, 0);
+            info.PutSFSObject("group", group);
+            StandInServer.OnExtension("lgpll", call => call.Reply("lgpll", info));
+            bool signed = false;
+            StandInServer.OnExtension("lsi", call => { call.Reply("lsi", Reply(!signed, signed ? 4201 : 0)); signed = true; });
+            page.SendRequestGetLegionBaseInfo();
+            conn.ProcessEvents();
+
+            page.OnClick_LegionSign_Button();
+            conn.ProcessEvents();
+            Assert.True(page.uiInfo.SignImage.activeSelf);
+            Assert.False(page.uiInfo.SignButton.activeSelf);
+            Assert.Equal(7, StandInServer.Received.Find(c => c.Command == "lsi").Params.GetInt("armyId"));
+            Assert.Equal(2, StandInServer.Received.FindAll(c => c.Command == "lgpll").Count);
+
+            page.OnClick_LegionSign_Button();
+            conn.ProcessEvents();
+            Assert.Equal("今天已经签到过了", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void ANameWithSymbolsOrWithoutARenameMedalIsRefusedAndAGoodOneIsSent()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = new GameObject("ChangePlayerNamePage").AddComponent<ChangePlayerNameControl>();
+            page.PageObj = page.gameObject;
+            page.InputName = new GameObject("InputName").AddComponent<InputField>();
+            Singleton<PlayerNickNameBll>.Instance.modifyNameCount = 0;
+
+            page.InputName.text = "王!";
+            page.Onclick_Sure();
+            Assert.Equal("名字有非法字符", tools.Current_Tips);
+            page.InputName.text = "小王";
+            page.Onclick_Sure();
+            Assert.Equal("改名勋章不足", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            Singleton<PlayerNickNameBll>.Instance.modifyNameCount = 1;
+            StandInServer.OnExtension("modifyNickname", call => call.Reply("modifyNickname", Reply(false, 4301)));
+            page.Onclick_Sure();
+            conn.ProcessEvents();
+            Assert.Equal("小王", StandInServer.Received[0].Params.GetUtfString("nickName"));
+            Assert.Equal(2, StandInServer.Received[0].Params.GetInt("type"));
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(4301), tools.Current_Tips);
+            Assert.Equal("老王", PlayerData.Instance.BaseData.NickName);
+        }
         static Text NewText(string name)
         {
             return new GameObject(name).AddComponent<Text>();
+        }
+
+        static FriendControl NewFriendPage()
+        {
+            var page = new GameObject("FriendControl").AddComponent<FriendControl>();
+            page.PageObj = page.gameObject;
+            page.SearchFriendIdText = new GameObject("SearchFriendId").AddComponent<Text>();
+            page.ShowFriendNum = new GameObject("ShowFriendNum").AddComponent<Text>();
+            page.DeteleFriendObj = new GameObject("DeteleFriend");
+            page.ApplyFriend_RedPoint = new GameObject("RedPoint");
+            return page;
+        }
+
+        [Fact]
+        public void AFriendApplicationGoesToTheServerUnlessTheIdCannotExist()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = NewFriendPage();
+            StandInServer.OnExtension("mfa", call => call.Reply("mfa", Reply(true, 0)));
+
+            page.SearchFriendIdText.text = "0";
+            page.OnClick_ApplyToFriend();
+            Assert.Equal("添加的好友不存在", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            page.SearchFriendIdText.text = "1002";
+            page.OnClick_ApplyToFriend();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received[0].Params.GetInt("rId"));
+            Assert.Equal("申请成功", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void PresentingBatteryToAFriendKeepsWhenTheNextPresentIsAllowed()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = NewFriendPage();
+            StandInServer.OnExtension("pbtf", call =>
+            {
+                ISFSObject record = new SFSObject();
+                record.PutInt("friendId", call.Params.GetInt("fId"));
+                record.PutLong("nextCanPresentTime", 86400000L);
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("re", record);
+                call.Reply("pbtf", reply);
+            });
+
+            page.SendFriendPower(1002);
+            conn.ProcessEvents();
+
+            Assert.Equal("赠送成功", tools.Current_Tips);
+            Assert.Equal(new DateTime(1970, 1, 2), PresentFriendBatteryRecordBll.GetPlayerPresentBatteryToFriendRecord(1002).NextCanPresentTime.ToUniversalTime(), TimeSpan.FromSeconds(1));
+        }
+
+        // A list template as a prefab would give it: an inactive row under the list with the row's component.
+        static UICreateChildren NewList<T>(string name, out T row) where T : Component
+        {
+            var list = new GameObject(name).AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = new GameObject("Item");
+            list.Item.SetActive(false);
+            row = list.Item.AddComponent<T>();
+            return list;
+        }
+
+        [Fact]
+        public void TheBlackListShowsItsPlayersAndRemovingOneRefreshesIt()
+        {
+            EngineRun.NewScene();
+            Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
+            ISFSArray blacks = new SFSArray();
+            foreach (int id in new[] { 1002, 1003 })
+            {
+                ISFSObject black = new SFSObject();
+                black.PutInt("blackId", id);
+                blacks.AddSFSObject(black);
+            }
+            Singleton<BlackListBll>.Instance.InitBlakcList(blacks);
+            var page = NewFriendPage();
+            page.Text_BlackNum = new GameObject("BlackNum").AddComponent<Text>();
+            BlackFriendItem row;
+            page.BlackFriendCreateControl = NewList("BlackList", out row);
+            row.Text_Id = new GameObject("Text_Id").AddComponent<Text>();
+            row.Text_Id.transform.SetParent(row.transform);
+            StandInServer.OnExtension("rpib", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("bId", call.Params.GetInt("bId"));
+                call.Reply("rpib", reply);
+            });
+
+            page.SetPageActive();
+            Assert.Equal("黑名单：2/30", page.Text_BlackNum.text);
+            Transform first = page.BlackFriendCreateControl.Parent_List.GetChild(0);
+            Assert.Equal("1002", first.GetComponent<BlackFriendItem>().Text_Id.text);
+
+            first.GetComponent<BlackFriendItem>().OnClick_Remove();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received[0].Params.GetInt("bId"));
+            Assert.Equal("黑名单：1/30", page.Text_BlackNum.text);
+            Assert.Equal(1003, Singleton<BlackListBll>.Instance.GetBlackList()[0].BlackId);
+        }
+
+        [Fact]
+        public void RecommendedPlayersAreListedAndOneCanBeAskedToBeAFriend()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            var page = new GameObject("RecommendFriendPage").AddComponent<RecommendFriendControl>();
+            page.PageObj = page.gameObject;
+            RecommendFriendItem row;
+            page.uicreate = NewList("Recommend", out row);
+            row.Text_Name = new GameObject("Text_Name").AddComponent<Text>();
+            row.Text_Name.transform.SetParent(row.transform);
+            row.Button_AddFriend = new GameObject("Button_AddFriend").AddComponent<Button>();
+            row.Button_AddFriend.transform.SetParent(row.transform);
+            row.Text_Id = new GameObject("Text_Id").AddComponent<Text>();
+            row.Text_Id.transform.SetParent(row.transform);
+            StandInServer.OnExtension("gsrf", call =>
+            {
+                ISFSObject friend = new SFSObject();
+                friend.PutInt("playerId", 1002);
+                friend.PutUtfString("name", "阿狼");
+                foreach (string key in new[] { "level", "skinId", "fight", "fire" }) friend.PutInt(key, 1);
+                ISFSArray friends = new SFSArray();
+                friends.AddSFSObject(friend);
+                ISFSObject reply = new SFSObject();
+                reply.PutSFSArray("rf", friends);
+                call.Reply("gsrf", reply);
+            });
+            StandInServer.OnExtension("mfa", call => call.Reply("mfa", Reply(true, 0)));
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            RecommendFriendItem shown = page.uicreate.Parent_List.GetChild(0).GetComponent<RecommendFriendItem>();
+            Assert.Equal("阿狼", shown.Text_Name.text);
+
+            shown.Button_AddFriend.onClick.Invoke();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received.Find(c => c.Command == "mfa").Params.GetInt("rId"));
+            Assert.Equal("申请成功！", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheMessageSettingsOpenTheTitlePageOnceAndItClosesItself()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var title = new GameObject("ChangePlayerTitlePage").AddComponent<ChangePlayerTitleControl>();
+            title.PageObj = new GameObject("Panel");
+            title.PageObj.SetActive(false);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ChangePlayerTitlePage", BasicPageCon = title });
+            var settings = new GameObject("PlayerMessageSettingPage").AddComponent<PlayerMessageSettingPageControl>();
+
+            settings.OnClick_PlayerTitleButton();
+            settings.OnClick_PlayerTitleButton();
+            Assert.True(title.PageObj.activeSelf);
+            Assert.Single(tools.OpenPageName);
+
+            title.OnClick_CloseItself();
+            Assert.False(title.PageObj.activeSelf);
+            Assert.False(tools.IsCurrentPage("ChangePlayerTitlePage"));
+        }
+
+        static Text ChildText(Component parent, string name)
+        {
+            Text text = new GameObject(name).AddComponent<Text>();
+            text.transform.SetParent(parent.transform);
+            return text;
+        }
+
+        [Fact]
+        public void LegionsAreListedSearchedByNameAndOneIsAskedToJoin()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Icon("CorpsHz_1");
+            Icon("Dan_2");
+            var page = new GameObject("NotLegionPage").AddComponent<NotLegionPage>();
+            page.PageObj = page.gameObject;
+            page.ChooseLegion = new GameObject("ChooseLegion");
+            page.LegionCreatePage = new GameObject("LegionCreatePage").AddComponent<LegionCreatePage>();
+            page.LegionCreatePage.PageObj = page.LegionCreatePage.gameObject;
+            page.UIList = new GameObject("UIList");
+            page.UIList.AddComponent<UISelectList>().Text_Select = ChildText(page.UIList.transform, "Text_Select");
+            page.Text_search = new GameObject("Text_search").AddComponent<Text>();
+            var list = page.gameObject.AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = new GameObject("LegionItem");
+            list.Item.SetActive(false);
+            LegionItem row = list.Item.AddComponent<LegionItem>();
+            row.LegionId = ChildText(row, "LegionId");
+            row.LegionName = ChildText(row, "LegionName");
+            row.LegionActive = ChildText(row, "LegionActive");
+            row.LegionPersonNumber = ChildText(row, "LegionPersonNumber");
+            row.LegionIcon = new GameObject("LegionIcon").AddComponent<Image>();
+            row.LegionIcon.transform.SetParent(row.transform);
+            row.LegionRank = new GameObject("LegionRank").AddComponent<Image>();
+            row.LegionRank.transform.SetParent(row.transform);
+            row.button = new GameObject("button").AddComponent<Button>();
+            row.button.transform.SetParent(row.transform);
+            ChildText(row.button, "Text");
+            StandInServer.OnExtension("lgall", call =>
+            {
+                ISFSArray groups = new SFSArray();
+                int id = 7;
+                foreach (string name in new[] { "狼群", "猛虎" })
+                {
+                    ISFSObject group = new SFSObject();
+                    group.PutInt("groupId", id++);
+                    group.PutUtfString("groupName", name);
+                    group.PutUtfString("groupIcon", "CorpsHz_1");
+                    foreach (string key in new[] { "groupGrade", "joinCheckMode", "joinUserLevel", "memberNum" }) group.PutInt(key, 2);
+                    groups.AddSFSObject(group);
+                }
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSArray("group", groups);
+                call.Reply("lgall", reply);
+            });
+            StandInServer.OnExtension("afja", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("checkMode", 0);
+                call.Reply("afja", reply);
+            });
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            Assert.Equal(2, page.UILegionList.Count);
+
+            page.Text_search.text = string.Empty;
+            page.OnClick_Search_Button();
+            Assert.Equal("战队名称或战队ID不能为空", tools.Current_Tips);
+            page.Text_search.text = "野狗";
+            page.OnClick_Search_Button();
+            Assert.Equal("查找不到该战队！", tools.Current_Tips);
+            page.Text_search.text = "猛虎";
+            page.OnClick_Search_Button();
+            LegionItem found = page.UILegionList[page.UILegionList.Count - 1].GetComponent<LegionItem>();
+            Assert.Equal("战队：猛虎", found.LegionName.text);
+
+            found.button.onClick.Invoke();
+            conn.ProcessEvents();
+            Assert.Equal(8, StandInServer.Received.Find(c => c.Command == "afja").Params.GetInt("armyId"));
+            Assert.Equal("申请成功，等待审核", tools.Current_Tips);
+        }
+
+        // A legion member as the member list reply gives it.
+        static LegionMemberModel Member(int playerId, string nickName)
+        {
+            ISFSObject member = new SFSObject();
+            member.PutInt("playerId", playerId);
+            member.PutUtfString("nickName", nickName);
+            foreach (string key in new[] { "activePoint", "position", "iconId", "userlevel" }) member.PutInt(key, 3);
+            return new LegionMemberModel(member);
+        }
+
+        [Fact]
+        public void InvitingALegionMemberToPvpSendsTheInviteAndMarksHimInvited()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Online();
+            Player("老王", 7);
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var item = new GameObject("InviteItem").AddComponent<InviteItem>();
+            item.Text_Name = ChildText(item, "Text_Name");
+            item.Text_Button = ChildText(item, "Text_Button");
+            item.InviteButton = new GameObject("InviteButton").AddComponent<Button>();
+            item.Image_Hide = new GameObject("Image_Hide").AddComponent<Image>();
+            item.Image_Hide.gameObject.SetActive(false);
+
+            item.InitLegionFriend(Member(1003, "阿狼"));
+            item.InviteButton.onClick.Invoke();
+
+            Assert.Equal("阿狼", item.Text_Name.text);
+            ISFSObject sent = StandInServer.Received.Find(c => c.Command == "p2fi").Params;
+            Assert.Equal(1003, sent.GetInt("fPlayerId"));
+            Assert.Equal("已邀请", item.Text_Button.text);
+            Assert.True(item.Image_Hide.gameObject.activeSelf);
+            Assert.Equal(1003, UICommonPageData.Instance.CurrentFriendId);
+        }
+
+        [Fact]
+        public void AGoldProstrationToAMemberIsSentAndPaidWhenTheServerAgrees()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.SoftMoney, 10000);
+            var page = new GameObject("ProstrateFunPage").AddComponent<ProstrateFunPage>();
+            page.PageObj = page.gameObject;
+            StandInServer.OnExtension("lms", call => call.Reply("lms", Reply(true, 0)));
+
+            page.SetProstrateId(Member(1003, "阿狼"));
+            page.OnClick_GoldProstrate();
+            conn.ProcessEvents();
+
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal(7, sent.GetInt("armyId"));
+            Assert.Equal(1003, sent.GetInt("sPlayerId"));
+            Assert.Equal(2, sent.GetInt("saluteType"));
+            Assert.Equal(2000, PlayerData.Instance.Get(ResourceTypeEnum.SoftMoney));
+            Assert.Equal("膜拜成功", tools.Current_Tips);
+        }
+
+        [Fact]
+        public void TheProstrationRewardShowsItsGoldIsTakenOnceAndNotAgainWhenNoneIsLeft()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 7);
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            var page = new GameObject("ProstratePage").AddComponent<ProstratePage>();
+            page.PageObj = page.gameObject;
+            page.RewardText = new GameObject("RewardText").AddComponent<Text>();
+            StandInServer.OnExtension("gsarc", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutInt("count", 3);
+                call.Reply("gsarc", reply);
+            });
+            StandInServer.OnExtension("gsar", call => call.Reply("gsar", Reply(true, 0)));
+
+            page.SetPageActive();
+            conn.ProcessEvents();
+            Assert.Equal("1500", page.RewardText.text);
+            page.OnClick_Get_Button();
+            conn.ProcessEvents();
+            Assert.Equal(1500, PlayerData.Instance.Get(ResourceTypeEnum.SoftMoney));
+            Assert.Equal("领取成功", tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+
+            page.OnClick_Get_Button();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(54101), tools.Current_Tips);
+            Assert.Single(StandInServer.Received.FindAll(c => c.Command == "gsar"));
+        }
+
+        // A chat row as its prefab gives it: one ChatSimpleItem per channel, each with its texts and button.
+        static GameObject ChatRow(string name)
+        {
+            var row = new GameObject(name);
+            row.SetActive(false);
+            ChatSimpleControl control = row.AddComponent<ChatSimpleControl>();
+            ChatSimpleItem[] items = new ChatSimpleItem[5];
+            for (int i = 0; i < items.Length; i++)
+            {
+                var item = new GameObject("Channel" + i).AddComponent<ChatSimpleItem>();
+                item.transform.SetParent(row.transform);
+                item.BaseInfo = new GameObject("BaseInfo");
+                item.BaseInfo.transform.SetParent(item.transform);
+                item.Channel = ChildText(item, "Channel");
+                item.VipLv = ChildText(item, "VipLv");
+                item.PlayerName = ChildText(item, "PlayerName");
+                item.PlayerLv = ChildText(item, "PlayerLv");
+                item.Content = ChildText(item, "Content");
+                item.VipObj = new GameObject("VipObj");
+                item.Btn = new GameObject("Btn").AddComponent<Button>();
+                item.Btn.transform.SetParent(item.transform);
+                items[i] = item;
+            }
+            control.World = items[0];
+            control.ToSomeOne = items[1];
+            control.FromSomeOne = items[2];
+            control.Legion = items[3];
+            control.Team = items[4];
+            return row;
+        }
+
+        static UICreateChildren ChatList(string name)
+        {
+            var list = new GameObject(name).AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            list.Item = ChatRow("ChatItem");
+            return list;
+        }
+
+        [Fact]
+        public void AWorldMessageFromYunvaIsShownInTheWorldAndAllLists()
+        {
+            EngineRun.NewScene();
+            Player("老王", 0);
+            var chat = NewChat();
+            chat.worldScript = ChatList("World");
+            chat.allScript = ChatList("All");
+            chat.otherChatItem = ChatRow("OtherChatItem");
+            chat.textPrefab = NewText("textPrefab");
+            chat.legionChattext = NewText("legionChattext");
+            chat.gveChattext = NewText("gveChattext");
+            Singleton<ChatControlSingleton>.Instance.charControlInstance = chat;
+            Singleton<ChatControlSingleton>.Instance.AddListener();
+            YunVaImSDK.instance.YunVa_Init(0, 0u, Application.persistentDataPath, false);
+            uint parser = YunVaImInterface.parser_new();
+            YunVaImInterface.parser_set_integer(parser, 1, 501);
+            YunVaImInterface.parser_set_integer(parser, 2, 1);
+            YunVaImInterface.parser_set_string(parser, 3, "谁来组队");
+            YunVaImInterface.parser_set_string(parser, 4, "阿狼");
+            YunVaImInterface.parser_set_string(parser, 5, "1003;2;17");
+            YunVaImInterface.parser_set_string(parser, 6, "0x001");
+
+            YunvaMsgBase.GetMsg(90116, parser);
+            Engine.RunFrame();
+            Singleton<ChatControlSingleton>.Instance.RemoveListener();
+
+            ChatSimpleItem shown = chat.worldItemList[0].GetComponent<ChatSimpleControl>().World;
+            Assert.Equal("[世界]", shown.Channel.text);
+            Assert.Equal("阿狼", shown.PlayerName.text);
+            Assert.Equal("Lv.17", shown.PlayerLv.text);
+            Assert.Single(chat.allItemList);
+            Assert.Equal(1003, chat.allItemList[0].GetComponent<ChatSimpleControl>().model.playerID);
+        }
+
+        [Fact]
+        public void TheChosenLegionIconGoesToTheCreatePageAndTheLegionPage()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Player("老王", 0);
+            Icon("CorpsHz_3");
+            var create = NewLegionCreatePage();
+            var legion = new GameObject("HasLegionPage").AddComponent<HasLegionPage>();
+            legion.uiInfo = new HasLegionPage.UIInfo { LegionIcon = new GameObject("LegionIcon").AddComponent<Image>() };
+            var page = new GameObject("LegionIconPage").AddComponent<LegionIconPage>();
+            page.PageObj = page.gameObject;
+            page.ChangeIcon = new GameObject("ChangeIcon").AddComponent<Image>();
+            page.UICorpsHz = new List<GameObject>();
+            foreach (string name in new[] { "CorpsHz_1", "CorpsHz_3" })
+            {
+                var toggle = new GameObject(name).AddComponent<Toggle>();
+                new GameObject("bg").transform.SetParent(toggle.transform);
+                Image image = new GameObject("icon").AddComponent<Image>();
+                image.transform.SetParent(toggle.transform);
+                image.sprite = Resources.Load<GameObject>("Sprite/" + name).GetComponent<SpriteRenderer>().sprite;
+                page.UICorpsHz.Add(toggle.gameObject);
+            }
+
+            page.UICorpsHz[1].GetComponent<Toggle>().isOn = true;
+            page.OnClickSelectIcon();
+            Assert.True(page.UICorpsHz[1].transform.GetChild(0).gameObject.activeSelf);
+            Assert.False(page.UICorpsHz[0].transform.GetChild(0).gameObject.activeSelf);
+            page.OnClick_Yes();
+
+            Assert.Equal("CorpsHz_3", create.Icon);
+            Assert.Equal("CorpsHz_3", create.legionIcon.sprite.name);
+            Assert.Equal("CorpsHz_3", legion.uiInfo.LegionIcon.sprite.name);
+            Assert.False(page.PageObj.activeSelf);
         }
 
         [Fact]
