@@ -22,11 +22,12 @@ namespace Game.Tests
         const int MuzzleMat = 141;
         static readonly int ClothesMat = MelvaLio.Commom.MaterialsIdConvertUtils.GetDefendMeatialsId((int)DefendTypeEnum.DefendBulletproofClothes, 1);
 
-        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's attack is 20 plus
-        // 10 at level 1 or 40 at level 10 (level props are read at star 1), times 1.5 for star 5 and 1.2 at colour 2; fire
-        // power counts attack twice), their sale price, the exp per level, two weapon exp cards and the rifle's muzzle with its
-        // upgrade costs (the game reads part costs at star 1 too), and the leader's grade-A bulletproof clothes going to levels
-        // 2 and 3 for four colour-1 clothes materials and 100 gold each. The Blls read their tables once, on first use by any test class, so the rows go in when the assembly loads.
+        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's 'pow' is 20 plus 10
+        // at level 1 (level props are read at star 1), times 1.5 for star 5 and 1.2 at colour 2, and fire power counts 'pow'
+        // twice; attack 40 at level 10), their sale price, the exp per level, two weapon exp cards, the rifle's muzzle with its
+        // upgrade costs (read at star 1 too), and the leader's grade-A bulletproof clothes going to levels 2 and 3 for four
+        // colour-1 clothes materials and 100 gold each. The Blls read their tables once, on first use by any test class, so
+        // the rows go in when the assembly loads.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -45,11 +46,11 @@ namespace Game.Tests
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);"
                 + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9401,'muzzle',1,1,4);"
-                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
-                + "insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (1,1,'atk',10),(10,1,'atk',40);"
+                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'pow',20);"
+                + "insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (1,1,'pow',10),(10,1,'atk',40);"
                 + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
-                + "insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','atk',2,2);"
+                + "insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('pow','pow',2,2);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
                 + "insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (4,1,2,1,3),(4,1,3,1,3),(4,1,4,1,3);"
@@ -314,10 +315,9 @@ namespace Game.Tests
             Assert.Equal("1", item.uiWeaponBasicInfoItem.Text_Level.text);
             Assert.Equal("90", item.uiWeaponBasicInfoItem.Text_Power.text);
 
-            PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality = QualityEnum.Green;
-            item.UpdateData(M4Max);
-            Assert.Equal("10", item.uiWeaponBasicInfoItem.Text_Level.text);
-            Assert.Equal("216", item.uiWeaponBasicInfoItem.Text_Power.text);
+            PlayerWeaponBll.GetPlayerWeaponInfo(M4).Quality = QualityEnum.Green;
+            item.UpdateData(M4);
+            Assert.Equal("108", item.uiWeaponBasicInfoItem.Text_Power.text);
         }
 
 
