@@ -225,6 +225,11 @@ namespace UnityEngine
             ct.localPosition = st.localPosition;
             ct.localRotation = st.localRotation;
             ct.localScale = st.localScale;
+            RectTransform sr = (RectTransform)st, cr = (RectTransform)ct;
+            cr.anchorMin = sr.anchorMin;
+            cr.anchorMax = sr.anchorMax;
+            cr.pivot = sr.pivot;
+            cr.sizeDelta = sr.sizeDelta;
             foreach (Component c in source.m_Components)
             {
                 if (c is Transform)
