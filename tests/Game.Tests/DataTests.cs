@@ -6,6 +6,8 @@ using MelvaLio.Bll;
 using MelvaLio.Bll.MF;
 using MelvaLio.Dal;
 using MelvaLio.Commom;
+using MelvaLio.Base.Utils;
+using MelvaLio.Game.Rule;
 using MelvaLio.Model;
 using Xunit;
 
@@ -14,11 +16,37 @@ namespace Game.Tests
     public class DataTests
     {
         // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        static DataTests()
+        // Set once before any test runs (kept if another module initializer set it first), with every row of these tests
+        // inserted before any Bll reads its table once; the Blls only these tests read are loaded here too.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void SetUpData()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            }
+            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
+            Insert("insert into nicknamesensitive(word) values ('bad');");
+            Insert("insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (3,1,'atk',12.5),(3,1,'hp',40),(4,1,'atk',14);");
+            Insert("insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (2,1,2,1,5),(2,1,3,1,7),(2,1,3,2,1),(1,1,3,1,9);");
+            Insert("insert into employeelevelprop(level,grade,propKey,propVal) values (5,'A','hp',300),(5,'A','atk',42.5),(5,'B','hp',200);");
+            Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
+            Insert("insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','a',1,2),('hit','h',1,0.5),('speed','s',1,1),('clip','c',1,0.1),('crit','cr',1,3),('per','p',1,1),('res','r',1,0);");
+            Insert("insert into newmfweaponcolorlevelprop(weaponid,colorlv,propkey,propVal) values (7001,3,'atk',15),(7001,3,'crit',2),(7001,4,'atk',22),(7002,3,'atk',99);");
+            Insert("insert into fightcalcbase(propKey,propVal) values ('" + RuleConst.MAX_OPEN_LV + "',10),('" + RuleConst.DEF_D1 + "',10),('" + RuleConst.DEF_D2 + "',0),('"
+                + RuleConst.DEF_D3 + "',1),('" + RuleConst.DEF_D4 + "',0),('" + RuleConst.EXCUSE_DAMAGE_RATE + "',0.8),('" + RuleConst.CLIP_SIZE_L1 + "',1),('"
+                + RuleConst.MIN_RATE_CLIP + "',0),('" + RuleConst.MAX_RATE_CLIP + "',0.5),('" + RuleConst.SUNDER_ARMOR_P1 + "',1),('" + RuleConst.MAX_SUNDER_ARMOR_RATE + "',0.3);");
+            LocalizationBll.Instance.GetContentByCode(0);
+            NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
+            WeaponLevelPropBll.Instance.GetWeaponLevelProp(0, 0);
+            EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(0, string.Empty);
+            GameRuleBll.Instance.GetRuleByGameModel(0);
+            GamePropTypeBll.Instance.GetGameCalcPropVal();
+            NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(0, 0);
+            WeaponComponentUpgradeCostBll.Instance.GetHashCode();
+            FightCalculateFormulaBaseBll.Instance.GetFightCalculateFormulaBaseDic();
         }
 
         static void Insert(string sql)
@@ -29,7 +57,6 @@ namespace Game.Tests
         [Fact]
         public void WeaponLevelPropertiesComeFromTheTable()
         {
-            Insert("insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (3,1,'atk',12.5),(3,1,'hp',40),(4,1,'atk',14);");
             Dictionary<string, double> props = WeaponLevelPropBll.Instance.GetWeaponLevelProp(1, 3);
             Assert.Equal(12.5, props["atk"]);
             Assert.Equal(40d, props["hp"]);
@@ -39,7 +66,6 @@ namespace Game.Tests
         [Fact]
         public void LocalizedTextIsFoundByItsCode()
         {
-            Insert("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no');");
             Assert.Equal("ok", LocalizationBll.Instance.GetContentByCode(1001));
             Assert.Equal("1002", LocalizationBll.Instance.GetContentByCode(1002));
         }
@@ -47,7 +73,6 @@ namespace Game.Tests
         [Fact]
         public void SensitiveWordsAreMaskedAndRefusedInNames()
         {
-            Insert("insert into nicknamesensitive(word) values ('bad');");
             Assert.Equal("a *** day", NickNameSensitiveBll.Instance.ReturnNewChatText("a bad day"));
             Assert.False(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("badguys"));
             Assert.True(NickNameSensitiveBll.Instance.CheckLegionNameIsRight("goodguys"));
@@ -75,7 +100,6 @@ namespace Game.Tests
         [Fact]
         public void ComponentUpgradeCostAddsTheMaterialsOfEachLevel()
         {
-            Insert("insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (2,1,2,1,5),(2,1,3,1,7),(2,1,3,2,1),(1,1,3,1,9);");
             Dictionary<int, int> cost = WeaponComponentUpgradeCostBll.Instance.GetUpgradeComponetNeeAllMaterialsMap(WeaponComponentTypeEnum.GUNBODY, 1, 3, WeaponTypeEnum.Rifle, 1);
             Assert.Equal(2, cost.Count);
             Assert.Equal(12, cost[121]);
@@ -85,7 +109,6 @@ namespace Game.Tests
         [Fact]
         public void EmployeeLevelPropertiesAreFoundByLevelAndGrade()
         {
-            Insert("insert into employeelevelprop(level,grade,propKey,propVal) values (5,'A','hp',300),(5,'A','atk',42.5),(5,'B','hp',200);");
             Dictionary<string, double> props = EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(5, "A");
             Assert.Equal(300d, props["hp"]);
             Assert.Equal(42.5, props["atk"]);
@@ -95,10 +118,44 @@ namespace Game.Tests
         [Fact]
         public void GameRulesAndRewardsAreReadPerMode()
         {
-            Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
             Assert.Equal("kill them all", GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.PVP));
             Assert.Equal("crystal", GameRuleBll.Instance.GetRewardByGameModel((int)GameModel.PVC));
             Assert.Null(GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.GVE));
+        }
+            [Fact]
+        public void MechaPropertiesGoThroughTheFightFormulasAndTheirCaps()
+        {
+            // level 10 with D2=0, D3=1, D4=0: every formula divides by 100
+            var weapon = new Dictionary<string, double> { { "bulletbasenum", 2 }, { "shootperiod", 0.5 }, { "correction", 0.5 }, { "atkloop", 1 } };
+
+            // armour 10 takes half of atk 100; one shot cycle (0.5+0.5) over 2 bullets
+            Assert.Equal(25, MechaRuleManager.GetMechaPropPercent(100, "atk", weapon), 6);
+            // clip 20 gives 20/100 of the 0..0.5 range; clip 200 is capped at 0.5
+            Assert.Equal(2.2, MechaRuleManager.GetMechaPropPercent(20, "clip", weapon), 6);
+            Assert.Equal(3, MechaRuleManager.GetMechaPropPercent(200, "clip", weapon), 6);
+            // pierce 100 would break half the armour but is capped at 30 %
+            Assert.Equal(30, MechaRuleManager.GetMechaPropPercent(100, "per", weapon), 6);
+            Assert.Equal(0, MechaRuleManager.GetMechaPropPercent(100, "unknown", weapon));
+        }
+
+        [Fact]
+        public void MechaFirePowerWeighsEachPropertyByItsBase()
+        {
+            var mecha = new MechaFinalDataModel { ATK = 100, Acc = 10, fireRate = 1.2, clip = 30, CRT = 0.5, pierce = 4, reload = 9 };
+            // 200 + 5 + 1.2 + 3 + 1.5 + 4 + 0 = 214.7, rounded
+            Assert.Equal(215, MechaRuleManager.CalculateMechaFirePower(mecha));
+            Assert.Equal(0, MechaRuleManager.CalculateMechaFirePower(new MechaFinalDataModel { ATK = -5 }));
+        }
+
+        [Fact]
+        public void WeaponStarPropertiesFollowItsQuality()
+        {
+            // what PlayerWeaponModel.WeaponStarProp reads for the weapon's quality
+            Dictionary<string, double> blue = NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.BULE);
+            Assert.Equal(15d, blue["atk"]);
+            Assert.Equal(2d, blue["crit"]);
+            Assert.Equal(22d, NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.PURPLE)["atk"]);
+            Assert.Null(NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.ORANGE));
         }
     }
 }

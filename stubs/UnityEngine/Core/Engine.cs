@@ -219,7 +219,7 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every scene object (all of them, or all but those kept by DontDestroyOnLoad).
+        // Destroys every scene object (all of them, or all but those kept by DontDestroyOnLoad); all of them is a fresh start in the first scene.
         public static void ClearScene(bool all)
         {
             foreach (GameObject root in s_Roots.ToList())
@@ -235,6 +235,7 @@ namespace UnityEngine
                 s_Coroutines.Clear();
                 s_Destroys.Clear();
                 s_PendingLevel = null;
+                Application.s_LoadedLevelName = "InitGame";
             }
         }
     }
