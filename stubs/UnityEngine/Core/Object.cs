@@ -294,6 +294,17 @@ namespace UnityEngine
                 }
                 return copy;
             }
+            // A game's [Serializable] class held in a field is copied by value, as the engine's serializer does.
+            if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false)
+                && value.GetType().Assembly.GetName().Name == "Assembly-CSharp")
+            {
+                object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
+                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                }
+                return copy;
+            }
             return value;
         }
     }

@@ -49,10 +49,14 @@ namespace MelvaLio.Bll
         }
 
         /// <summary>
-        /// 根据编码获取本地化文本，没有配置时返回编码本身
+        /// 根据编码获取本地化文本（未载入的编码重读一次表），没有配置时返回编码本身
         /// </summary>
         public string GetContentByCode(int code)
         {
+            if (contentDic == null || !contentDic.ContainsKey(code))
+            {
+                InitData();
+            }
             if (contentDic == null || !contentDic.ContainsKey(code))
             {
                 return code.ToString();

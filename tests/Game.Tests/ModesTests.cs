@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using MelvaLio.Base.Utils;
+using MelvaLio.Bll;
+using MelvaLio.Dal;
+using MelvaLio.Game.PVE;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ModesTests
+    {
+        // PVE config: chapter 1 with levels 1-1..1-3 (normal), 1-2 needs 3 stars on 1-1, 1-3 needs player level 10.
+        static ModesTests()
+        {
+            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "modes-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            }
+            GameBaseDal.GetSqliteDatabase().ExecuteScript(
+                "insert into pvechapter(chapter,name) values (1,'港口');" +
+                "insert into pvesection(chapter,section,isSpecial,hardLevel,name) values (1,1,0,1,'码头'),(1,2,0,1,'仓库'),(1,3,0,1,'灯塔');" +
+                "insert into pvesectionlimit(chapter,section,isSpecial,hardLevel,challengeTimeLimit,powerLimit,expGain,moneyGain) values (1,1,0,1,5,6,10,100),(1,2,0,1,5,6,10,100),(1,3,0,1,5,6,10,100);" +
+                "insert into pvesectionunlock(chapter,section,isSpecial,hardLevel,chapterLimit,sectionLimit,isSpecialLimit,hardLevelLimit,starLevelLimit,playerLevelLimit,allStarLevelLimit) values " +
+                "(1,2,0,1,1,1,0,1,3,1,0),(1,3,0,1,1,2,0,1,1,10,0);" +
+                "insert into consume(id,name,type) values (901,'扫荡卷',2);" +
+                "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1');");
+        }
+
+        // The game's connection, joined to the stand-in server, as the login leaves it.
+        static NewSmartFoxNetConnection Connect()
+        {
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(conn);
+            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
+            servers.SetCurrentServer(3);
+            new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
+            return conn;
+        }
+
+        static void MopUpCards(int number)
+        {
+            ISFSArray arr = new SFSArray();
+            ISFSObject card = new SFSObject();
+            card.PutInt("consumeId", 901);
+            card.PutInt("number", number);
+            arr.AddSFSObject(card);
+            PlayerConsumeBll.InitData(arr);
+        }
+
+        static Text NewText(string name)
+        {
+            return new GameObject(name).AddComponent<Text>();
+        }
+
+        // The player as the server's login reply describes him, and his PVE records (chapter, section, stars).
+        static void Player(int level, int vip, int battery, params int[][] records)
+        {
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 77);
+            info.PutInt("userLevel", level);
+            info.PutInt("userVIPLevel", vip);
+            info.PutInt("battery", battery);
+            ISFSObject reply = new SFSObject();
+            reply.PutSFSObject("PlayeInfo", info);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
+            ISFSArray arr = new SFSArray();
+            foreach (int[] r in records)
+            {
+                ISFSObject rec = new SFSObject();
+                rec.PutInt("sectionId", r[0] * 1000 + r[1] * 10);
+                rec.PutInt("challengeNum", r.Length > 3 ? r[3] : 0);
+                rec.PutLong("lastChallengeTime", 0);
+                rec.PutInt("bNum", 0);
+                rec.PutLong("bTime", 0);
+                rec.PutInt("chapters", r[0]);
+                rec.PutInt("section", r[1]);
+                rec.PutInt("starNum", r[2]);
+                rec.PutInt("hardType", 1);
+                rec.PutInt("sectionType", 0);
+                arr.AddSFSObject(rec);
+            }
+            PlayerPveRecordBll.InitData(arr);
+        }
+
+        [Fact]
+        public void PveChapterShowsItsLevelsWithStarsFromThePlayersRecords()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
+            var chapterObj = new GameObject("Chapter");
+            chapterObj.AddComponent<RectTransform>();
+            new GameObject("Mission_Info").AddComponent<UICommonAnimation>().transform.SetParent(chapterObj.transform);
+            var chapter = chapterObj.AddComponent<ChapterItem>();
+            chapter.uiChapterItem = new ChapterItem.UIChapterItem
+            {
+                TextChapterNumber = NewText("Number"),
+                TextChapterName = NewText("Name"),
+                TextChapterStarRate = NewText("StarRate"),
+                TextChapterStarTotalNumber = NewText("StarTotal")
+            };
+            var list = new GameObject("MissionList");
+            list.AddComponent<RectTransform>();
+            list.AddComponent<ToggleGroup>();
+            chapter.Parent_MissionList = list.transform;
+            var sample = new GameObject("MissionItem");
+            sample.AddComponent<RectTransform>();
+            sample.AddComponent<Toggle>();
+            var mission = sample.AddComponent<MissionItem>();
+            mission.uiMissionItem = new MissionItem.UIMissionItem { Text_Id = NewText("Id"), Obj_OnFocus = new GameObject("Focus"), Slider_StarRate = new GameObject("Stars").AddComponent<Slider>() };
+            mission.uiMissionMoreInfo = new MissionItem.UIMissionMoreInfo();
+            mission.uiMissionItem.Text_Id.transform.SetParent(sample.transform);
+            mission.uiMissionItem.Slider_StarRate.maxValue = 3;
+            mission.uiMissionItem.Slider_StarRate.transform.SetParent(sample.transform);
+            chapter.Sample_MissionItem = sample;
+
+            chapter.InitData(1);
+
+            Assert.Equal("第1章", chapter.uiChapterItem.TextChapterNumber.text);
+            Assert.Equal("港口", chapter.uiChapterItem.TextChapterName.text);
+            Assert.Equal("4", chapter.uiChapterItem.TextChapterStarTotalNumber.text);
+            Assert.Equal(3, chapter.theMissionItemList.Count);
+            Assert.Equal("1-2", chapter.theMissionItemList[1].uiMissionItem.Text_Id.text);
+            Assert.Equal(3f, chapter.theMissionItemList[0].uiMissionItem.Slider_StarRate.value);
+            Assert.Equal(1f, chapter.theMissionItemList[1].uiMissionItem.Slider_StarRate.value);
+            Assert.Equal(0f, chapter.theMissionItemList[2].uiMissionItem.Slider_StarRate.value);
+        }
+
+        [Fact]
+        public void PveLevelOpensOnlyWithTheStarsAndPlayerLevelItsUnlockAsksFor()
+        {
+            Player(5, 0, 50, new[] { 1, 1, 2 }, new[] { 1, 2, 1 });
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            Assert.True(pve.IsSectionUnlock(1, 1, false, 1).IsSuccess);
+            ResultActionModel fewStars = pve.IsSectionUnlock(1, 2, false, 1);
+            Assert.False(fewStars.IsSuccess);
+            Assert.Equal(16007, fewStars.ErrorCode);
+            ResultActionModel lowLevel = pve.IsSectionUnlock(1, 3, false, 1);
+            Assert.False(lowLevel.IsSuccess);
+            Assert.Equal((int)PvEErrorEnum.KPvePlayerNotEnoughLevelErrorCode, lowLevel.ErrorCode);
+
+            Player(5, 0, 50, new[] { 1, 1, 3 });
+            Assert.True(pve.IsSectionUnlock(1, 2, false, 1).IsSuccess);
+        }
+
+        [Fact]
+        public void EnteringAPveLevelAsksTheServerAndSpendsBatteryAndAChallengeOnItsReply()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 });
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("peist", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray drops = new SFSArray();
+                ISFSObject drop = new SFSObject();
+                foreach (string k in new[] { "sId", "mtId", "chapters", "section", "sectionType", "hardType" }) drop.PutInt(k, 0);
+                drop.PutInt("mId", 3001);
+                drop.PutInt("num", 2);
+                drops.AddSFSObject(drop);
+                reply.PutSFSArray("rm", drops);
+                call.Reply("peist", reply);
+            });
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            ResultActionDataModel<Dictionary<int, List<Parameters>>> entered = null;
+            CallbackHandlerDelegate onEnter = r => entered = (ResultActionDataModel<Dictionary<int, List<Parameters>>>)r;
+            pve.RegisterHandler("OnEnterPVESectionTwoResponse", onEnter);
+
+            Assert.True(pve.EnterIntoPVESection(1, 1, false, 1));
+            Assert.Equal(1110, StandInServer.Received[0].Params.GetInt("sId"));
+            Assert.False(pve.EnterIntoPVESection(1, 1, false, 1));
+            conn.ProcessEvents();
+            pve.UnregisterHandler("OnEnterPVESectionTwoResponse", onEnter);
+
+            Assert.True(entered.IsSuccess);
+            Assert.Equal(3001, entered.ResultData[1][0].GetInt("matId"));
+            Assert.Equal(1, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 1, PveSectionHardLevelEnum.Common, false).ChallengeNum);
+            Assert.Equal(44, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
+        }
+
+        static SwipOutPageControl SweepPage()
+        {
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            var page = new GameObject("SwipOutPage").AddComponent<SwipOutPageControl>();
+            page.PageObj = page.gameObject;
+            page.Text_PowerUsed = NewText("PowerUsed");
+            page.Text_SectionName = NewText("SectionName");
+            page.Text_ChallegeNumber = NewText("ChallengeNumber");
+            page.Text_SwipOutTickValue = NewText("Tickets");
+            page.Text_SwipTen = NewText("SwipTen");
+            page.GetMoreTickGoNormalStore = new GameObject("GetMore");
+            page.SwipOutOverObj = new GameObject("Over");
+            page.ManySwipOutButton = new GameObject("ManySwipOut").AddComponent<Button>();
+            page.mapParticle = new GameObject("MapParticle");
+            page.mapParticle.SetActive(false);
+            page.swipOutPage = new GameObject("SwipOutBugPage").AddComponent<SwipOutBugPage>();
+            page.swipOutPage.Text_TicketNumber = NewText("TicketNumber");
+            InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
+            return page;
+        }
+
+        [Fact]
+        public void SweepingAPassedLevelShowsWhatItCostsAndAsksTheServerForTheRuns()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3, 1 });
+            MopUpCards(5);
+            Connect();
+            SwipOutPageControl page = SweepPage();
+
+            page.SetPageActive();
+            Assert.Equal("消耗体力：6", page.Text_PowerUsed.text);
+            Assert.Equal("1-1 码头", page.Text_SectionName.text);
+            Assert.Equal("剩余挑战：4/5", page.Text_ChallegeNumber.text);
+            Assert.Equal("扫荡4次", page.Text_SwipTen.text);
+            Assert.Equal("5", page.Text_SwipOutTickValue.text);
+
+            page.OnClick_NewSwipOut(1);
+            Assert.True(page.mapParticle.activeSelf);
+            Engine.RunSeconds(2f);
+            Assert.Equal("pmus", StandInServer.Received[0].Command);
+            Assert.Equal(1, StandInServer.Received[0].Params.GetInt("num"));
+            Assert.Equal(1110, StandInServer.Received[0].Params.GetInt("sId"));
+        }
+
+        [Fact]
+        public void SweepIsRefusedWithoutTicketsOrStarsOrBattery()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 2 });
+            MopUpCards(0);
+            Connect();
+            SwipOutPageControl page = SweepPage();
+            page.swipOutPage.gameObject.SetActive(false);
+            page.SetPageActive();
+
+            page.OnClick_NewSwipOut(1);
+            Assert.True(page.swipOutPage.gameObject.activeSelf);
+            Assert.Equal("0", page.swipOutPage.Text_TicketNumber.text);
+            Assert.False(page.mapParticle.activeSelf);
+
+            MopUpCards(5);
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            Assert.Equal((int)PvEErrorEnum.KPveNotEnoughMopUpStarErrorCode, pve.IsPVESectionCanMopUp(1, 2, false, 1, 1).ErrorCode);
+            Assert.Equal((int)PvEErrorEnum.KPveVipErrorCode, pve.IsPVESectionCanMopUp(1, 1, false, 1, 2).ErrorCode);
+            Player(5, 0, 5, new[] { 1, 1, 3 });
+            Assert.Equal((int)PvEErrorEnum.KPvePowerAssetsErrorCode, pve.IsPVESectionCanMopUp(1, 1, false, 1, 1).ErrorCode);
+            Player(5, 0, 50, new[] { 1, 1, 3 });
+            Assert.True(pve.MopUpPVESection(1, 1, false, 1, 1).IsSuccess);
+            Assert.Equal("pmus", StandInServer.Received[0].Command);
+        }
+    }
+}
