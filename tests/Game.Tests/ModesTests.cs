@@ -5,6 +5,7 @@ using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Dal;
 using MelvaLio.Game.PVE;
+using MelvaLio.Game.PVP;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -34,7 +35,10 @@ namespace Game.Tests
                 "insert into pvesectionunlock(chapter,section,isSpecial,hardLevel,chapterLimit,sectionLimit,isSpecialLimit,hardLevelLimit,starLevelLimit,playerLevelLimit,allStarLevelLimit) values " +
                 "(1,2,0,1,1,1,0,1,3,1,0),(1,3,0,1,1,2,0,1,1,10,0);" +
                 "insert into consume(id,name,type) values (901,'扫荡卷',2);" +
-                "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1');");
+                "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1')," +
+                "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
+                "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30);" +
+                "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);");
         }
 
         // The game's connection, joined to the stand-in server, as the login leaves it.
@@ -72,7 +76,11 @@ namespace Game.Tests
         // The player as the server's login reply describes him, and his PVE records (chapter, section, stars).
         static void Player(int level, int vip, int battery, params int[][] records)
         {
-            ISFSObject info = new SFSObject();
+            Player(new SFSObject(), level, vip, battery, records);
+        }
+
+        static void Player(ISFSObject info, int level, int vip, int battery, params int[][] records)
+        {
             info.PutInt("playerId", 77);
             info.PutInt("userLevel", level);
             info.PutInt("userVIPLevel", vip);
@@ -266,6 +274,104 @@ namespace Game.Tests
             Player(5, 0, 50, new[] { 1, 1, 3 });
             Assert.True(pve.MopUpPVESection(1, 1, false, 1, 1).IsSuccess);
             Assert.Equal("pmus", StandInServer.Received[0].Command);
+        }
+
+        [Fact]
+        public void PvpWinScoresGradeAndRankWithTheirBonusesAndTheLevelUpPageShowsTheNewRank()
+        {
+            EngineRun.NewScene();
+            ISFSObject pvp = new SFSObject();
+            pvp.PutInt("grade", 1);
+            pvp.PutInt("gradeScore", 90);
+            pvp.PutInt("militaryRank", 1);
+            pvp.PutInt("militaryRankScore", 40);
+            Player(pvp, 5, 0, 50);
+            Connect();
+            var page = new GameObject("PVPLevelUp").AddComponent<PVPleveUpPageControl>();
+            page.PageObj = new GameObject("PageObj");
+            page.PageObj.SetActive(false);
+            page.PlayerImage = new GameObject("PlayerImage").AddComponent<Image>();
+            page.Rank = new PVPleveUpPageControl.LevelUp { Type = new GameObject("RankType"), Last = NewText("RankLast"), Now = NewText("RankNow") };
+            page.Grade = new PVPleveUpPageControl.LevelUp { Type = new GameObject("GradeType"), Last = NewText("GradeLast"), Now = NewText("GradeNow") };
+            var skin = new GameObject("Player0_M").AddComponent<SpriteRenderer>();
+            skin.sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            Resources.Register("Sprite/Player0_M", skin.gameObject);
+            Engine.RunFrame();
+            Assert.Same(skin.sprite, page.PlayerImage.sprite);
+            Assert.Equal("列兵", page.Rank.Last.text);
+            Assert.Equal("下士", page.Rank.Now.text);
+            Assert.Equal("白银", page.Grade.Now.text);
+
+            // (base 20 + 3 kills * 5 + 1 combo * 5) * (1 + rank bonus 0.5) = 60 grade score; 3 kills * 5 = 15 rank score
+            Parameters result = Singleton<PVPManager>.Instance.PvpMatchOver(3, 1, 0);
+
+            Assert.Equal(60, result.GetInt("gradeScore"));
+            Assert.Equal(15, result.GetInt("rankScore"));
+            Assert.Equal(12, result.GetInt("pkCoins"));
+            PlayerGameDataInfoModel me = PlayerGameDataInfoBll.GetPlayerInfo();
+            Assert.Equal(2, me.Grade);
+            Assert.Equal(2, me.MilitaryRank);
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal("pOver", StandInServer.Received[0].Command);
+            Assert.Equal(60, sent.GetInt("gs"));
+            Assert.True(sent.GetBool("IsWin"));
+            Assert.True(page.PageObj.activeSelf);
+            Assert.True(page.Rank.Type.activeSelf);
+            Assert.False(page.Grade.Type.activeSelf);
+            UnityEngine.Object.Destroy(page.gameObject);
+            Engine.RunFrame();
+        }
+
+        [Fact]
+        public void FightPowerRankAsksTheServerOnceAndListsItsPlayersFiveAPage()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("gpfprd", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                ISFSArray rank = new SFSArray();
+                for (int i = 1; i <= 6; i++)
+                {
+                    ISFSObject row = new SFSObject();
+                    row.PutLong("rowNo", i);
+                    row.PutUtfString("nickName", "P" + i);
+                    row.PutInt("fightpower", 1000 - i);
+                    row.PutInt("iconId", 1);
+                    rank.AddSFSObject(row);
+                }
+                reply.PutSFSArray("rank", rank);
+                reply.PutInt("prank", 9);
+                call.Reply("gpfprd", reply);
+            });
+            var control = new GameObject("PowerRank").AddComponent<PowerRankControl>();
+            control.RootPage = control.gameObject;
+            control.ParentList = new GameObject("ParentList").AddComponent<RectTransform>();
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Paging").AddComponent<RectTransform>().SetParent(control.ParentList);
+            }
+            var item = new GameObject("RankItem");
+            item.SetActive(false);
+            var info = item.AddComponent<RankItemInfo>();
+            info.uiRankItemInfo = new RankItemInfo.UIRankItemInfo { Text_PowerRankNum = NewText("RankNum"), Text_PlayerName = NewText("Name"), Text_Power = NewText("Power") };
+            info.armyUI = new RankItemInfo.ArmyUI();
+            foreach (Text t in new[] { info.uiRankItemInfo.Text_PowerRankNum, info.uiRankItemInfo.Text_PlayerName, info.uiRankItemInfo.Text_Power }) t.transform.SetParent(item.transform);
+            control.uiCreatePlayerLevelChildren = control.gameObject.AddComponent<UICreateChildren>();
+            control.uiCreatePlayerLevelChildren.Item = item;
+
+            control.Init();
+            Assert.Equal("gpfprd", StandInServer.Received[0].Command);
+            conn.ProcessEvents();
+
+            RankItemInfo first = control.PagingItemDic[0][0], sixth = control.PagingItemDic[1][0];
+            Assert.Equal("P1", first.uiRankItemInfo.Text_PlayerName.text);
+            Assert.Equal("999", first.uiRankItemInfo.Text_Power.text);
+            Assert.Equal("P6", sixth.uiRankItemInfo.Text_PlayerName.text);
+            Assert.Equal("6", sixth.uiRankItemInfo.Text_PowerRankNum.text);
+            Assert.False(control.PagingItemDic[1][1].gameObject.activeSelf);
+            Assert.Equal(9, Singleton<RankBll>.Instance.CurrentPlayerFightPowerRank);
         }
     }
 }
