@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Assets.Scripts.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Dal;
+using MelvaLio.Game.PVC;
 using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVP;
 using MelvaLio.Model;
@@ -38,7 +40,11 @@ namespace Game.Tests
                 "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1')," +
                 "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
                 "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30);" +
-                "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);");
+                "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);" +
+                "insert into PVCBigSection(Id,Name,OpenLevel,CostPower,ReplayCount,ReplayCost) values (1,'初级',1,10,2,50),(2,'中级',20,15,2,80);" +
+                "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
+                "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
+                "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);");
         }
 
         // The game's connection, joined to the stand-in server, as the login leaves it.
@@ -372,6 +378,116 @@ namespace Game.Tests
             Assert.Equal("6", sixth.uiRankItemInfo.Text_PowerRankNum.text);
             Assert.False(control.PagingItemDic[1][1].gameObject.activeSelf);
             Assert.Equal(9, Singleton<RankBll>.Instance.CurrentPlayerFightPowerRank);
+        }
+
+        static void Challenges(int count, int maxSectionId)
+        {
+            ISFSObject data = new SFSObject();
+            data.PutInt("cc", count);
+            data.PutLong("hs", 0);
+            data.PutInt("ms", maxSectionId);
+            data.PutInt("mt", 0);
+            PVCManager.InitPlayerChanllengeData(data);
+        }
+
+        [Fact]
+        public void CtLevelsShowTheirNamesAndLocksAndAChosenLevelIsReadied()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            Challenges(3, 0);
+            Connect();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            List<PVCConfigModel> levels = PVCManager.Instance.GetBigPvcSetionInfo();
+            var items = new List<CTLevelItem>();
+            for (int i = 0; i < levels.Count; i++)
+            {
+                var item = new GameObject(i.ToString()).AddComponent<CTLevelItem>();
+                item.uiCTLevelItemInfo = new CTLevelItem.UICTLevelItem { Text_LevelName = NewText("Name"), Text_Lv = NewText("Lv"), Lock = new GameObject("Lock").AddComponent<Button>() };
+                item.InitData(levels[i], i);
+                items.Add(item);
+            }
+
+            Assert.Equal("初级", items[0].uiCTLevelItemInfo.Text_LevelName.text);
+            Assert.Equal("LV.20", items[1].uiCTLevelItemInfo.Text_Lv.text);
+            Assert.False(items[0].uiCTLevelItemInfo.Lock.gameObject.activeSelf);
+            Assert.True(items[1].uiCTLevelItemInfo.Lock.gameObject.activeSelf);
+            items[1].uiCTLevelItemInfo.Lock.onClick.Invoke();
+            Assert.Equal("等级达到25级解锁", tools.Current_Tips);
+
+            UICommonPageData.Instance.CTSectionId = -1;
+            items[1].OnClick_Item();
+            Assert.Equal(-1, UICommonPageData.Instance.CTSectionId);
+            items[0].OnClick_Item();
+            Assert.Equal(0, UICommonPageData.Instance.CTSectionId);
+            Assert.Equal(101, PVCManager.Instance.GetLittleSectionId());
+        }
+
+        [Fact]
+        public void PvcChallengeRunsThroughItsSectionsJumpingAfterAQuickBossAndEndsWithTheGradeReward()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            Challenges(3, 0);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("pecs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pecs", reply);
+            });
+            StandInServer.OnExtension("ppcs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray rm = new SFSArray();
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("mId", 5000 + call.Params.GetInt("sId"));
+                mat.PutInt("mtId", 1);
+                mat.PutInt("num", 1);
+                rm.AddSFSObject(mat);
+                reply.PutSFSArray("rm", rm);
+                reply.PutInt("exp", 5);
+                reply.PutInt("coin", 7);
+                call.Reply("ppcs", reply);
+            });
+            PVCManager pvc = PVCManager.Instance;
+            var events = new List<string>();
+            List<MaterialsItem> all = null;
+            CallbackHandlerDelegate onEnter = r => events.Add("enter " + r);
+            CallbackHandlerDelegate onLittle = r => events.Add("little " + pvc.GetLittleSectionId());
+            CallbackHandlerDelegate onBig = r => all = (List<MaterialsItem>)r;
+            pvc.RegisterHandler(pvc.PlayInPVC, onEnter);
+            pvc.RegisterHandler(pvc.PlayPassLittleSetion, onLittle);
+            pvc.RegisterHandler(pvc.PlayPassBigSetion, onBig);
+
+            Assert.False(pvc.CanEnterChallenge(1).IsSuccess);
+            Assert.True(pvc.CanEnterChallenge(0).IsSuccess);
+            pvc.EnterChallenge(0);
+            conn.ProcessEvents();
+            Assert.Equal(1, StandInServer.Received[0].Params.GetInt("sId"));
+            Assert.Equal(40, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
+            Assert.Equal(2, pvc.GetPlayerChallengeCount());
+
+            Assert.True(pvc.PassLittleSetion(20));
+            conn.ProcessEvents();
+            Assert.Equal(3, pvc.CurrentLevel.Level);
+            Assert.True(pvc.PassLittleSetion(50));
+            conn.ProcessEvents();
+            pvc.UnregisterHandler(pvc.PlayInPVC, onEnter);
+            pvc.UnregisterHandler(pvc.PlayPassLittleSetion, onLittle);
+            pvc.UnregisterHandler(pvc.PlayPassBigSetion, onBig);
+
+            Assert.Equal(new[] { "enter True", "little 103" }, events);
+            Assert.Equal(103, StandInServer.Received[2].Params.GetInt("sId"));
+            Assert.Equal(new[] { 5101, 5103 }, all.ConvertAll(m => m.MaterialsId));
+            Assert.Equal(10, pvc.GetBigSectionExp());
+            Assert.Equal("A", pvc.GetGradeNameByTime(pvc.GetLeijiTime()));
+            Assert.Equal(3001, pvc.getGradeReward()[0].MaterialsId);
+            Assert.True(pvc.GetIsBreadkRecord());
+            Assert.Equal("初级", pvc.GetPlayerMaxSectionName());
         }
     }
 }
