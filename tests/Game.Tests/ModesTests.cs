@@ -489,5 +489,54 @@ namespace Game.Tests
             Assert.True(pvc.GetIsBreadkRecord());
             Assert.Equal("初级", pvc.GetPlayerMaxSectionName());
         }
+
+        [Fact]
+        public void PassingAPveLevelRecordsItsStarsAndGivesTheMoneyAndTheDropsOfTheEntry()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 });
+            MopUpCards(1);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("peist", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray drops = new SFSArray();
+                ISFSObject drop = new SFSObject();
+                foreach (string k in new[] { "sId", "chapters", "section", "sectionType", "hardType" }) drop.PutInt(k, 0);
+                drop.PutInt("mtId", (int)MaterialsTypeEnum.Consumption);
+                drop.PutInt("mId", 901);
+                drop.PutInt("num", 2);
+                drops.AddSFSObject(drop);
+                reply.PutSFSArray("rm", drops);
+                call.Reply("peist", reply);
+            });
+            StandInServer.OnExtension("psot", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("psot", reply);
+            });
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            object passed = null;
+            CallbackHandlerDelegate onPass = r => passed = r;
+            pve.RegisterHandler("PlayerSectionPassOverResponse", onPass);
+            int money = PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney);
+
+            Assert.True(pve.EnterIntoPVESection(1, 2, false, 1));
+            conn.ProcessEvents();
+            Assert.False(pve.PassPVESection(1, 2, false, 1, new List<int>()));
+            Assert.True(pve.PassPVESection(1, 2, false, 1, new List<int> { 11, 12 }));
+            conn.ProcessEvents();
+            pve.UnregisterHandler("PlayerSectionPassOverResponse", onPass);
+
+            ISFSObject sent = StandInServer.Received[1].Params;
+            Assert.Equal(2, sent.GetInt("starNum"));
+            Assert.Equal("11,12", sent.GetUtfString("ids"));
+            Assert.Equal(true, passed);
+            Assert.Equal(2, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 2, PveSectionHardLevelEnum.Common, false).StarNum);
+            Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(901).Number);
+        }
     }
 }
