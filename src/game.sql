@@ -86,7 +86,7 @@ CREATE TABLE pvesectionmonsterprop (sectionId INTEGER, chapter INTEGER, section 
 CREATE TABLE pvesectionreward (chapter INTEGER, section INTEGER, isSpecial INTEGER, hardLevel INTEGER, matType INTEGER, matId INTEGER, matCount INTEGER);
 CREATE TABLE pvesectiontaskconfig (chapter INTEGER, section INTEGER, isSpecial TEXT, taskId INTEGER, description TEXT, damageWay INTEGER, targetEnemyId INTEGER, targetAiId INTEGER, usePropId INTEGER, useWeaponId INTEGER, number INTEGER);
 CREATE TABLE pvesectionunlock (chapter INTEGER, section INTEGER, isSpecial INTEGER, hardLevel INTEGER, chapterLimit INTEGER, sectionLimit INTEGER, isSpecialLimit INTEGER, hardLevelLimit INTEGER, starLevelLimit INTEGER, playerLevelLimit INTEGER, allStarLevelLimit INTEGER);
-CREATE TABLE pvestore (matType INTEGER, matId INTEGER, matCount INTEGER, moneyType INTEGER, moneyCost INTEGER);
+CREATE TABLE pvestore (matType INTEGER, matId INTEGER, matCount INTEGER, moneyType INTEGER, moneyCost INTEGER, sectionType INTEGER);
 CREATE TABLE pvpbalance (userLevel INTEGER, onHandType INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE pvpgrade (grade INTEGER, name TEXT, minScore INTEGER, maxScore INTEGER, baseValue INTEGER);
 CREATE TABLE pvprank (rank INTEGER, name TEXT, minScore INTEGER, maxScore INTEGER, gradeAdditional REAL);

@@ -5,6 +5,7 @@ using Assets.Scripts.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
 using MelvaLio.Dal;
+using MelvaLio.InGame.Data;
 using MelvaLio.Game.PVC;
 using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVP;
@@ -37,6 +38,7 @@ namespace Game.Tests
                 "insert into pvesectionunlock(chapter,section,isSpecial,hardLevel,chapterLimit,sectionLimit,isSpecialLimit,hardLevelLimit,starLevelLimit,playerLevelLimit,allStarLevelLimit) values " +
                 "(1,2,0,1,1,1,0,1,3,1,0),(1,3,0,1,1,2,0,1,1,10,0);" +
                 "insert into consume(id,name,type) values (901,'扫荡卷',2);" +
+                "insert into pvestore(matType,matId,matCount,moneyType,moneyCost,sectionType) values (9,1,1,1,30,1),(5,2,1,1,10,1),(5,3,1,1,12,1),(5,4,5,1,40,2);" +
                 "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1')," +
                 "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
                 "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30);" +
@@ -537,6 +539,71 @@ namespace Game.Tests
             Assert.Equal(2, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 2, PveSectionHardLevelEnum.Common, false).StarNum);
             Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(901).Number);
+        }
+
+        [Fact]
+        public void PropsChosenForBattleFillTheEmptySlotsOnlyWhenThePlayerHasThem()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50);
+            ISFSArray consumes = new SFSArray();
+            foreach (int[] c in new[] { new[] { 2, 3 }, new[] { 3, 0 } })
+            {
+                ISFSObject o = new SFSObject();
+                o.PutInt("consumeId", c[0]);
+                o.PutInt("number", c[1]);
+                consumes.AddSFSObject(o);
+            }
+            PlayerConsumeBll.InitData(consumes);
+            Connect();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            Singleton<GamePropBll>.Instance.SetCarriedProp(MainGameMode.PVE, new List<int> { 0, 0, 0 });
+            InGameDataSingleton.Instance.GameDataMan.CurrentGameMode = MainGameMode.PVE;
+            var page = new GameObject("PrepareProp_Control").AddComponent<PreparePropPageControl>();
+            page.PageObj = page.gameObject;
+            var propSample = new GameObject("PropItem");
+            propSample.SetActive(false);
+            propSample.AddComponent<Button>();
+            var prop = propSample.AddComponent<PropItem>();
+            prop.uiPropItem = new PropItem.UIPropItem { Text_PropNumber = NewText("Number"), Text_PropSoldCost = NewText("Cost"), Button_Buy = new GameObject("Buy").AddComponent<Button>(), Obj_Used = new GameObject("Used") };
+            foreach (Component c in new Component[] { prop.uiPropItem.Text_PropNumber, prop.uiPropItem.Text_PropSoldCost, prop.uiPropItem.Button_Buy }) c.transform.SetParent(propSample.transform);
+            prop.uiPropItem.Obj_Used.transform.SetParent(propSample.transform);
+            page.CreatePropItem = new GameObject("Props").AddComponent<UICreateChildren>();
+            page.CreatePropItem.Item = propSample;
+            page.CreatePropItem.Parent_List = page.CreatePropItem.transform;
+            var caseSample = new GameObject("PropCase");
+            caseSample.SetActive(false);
+            caseSample.AddComponent<Button>();
+            var slot = caseSample.AddComponent<PropCase>();
+            slot.Text_Number = NewText("Number");
+            slot.Text_Number.transform.SetParent(caseSample.transform);
+            page.CreatePropCase = new GameObject("Cases").AddComponent<UICreateChildren>();
+            page.CreatePropCase.Item = caseSample;
+            page.CreatePropCase.Parent_List = page.CreatePropCase.transform;
+            Engine.RunFrame();
+
+            Assert.Equal(2, page.PropItemDic.Count);
+            PropItem rocket = page.PropItemDic[2], grenade = page.PropItemDic[3];
+            Assert.Equal("3", rocket.uiPropItem.Text_PropNumber.text);
+            Assert.Equal("50", rocket.uiPropItem.Text_PropSoldCost.text);
+            Assert.Equal(new[] { -1, -1, -1 }, page.GetEquipmentPropList());
+
+            rocket.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { 2, -1, -1 }, page.GetEquipmentPropList());
+            Assert.True(rocket.uiPropItem.Obj_Used.activeSelf);
+            Assert.Equal("3", page.CreatePropCase.transform.GetChild(0).GetComponent<PropCase>().Text_Number.text);
+            Assert.Equal(2, Singleton<GamePropBll>.Instance.GetCarriedPropByGameMode(MainGameMode.PVE)[0]);
+
+            Engine.RunSeconds(0.5f);
+            grenade.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { 2, -1, -1 }, page.GetEquipmentPropList());
+
+            Engine.RunSeconds(0.5f);
+            rocket.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { -1, -1, -1 }, page.GetEquipmentPropList());
+            Assert.False(rocket.uiPropItem.Obj_Used.activeSelf);
+            Assert.Equal(0, Singleton<GamePropBll>.Instance.GetCarriedPropByGameMode(MainGameMode.PVE)[0]);
         }
     }
 }
