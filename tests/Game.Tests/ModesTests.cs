@@ -605,5 +605,53 @@ namespace Game.Tests
             Assert.False(rocket.uiPropItem.Obj_Used.activeSelf);
             Assert.Equal(0, Singleton<GamePropBll>.Instance.GetCarriedPropByGameMode(MainGameMode.PVE)[0]);
         }
+
+        [Fact]
+        public void PvcRelivePagePausesTheGameShowsItsCostAndTellsWhenTheServerRefuses()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            Challenges(3, 0);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("pric", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                call.Reply("pric", reply);
+            });
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            StandInServer.OnExtension("pecs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pecs", reply);
+            });
+            PVCManager.Instance.EnterChallenge(0);
+            conn.ProcessEvents();
+            var page = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
+            page.PageObj = new GameObject("PageObj");
+            page.PageObj.SetActive(false);
+            page.Text_RelifeTime = NewText("RelifeTime");
+            page.Text_Cost = NewText("Cost");
+            page.simpleTip = new GameObject("SimpleTip").AddComponent<SimpleErrorTipsPageControl>();
+            page.simpleTip.PageObj = page.simpleTip.gameObject;
+            page.simpleTip.Text_Tips = NewText("Tips");
+
+            page.SetPageActive();
+            Assert.Equal(0f, Time.timeScale);
+            Assert.Equal("2 次", page.Text_RelifeTime.text);
+            Assert.Equal("50", page.Text_Cost.text);
+
+            page.HandleButton();
+            Assert.Equal("pric", StandInServer.Received[1].Command);
+            conn.ProcessEvents();
+            Assert.Equal("复活失败", page.simpleTip.Text_Tips.text);
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal(2, PVCManager.Instance.GetPlayerNowReplayCount());
+
+            page.SetPageDeactive();
+            Assert.Equal(1f, Time.timeScale);
+        }
     }
 }
