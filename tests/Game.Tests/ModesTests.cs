@@ -43,6 +43,8 @@ namespace Game.Tests
                 "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
                 "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30);" +
                 "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);" +
+                "insert into gveconfig(bid,type,name,playernum,description,openlevel,battery,forces,fire,sidlist,rewardlist,awardexp,replaymoneynum) values (11,1,'废墟',4,'守住废墟',10,6,0,0,'[111,112]','3001,1',30,3);" +
+                "insert into gvecostrewardconfig(fuben_id,min_score,max_score,gold_num) values (11,0,100,200),(11,101,1000,500);" +
                 "insert into PVCBigSection(Id,Name,OpenLevel,CostPower,ReplayCount,ReplayCost) values (1,'初级',1,10,2,50),(2,'中级',20,15,2,80);" +
                 "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
                 "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
@@ -652,6 +654,63 @@ namespace Game.Tests
 
             page.SetPageDeactive();
             Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
+        public void GveRoomIsMatchedItsTeamRevivedAtGrowingCostItsSectionsPassedAndGoldGivenByScore()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("gmos", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutInt("posi", 1);
+                reply.PutLong("fId", 9001L);
+                ISFSArray team = new SFSArray();
+                ISFSObject mate = new SFSObject();
+                mate.PutInt("posi", 2);
+                ISFSObject info = new SFSObject();
+                info.PutInt("playerId", 501);
+                info.PutInt("userLevel", 8);
+                mate.PutSFSObject("PlayeInfo", info);
+                mate.PutSFSArray("weaponInfo", new SFSArray());
+                team.AddSFSObject(mate);
+                reply.PutSFSArray("result", team);
+                call.Reply("gmos", reply);
+            });
+            GVEManagerBll gve = Singleton<GVEManagerBll>.Instance;
+            gve.Start();
+            gve.InitSelectSectionData(1, 1);
+            Assert.Equal("废墟", gve.GetNowSectionName());
+            int hardCount = gve.GetPlayerchallengeCount(1);
+
+            gve.StartOpponent();
+            conn.ProcessEvents();
+            Assert.Equal(111, StandInServer.Received[0].Params.GetInt("sId"));
+            Assert.Equal(1, gve.Stance);
+            Assert.Equal(501, gve.GetPlayerInfo(2).GetInt("playerId"));
+
+            Assert.False(gve.RevivePlayer(3));
+            Assert.Equal(1, gve.RevivePlayerCost(2));
+            Assert.True(gve.RevivePlayer(2));
+            Assert.Equal(2, gve.RevivePlayerCost(2));
+            Assert.Equal(9001L, StandInServer.Received[1].Params.GetLong("fId"));
+
+            gve.PassLittleSection();
+            Assert.Equal(112, gve.GetNowLittleSectionId());
+            Assert.Equal(hardCount, gve.GetPlayerchallengeCount(1));
+            gve.PassLittleSection();
+            ISFSObject last = StandInServer.Received[3].Params;
+            Assert.Equal(112, last.GetInt("sId"));
+            Assert.True(last.GetBool("IsBoss"));
+            Assert.Equal(501, last.GetSFSArray("team").GetSFSObject(0).GetInt("fId"));
+            Assert.Equal(hardCount + 1, gve.GetPlayerchallengeCount(1));
+
+            InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic[1] = new StatisticsBasicDataInGVE { TotalScore = 150 };
+            Assert.Equal(500, gve.GetLsMoneyNum());
+            InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic[1].TotalScore = 40;
+            Assert.Equal(200, gve.GetLsMoneyNum());
         }
     }
 }
