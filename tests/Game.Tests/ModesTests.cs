@@ -712,5 +712,72 @@ namespace Game.Tests
             InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic[1].TotalScore = 40;
             Assert.Equal(200, gve.GetLsMoneyNum());
         }
+
+        static void SpritePrefab(string name)
+        {
+            var prefab = new GameObject(name).AddComponent<SpriteRenderer>();
+            prefab.sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            Resources.Register("Sprite/" + name, prefab.gameObject);
+        }
+
+        [Fact]
+        public void PvpMatchingAsksTheServerShowsTheWaitAndTheTeamAndAnnouncesTheMatch()
+        {
+            EngineRun.NewScene();
+            ISFSObject me = new SFSObject();
+            me.PutUtfString("nickName", "Ann");
+            Player(me, 10, 0, 50);
+            NewSmartFoxNetConnection conn = Connect();
+            SpritePrefab("Player0");
+            new GameObject("FirstTeachManager").AddComponent<FirstTeachManager>();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVP, MainGameDifficulty.EASY, 2);
+            var pageObj = new GameObject("PVPCheckEnemy");
+            var team = new GameObject("GameTeamInfo").AddComponent<GameTeamInfoItem>();
+            team.transform.SetParent(pageObj.transform);
+            team.uiTeamInfo = new GameTeamInfoItem.UITeamInfo();
+            for (int i = 0; i < 4; i++)
+            {
+                team.uiTeamInfo.Team_Menber_List[i] = new GameTeamInfoItem.UITeamMember { Obj_Member = new GameObject("Member" + i), Text_Name = NewText("Name" + i), Image_Icon = new GameObject("Icon" + i).AddComponent<Image>() };
+            }
+            pageObj.AddComponent<CreateParticleItem>().ParticlePrefab = new GameObject("MatchParticle");
+            var page = pageObj.AddComponent<PVPGameCheckEnemyPageControl>();
+            page.PageObj = pageObj;
+            page.uiCheckEnemy = new PVPGameCheckEnemyPageControl.UICheckEnemy { Text_WaitLeftTimer = NewText("WaitLeft"), Text_WaitCommonTimer = NewText("WaitCommon"), Text_Tips = NewText("Tips"), Obj_CancleButton = new GameObject("Cancel") };
+            page.effectCheckEnemy = new PVPGameCheckEnemyPageControl.EffectCheckEnemy();
+            page.UseSpeedTest = false;
+            page.PVPGameMode = 1;
+
+            page.SetPageActive();
+            Assert.Equal("pvpMatch", StandInServer.Received[0].Command);
+            Assert.Equal(1, StandInServer.Received[0].Params.GetInt("type"));
+            Assert.Equal("Ann", team.uiTeamInfo.Team_Menber_List[0].Text_Name.text);
+            Assert.False(team.uiTeamInfo.Team_Menber_List[1].Obj_Member.activeSelf);
+            Engine.RunSeconds(2.5f);
+            Assert.StartsWith("当前等待时间", page.uiCheckEnemy.Text_WaitLeftTimer.text);
+            Assert.StartsWith("平均等待时间", page.uiCheckEnemy.Text_WaitCommonTimer.text);
+
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", true);
+            reply.PutInt("posi", 1);
+            ISFSArray result = new SFSArray();
+            ISFSObject enemy = new SFSObject();
+            enemy.PutInt("posi", 2);
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 502);
+            info.PutUtfString("nickName", "Bob");
+            info.PutInt("userLevel", 9);
+            enemy.PutSFSObject("PlayeInfo", info);
+            enemy.PutSFSArray("weaponInfo", new SFSArray());
+            result.AddSFSObject(enemy);
+            reply.PutSFSArray("result", result);
+            StandInServer.Received[0].Reply("pvpMatch", reply);
+            conn.ProcessEvents();
+
+            Assert.Equal("匹配成功 即将进入游戏！！！", page.uiCheckEnemy.Text_Tips.text);
+            Assert.False(page.uiCheckEnemy.Obj_CancleButton.activeSelf);
+            Assert.Equal(1, Singleton<PVPManager>.Instance.Stance);
+            Assert.Equal("Bob", Singleton<PVPManager>.Instance.GetPlayerInfo(2).GetUtfString("nickName"));
+            Assert.Contains(team.uiTeamInfo.Team_Menber_List, m => m.Text_Name.text == "Bob");
+        }
     }
 }
