@@ -779,5 +779,34 @@ namespace Game.Tests
             Assert.Equal("Bob", Singleton<PVPManager>.Instance.GetPlayerInfo(2).GetUtfString("nickName"));
             Assert.Contains(team.uiTeamInfo.Team_Menber_List, m => m.Text_Name.text == "Bob");
         }
+
+        [Fact]
+        public void ChooseFriendPageListsItsSlotsAndRefusesTheBattleWhenBatteryIsShort()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 5, new[] { 1, 1, 3 });
+            Connect();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
+            var page = new GameObject("ChooseFriendPage").AddComponent<ChooseFriendPageControl>();
+            page.PageObj = page.gameObject;
+            var sample = new GameObject("FriendItem");
+            sample.SetActive(false);
+            sample.AddComponent<RectTransform>();
+            sample.AddComponent<ChooseFriendItem>();
+            page.CreateFriendItemInCommon = new GameObject("Friends").AddComponent<UICreateChildren>();
+            page.CreateFriendItemInCommon.Item = sample;
+            page.CreateFriendItemInCommon.Parent_List = page.CreateFriendItemInCommon.transform;
+            Engine.RunFrame();
+            Assert.Equal(10, page.CreateFriendItemInCommon.transform.childCount);
+            Assert.Equal("Friend_9", page.CreateFriendItemInCommon.transform.GetChild(9).name);
+
+            new GameObject("PrepareProp_Control").AddComponent<PreparePropPageControl>();
+            page.OnClick_GoToGame();
+            Assert.Equal("体力不足或挑战次数达到限制！", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+        }
     }
 }
