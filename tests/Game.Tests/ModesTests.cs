@@ -141,7 +141,9 @@ namespace Game.Tests
             sample.AddComponent<RectTransform>();
             sample.AddComponent<Toggle>();
             var mission = sample.AddComponent<MissionItem>();
-            mission.uiMissionItem = new MissionItem.UIMissionItem { Text_Id = NewText("Id"), Obj_OnFocus = new GameObject("Focus"), Slider_StarRate = new GameObject("Stars").AddComponent<Slider>() };
+            mission.uiMissionItem = new MissionItem.UIMissionItem { Text_Id = NewText("Id"), Obj_OnFocus = new GameObject("Focus"), Slider_StarRate = new GameObject("Stars").AddComponent<Slider>(), Obj_LockImage = new GameObject("Lock"), Image_Icon = new GameObject("Icon").AddComponent<Image>() };
+            mission.uiMissionItem.Obj_LockImage.transform.SetParent(sample.transform);
+            mission.uiMissionItem.Image_Icon.transform.SetParent(sample.transform);
             mission.uiMissionMoreInfo = new MissionItem.UIMissionMoreInfo();
             mission.uiMissionItem.Text_Id.transform.SetParent(sample.transform);
             mission.uiMissionItem.Slider_StarRate.maxValue = 3;
@@ -158,6 +160,12 @@ namespace Game.Tests
             Assert.Equal(3f, chapter.theMissionItemList[0].uiMissionItem.Slider_StarRate.value);
             Assert.Equal(1f, chapter.theMissionItemList[1].uiMissionItem.Slider_StarRate.value);
             Assert.Equal(0f, chapter.theMissionItemList[2].uiMissionItem.Slider_StarRate.value);
+
+            // 1-3 asks for player level 10: locked and blacked out; 1-2 is open with 3 stars on 1-1
+            chapter.FreshMissionData();
+            Assert.False(chapter.theMissionItemList[1].uiMissionItem.Obj_LockImage.activeSelf);
+            Assert.True(chapter.theMissionItemList[2].uiMissionItem.Obj_LockImage.activeSelf);
+            Assert.Equal(new Color(0, 0, 0), chapter.theMissionItemList[2].uiMissionItem.Image_Icon.color);
         }
 
         [Fact]
