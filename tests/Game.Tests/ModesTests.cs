@@ -249,7 +249,7 @@ namespace Game.Tests
             EngineRun.NewScene();
             Player(5, 0, 50, new[] { 1, 1, 3, 1 });
             MopUpCards(5);
-            Connect();
+            NewSmartFoxNetConnection conn = Connect();
             SwipOutPageControl page = SweepPage();
 
             page.SetPageActive();
@@ -265,6 +265,45 @@ namespace Game.Tests
             Assert.Equal("pmus", StandInServer.Received[0].Command);
             Assert.Equal(1, StandInServer.Received[0].Params.GetInt("num"));
             Assert.Equal(1110, StandInServer.Received[0].Params.GetInt("sId"));
+
+            // the server's result: one run, shown as a result line; a ticket, a challenge and battery are spent, money is won
+            var line = new GameObject("SwipOutResultItem");
+            line.SetActive(false);
+            line.AddComponent<UICreateChildren>().Parent_List = line.transform;
+            var result = line.AddComponent<SwipOutResultItem>();
+            result.MoneyText = NewText("Money");
+            result.ExpText = NewText("Exp");
+            result.SwipOutCountText = NewText("Count");
+            foreach (Text t in new[] { result.MoneyText, result.ExpText, result.SwipOutCountText }) t.transform.SetParent(line.transform);
+            result.MaterialsList = new List<GameObject>();
+            page.SwipOutResultItemCreateControl = new GameObject("Results").AddComponent<UICreateChildren>();
+            page.SwipOutResultItemCreateControl.Item = line;
+            page.SwipOutResultItemCreateControl.Parent_List = page.SwipOutResultItemCreateControl.transform;
+            page.TweenAnimation = new GameObject("Tween").AddComponent<SwipOutAnimation>();
+            page.TweenAnimation.SwipOutObj = new TweenAnimation();
+            page.TweenAnimation.SwipOutRect = new GameObject("Rect").AddComponent<ScrollRect>();
+            page.endParticle = new GameObject("EndParticle");
+            page.endParticle.SetActive(false);
+            int money = PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney);
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", true);
+            ISFSArray runs = new SFSArray();
+            ISFSObject run = new SFSObject();
+            run.PutSFSArray("mat", new SFSArray());
+            runs.AddSFSObject(run);
+            reply.PutSFSArray("rms", runs);
+            StandInServer.Received[0].Reply("pmus", reply);
+            conn.ProcessEvents();
+
+            Assert.True(page.SwipOutOverObj.activeSelf);
+            Assert.True(page.endParticle.activeSelf);
+            SwipOutResultItem shown = page.SwipOutResultItemCreateControl.transform.GetChild(0).GetComponent<SwipOutResultItem>();
+            Assert.Equal("第1次", shown.SwipOutCountText.text);
+            Assert.Equal("100", shown.MoneyText.text);
+            Assert.Equal("剩余挑战：3/5", page.Text_ChallegeNumber.text);
+            Assert.Equal("4", page.Text_SwipOutTickValue.text);
+            Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(44, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
         }
 
         [Fact]
