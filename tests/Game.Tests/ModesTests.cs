@@ -855,5 +855,53 @@ namespace Game.Tests
             Assert.Equal("体力不足或挑战次数达到限制！", tools.Current_Tips);
             Assert.Empty(StandInServer.Received);
         }
+
+        static BasicPageControl Page(string name)
+        {
+            var page = new GameObject(name).AddComponent<BasicPageControl>();
+            page.PageObj = page.gameObject;
+            page.PageObj.SetActive(false);
+            return page;
+        }
+
+        [Fact]
+        public void PvcResultShowsTheWinAndTurnsToDefeatWhenTheServerRefusesASection()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            Challenges(3, 0);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("pecs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pecs", reply);
+            });
+            StandInServer.OnExtension("ppcs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                call.Reply("ppcs", reply);
+            });
+            var result = new GameObject("PVCResult").AddComponent<PVCResultPage>();
+            result.PageObj = result.gameObject;
+            result.winPage = Page("Win");
+            result.defeatPage = Page("Defeat");
+            Engine.RunFrame();
+
+            InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = true;
+            result.SetPageActive();
+            Assert.True(result.winPage.PageObj.activeSelf);
+            Assert.False(result.defeatPage.PageObj.activeSelf);
+
+            PVCManager.Instance.EnterChallenge(0);
+            conn.ProcessEvents();
+            Assert.True(PVCManager.Instance.PassLittleSetion(20));
+            conn.ProcessEvents();
+            Assert.False(result.winPage.PageObj.activeSelf);
+            Assert.True(result.defeatPage.PageObj.activeSelf);
+            Assert.Equal(101, PVCManager.Instance.GetLittleSectionId());
+            UnityEngine.Object.Destroy(result.gameObject);
+        }
     }
 }
