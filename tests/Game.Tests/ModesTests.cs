@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Assets.Scripts.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
@@ -22,8 +23,10 @@ namespace Game.Tests
 {
     public class ModesTests
     {
-        // PVE config: chapter 1 with levels 1-1..1-3 (normal), 1-2 needs 3 stars on 1-1, 1-3 needs player level 10.
-        static ModesTests()
+        // The modes' config rows, in a fresh database, before any test reads a table (the config singletons read theirs once).
+        // PVE: chapter 1 with levels 1-1..1-3 (normal), 1-2 needs 3 stars on 1-1, 1-3 needs player level 10.
+        [ModuleInitializer]
+        internal static void InsertModesConfig()
         {
             if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
             {
