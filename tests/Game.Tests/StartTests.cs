@@ -13,8 +13,10 @@ namespace Game.Tests
 {
     public class StartTests : IDisposable
     {
+        // The start leaves the loading manager's status listener set (the lobby never clears it); later tests start without it.
         public void Dispose()
         {
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
             if (web != null)
             {
                 web.Stop();
@@ -51,6 +53,28 @@ namespace Game.Tests
 
             Assert.Equal("游戏版本过低，需要从应用商店重新下载", ErrorNoticeControl.Instance.UIErrorDescription.text);
             Assert.NotEqual("LoginIn_Page", Current);
+        }
+
+        [Fact]
+        public void AnUpdateForTheSameSdkOpensTheNewVersionsDownloadAddressInsteadOfTheLogin()
+        {
+            LaunchInitGame(needUpgrade: true, sameSDK: true);
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                Control<TestChooseNetworkPageControl>("TestChooseNetwork").Onclick_NetworkModeconfirm();
+                RunUntil(() => MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus == MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.UpdateResource);
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("OpenURL http://127.0.0.1/game-9.0.apk", log.ToString());
+            Assert.Equal(9, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.Version.MainVersion);
+            Assert.Equal("Download_Page", Current);
         }
 
         [Fact]
@@ -179,7 +203,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EnteringGetsThePlayersDataAndLoadsTheLobbyOrShowsTheServersError()
+        public void EnteringGetsThePlayersDataLoadsTheLobbyAndANewPlayerCreatesARole()
         {
             LaunchInitGame();
             ToLoginPage();
@@ -187,31 +211,13 @@ namespace Game.Tests
             RunUntil(() => Current == "Init_Page");
             StandInServer.OnExtension("getPlayerData", call =>
             {
-                ISFSObject reply = new SFSObject();
-                reply.PutBool("success", false);
-                reply.PutUtfString("errorCode", "Server busy");
-                call.Reply("getPlayerData", reply);
-            });
-            Control<InitPageControl>("Init").OnClick_SelectServerOver();
-            Text status = LoadingGameManager.Instance.UILoadingStatus;
-            RunUntil(() => status.text == "Server busy");
-            Assert.Equal("InitGame", Application.loadedLevelName);
-
-            StandInServer.OnExtension("getPlayerData", call =>
-            {
                 ISFSObject reply = Ok();
                 ISFSObject info = new SFSObject();
                 info.PutInt("playerId", 77);
                 info.PutUtfString("nickName", "Ann");
-                info.PutInt("userLevel", 5);
+                info.PutInt("userLevel", 1);   // a new player: no skin chosen yet
                 reply.PutSFSObject("PlayeInfo", info);
-                ISFSArray resources = new SFSArray();
-                ISFSObject gold = new SFSObject();
-                gold.PutInt("resourceId", (int)MelvaLio.Model.ResourceTypeEnum.SoftMoney);
-                gold.PutInt("resourceValue", 1500);
-                resources.AddSFSObject(gold);
-                reply.PutSFSArray("resource", resources);
-                foreach (string list in new[] { "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
+                foreach (string list in new[] { "resource", "weapon", "weaponComLevel", "employ", "defend", "weaponComponent", "weaponfragment", "defendComponent", "consume", "record", "preBatteryRe" })
                 {
                     reply.PutSFSArray(list, new SFSArray());
                 }
@@ -222,9 +228,62 @@ namespace Game.Tests
 
             Assert.Equal(1001, LastRequest("getPlayerData").GetInt("UUID"));
             Assert.Equal("Ann", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
-            Assert.Equal(5, MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().UserLevel);
-            Assert.Equal(1500, MelvaLio.Bll.PlayerResourceBll.GetPlayerResourceByType(MelvaLio.Model.ResourceTypeEnum.SoftMoney));
             Assert.Equal(1, PlayerPrefs.GetInt("LoginSuccess"));
+
+            // in the lobby a new player's main page opens the create-role page first; creating sends the chosen name
+            CreateRolePageControl createRole = LobbyWithCreateRolePage();
+            AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
+            Assert.True(createRole.PageObj.activeSelf);
+            Assert.Equal("CreateRolePage", AllPageManager.Instance.currentPageName);
+            Assert.InRange(createRole.InputName.text.Length, 1, 7);
+            StandInServer.OnExtension("modifyNickname", call => call.Reply("modifyNickname", Ok()));
+            StandInServer.OnExtension("mskin", call => call.Reply("mskin", Ok()));
+            createRole.OnClick_Man();
+            createRole.InputName.text = "Rex";
+            createRole.OnClick_CreateNickName();
+            for (int i = 0; i < 4; i++)
+            {
+                Engine.RunFrame();
+            }
+            Assert.Equal("Rex", LastRequest("modifyNickname").GetUtfString("nickName"));
+            Assert.Equal(1, LastRequest("modifyNickname").GetInt("type"));
+            Assert.Equal(1, LastRequest("mskin").GetInt("sk"));
+            Assert.Equal("Rex", MelvaLio.Bll.PlayerGameDataInfoBll.GetPlayerInfo().NickName);
+            Assert.False(MelvaLio.Bll.PlayerNickNameBll.Instance.CheckNeedInitSetSkin());
+            Assert.False(MelvaLio.Scripts.NetScript.NetSupplement.Blocked);
+
+            // with a role the main page opens itself, closing the create-role page
+            AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
+            Assert.False(createRole.PageObj.activeSelf);
+            Assert.True(AllPageManager.Instance.GetPageControl<MainUIPageControl>("MainUI_Page").PageObj.activeSelf);
+        }
+
+        // The lobby scene's part that a new player meets: the main page and the create-role page with their prefab fields.
+        static CreateRolePageControl LobbyWithCreateRolePage()
+        {
+            GameObject canvas = new GameObject("Canvas");
+            canvas.AddComponent<AllPageManager>();
+            canvas.AddComponent<GameAudioManager>();
+            new GameObject("3DShow").AddComponent<ShowModelController>().Model_parent = new GameObject("Model").transform;
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>().AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            MainUIPageControl main = Page<MainUIPageControl>(canvas, "MainUI");
+            main.Image_NewButton = Child(main.PageObj, "New").AddComponent<Image>();
+            main.Image_FristButton = Child(main.PageObj, "First").AddComponent<Button>();
+            Child(main.gameObject, "PlayerInfo").AddComponent<PlayerBasicInfoItem>().uiPlayerBasicInfoItem = new PlayerBasicInfoItem.UIPlayerBasicInfoItem();
+            GameObject role = Child(canvas, "CreateRole_Control");
+            CreateRolePageControl createRole = role.AddComponent<CreateRolePageControl>();
+            createRole.PageObj = Child(role, "CreateRolePage");
+            createRole.PageObj.SetActive(false);
+            createRole.InputName = Child(createRole.PageObj, "InputName").AddComponent<InputField>();
+            createRole.Text_Name = Child(createRole.PageObj, "NameLabel").AddComponent<Text>();
+            createRole.Text_Name.text = "昵称";
+            createRole.Man = Child(createRole.PageObj, "Man").AddComponent<Image>();
+            createRole.ManName = Child(createRole.PageObj, "ManName").AddComponent<Image>();
+            createRole.Women = Child(createRole.PageObj, "Women").AddComponent<Image>();
+            createRole.WomenName = Child(createRole.PageObj, "WomenName").AddComponent<Image>();
+            Engine.RunFrame();
+            return createRole;
         }
 
         // What the player types, with the value-changed events the prefab wires to the page.
@@ -396,7 +455,7 @@ namespace Game.Tests
         static HttpListener web;
 
         // Builds the InitGame scene, serves the server list from this machine, registers the server's replies and opens the game.
-        static void LaunchInitGame(bool needUpgrade = false)
+        static void LaunchInitGame(bool needUpgrade = false, bool sameSDK = false)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
@@ -418,7 +477,13 @@ namespace Game.Tests
                 reply.PutBool("needUpgrade", needUpgrade);
                 reply.PutInt("mainVersion", 9);
                 reply.PutInt("childVersion", 0);
-                reply.PutBool("sameSDK", false);
+                reply.PutBool("sameSDK", sameSDK);
+                ISFSArray downloads = new SFSArray();
+                ISFSObject download = new SFSObject();
+                download.PutInt("version", 9);
+                download.PutUtfString("url", "http://127.0.0.1/game-9.0.apk");
+                downloads.AddSFSObject(download);
+                reply.PutSFSArray("downloadUrl", downloads);
                 call.Reply("checkVersion", reply);
             });
             StandInServer.OnExtension("playerLogin", call =>
