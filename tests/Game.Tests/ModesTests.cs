@@ -906,5 +906,35 @@ namespace Game.Tests
             Assert.Equal(101, PVCManager.Instance.GetLittleSectionId());
             UnityEngine.Object.Destroy(result.gameObject);
         }
+
+        [Fact]
+        public void CtGradeRewardPageListsEachGradesRewardsOfTheChosenLevel()
+        {
+            EngineRun.NewScene();
+            Player(10, 0, 50);
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            UICommonPageData.Instance.CTSectionId = 0;
+            var page = new GameObject("GradeReward").AddComponent<GradeRewardControl>();
+            page.PageObj = page.gameObject;
+            var sample = new GameObject("RewardMaterialItem");
+            sample.SetActive(false);
+            sample.AddComponent<RewardMaterialItem>();
+            for (int i = 0; i < 7; i++)
+            {
+                var list = new GameObject("Grade" + i).AddComponent<UICreateChildren>();
+                list.Item = sample;
+                list.Parent_List = list.transform;
+                page.gradeList.Add(list);
+            }
+
+            page.SetPageActive();
+            page.SetPageActive();
+            Engine.RunFrame();
+
+            // only grade A ("SSS","SS","S","A",...) of level 1 has a reward: one item, listed once however often the page opens
+            Assert.Equal(1, page.gradeList[3].transform.childCount);
+            Assert.Equal(0, page.gradeList[2].transform.childCount);
+            Assert.Single(page.GameObjectList);
+        }
     }
 }

@@ -12,17 +12,17 @@ namespace MelvaLio.Dal
         //数据库建表脚本，随程序输出
         public const string SCHEMA_FILE = "game.sql";
 
-        private string dbName;
+        private string dbPath;
 
         public SqliteDatabase(string dbName)
         {
-            this.dbName = dbName;
+            this.dbPath = Path.Combine(Application.persistentDataPath, dbName);
         }
 
-        //数据库文件在沙盒目录下(见VersionUpdateManager)
+        //数据库文件在沙盒目录下(见VersionUpdateManager)，打开时定下
         public string DbPath
         {
-            get { return Path.Combine(Application.persistentDataPath, dbName); }
+            get { return dbPath; }
         }
 
         public DataTable ExecuteQuery(string sql)
