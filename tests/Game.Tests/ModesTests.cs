@@ -23,8 +23,10 @@ namespace Game.Tests
 {
     public class ModesTests
     {
-        // The modes' config rows, in a fresh database, before any test reads a table (the config singletons read theirs once).
-        // PVE: chapter 1 with levels 1-1..1-3 (normal), 1-2 needs 3 stars on 1-1, 1-3 needs player level 10.
+        // The modes' config rows go in before any test runs, and the modes' Blls that read their tables once read them then
+        // (other classes move the database later). PVE: chapter 1 with levels 1-1..1-3, 1-2 needs 3 stars on 1-1, 1-3 player level 10.
+        // The consume, VIP, PVP grade and game-mode rows other areas' tests insert (Shop, Weapons, Social, battle data) are put in too:
+        // the modes' pages load those Blls.
         [ModuleInitializer]
         internal static void InsertModesConfig()
         {
@@ -40,11 +42,16 @@ namespace Game.Tests
                 "insert into pvesectionlimit(chapter,section,isSpecial,hardLevel,challengeTimeLimit,powerLimit,expGain,moneyGain) values (1,1,0,1,5,6,10,100),(1,2,0,1,5,6,10,100),(1,3,0,1,5,6,10,100);" +
                 "insert into pvesectionunlock(chapter,section,isSpecial,hardLevel,chapterLimit,sectionLimit,isSpecialLimit,hardLevelLimit,starLevelLimit,playerLevelLimit,allStarLevelLimit) values " +
                 "(1,2,0,1,1,1,0,1,3,1,0),(1,3,0,1,1,2,0,1,1,10,0);" +
-                "insert into consume(id,name,type) values (901,'扫荡卷',2);" +
+                "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1)," +
+                "(9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);" +
+                "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);" +
+                "insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values " +
+                "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6);" +
+                "insert into gamemodedata(gameMode,reviveTime,timerPlus,gameTime) values (1,5,0,180);" +
                 "insert into pvestore(matType,matId,matCount,moneyType,moneyCost,sectionType) values (9,1,1,1,30,1),(5,2,1,1,10,1),(5,3,1,1,12,1),(5,4,5,1,40,2);" +
                 "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1')," +
                 "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
-                "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30);" +
+                "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30),(3,'黄金',300,399,0);" +
                 "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);" +
                 "insert into gveconfig(bid,type,name,playernum,description,openlevel,battery,forces,fire,sidlist,rewardlist,awardexp,replaymoneynum) values (11,1,'废墟',4,'守住废墟',10,6,0,0,'[111,112]','3001,1',30,3);" +
                 "insert into gvecostrewardconfig(fuben_id,min_score,max_score,gold_num) values (11,0,100,200),(11,101,1000,500);" +
@@ -52,6 +59,14 @@ namespace Game.Tests
                 "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
                 "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
                 "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);");
+            Singleton<PveDataBll>.Instance.GetSectionInfoList(1);
+            Singleton<PvpDataBll>.Instance.GetGradeData(1);
+            Singleton<SystemConfigBll>.Instance.GetHashCode();
+            ConsumeBll.Instance.GetConsumeInfo(9102);
+            Singleton<SimpleDataConfigBll>.Instance.GetGameModeData(1);
+            Singleton<VIPManager>.Instance.GetVIPMaxLevel();
+            PVCManager.Instance.GetBigPvcSetionInfo();
+            Singleton<GVEManagerBll>.Instance.InitSelectSectionData(0, 0);
         }
 
         // The game's connection, joined to the stand-in server, as the login leaves it.
@@ -75,7 +90,7 @@ namespace Game.Tests
         {
             ISFSArray arr = new SFSArray();
             ISFSObject card = new SFSObject();
-            card.PutInt("consumeId", 901);
+            card.PutInt("consumeId", 9102);
             card.PutInt("number", number);
             arr.AddSFSObject(card);
             PlayerConsumeBll.InitData(arr);
@@ -559,7 +574,7 @@ namespace Game.Tests
                 ISFSObject drop = new SFSObject();
                 foreach (string k in new[] { "sId", "chapters", "section", "sectionType", "hardType" }) drop.PutInt(k, 0);
                 drop.PutInt("mtId", (int)MaterialsTypeEnum.Consumption);
-                drop.PutInt("mId", 901);
+                drop.PutInt("mId", 9102);
                 drop.PutInt("num", 2);
                 drops.AddSFSObject(drop);
                 reply.PutSFSArray("rm", drops);
@@ -590,7 +605,7 @@ namespace Game.Tests
             Assert.Equal(true, passed);
             Assert.Equal(2, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 2, PveSectionHardLevelEnum.Common, false).StarNum);
             Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
-            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(901).Number);
+            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
         }
 
         [Fact]

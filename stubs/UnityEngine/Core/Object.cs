@@ -294,14 +294,17 @@ namespace UnityEngine
                 }
                 return copy;
             }
-            // A game's [Serializable] class held in a field is copied by value, as the engine's serializer does.
-            if (value != null && value.GetType().IsClass && value.GetType().IsDefined(typeof(SerializableAttribute), false)
-                && value.GetType().Assembly.GetName().Name == "Assembly-CSharp")
+            // a [Serializable] class of the game's is copied by value, as the engine serializes it with its owner
+            if (value != null && value.GetType().IsClass && !(value is Delegate) && value.GetType().Assembly != typeof(object).Assembly
+                && value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
-                object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
-                foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                object copy = Activator.CreateInstance(value.GetType(), true);
+                for (Type t = value.GetType(); t != null && t != typeof(object); t = t.BaseType)
                 {
-                    f.SetValue(copy, Remap(f.GetValue(value), map));
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        f.SetValue(copy, Remap(f.GetValue(value), map));
+                    }
                 }
                 return copy;
             }

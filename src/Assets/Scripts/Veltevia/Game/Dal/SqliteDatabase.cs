@@ -12,17 +12,17 @@ namespace MelvaLio.Dal
         //数据库建表脚本，随程序输出
         public const string SCHEMA_FILE = "game.sql";
 
-        private string dbPath;
+        private string dbName;
 
         public SqliteDatabase(string dbName)
         {
-            this.dbPath = Path.Combine(Application.persistentDataPath, dbName);
+            this.dbName = dbName;
         }
 
-        //数据库文件在沙盒目录下(见VersionUpdateManager)，打开时定下
+        //数据库文件在沙盒目录下(见VersionUpdateManager)
         public string DbPath
         {
-            get { return dbPath; }
+            get { return Path.Combine(Application.persistentDataPath, dbName); }
         }
 
         public DataTable ExecuteQuery(string sql)
