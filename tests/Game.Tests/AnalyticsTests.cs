@@ -1,6 +1,10 @@
 using System.Collections.Generic;
+using MelvaLio.Bll;
 using MelvaLio.Commom;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
 using MelvaLio.Game.DataAnalytics;
+using MelvaLio.Model;
 using Sfs2X;
 using Sfs2X.Entities.Data;
 using UnityEngine;
@@ -87,6 +91,55 @@ namespace Game.Tests
 
             Assert.Equal(new[] { "0>1:guide", "1>3:guide" }, seen);
             Assert.Equal(3, DataMonitorManager.Instance.Get("Test.guideStep"));
+        }
+            [Fact]
+        public void GmPageAsksTheServerForItsContactsAndOpensWithThemWhenTheyArrive()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
+            if (servers.getServerById(3) == null)
+            {
+                servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "S3" });
+            }
+            servers.SetCurrentServer(3);
+            var connection = new NewSmartFoxNetConnection();
+            connection.Client.Connect(SystemConfig.BalancerServerIp, SystemConfig.BalancerServerPort);
+            new NetMessageHandle(connection);
+            StandInServer.OnExtension("si", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutUtfStringArray("info", new[] { "QQ 80001", "gm@game" });
+                call.Reply("si", reply);
+            });
+            var page = new GameObject("GM_Control").AddComponent<GMPageControl>();
+            page.PageObj = new GameObject("GM_Page");
+            page.PageObj.SetActive(false);
+            page.Content = new GameObject("Content");
+            Text content = page.Content.AddComponent<Text>();
+
+            page.SetPageActive();
+            Assert.Contains(StandInServer.Received, c => c.Command == "si");
+            Assert.False(page.PageObj.activeSelf);
+
+            connection.ProcessEvents();
+            Assert.Equal("QQ 80001\ngm@game\n", content.text);
+            Assert.True(page.PageObj.activeSelf);
+        }
+            [Fact]
+        public void FpsControlLetsTheScreenTurnBetweenLandscapesAndPinsTheFrameRate()
+        {
+            EngineRun.NewScene();
+            var fps = new GameObject("ShowFPS").AddComponent<ShowFPSControl>();
+            fps.IsFrameStatic = true;
+            fps.TargetFrameRate = 45;
+            Engine.RunFrame();
+
+            Assert.Equal(ScreenOrientation.AutoRotation, Screen.orientation);
+            Assert.True(Screen.autorotateToLandscapeLeft && Screen.autorotateToLandscapeRight);
+            Assert.False(Screen.autorotateToPortrait || Screen.autorotateToPortraitUpsideDown);
+            Assert.Equal(45, Application.targetFrameRate);
         }
     }
 }

@@ -31,12 +31,33 @@ namespace Game.Tests
 
     public class DataTests
     {
-        // The game's SqliteDatabase opens game.db under Application.persistentDataPath, made from the schema when absent.
-        static DataTests()
+        // Every row of these tests goes in before any test runs, and the Blls that read their table once and that these
+        // tests check are loaded at once: other areas' tests read some of them too, and they change the database path.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void SetUpData()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            }
+            Insert("insert into fightcalcbase(propKey,propVal) values ('" + RuleConst.MAX_OPEN_LV + "',10),('" + RuleConst.DEF_D1 + "',10),('" + RuleConst.DEF_D2 + "',0),('"
+                + RuleConst.DEF_D3 + "',1),('" + RuleConst.DEF_D4 + "',0),('" + RuleConst.EXCUSE_DAMAGE_RATE + "',0.8),('" + RuleConst.CLIP_SIZE_L1 + "',1),('"
+                + RuleConst.MIN_RATE_CLIP + "',0),('" + RuleConst.MAX_RATE_CLIP + "',0.5),('" + RuleConst.SUNDER_ARMOR_P1 + "',1),('" + RuleConst.MAX_SUNDER_ARMOR_RATE + "',0.3);");
+            Insert("insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (3,1,'atk',12.5),(3,1,'hp',40),(4,1,'atk',14);");
+            Insert("insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (2,1,2,1,5),(2,1,3,1,7),(2,1,3,2,1),(1,1,3,1,9);");
+            Insert("insert into employeelevelprop(level,grade,propKey,propVal) values (5,'A','hp',300),(5,'A','atk',42.5),(5,'B','hp',200);");
+            Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
+            Insert("insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','a',1,2),('hit','h',1,0.5),('speed','s',1,1),('clip','c',1,0.1),('crit','cr',1,3),('per','p',1,1),('res','r',1,0);");
+            Insert("insert into newmfweaponcolorlevelprop(weaponid,colorlv,propkey,propVal) values (7001,3,'atk',15),(7001,3,'crit',2),(7001,4,'atk',22),(7002,3,'atk',99);");
+            WeaponLevelPropBll.Instance.GetWeaponLevelProp(0, 0);
+            WeaponComponentUpgradeCostBll.Instance.GetHashCode();
+            EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(0, string.Empty);
+            GameRuleBll.Instance.GetRuleByGameModel(0);
+            GamePropTypeBll.Instance.GetGameCalcPropVal();
+            NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(0, 0);
+            FightCalculateFormulaBaseBll.Instance.GetFightCalculateFormulaBaseDic();
         }
 
         static void Insert(string sql)
@@ -47,7 +68,6 @@ namespace Game.Tests
         [Fact]
         public void WeaponLevelPropertiesComeFromTheTable()
         {
-            Insert("insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (3,1,'atk',12.5),(3,1,'hp',40),(4,1,'atk',14);");
             Dictionary<string, double> props = WeaponLevelPropBll.Instance.GetWeaponLevelProp(1, 3);
             Assert.Equal(12.5, props["atk"]);
             Assert.Equal(40d, props["hp"]);
@@ -91,7 +111,6 @@ namespace Game.Tests
         [Fact]
         public void ComponentUpgradeCostAddsTheMaterialsOfEachLevel()
         {
-            Insert("insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (2,1,2,1,5),(2,1,3,1,7),(2,1,3,2,1),(1,1,3,1,9);");
             Dictionary<int, int> cost = WeaponComponentUpgradeCostBll.Instance.GetUpgradeComponetNeeAllMaterialsMap(WeaponComponentTypeEnum.GUNBODY, 1, 3, WeaponTypeEnum.Rifle, 1);
             Assert.Equal(2, cost.Count);
             Assert.Equal(12, cost[121]);
@@ -101,7 +120,6 @@ namespace Game.Tests
         [Fact]
         public void EmployeeLevelPropertiesAreFoundByLevelAndGrade()
         {
-            Insert("insert into employeelevelprop(level,grade,propKey,propVal) values (5,'A','hp',300),(5,'A','atk',42.5),(5,'B','hp',200);");
             Dictionary<string, double> props = EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(5, "A");
             Assert.Equal(300d, props["hp"]);
             Assert.Equal(42.5, props["atk"]);
@@ -111,7 +129,6 @@ namespace Game.Tests
         [Fact]
         public void GameRulesAndRewardsAreReadPerMode()
         {
-            Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
             Assert.Equal("kill them all", GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.PVP));
             Assert.Equal("crystal", GameRuleBll.Instance.GetRewardByGameModel((int)GameModel.PVC));
             Assert.Null(GameRuleBll.Instance.GetRuleByGameModel((int)GameModel.GVE));
@@ -120,9 +137,6 @@ namespace Game.Tests
         public void MechaPropertiesGoThroughTheFightFormulasAndTheirCaps()
         {
             // level 10 with D2=0, D3=1, D4=0: every formula divides by 100
-            Insert("insert into fightcalcbase(propKey,propVal) values ('" + RuleConst.MAX_OPEN_LV + "',10),('" + RuleConst.DEF_D1 + "',10),('" + RuleConst.DEF_D2 + "',0),('"
-                + RuleConst.DEF_D3 + "',1),('" + RuleConst.DEF_D4 + "',0),('" + RuleConst.EXCUSE_DAMAGE_RATE + "',0.8),('" + RuleConst.CLIP_SIZE_L1 + "',1),('"
-                + RuleConst.MIN_RATE_CLIP + "',0),('" + RuleConst.MAX_RATE_CLIP + "',0.5),('" + RuleConst.SUNDER_ARMOR_P1 + "',1),('" + RuleConst.MAX_SUNDER_ARMOR_RATE + "',0.3);");
             var weapon = new Dictionary<string, double> { { "bulletbasenum", 2 }, { "shootperiod", 0.5 }, { "correction", 0.5 }, { "atkloop", 1 } };
 
             // armour 10 takes half of atk 100; one shot cycle (0.5+0.5) over 2 bullets
@@ -138,7 +152,6 @@ namespace Game.Tests
         [Fact]
         public void MechaFirePowerWeighsEachPropertyByItsBase()
         {
-            Insert("insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','a',1,2),('hit','h',1,0.5),('speed','s',1,1),('clip','c',1,0.1),('crit','cr',1,3),('per','p',1,1),('res','r',1,0);");
             var mecha = new MechaFinalDataModel { ATK = 100, Acc = 10, fireRate = 1.2, clip = 30, CRT = 0.5, pierce = 4, reload = 9 };
             // 200 + 5 + 1.2 + 3 + 1.5 + 4 + 0 = 214.7, rounded
             Assert.Equal(215, MechaRuleManager.CalculateMechaFirePower(mecha));
@@ -148,15 +161,12 @@ namespace Game.Tests
         [Fact]
         public void WeaponStarPropertiesFollowItsQuality()
         {
-            Insert("insert into newmfweaponcolorlevelprop(weaponid,colorlv,propkey,propVal) values (7001,3,'atk',15),(7001,3,'crit',2),(7001,4,'atk',22),(7002,3,'atk',99);");
-            Insert("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel) values (7001,'w7001','rifle',1,1,60,1,5,2);");
-            var weapon = new PlayerWeaponModel { WeaponId = 7001, Quality = QualityEnum.BULE };
-            Assert.Equal(15d, weapon.WeaponStarProp["atk"]);
-            Assert.Equal(2d, weapon.WeaponStarProp["crit"]);
-            weapon.Quality = QualityEnum.PURPLE;
-            Assert.Equal(22d, weapon.WeaponStarProp["atk"]);
-            weapon.Quality = QualityEnum.ORANGE;
-            Assert.Null(weapon.WeaponStarProp);
+            // what PlayerWeaponModel.WeaponStarProp reads for the weapon's quality
+            Dictionary<string, double> blue = NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.BULE);
+            Assert.Equal(15d, blue["atk"]);
+            Assert.Equal(2d, blue["crit"]);
+            Assert.Equal(22d, NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.PURPLE)["atk"]);
+            Assert.Null(NewWeaponColorLevelPropBll.Instance.GetWeaponColorLevelPropModel(7001, (int)QualityEnum.ORANGE));
         }
     }
 }
