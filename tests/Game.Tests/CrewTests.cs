@@ -12,8 +12,21 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class CrewTests
+    public class CrewTests : System.IDisposable
     {
+        // The player's data is the game's, kept for the process: each test leaves it as a logged-out game has it.
+        public void Dispose()
+        {
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+            PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
+            PlayerGameDataInfoBll.ClearPlayerData();
+            MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.ClearMechaData();
+            MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
+            StandInServer.Reset();
+        }
+
         static Text NewText(string name, string text = "")
         {
             var t = new GameObject(name).AddComponent<Text>();

@@ -14,20 +14,33 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class WeaponsTests
+    public class WeaponsTests : System.IDisposable
     {
+        // The player's data is the game's, kept for the process: each test leaves it as a logged-out game has it.
+        public void Dispose()
+        {
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+            PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
+            PlayerGameDataInfoBll.ClearPlayerData();
+            MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
+            StandInServer.Reset();
+        }
+
         const long M4 = 900100001L, M4Copy = 900100002L, M4Max = 900100003L, AK = 900200001L, Used = 900200002L;
         const int SmallCard = 9012, BigCard = 9014;
-        // A rifle's (1) muzzle (4) material of colour 1.
-        const int MuzzleMat = 141;
+        // A rifle's (1) gun body (2) materials of colour 1 and 2.
+        const int BodyMat = 121, BodyMat2 = 122;
         static readonly int ClothesMat = MelvaLio.Commom.MaterialsIdConvertUtils.GetDefendMeatialsId((int)DefendTypeEnum.DefendBulletproofClothes, 1);
 
-        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's 'pow' is 20 plus 10
-        // at level 1 (level props are read at star 1), times 1.5 for star 5 and 1.2 at colour 2, and fire power counts 'pow'
-        // twice; attack 40 at level 10), their sale price, the exp per level, two weapon exp cards, the rifle's muzzle with its
-        // upgrade costs (read at star 1 too), and the leader's grade-A bulletproof clothes going to levels 2 and 3 for four
-        // colour-1 clothes materials and 100 gold each. The Blls read their tables once, on first use by any test class, so
-        // the rows go in when the assembly loads.
+        // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's base attack is 20,
+        // times 1.5 for star 5 and 1.2 at colour 2), their sale price, the exp per level, two weapon exp cards, the rifle's gun
+        // body with its gold cost a level, and the leader's grade-A bulletproof clothes going to levels 2 and 3 for four
+        // colour-1 clothes materials and 100 gold each. Level props, part material costs and property weights are those
+        // DataTests loads before any test (their Blls read their tables once; the game reads them at star 1): a level-3 rifle
+        // has 12.5 attack more, a gun body takes five colour-1 materials to level 2 and seven plus one colour-2 to level 3,
+        // and fire power counts attack twice. The rows here go in when the assembly loads.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void InsertConfig()
         {
@@ -45,16 +58,13 @@ namespace Game.Tests
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);"
-                + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9401,'muzzle',1,1,4);"
-                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'pow',20);"
-                + "insert into mfweaponlevelprop(level,starLevel,propkey,propVal) values (1,1,'pow',10),(10,1,'atk',40);"
+                + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9402,'body',1,1,2);"
+                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
                 + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
-                + "insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('pow','pow',2,2);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
-                + "insert into mfweaponcomponentupgradecost(type,starLevel,level,matColorLevel,number) values (4,1,2,1,3),(4,1,3,1,3),(4,1,4,1,3);"
-                + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (4,1,2,2,40),(4,1,3,2,40),(4,1,4,2,40);");
+                + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (2,1,2,2,40),(2,1,3,2,40),(2,1,4,2,40);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
@@ -76,7 +86,7 @@ namespace Game.Tests
         static NewSmartFoxNetConnection Connection;
 
         // The player's data as the server's login answer fills it in, a connected game connection, and the lobby's managers.
-        static void NewLobby(int softMoney, int smallCards, int muzzleMats = 0)
+        static void NewLobby(int softMoney, int smallCards, int bodyMats = 0, int bodyMats2 = 0)
         {
             EngineRun.NewScene();
             StandInServer.Reset();
@@ -103,17 +113,20 @@ namespace Game.Tests
             weapons.AddSFSObject(Weapon(Used, 9002, 1, 1, 2));
             weapons.AddSFSObject(Weapon(M4Max, 9001, 10, 1));
             ISFSArray components = new SFSArray();
-            ISFSObject muzzle = new SFSObject();
-            muzzle.PutLong("playerWeaponId", M4Copy);
-            muzzle.PutInt("type", (int)WeaponComponentTypeEnum.MUZZLE);
-            muzzle.PutInt("level", 1);
-            components.AddSFSObject(muzzle);
+            ISFSObject body = new SFSObject();
+            body.PutLong("playerWeaponId", M4Copy);
+            body.PutInt("type", (int)WeaponComponentTypeEnum.GUNBODY);
+            body.PutInt("level", 1);
+            components.AddSFSObject(body);
             PlayerWeaponBll.InitPlayrWeapon(weapons, components);
             ISFSArray mats = new SFSArray();
-            ISFSObject mat = new SFSObject();
-            mat.PutInt("componentMatId", MuzzleMat);
-            mat.PutInt("number", muzzleMats);
-            mats.AddSFSObject(mat);
+            foreach (int[] mat in new[] { new[] { BodyMat, bodyMats }, new[] { BodyMat2, bodyMats2 } })
+            {
+                ISFSObject m = new SFSObject();
+                m.PutInt("componentMatId", mat[0]);
+                m.PutInt("number", mat[1]);
+                mats.AddSFSObject(m);
+            }
             PlayerWeaponComponentMatBll.InitData(mats);
             ISFSArray resources = new SFSArray();
             ISFSObject gold = new SFSObject();
@@ -253,35 +266,37 @@ namespace Game.Tests
         [Fact]
         public void APartUpgradeTakesItsMaterialsAndGoldAndTellsTheServer()
         {
-            NewLobby(1000, 0, 5);
+            NewLobby(1000, 0, 8);
 
-            ResultActionDataModel<UpgradeResultModel> result = PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE);
+            ResultActionDataModel<UpgradeResultModel> result = PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY);
 
             Assert.True(result.IsSuccess);
-            Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.MUZZLE].Level);
-            Assert.Equal(2, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+            Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
+            Assert.Equal(3, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(BodyMat).Number);
             Assert.Equal(960, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             ExtensionCall call = StandInServer.Received.Single(c => c.Command == "componentUpgrade");
             Assert.Equal(M4Copy, call.Params.GetLong("weaponId"));
-            Assert.Equal((int)WeaponComponentTypeEnum.MUZZLE, call.Params.GetInt("type"));
+            Assert.Equal((int)WeaponComponentTypeEnum.GUNBODY, call.Params.GetInt("type"));
         }
 
         [Fact]
         public void APartStopsAtItsWeaponsLevelAndWantsItsMaterialsAndGold()
         {
-            NewLobby(1000, 0, 2);
-            Assert.Equal(LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
-            Assert.Equal(1, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.MUZZLE].Level);
+            NewLobby(1000, 0, 4);
+            Assert.Equal(LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ErrorCode);
+            Assert.Equal(1, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
 
-            NewLobby(1000, 0, 9);
-            Assert.Equal(3, PlayerWeaponBll.OneKeyUpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ResultData.UpgradeOverLevel);
-            Assert.Equal(LocalizetionKeyConstant.DontFindWeaponComponentLevelMaxWeaponLevel, PlayerWeaponBll.CanUpgradWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
-            Assert.Equal(3, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+            NewLobby(1000, 0, 20, 2);
+            Assert.Equal(3, PlayerWeaponBll.OneKeyUpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ResultData.UpgradeOverLevel);
+            Assert.Equal(LocalizetionKeyConstant.DontFindWeaponComponentLevelMaxWeaponLevel, PlayerWeaponBll.CanUpgradWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ErrorCode);
+            Assert.Equal(8, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(BodyMat).Number);
+            Assert.Equal(1, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(BodyMat2).Number);
+            Assert.Equal(920, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Single(StandInServer.Received, c => c.Command == "wcomkup");
 
-            NewLobby(30, 0, 5);
-            Assert.Equal(LocalizetionKeyConstant.PlayerSoftMoneyNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.MUZZLE).ErrorCode);
-            Assert.Equal(5, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(MuzzleMat).Number);
+            NewLobby(30, 0, 8);
+            Assert.Equal(LocalizetionKeyConstant.PlayerSoftMoneyNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ErrorCode);
+            Assert.Equal(8, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(BodyMat).Number);
         }
 
         [Fact]
@@ -313,11 +328,11 @@ namespace Game.Tests
 
             item.UpdateData(M4);
             Assert.Equal("1", item.uiWeaponBasicInfoItem.Text_Level.text);
-            Assert.Equal("90", item.uiWeaponBasicInfoItem.Text_Power.text);
+            Assert.Equal("60", item.uiWeaponBasicInfoItem.Text_Power.text);
 
             PlayerWeaponBll.GetPlayerWeaponInfo(M4).Quality = QualityEnum.Green;
             item.UpdateData(M4);
-            Assert.Equal("108", item.uiWeaponBasicInfoItem.Text_Power.text);
+            Assert.Equal("72", item.uiWeaponBasicInfoItem.Text_Power.text);
         }
 
 
@@ -382,7 +397,7 @@ namespace Game.Tests
 
             List<PlayerWeaponModel> list = storage.SortWeapon();
 
-            Assert.Equal(new[] { M4, M4Max, Used, M4Copy, AK }, list.Select(w => w.PlayerWeaponId));
+            Assert.Equal(new[] { M4, M4Copy, Used, M4Max, AK }, list.Select(w => w.PlayerWeaponId));
         }
 
 
