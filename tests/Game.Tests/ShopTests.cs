@@ -30,7 +30,12 @@ namespace Game.Tests
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
+                + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
             Icon("Sprite/icon_med");
+            Icon("Sprite/icon_gr");
+            Icon("Sprite/PlayerMission/Mission_16");
+            Icon("Sprite/PlayerMission/Mission_6");
             Icon("Sprite/Icon_Quality_1");
             Icon("Sprite/Icon_Quality_2");
         }
@@ -599,6 +604,119 @@ namespace Game.Tests
             page.OnClick_TakeAccumulateSignMaterial();
             Assert.Empty(StandInServer.Received);
             Assert.Equal(before + 3, Consumables(9102));
+        }
+    
+        static PlayerMissionItem MissionItem()
+        {
+            var item = new GameObject("Mission").AddComponent<PlayerMissionItem>();
+            GameObject reward = new GameObject("Reward");
+            reward.transform.SetParent(item.transform);
+            item.uiPlayerMissionItem = new PlayerMissionItem.UIPlayerMissionItem
+            {
+                Text_Name = NewText("Text_Name"),
+                Text_Description = NewText("Text_Description"),
+                Obj_Reward = new[] { reward },
+                Image_Reward = new[] { new GameObject("Image_Reward").AddComponent<Image>() },
+                Text_Reward = new[] { NewText("Text_Reward") },
+                Image_Quality = new[] { new GameObject("Image_Quality").AddComponent<Image>() },
+                Button_Complete = new GameObject("Button_Complete"),
+                MissionComplete = new GameObject("MissionComplete"),
+                Button_GoToComplete = new GameObject("Button_GoToComplete")
+            };
+            foreach (Component c in new Component[] { item.uiPlayerMissionItem.Text_Name, item.uiPlayerMissionItem.Text_Description, item.uiPlayerMissionItem.Image_Reward[0],
+                item.uiPlayerMissionItem.Text_Reward[0], item.uiPlayerMissionItem.Image_Quality[0], item.uiPlayerMissionItem.Button_Complete.transform,
+                item.uiPlayerMissionItem.MissionComplete.transform, item.uiPlayerMissionItem.Button_GoToComplete.transform })
+            {
+                c.transform.SetParent(item.transform);
+            }
+            return item;
+        }
+
+        static UICreateChildren Create(GameObject template)
+        {
+            var create = new GameObject("Create").AddComponent<UICreateChildren>();
+            create.Item = template;
+            create.Parent_List = new GameObject("List").transform;
+            return create;
+        }
+
+        static RedeemKeyItem GoodsItem()
+        {
+            var item = new GameObject("GoodsItem").AddComponent<RedeemKeyItem>();
+            item.gameObject.AddComponent<EventTrigerListener>();
+            item.Name = NewText("Name");
+            item.Name.transform.SetParent(item.transform);
+            item.Number = NewText("Number");
+            item.Number.transform.SetParent(item.transform);
+            item.Quality = new GameObject("Quality").AddComponent<Image>();
+            item.Quality.transform.SetParent(item.transform);
+            return item;
+        }
+
+        [Fact]
+        public void MissionsAreListedByKindAndAFinishedOnesRewardGoesToTheStorage()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            new GameObject("RedPointControl").AddComponent<RedPointControl>();
+            NewSmartFoxNetConnection connection = Server();
+            bool finished = false;
+            StandInServer.OnExtension("gptr", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray missions = new SFSArray();
+                foreach (int id in new[] { 9302, 9301 })
+                {
+                    ISFSObject mission = new SFSObject();
+                    mission.PutInt("taskId", id);
+                    mission.PutInt("isFinish", id == 9301 && !finished ? 1 : 0);
+                    mission.PutInt("overNumber", id == 9301 ? 3 : 2);
+                    missions.AddSFSObject(mission);
+                }
+                reply.PutSFSArray("gptr", missions);
+                call.Reply("gptr", reply);
+            });
+            StandInServer.OnExtension("ptftr", call =>
+            {
+                finished = true;
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("ptftr", reply);
+            });
+            var rewardPage = new GameObject("Reward_Control").AddComponent<PlayerMissionRewardPageControl>();
+            rewardPage.PageObj = new GameObject("Reward_Page");
+            rewardPage.PageObj.SetActive(false);
+            rewardPage.showName = NewText("showName");
+            rewardPage.uiCreate = Create(GoodsItem().gameObject);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShowMissionRewardPage", BasicPageCon = rewardPage });
+            var page = new GameObject("Mission_Control").AddComponent<MissionPageControl>();
+            page.PageObj = new GameObject("Mission_Page");
+            page.CreateMissionInEveryDay = Create(MissionItem().gameObject);
+            page.CreateMissionInMain = Create(MissionItem().gameObject);
+
+            page.SetPageActive();
+            connection.ProcessEvents();
+            Engine.RunSeconds(0.5f);
+
+            PlayerMissionItem daily = Assert.Single(page.CreateMissionInEveryDay.Parent_List.GetComponentsInChildren<PlayerMissionItem>());
+            PlayerMissionItem main = Assert.Single(page.CreateMissionInMain.Parent_List.GetComponentsInChildren<PlayerMissionItem>());
+            Assert.Equal("Play PVP(3/3)", daily.uiPlayerMissionItem.Text_Name.text);
+            Assert.Equal("  x2", daily.uiPlayerMissionItem.Text_Reward[0].text);
+            Assert.True(daily.uiPlayerMissionItem.Button_Complete.activeSelf);
+            Assert.Equal("Get weapons", main.uiPlayerMissionItem.Text_Name.text);
+            Assert.True(main.uiPlayerMissionItem.Button_GoToComplete.activeSelf);
+            Assert.False(main.uiPlayerMissionItem.Button_Complete.activeSelf);
+            int before = Consumables(9102);
+
+            daily.OnClick_MissionComplete();
+            Assert.Equal(9301, StandInServer.Received.Find(c => c.Command == "ptftr").Params.GetInt("taskId"));
+            connection.ProcessEvents();
+            Assert.True(rewardPage.PageObj.activeSelf);
+            Assert.Equal("Play PVP", rewardPage.showName.text);
+            Assert.Equal("2", rewardPage.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>().Number.text);
+            rewardPage.OnClick_Sure();
+            Assert.Equal(before + 2, Consumables(9102));
         }
     }
 }
