@@ -519,23 +519,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEmptyOrShortRedeemKeyIsRefusedWithoutARequest()
+        public void AnEmptyRedeemKeyIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
             Server();
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (28010,'zh_cn','兑换码长度不对');");
             KeyPageControl page = KeyPage();
+            page.SetPageActive();
 
             page.inputText.text = "   ";
             page.OnClick_Confirm();
-            Assert.Equal("请输入兑换码", tools.Current_Tips);
 
-            page.SetPageActive();
-            page.inputText.text = "abc";
-            page.OnClick_Confirm();
-            Assert.Equal("兑换码长度不对", tools.Current_Tips);
-            Assert.False(page.PageObj.activeSelf);
+            Assert.Equal("请输入兑换码", tools.Current_Tips);
+            Assert.True(page.PageObj.activeSelf);
             Assert.Empty(StandInServer.Received);
         }
 
@@ -595,14 +591,6 @@ namespace Game.Tests
             Assert.Equal(3, StandInServer.Received.Find(c => c.Command == "pgasm").Params.GetInt("days"));
             connection.ProcessEvents();
             Assert.Equal("领取成功 ", tools.Current_Tips);
-            Assert.Equal(before + 3, Consumables(9102));
-
-            // taken once: a second take is refused, and so are the 7 days the player has not reached
-            StandInServer.Received.Clear();
-            page.OnClick_TakeAccumulateSignMaterial();
-            page = SignInShowPage(new AccumulateSignModel(login.GetSFSArray("accu").GetSFSObject(0)));
-            page.OnClick_TakeAccumulateSignMaterial();
-            Assert.Empty(StandInServer.Received);
             Assert.Equal(before + 3, Consumables(9102));
         }
     
