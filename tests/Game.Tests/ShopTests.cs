@@ -26,7 +26,11 @@ namespace Game.Tests
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
             // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
-                + "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6);");
+                + "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6),"
+                + "(3,'free tickets {0}',1,0,0,0,1,1,1,2,2,2,3,3),(4,'buy gold {0} times',1,1,2,2,3,3,4,4,5,5,6,6);");
+            // gold bought with diamonds: exchanges 1-2 of the day cost 10 diamonds, 3-5 cost 20; a level-10 player gets 100 gold a diamond
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into changesoftmoney(startNum,endNum,diamondCost) values (1,2,10),(3,5,20);"
+                + "insert into changesoftmoneylevel(level,softMoney) values (10,100);");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
@@ -286,8 +290,10 @@ namespace Game.Tests
             ISFSObject info = new SFSObject();
             info.PutInt("playerId", playerId);
             info.PutInt("userVIPLevel", vipLevel);
+            info.PutInt("userLevel", 10);
             ISFSObject response = new SFSObject();
             response.PutSFSObject("PlayeInfo", info);
+            response.PutInt("chMonNum", 0);
             return response;
         }
 
@@ -705,6 +711,53 @@ namespace Game.Tests
             Assert.Equal("2", rewardPage.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>().Number.text);
             rewardPage.OnClick_Sure();
             Assert.Equal(before + 2, Consumables(9102));
+        }
+    
+        [Fact]
+        public void DiamondsAreExchangedForGoldAtTheDaysPriceAndTheServersReplyPaysTheGold()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
+            Money(25, 7);
+            StandInServer.OnExtension("pdem", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutInt("totalMoney", 1000);
+                reply.PutInt("diamondCost", 10);
+                reply.PutDouble("multiple", 1);
+                call.Reply("pdem", reply);
+            });
+            var page = new GameObject("HCToSC_Control").AddComponent<HCToSCPageControl>();
+            page.PageObj = new GameObject("HCToSC_Page");
+            page.uiHCToSCPageControl = new HCToSCPageControl.UIHCToSCPageControl
+            {
+                Text_ExchangeCount = NewText("Text_ExchangeCount"),
+                Text_HardCashValue = NewText("Text_HardCashValue"),
+                Text_SoftCashValue = NewText("Text_SoftCashValue"),
+                SuccessObj = new GameObject("SuccessObj"),
+                Text_EndSoftCashValue = NewText("Text_EndSoftCashValue")
+            };
+            page.OnLoad();
+
+            page.SetPageActive();
+            Assert.Equal(" (今日可购买金币的次数2/2)", page.uiHCToSCPageControl.Text_ExchangeCount.text);
+            Assert.Equal("10", page.uiHCToSCPageControl.Text_HardCashValue.text);
+            Assert.Equal("1000", page.uiHCToSCPageControl.Text_SoftCashValue.text);
+            Assert.False(page.uiHCToSCPageControl.SuccessObj.activeSelf);
+
+            page.OnClick_BuySoftMoney_Confirm();
+            Assert.Contains(StandInServer.Received, c => c.Command == "pdem");
+            Assert.Equal(25, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            connection.ProcessEvents();
+
+            Assert.True(page.uiHCToSCPageControl.SuccessObj.activeSelf);
+            Assert.Equal("1000", page.uiHCToSCPageControl.Text_EndSoftCashValue.text);
+            Assert.Equal(1007, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(15, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(1, PlayerGameDataInfoBll.GetPlayerInfo().ExchangeMoneyNum);
         }
     }
 }
