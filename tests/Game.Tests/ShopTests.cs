@@ -759,5 +759,77 @@ namespace Game.Tests
             Assert.Equal(15, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
             Assert.Equal(1, PlayerGameDataInfoBll.GetPlayerInfo().ExchangeMoneyNum);
         }
+    
+        [Fact]
+        public void SevenDayPageShowsTheLoginDaysAndTheServersRewardMarksTheDayTaken()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            ExtensionCall activity = null;
+            StandInServer.OnExtension("ptla", call =>
+            {
+                activity = call;
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray days = new SFSArray();
+                for (int day = 7; day >= 1; day--)
+                {
+                    ISFSObject login = new SFSObject();
+                    login.PutInt("days", day);
+                    login.PutBool("isTake", day <= 2);
+                    login.PutBool("isTaked", day <= 2);
+                    ISFSArray mats = new SFSArray();
+                    ISFSObject mat = new SFSObject();
+                    mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                    mat.PutInt("mId", 9101);
+                    mat.PutInt("num", day);
+                    mats.AddSFSObject(mat);
+                    login.PutSFSArray("datMa", mats);
+                    days.AddSFSObject(login);
+                }
+                reply.PutSFSArray("tla", days);
+                reply.PutBool("todayTake", false);
+                reply.PutUtfString("time", "12.1-12.7");
+                call.Reply("ptla", reply);
+            });
+            var page = new GameObject("SevenDay_Control").AddComponent<SevenDayControl>();
+            page.PageObj = new GameObject("SevenDay_Page");
+            page.PageObj.SetActive(false);
+            page.LoginModelItem = new List<GameObject>();
+            page.TakedImage = new List<GameObject>();
+            for (int i = 0; i < 7; i++)
+            {
+                page.LoginModelItem.Add(new GameObject("Day" + (i + 1)));
+                page.LoginModelItem[i].AddComponent<SevenDayItem>();
+                page.TakedImage.Add(new GameObject("Taked" + (i + 1)));
+                page.TakedImage[i].SetActive(false);
+            }
+            page.TakeText = NewText("TakeText");
+            page.sevenRole = NewText("sevenRole");
+
+            page.SetPageActive();
+            Assert.False(page.PageObj.activeSelf);
+            connection.ProcessEvents();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("领取", page.TakeText.text);
+            Assert.StartsWith("活动时间：12.1-12.7", page.sevenRole.text);
+            int before = Consumables(9101);
+
+            // the game server answers the take with the day it paid
+            page.TakeSevenDayReward();
+            ISFSObject reward = new SFSObject();
+            reward.PutBool("success", true);
+            reward.PutInt("day", 3);
+            activity.Reply("ptlar", reward);
+            connection.ProcessEvents();
+
+            Assert.Equal(before + 3, Consumables(9101));
+            Assert.True(page.TakedImage[2].activeSelf);
+            Assert.False(page.TakedImage[3].activeSelf);
+            Assert.Equal("已领取", page.TakeText.text);
+            Engine.RunSeconds(1.1f);
+            Assert.False(page.PageObj.activeSelf);
+        }
     }
 }

@@ -70,14 +70,19 @@ namespace MelvaLio.Bll
         {
             ISFSObject response = parameter as ISFSObject;
             bool success = response.GetBool("success");
+            TotalLoginModel day = null;
             if (success)
             {
-                TotalLoginModel day = totalLoginList.Find(model => model.Days == response.GetInt("day"));
-                day.SetTake();
+                day = totalLoginList.Find(model => model.Days == response.GetInt("day"));
                 Singleton<PlayerData>.Instance.AddItemListToStorage(day.ItemList);
                 TodayIsTakeIn = true;
             }
+            // the page marks the first day not yet taken, so the day is set taken after it is told
             ProcessHandler(TakeDataRewardReturn, success);
+            if (day != null)
+            {
+                day.SetTake();
+            }
         }
     }
 }
