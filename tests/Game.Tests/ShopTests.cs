@@ -31,6 +31,9 @@ namespace Game.Tests
             // gold bought with diamonds: exchanges 1-2 of the day cost 10 diamonds, 3-5 cost 20; a level-10 player gets 100 gold a diamond
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into changesoftmoney(startNum,endNum,diamondCost) values (1,2,10),(3,5,20);"
                 + "insert into changesoftmoneylevel(level,softMoney) values (10,100);");
+            // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
+                + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
@@ -291,6 +294,7 @@ namespace Game.Tests
             info.PutInt("playerId", playerId);
             info.PutInt("userVIPLevel", vipLevel);
             info.PutInt("userLevel", 10);
+            info.PutInt("battery", 10);
             ISFSObject response = new SFSObject();
             response.PutSFSObject("PlayeInfo", info);
             response.PutInt("chMonNum", 0);
@@ -830,6 +834,45 @@ namespace Game.Tests
             Assert.Equal("已领取", page.TakeText.text);
             Engine.RunSeconds(1.1f);
             Assert.False(page.PageObj.activeSelf);
+        }
+    
+        [Fact]
+        public void PowerIsBoughtWithDiamondsAtTheVipLevelsPriceAndTheServerConfirmsIt()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
+            Money(200, 0);
+            StandInServer.OnExtension("exBattery", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("exBattery", reply);
+            });
+            var page = new GameObject("HCToPower_Control").AddComponent<HCToPowerPageControl>();
+            page.PageObj = new GameObject("HCToPower_Page");
+            page.uiHCToPowerPageControl = new HCToPowerPageControl.UIHCToPowerPageControl
+            {
+                Text_Exchange_Value = NewText("Text_Exchange_Value"),
+                Text_Exchange_Count = NewText("Text_Exchange_Count")
+            };
+
+            page.SetPageActive();
+            Assert.Equal("是否花费50钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("今日还可购买2次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
+
+            page.OnClick_BuyPower_Confirm();
+            Assert.Contains(StandInServer.Received, c => c.Command == "exBattery");
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Equal(130, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            connection.ProcessEvents();
+            Assert.Equal("购买成功！", tools.Current_Tips);
+
+            page.SetPageActive();
+            Assert.Equal("是否花费100钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("今日还可购买1次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
         }
     }
 }
