@@ -874,5 +874,99 @@ namespace Game.Tests
             Assert.Equal("是否花费100钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
             Assert.Equal("今日还可购买1次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
         }
+    
+        static ISFSObject WordGroup(int serials, int medkits)
+        {
+            ISFSObject group = new SFSObject();
+            group.PutInt("serials", serials);
+            ISFSArray words = new SFSArray();
+            foreach (int[] word in new[] { new[] { 9101, medkits }, new[] { 9102, 1 } })
+            {
+                ISFSObject w = new SFSObject();
+                w.PutInt("mId", word[0]);
+                w.PutInt("num", word[1]);
+                words.AddSFSObject(w);
+            }
+            group.PutSFSArray("wordGroup", words);
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+            mat.PutInt("mId", 9102);
+            mat.PutInt("num", 3);
+            mat.PutInt("cLevel", 1);
+            mats.AddSFSObject(mat);
+            group.PutSFSArray("mat", mats);
+            return group;
+        }
+
+        [Fact]
+        public void CollectWordsShowsTheGroupsAndExchangesOnlyAGroupWhoseWordsThePlayerHas()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pgcwa", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                ISFSArray groups = new SFSArray();
+                groups.AddSFSObject(WordGroup(1, 2));
+                groups.AddSFSObject(WordGroup(2, 100000));
+                reply.PutSFSArray("wordGroups", groups);
+                call.Reply("pgcwa", reply);
+            });
+            StandInServer.OnExtension("pgcwar", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pgcwar", reply);
+            });
+            PlayerConsumeBll.AddPlayerConsume(9101, 2);
+            PlayerConsumeBll.AddPlayerConsume(9102, 1);
+            var norlaro = new GameObject("NorlaroActivity").AddComponent<NorlaroActivityManager>();
+            norlaro.CollectActivity = new GameObject("CollectActivity");
+            var data = new GameObject("CollectActivityData").AddComponent<CollectActivityData>();
+            data.WordGroupModelItem = new GameObject("Groups").transform;
+            data.WordGroupModelItem.gameObject.AddComponent<GridLayoutGroup>();
+            data.WordGroupModelItemList = new List<GameObject>();
+            data.Activity_Text = new GameObject("Activity_Text");
+            var word = new GameObject("Word").AddComponent<CollectWordItem>();
+            word.Text_NowNumber = NewText("Now");
+            word.Text_NowNumber.transform.SetParent(word.transform);
+            word.Text_NeedNumber = NewText("Need");
+            word.Text_NeedNumber.transform.SetParent(word.transform);
+            var group = new GameObject("Group").AddComponent<WordGroupItem>();
+            group.Lock = new GameObject("Lock");
+            group.Lock.transform.SetParent(group.transform);
+            group.Text_description = NewText("Text_description");
+            group.Text_description.transform.SetParent(group.transform);
+            group.cantakButton = new GameObject("Button");
+            group.cantakButton.AddComponent<Button>();
+            group.cantakButton.transform.SetParent(group.transform);
+            group.parent = group.transform;
+            group.wordlist = new List<GameObject>();
+            group.wordPrefab = word.gameObject;
+            data.Simple_Wrod_Item_Prefab = group.gameObject;
+
+            data.UpdataData();
+            Assert.Contains(StandInServer.Received, c => c.Command == "pgcwa");
+            connection.ProcessEvents();
+
+            WordGroupItem first = data.WordGroupModelItemList[0].GetComponent<WordGroupItem>();
+            WordGroupItem second = data.WordGroupModelItemList[1].GetComponent<WordGroupItem>();
+            Assert.Equal("兑换该组合可获得:3Grenade", first.Text_description.text);
+            CollectWordItem medkits = first.wordlist[0].GetComponent<CollectWordItem>();
+            Assert.Equal("/ 2", medkits.Text_NeedNumber.text);
+            Assert.Equal(Color.green, medkits.Text_NowNumber.color);
+            Assert.Equal(Color.red, second.wordlist[0].GetComponent<CollectWordItem>().Text_NowNumber.color);
+
+            second.cantakButton.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("兑换失败，所需数量不足", tools.Current_Tips);
+            Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pgcwar");
+
+            first.cantakButton.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(1, StandInServer.Received.Find(c => c.Command == "pgcwar").Params.GetInt("serials"));
+            connection.ProcessEvents();
+            Assert.Equal("兑换成功", tools.Current_Tips);
+        }
     }
 }
