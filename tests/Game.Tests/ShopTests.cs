@@ -968,5 +968,46 @@ namespace Game.Tests
             connection.ProcessEvents();
             Assert.Equal("兑换成功", tools.Current_Tips);
         }
+    
+        [Fact]
+        public void NorlaroActivityStacksItsContentItemsUnderEachOther()
+        {
+            EngineRun.NewScene();
+            var item = new GameObject("ContentItem").AddComponent<NorlaroActivityData>();
+            item.TitleName = NewText("Title");
+            item.TitleName.transform.SetParent(item.transform);
+            item.ContentText = NewText("Content");
+            item.ContentText.transform.SetParent(item.transform);
+            item.TitleFrameRect = (RectTransform)new GameObject("TitleFrame").transform;
+            item.TitleFrameRect.SetParent(item.transform);
+            item.TitleFrameRect.sizeDelta = new Vector2(300, 40);
+            item.ContentRect = (RectTransform)item.ContentText.transform;
+            item.ContentRect.sizeDelta = new Vector2(300, 100);
+            item.iContent = new NorlaroContent();
+            var manager = new GameObject("NorlaroActivityItemManager").AddComponent<NorlaroActivityItemManager>();
+            manager.ContentItemPrefab = item.gameObject;
+            manager.tParent = new GameObject("Contents").transform;
+            manager.TargetRect = (RectTransform)manager.tParent;
+            manager.ContentItemList = new List<GameObject>();
+            manager.ContentList = new List<NorlaroContent>
+            {
+                new NorlaroContent { TitleName = "Double gold", Content = "all weekend" },
+                new NorlaroContent { TitleName = "New mecha", Content = "in the shop" }
+            };
+
+            manager.InitData();
+
+            Assert.Equal(2, manager.tParent.childCount);
+            NorlaroActivityData second = manager.ContentItemList[1].GetComponent<NorlaroActivityData>();
+            Assert.Equal("New mecha", second.TitleName.text);
+            Assert.Equal("in the shop", second.iContent.Content);
+            Assert.Equal("Double gold", manager.ContentItemList[0].GetComponent<NorlaroActivityData>().iContent.TitleName);
+            Assert.Equal(new Vector3(-172, 0, 0), ((RectTransform)manager.ContentItemList[0].transform).anchoredPosition3D);
+            // each item is as high as its title frame and its text fitted to the text's height
+            NorlaroActivityData first = manager.ContentItemList[0].GetComponent<NorlaroActivityData>();
+            Assert.Equal(40 + first.ContentText.preferredHeight, first.Rect_w_h.y);
+            Assert.Equal(new Vector3(-172, -first.Rect_w_h.y, 0), ((RectTransform)second.transform).anchoredPosition3D);
+            Assert.Equal(new Vector2(300, first.Rect_w_h.y + second.Rect_w_h.y), manager.TargetRect.sizeDelta);
+        }
     }
 }

@@ -225,6 +225,14 @@ namespace UnityEngine
             ct.localPosition = st.localPosition;
             ct.localRotation = st.localRotation;
             ct.localScale = st.localScale;
+            RectTransform sr = st as RectTransform, cr = ct as RectTransform;
+            if (sr != null && cr != null)
+            {
+                cr.anchorMin = sr.anchorMin;
+                cr.anchorMax = sr.anchorMax;
+                cr.pivot = sr.pivot;
+                cr.sizeDelta = sr.sizeDelta;
+            }
             foreach (Component c in source.m_Components)
             {
                 if (c is Transform)
