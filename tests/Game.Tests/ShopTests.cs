@@ -34,6 +34,7 @@ namespace Game.Tests
             // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
                 + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
@@ -1008,6 +1009,66 @@ namespace Game.Tests
             Assert.Equal(40 + first.ContentText.preferredHeight, first.Rect_w_h.y);
             Assert.Equal(new Vector3(-172, -first.Rect_w_h.y, 0), ((RectTransform)second.transform).anchoredPosition3D);
             Assert.Equal(new Vector2(300, first.Rect_w_h.y + second.Rect_w_h.y), manager.TargetRect.sizeDelta);
+        }
+    
+        [Fact]
+        public void ARecruitDayShowsItsTasksAndItsRewardIsTakenWhenTheServerAgrees()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("gprspd", call =>
+            {
+                ISFSObject record = new SFSObject();
+                record.PutInt("days", 2);
+                record.PutLong("overTime", (long)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalMilliseconds);
+                record.PutInt("firstTask", 1);
+                record.PutInt("secondTask", 2);
+                record.PutInt("buttonStatus", 2);
+                ISFSArray arr = new SFSArray();
+                arr.AddSFSObject(record);
+                ISFSObject data = new SFSObject();
+                data.PutInt("sDays", 2);
+                data.PutSFSArray("arr", arr);
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutSFSObject("gprspd", data);
+                call.Reply("gprspd", reply);
+            });
+            StandInServer.OnExtension("ptrspr", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("ptrspr", reply);
+            });
+            PlayerRecruitSpecialPracticeBll.Instance.RequestGetPlayerRecruitPraticeData();
+            connection.ProcessEvents();
+            var item = new GameObject("NewRecruitsItem").AddComponent<NewRecruitsItem>();
+            item.Text_Day = NewText("Text_Day");
+            item.Text_MissionOne = NewText("Text_MissionOne");
+            item.Text_MissionTwo = NewText("Text_MissionTwo");
+            item.Image_MissionOneComplete = new GameObject("OneComplete").AddComponent<Image>();
+            item.Text_MissionTwoNoComplete = NewText("TwoNoComplete");
+            item.Text_OverTime = NewText("Text_OverTime");
+            item.Text_MisstionState = NewText("Text_MisstionState");
+            item.Button_Get = new GameObject("Button_Get").AddComponent<Button>();
+            item.Button_Get.gameObject.AddComponent<Image>();
+
+            item.Init(2, PlayerRecruitSpecialPracticeBll.Instance.GetRecruitModelByDays(2));
+            Engine.RunFrame();
+            Assert.Equal("2", item.Text_Day.text);
+            Assert.Equal("win 5 PK games", item.Text_MissionOne.text);
+            Assert.True(item.Image_MissionOneComplete.gameObject.activeSelf);
+            Assert.Equal("未完成", item.Text_MissionTwoNoComplete.text);
+            Assert.StartsWith("距离任务结束：0小时59分钟", item.Text_OverTime.text);
+            Assert.True(item.Button_Get.gameObject.activeSelf);
+            Assert.False(item.Text_MisstionState.gameObject.activeSelf);
+
+            item.Button_Get.onClick.Invoke();
+            Assert.Equal(2, StandInServer.Received.Find(c => c.Command == "ptrspr").Params.GetInt("days"));
+            connection.ProcessEvents();
+            Assert.Equal("成功领取", item.Text_MisstionState.text);
+            Assert.False(item.Button_Get.gameObject.activeSelf);
         }
     }
 }
