@@ -181,6 +181,7 @@ namespace Game.Tests
             Money(500, 0);
             ShopGoodConsumptionItem item = ConsumableItem();
             item.InitData(new ConsumeStoreModel(StoreConsume(9101, 100, 0.8)));
+            int before = Consumables(9101);
 
             item.OnClick_Buy();
             ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "buyConsume");
@@ -192,6 +193,8 @@ namespace Game.Tests
             connection.ProcessEvents();
             Assert.False(NetSupplement.Blocked);
             Assert.Equal("购买成功", tools.Current_Tips);
+            Assert.Equal(420, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(before + 1, Consumables(9101));
         }
 
         [Fact]
@@ -1069,6 +1072,56 @@ namespace Game.Tests
             connection.ProcessEvents();
             Assert.Equal("成功领取", item.Text_MisstionState.text);
             Assert.False(item.Button_Get.gameObject.activeSelf);
+        }
+    
+        [Fact]
+        public void AGiftPackageBoughtOnceOfItsLimitPaysAndStoresItsGoodsAndLeavesTheShop()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pbgps", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pbgps", reply);
+            });
+            Money(0, 300);
+            ISFSObject gift = new SFSObject();
+            gift.PutInt("id", 77);
+            gift.PutUtfString("name", "Starter pack");
+            gift.PutInt("rDay", 7);
+            gift.PutInt("dDiff", 3);
+            gift.PutInt("quality", 2);
+            gift.PutInt("cbNum", 2);
+            gift.PutInt("pbNum", 1);
+            gift.PutInt("rId", (int)ResourceTypeEnum.SoftMoney);
+            gift.PutInt("rNum", 250);
+            gift.PutUtfString("icon", "icon_gr");
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("id", 77);
+            mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+            mat.PutInt("mId", 9102);
+            mat.PutInt("num", 5);
+            mats.AddSFSObject(mat);
+            gift.PutSFSArray("ma", mats);
+            var item = new GameObject("Gift").AddComponent<ShopGoodGiftItem>();
+            item.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_Name = NewText("Text_Name"), Text_Price = NewText("Text_Price"), Text_ByTimerRate = NewText("Text_ByTimerRate") };
+            item.InitData(new GiftPackageStoreModel(gift));
+            Assert.Equal("Starter pack", item.uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("250", item.uiShopGoodBasicItem.Text_Price.text);
+            Assert.Equal("1/2次", item.uiShopGoodBasicItem.Text_ByTimerRate.text);
+            int before = Consumables(9102);
+
+            item.OnClick_Buy();
+            Assert.Equal(77, StandInServer.Received.Find(c => c.Command == "pbgps").Params.GetInt("id"));
+            connection.ProcessEvents();
+
+            Assert.Equal("购买成功", tools.Current_Tips);
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(before + 5, Consumables(9102));
+            Assert.False(item.gameObject.activeSelf);
         }
     }
 }

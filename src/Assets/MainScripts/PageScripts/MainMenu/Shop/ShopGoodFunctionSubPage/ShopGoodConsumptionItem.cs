@@ -1,4 +1,5 @@
 // A consumable of the shop: shown from its store model and bought with the game's buyConsume request.
+using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -32,6 +33,11 @@ public class ShopGoodConsumptionItem : ShopGoodBasicItem
     private void BuyShopConsumptionResult(object result)
     {
         NetSupplement.UnregisterHandler("BuyShopConsumption", BuyShopConsumptionResult);
+        if ((bool)result)
+        {
+            PlayerResourceBll.RemovePlayerResource(currentStoreConsume.ResourceId, currentStoreConsume.RealCost);
+            PlayerConsumeBll.AddPlayerConsume(ConsumeId, 1);
+        }
         CommonToolPageManager.Instance.Current_Tips = (bool)result ? "购买成功" : "购买失败";
         CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
     }

@@ -1,4 +1,5 @@
 // A gift package of the shop: shown from its store model and bought with the game's pbgps request.
+using MelvaLio.Bll;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -53,6 +54,11 @@ public class ShopGoodGiftItem : ShopGoodBasicItem
         NetSupplement.UnregisterHandler("BuyShopGift", BuyShopGiftResult);
         if ((bool)result)
         {
+            PlayerResourceBll.RemovePlayerResource(currentStoreGift.ResourceId, currentStoreGift.Price);
+            foreach (ShopGiftPackageMatModel mat in currentStoreGift.MatList)
+            {
+                PlayerData.Instance.AddItemToStorage(new CommonItemModel((int)mat.MaterialType, mat.MaterialId, mat.MaterialNum));
+            }
             UpdateData();
         }
         CommonToolPageManager.Instance.Current_Tips = (bool)result ? "购买成功" : "购买失败";
