@@ -274,12 +274,36 @@ namespace Game.Tests
             Money(0, 250);
             NetMessageHandle.Instance.RequestGetLuckDrawInShop();
             connection.ProcessEvents();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
             var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
             ShopTreasureBoxInfo box = BoxInfo();
             shop.ShopTreasureBoxInfoList.Add(box);
             shop.UpdateData_TreasureBox();
             Assert.Equal("200", box.uiShopTreasureBoxInfo.Text_Price.text);
-            int before = PlayerConsumeBll.GetPlayerConsumeModel(9102) == null ? 0 : PlayerConsumeBll.GetPlayerConsumeModel(9102).Number;
+            int before = Consumables(9102);
+            // the box page that reveals what a draw gave
+            var boxPage = new GameObject("ShopTreasureBox_Control").AddComponent<ShopTreasureBoxPageControl>();
+            boxPage.PageObj = new GameObject("ShopTreasureBox_Page");
+            boxPage.uiShopTreasureBoxPageControl = new ShopTreasureBoxPageControl.UIShopTreasureBoxPageControl();
+            BoxInfo().transform.SetParent(boxPage.transform);
+            var revealed = new GameObject("Revealed").AddComponent<ShopGoodTreasureItem>();
+            revealed.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_ByTimerRate = NewText("Number") };
+            revealed.uiShopGoodBasicItem.Text_ByTimerRate.transform.SetParent(revealed.transform);
+            revealed.Obj_Show = new GameObject("Obj_Show");
+            revealed.Obj_Show.transform.SetParent(revealed.transform);
+            Create(revealed.gameObject).transform.SetParent(boxPage.transform);
+            // the box opening page before it: a box effect, then the reveal
+            var opening = new GameObject("ShopBoxShow_Control").AddComponent<ShopBoxPageControl>();
+            opening.PageObj = new GameObject("ShopBoxShow_Page");
+            opening.boxParticle = new GameObject("BoxParticle");
+            opening.boxParticle.AddComponent<OrderLayer>();
+            var ui = new GameObject("20070_UI");
+            ui.AddComponent<Canvas>();
+            ui.transform.SetParent(opening.boxParticle.transform);
+            CommonToolPageManager tools = CommonToolPageManager.Instance;
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShopBoxShowPage", BasicPageCon = opening });
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShopTreasureBoxPage", BasicPageCon = boxPage });
+            Engine.RunFrame();
 
             box.OnClick_TreasureBox();
             ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "ldData");
@@ -289,7 +313,14 @@ namespace Game.Tests
             Assert.False(box.AllOptions.activeSelf);
 
             connection.ProcessEvents();
-            Assert.Equal(before + 3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+            Assert.Equal(before + 3, Consumables(9102));
+            Assert.True(opening.PageObj.activeSelf);
+            Engine.RunSeconds(2.5f);
+            Assert.True(boxPage.PageObj.activeSelf);
+            ShopGoodTreasureItem shown = boxPage.GetComponentInChildren<UICreateChildren>().Parent_List.GetComponentInChildren<ShopGoodTreasureItem>();
+            Assert.Equal(9102, shown.TreasureBoxMat.MaterialId);
+            Assert.Equal("3", shown.uiShopGoodBasicItem.Text_ByTimerRate.text);
+            Assert.True(shown.Obj_Show.activeSelf);
         }
     
         static ISFSObject PlayerInfo(int playerId, int vipLevel)
