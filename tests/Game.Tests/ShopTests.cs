@@ -133,7 +133,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopPageAsksForItsConsumablesAndShowsThemWithTheirNamesAndPrices()
+        public void ShopPageOpensOnTheAskedTabAndShowsTheServersConsumablesWithTheirNamesAndPrices()
         {
             EngineRun.NewScene();
             NewSmartFoxNetConnection connection = Server();
@@ -152,8 +152,23 @@ namespace Game.Tests
             shop.CreateConsumable = new GameObject("CreateConsumable").AddComponent<UICreateChildren>();
             shop.CreateConsumable.Item = ConsumableItem().gameObject;
             shop.CreateConsumable.Parent_List = new GameObject("List").transform;
+            // tabs: weapons, mercenaries, consumables; another page asks the shop to open on the consumables
+            var tabs = new GameObject("ShopUIToggle");
+            tabs.SetActive(false);
+            shop.ShopUIToggle = tabs.AddComponent<UITogglePage>();
+            foreach (string tab in new[] { "Weapon", "Mercenary", "Consumable" })
+            {
+                shop.ShopUIToggle.TogglePageList.Add(new UITogglePage.TogglePage { TogglePageButton = new GameObject(tab + "Toggle").AddComponent<Toggle>(), TogglePageObj = new GameObject(tab + "Page") });
+            }
+            tabs.SetActive(true);
+            shop.checkControl = new GameObject("checkControl").AddComponent<GroupParent>();
+            UICommonPageData.shopPageID = 2;
 
             shop.SetPageActive();
+            Assert.True(shop.ShopUIToggle.TogglePageList[2].TogglePageObj.activeSelf);
+            Assert.False(shop.ShopUIToggle.TogglePageList[0].TogglePageObj.activeSelf);
+            Assert.Equal(2, shop.checkControl.Focus);
+            Assert.Equal(-1, UICommonPageData.shopPageID);
             Assert.Contains(StandInServer.Received, c => c.Command == "consumeInShop");
             connection.ProcessEvents();
 
