@@ -295,6 +295,7 @@ namespace Game.Tests
             shop.ShopTreasureBoxInfoList.Add(box);
             shop.UpdateData_TreasureBox();
             Assert.Equal("200", box.uiShopTreasureBoxInfo.Text_Price.text);
+            shop.gameObject.SetActive(false); // its other lists are not set up here: it must not start
             int before = Consumables(9102);
             // the box page that reveals what a draw gave
             var boxPage = new GameObject("ShopTreasureBox_Control").AddComponent<ShopTreasureBoxPageControl>();
