@@ -34,6 +34,7 @@ namespace Game.Tests
             // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
                 + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (5,9101,2,2,15,1);");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
@@ -1169,6 +1170,49 @@ namespace Game.Tests
             Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(before + 5, Consumables(9102));
             Assert.False(item.gameObject.activeSelf);
+        }
+    
+        [Fact]
+        public void SellingConsumablesPaysTheirSalePriceForTheChosenNumberAndTellsTheServer()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            Server();
+            Money(0, 0);
+            PlayerConsumeBll.AddPlayerConsume(9101, 3);
+            int owned = Consumables(9101);
+            UICommonPageData.Instance.OnfocusMaterial_Type = (int)MaterialsTypeEnum.Consumption;
+            UICommonPageData.Instance.OnfocusMaterial_Id = 9101;
+            var info = new GameObject("GoodInfo_Control");
+            var go = new GameObject("GoodSold_Control");
+            go.SetActive(false);
+            go.transform.SetParent(info.transform);
+            var page = go.AddComponent<GoodSoldPageControl>();
+            page.PageObj = new GameObject("GoodSold_Page");
+            InputField input = new GameObject("Input").AddComponent<InputField>();
+            input.textComponent = NewText("Text_SoldNumber");
+            input.textComponent.transform.SetParent(input.transform);
+            page.uiGoodSold = new GoodSoldPageControl.UIGoodSold { Text_Name = NewText("Text_Name"), Text_SoldNumber = input.textComponent, Text_SoldTotalMoney = NewText("Text_SoldTotalMoney") };
+            go.SetActive(true);
+
+            page.InitData("Medkit", owned, 15, ResourceTypeEnum.SoftMoney, 2, "icon_med");
+            page.SetPageActive();
+            Assert.Equal("1", page.uiGoodSold.Text_SoldNumber.text);
+            Assert.Equal("15", page.uiGoodSold.Text_SoldTotalMoney.text);
+            page.OnClick_ChangeSoldNumber(1);
+            page.OnClick_ChangeSoldNumber(1);
+            page.OnClick_ChangeSoldNumber(-1);
+            Assert.Equal("30", page.uiGoodSold.Text_SoldTotalMoney.text);
+
+            page.OnClick_SoldGoodConfirm();
+            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "saleMateirals");
+            Assert.Equal(2, sent.Params.GetInt("num"));
+            Assert.Equal(9101L, sent.Params.GetLong("id"));
+            Assert.Equal(30, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(owned - 2, Consumables(9101));
+            Assert.Equal("成功售出", tools.Current_Tips);
+            Engine.RunSeconds(0.5f);
+            Assert.False(page.PageObj.activeSelf);
         }
     }
 }

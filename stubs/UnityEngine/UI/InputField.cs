@@ -1,4 +1,4 @@
-// Stand-in of UnityEngine.UI.InputField: the typed text, cut to characterLimit when that is set.
+// Stand-in of UnityEngine.UI.InputField: the typed text, cut to characterLimit when that is set, shown in its textComponent.
 namespace UnityEngine.UI
 {
     public class InputField : Selectable
@@ -6,6 +6,9 @@ namespace UnityEngine.UI
         string m_Text = string.Empty;
 
         public int characterLimit { get; set; }
+
+        // The Text that shows the typed text (the prefab links it).
+        public Text textComponent { get; set; }
 
         public string text
         {
@@ -16,6 +19,10 @@ namespace UnityEngine.UI
                 if (characterLimit > 0 && m_Text.Length > characterLimit)
                 {
                     m_Text = m_Text.Substring(0, characterLimit);
+                }
+                if (textComponent != null)
+                {
+                    textComponent.text = m_Text;
                 }
             }
         }
