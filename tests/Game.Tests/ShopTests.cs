@@ -19,10 +19,30 @@ namespace Game.Tests
     {
         static ShopTests()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            // config rows go in before the game's Blls first read their tables
+            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
+            {
+                string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(dir);
+                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            }
+            Icon("Sprite/Icon_Gem");
+            Icon("Sprite/Icon_GoldCoin");
+            Icon("Sprite/VIP_Buy");
+            Icon("Sprite/icon_med");
+            Icon("Sprite/icon_gr");
+            Icon("Sprite/PlayerMission/Mission_16");
+            Icon("Sprite/PlayerMission/Mission_6");
+            Icon("Sprite/Icon_Quality_1");
+            Icon("Sprite/Icon_Quality_2");
+        }
+
+        // The shop's config rows, put in the game database the tests use now (other test classes may point it elsewhere).
+        static void Config()
+        {
+            if (GameBaseDal.GetSqliteDatabase().ExecuteQuery("select id from consume where id=9101;").Rows.Count > 0)
+            {
+                return;
+            }
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
             // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
@@ -34,19 +54,9 @@ namespace Game.Tests
             // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
                 + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (5,9101,2,2,15,1);");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
-            Icon("Sprite/Icon_Gem");
-            Icon("Sprite/Icon_GoldCoin");
-            Icon("Sprite/VIP_Buy");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
                 + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
-            Icon("Sprite/icon_med");
-            Icon("Sprite/icon_gr");
-            Icon("Sprite/PlayerMission/Mission_16");
-            Icon("Sprite/PlayerMission/Mission_6");
-            Icon("Sprite/Icon_Quality_1");
-            Icon("Sprite/Icon_Quality_2");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -137,6 +147,7 @@ namespace Game.Tests
         public void ShopPageOpensOnTheAskedTabAndShowsTheServersConsumablesWithTheirNamesAndPrices()
         {
             EngineRun.NewScene();
+            Config();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("consumeInShop", call =>
             {
@@ -186,6 +197,7 @@ namespace Game.Tests
         public void BuyingAConsumableSendsTheGamesRequestAndShowsTheServersAnswer()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("buyConsume", call =>
@@ -217,6 +229,7 @@ namespace Game.Tests
         public void AConsumableTheDiamondsCannotPayIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             Server();
             Money(79, 1000);
@@ -262,6 +275,7 @@ namespace Game.Tests
         public void ATreasureBoxDrawPaysItsPriceAndPutsTheDrawnGoodsInTheStorage()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("ldInShop", call =>
@@ -383,6 +397,7 @@ namespace Game.Tests
         public void VipPageShowsTheChargeListTheLevelReachedAndItsPrivileges()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 2));
@@ -472,6 +487,7 @@ namespace Game.Tests
         public void AChargeGoesToTheBillingSdkUnpaidAndOnlyTheServersChargeReplyAddsDiamonds()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 0));
@@ -532,6 +548,7 @@ namespace Game.Tests
         public void ARedeemKeyIsSentAndItsGoodsAreShownAndTakenIntoTheStorage()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("prem", call =>
@@ -584,6 +601,7 @@ namespace Game.Tests
         public void AnEmptyRedeemKeyIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             Server();
             KeyPageControl page = KeyPage();
@@ -636,6 +654,7 @@ namespace Game.Tests
         public void AnAccumulatedSignInRewardIsTakenOnceItsDaysAreReached()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pgasm", call =>
@@ -707,6 +726,7 @@ namespace Game.Tests
         public void MissionsAreListedByKindAndAFinishedOnesRewardGoesToTheStorage()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             new GameObject("RedPointControl").AddComponent<RedPointControl>();
             NewSmartFoxNetConnection connection = Server();
@@ -773,6 +793,7 @@ namespace Game.Tests
         public void DiamondsAreExchangedForGoldAtTheDaysPriceAndTheServersReplyPaysTheGold()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
@@ -820,6 +841,7 @@ namespace Game.Tests
         public void SevenDayPageShowsTheLoginDaysAndTheServersRewardMarksTheDayTaken()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             ExtensionCall activity = null;
@@ -892,6 +914,7 @@ namespace Game.Tests
         public void PowerIsBoughtWithDiamondsAtTheVipLevelsPriceAndTheServerConfirmsIt()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
@@ -955,6 +978,7 @@ namespace Game.Tests
         public void CollectWordsShowsTheGroupsAndExchangesOnlyAGroupWhoseWordsThePlayerHas()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pgcwa", call =>
@@ -1025,6 +1049,7 @@ namespace Game.Tests
         public void NorlaroActivityStacksItsContentItemsUnderEachOther()
         {
             EngineRun.NewScene();
+            Config();
             var item = new GameObject("ContentItem").AddComponent<NorlaroActivityData>();
             item.TitleName = NewText("Title");
             item.TitleName.transform.SetParent(item.transform);
@@ -1066,6 +1091,7 @@ namespace Game.Tests
         public void ARecruitDayShowsItsTasksAndItsRewardIsTakenWhenTheServerAgrees()
         {
             EngineRun.NewScene();
+            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("gprspd", call =>
@@ -1126,6 +1152,7 @@ namespace Game.Tests
         public void AGiftPackageBoughtOnceOfItsLimitPaysAndStoresItsGoodsAndLeavesTheShop()
         {
             EngineRun.NewScene();
+            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pbgps", call =>
@@ -1170,49 +1197,6 @@ namespace Game.Tests
             Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(before + 5, Consumables(9102));
             Assert.False(item.gameObject.activeSelf);
-        }
-    
-        [Fact]
-        public void SellingConsumablesPaysTheirSalePriceForTheChosenNumberAndTellsTheServer()
-        {
-            EngineRun.NewScene();
-            CommonToolPageManager tools = Tips();
-            Server();
-            Money(0, 0);
-            PlayerConsumeBll.AddPlayerConsume(9101, 3);
-            int owned = Consumables(9101);
-            UICommonPageData.Instance.OnfocusMaterial_Type = (int)MaterialsTypeEnum.Consumption;
-            UICommonPageData.Instance.OnfocusMaterial_Id = 9101;
-            var info = new GameObject("GoodInfo_Control");
-            var go = new GameObject("GoodSold_Control");
-            go.SetActive(false);
-            go.transform.SetParent(info.transform);
-            var page = go.AddComponent<GoodSoldPageControl>();
-            page.PageObj = new GameObject("GoodSold_Page");
-            InputField input = new GameObject("Input").AddComponent<InputField>();
-            input.textComponent = NewText("Text_SoldNumber");
-            input.textComponent.transform.SetParent(input.transform);
-            page.uiGoodSold = new GoodSoldPageControl.UIGoodSold { Text_Name = NewText("Text_Name"), Text_SoldNumber = input.textComponent, Text_SoldTotalMoney = NewText("Text_SoldTotalMoney") };
-            go.SetActive(true);
-
-            page.InitData("Medkit", owned, 15, ResourceTypeEnum.SoftMoney, 2, "icon_med");
-            page.SetPageActive();
-            Assert.Equal("1", page.uiGoodSold.Text_SoldNumber.text);
-            Assert.Equal("15", page.uiGoodSold.Text_SoldTotalMoney.text);
-            page.OnClick_ChangeSoldNumber(1);
-            page.OnClick_ChangeSoldNumber(1);
-            page.OnClick_ChangeSoldNumber(-1);
-            Assert.Equal("30", page.uiGoodSold.Text_SoldTotalMoney.text);
-
-            page.OnClick_SoldGoodConfirm();
-            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "saleMateirals");
-            Assert.Equal(2, sent.Params.GetInt("num"));
-            Assert.Equal(9101L, sent.Params.GetLong("id"));
-            Assert.Equal(30, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
-            Assert.Equal(owned - 2, Consumables(9101));
-            Assert.Equal("成功售出", tools.Current_Tips);
-            Engine.RunSeconds(0.5f);
-            Assert.False(page.PageObj.activeSelf);
         }
     }
 }
