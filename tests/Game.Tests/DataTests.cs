@@ -16,14 +16,14 @@ namespace Game.Tests
     // The Blls that read their table once are loaded with their rows before any test runs (other areas' tests use them too).
     static class OnceLoadedData
     {
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void Load()
+        internal static void Rows()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "data-once-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (1001,'zh_cn','ok'),(1001,'en','no'),(28010,'zh_cn','兑换码长度不对');"
                 + "insert into nicknamesensitive(word) values ('bad');");
+        }
+
+        internal static void Load()
+        {
             LocalizationBll.Instance.GetContentByCode(0);
             NickNameSensitiveBll.Instance.ReturnNewChatText(string.Empty);
         }
@@ -33,15 +33,8 @@ namespace Game.Tests
     {
         // Every row of these tests goes in before any test runs, and the Blls that read their table once and that these
         // tests check are loaded at once: other areas' tests read some of them too, and they change the database path.
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void SetUpData()
+        internal static void Rows()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             Insert("insert into fightcalcbase(propKey,propVal) values ('" + RuleConst.MAX_OPEN_LV + "',10),('" + RuleConst.DEF_D1 + "',10),('" + RuleConst.DEF_D2 + "',0),('"
                 + RuleConst.DEF_D3 + "',1),('" + RuleConst.DEF_D4 + "',0),('" + RuleConst.EXCUSE_DAMAGE_RATE + "',0.8),('" + RuleConst.CLIP_SIZE_L1 + "',1),('"
                 + RuleConst.MIN_RATE_CLIP + "',0),('" + RuleConst.MAX_RATE_CLIP + "',0.5),('" + RuleConst.SUNDER_ARMOR_P1 + "',1),('" + RuleConst.MAX_SUNDER_ARMOR_RATE + "',0.3);");
@@ -51,6 +44,10 @@ namespace Game.Tests
             Insert("insert into GameRuleConfig(GameModel,Rule,Reward) values (1,'kill them all','gold x2'),(3,'hold the line','crystal');");
             Insert("insert into gameproptype(propKey,propName,targetObject,calcBaseVal) values ('atk','a',1,2),('hit','h',1,0.5),('speed','s',1,1),('clip','c',1,0.1),('crit','cr',1,3),('per','p',1,1),('res','r',1,0);");
             Insert("insert into newmfweaponcolorlevelprop(weaponid,colorlv,propkey,propVal) values (7001,3,'atk',15),(7001,3,'crit',2),(7001,4,'atk',22),(7002,3,'atk',99);");
+        }
+
+        internal static void Load()
+        {
             WeaponLevelPropBll.Instance.GetWeaponLevelProp(0, 0);
             WeaponComponentUpgradeCostBll.Instance.GetHashCode();
             EmployeeLevelPropBll.Instance.GetEmployeeLevelPropModel(0, string.Empty);

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +15,28 @@ namespace Game.Tests
         {
             Engine.ClearScene(true);
             Time.timeScale = 1f;
+        }
+    }
+
+    // One game.db for the whole run, made from the schema. The game's config Blls read their table once, so every test
+    // class's rows go in first, then the Blls are loaded; no test moves the database afterwards.
+    public static class TestData
+    {
+        [ModuleInitializer]
+        internal static void SetUp()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            OnceLoadedData.Rows();
+            DataTests.Rows();
+            ModesTests.Rows();
+            ShopTests.Rows();
+            TutorialTests.Rows();
+            OnceLoadedData.Load();
+            DataTests.Load();
+            ModesTests.Load();
+            TutorialTests.Load();
         }
     }
 }

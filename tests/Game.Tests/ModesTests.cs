@@ -27,15 +27,8 @@ namespace Game.Tests
         // (other classes move the database later). PVE: chapter 1 with levels 1-1..1-3, 1-2 needs 3 stars on 1-1, 1-3 player level 10.
         // The consume, VIP, PVP grade and game-mode rows other areas' tests insert (Shop, Weapons, Social, battle data) are put in too:
         // the modes' pages load those Blls.
-        [ModuleInitializer]
-        internal static void InsertModesConfig()
+        internal static void Rows()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "modes-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
                 "insert into pvechapter(chapter,name) values (1,'港口');" +
                 "insert into pvesection(chapter,section,isSpecial,hardLevel,name) values (1,1,0,1,'码头'),(1,2,0,1,'仓库'),(1,3,0,1,'灯塔');" +
@@ -59,6 +52,10 @@ namespace Game.Tests
                 "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
                 "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
                 "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);");
+        }
+
+        internal static void Load()
+        {
             Singleton<PveDataBll>.Instance.GetSectionInfoList(1);
             Singleton<PvpDataBll>.Instance.GetGradeData(1);
             Singleton<SystemConfigBll>.Instance.GetHashCode();

@@ -19,12 +19,6 @@ namespace Game.Tests
     {
         static ShopTests()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
@@ -37,16 +31,10 @@ namespace Game.Tests
         }
 
         // The shop's config rows, put in the game database the tests use now (other test classes may point it elsewhere).
-        static void Config()
+        internal static void Rows()
         {
-            if (GameBaseDal.GetSqliteDatabase().ExecuteQuery("select id from consume where id=9101;").Rows.Count > 0)
-            {
-                return;
-            }
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
-            // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level
+            // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level (1, 2 and the consumables: ModesTests.Rows)
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
-                + "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6),"
                 + "(3,'free tickets {0}',1,0,0,0,1,1,1,2,2,2,3,3),(4,'buy gold {0} times',1,1,2,2,3,3,4,4,5,5,6,6);");
             // gold bought with diamonds: exchanges 1-2 of the day cost 10 diamonds, 3-5 cost 20; a level-10 player gets 100 gold a diamond
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into changesoftmoney(startNum,endNum,diamondCost) values (1,2,10),(3,5,20);"
@@ -147,7 +135,6 @@ namespace Game.Tests
         public void ShopPageOpensOnTheAskedTabAndShowsTheServersConsumablesWithTheirNamesAndPrices()
         {
             EngineRun.NewScene();
-            Config();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("consumeInShop", call =>
             {
@@ -197,7 +184,6 @@ namespace Game.Tests
         public void BuyingAConsumableSendsTheGamesRequestAndShowsTheServersAnswer()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("buyConsume", call =>
@@ -229,7 +215,6 @@ namespace Game.Tests
         public void AConsumableTheDiamondsCannotPayIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             Server();
             Money(79, 1000);
@@ -275,7 +260,6 @@ namespace Game.Tests
         public void ATreasureBoxDrawPaysItsPriceAndPutsTheDrawnGoodsInTheStorage()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("ldInShop", call =>
@@ -397,7 +381,6 @@ namespace Game.Tests
         public void VipPageShowsTheChargeListTheLevelReachedAndItsPrivileges()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 2));
@@ -487,7 +470,6 @@ namespace Game.Tests
         public void AChargeGoesToTheBillingSdkUnpaidAndOnlyTheServersChargeReplyAddsDiamonds()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 0));
@@ -548,7 +530,6 @@ namespace Game.Tests
         public void ARedeemKeyIsSentAndItsGoodsAreShownAndTakenIntoTheStorage()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("prem", call =>
@@ -601,7 +582,6 @@ namespace Game.Tests
         public void AnEmptyRedeemKeyIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             Server();
             KeyPageControl page = KeyPage();
@@ -654,7 +634,6 @@ namespace Game.Tests
         public void AnAccumulatedSignInRewardIsTakenOnceItsDaysAreReached()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pgasm", call =>
@@ -726,7 +705,6 @@ namespace Game.Tests
         public void MissionsAreListedByKindAndAFinishedOnesRewardGoesToTheStorage()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             new GameObject("RedPointControl").AddComponent<RedPointControl>();
             NewSmartFoxNetConnection connection = Server();
@@ -793,7 +771,6 @@ namespace Game.Tests
         public void DiamondsAreExchangedForGoldAtTheDaysPriceAndTheServersReplyPaysTheGold()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
@@ -841,7 +818,6 @@ namespace Game.Tests
         public void SevenDayPageShowsTheLoginDaysAndTheServersRewardMarksTheDayTaken()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             ExtensionCall activity = null;
@@ -914,7 +890,6 @@ namespace Game.Tests
         public void PowerIsBoughtWithDiamondsAtTheVipLevelsPriceAndTheServerConfirmsIt()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
@@ -978,7 +953,6 @@ namespace Game.Tests
         public void CollectWordsShowsTheGroupsAndExchangesOnlyAGroupWhoseWordsThePlayerHas()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pgcwa", call =>
@@ -1049,7 +1023,6 @@ namespace Game.Tests
         public void NorlaroActivityStacksItsContentItemsUnderEachOther()
         {
             EngineRun.NewScene();
-            Config();
             var item = new GameObject("ContentItem").AddComponent<NorlaroActivityData>();
             item.TitleName = NewText("Title");
             item.TitleName.transform.SetParent(item.transform);
@@ -1091,7 +1064,6 @@ namespace Game.Tests
         public void ARecruitDayShowsItsTasksAndItsRewardIsTakenWhenTheServerAgrees()
         {
             EngineRun.NewScene();
-            Config();
             Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("gprspd", call =>
@@ -1152,7 +1124,6 @@ namespace Game.Tests
         public void AGiftPackageBoughtOnceOfItsLimitPaysAndStoresItsGoodsAndLeavesTheShop()
         {
             EngineRun.NewScene();
-            Config();
             CommonToolPageManager tools = Tips();
             NewSmartFoxNetConnection connection = Server();
             StandInServer.OnExtension("pbgps", call =>

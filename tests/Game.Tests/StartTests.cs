@@ -404,7 +404,6 @@ namespace Game.Tests
             File.WriteAllText(Path.Combine(dir, "streaming/AssetBundles/resources.txt"), "0 common\n3 level3\n4 level4\n");
             HttpListener web = Serve(new Dictionary<string, string> { { "/AssetBundles/common", "c" }, { "/AssetBundles/level3", "l3" } });
             Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", Path.Combine(dir, "streaming"));
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(dir, "persistent"));
             Environment.SetEnvironmentVariable("UNITY_WWW_HOST", new List<string>(web.Prefixes)[0].Substring(7).TrimEnd('/'));
             try
             {
@@ -432,13 +431,12 @@ namespace Game.Tests
 
                 Assert.True(GameResourcesSystem.Instance.IsLevelResourcesReady(3));
                 Assert.False(GameResourcesSystem.Instance.IsAllResourcesReady());
-                Assert.Equal("l3", File.ReadAllText(Path.Combine(dir, "persistent/AssetBundles/level3")));
+                Assert.Equal("l3", File.ReadAllText(Path.Combine(Application.persistentDataPath, "AssetBundles/level3")));
                 Assert.False(ui.Find("GameResources_Page").gameObject.activeSelf);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", null);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", null);
                 Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
                 web.Stop();
             }

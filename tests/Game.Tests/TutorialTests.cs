@@ -15,18 +15,15 @@ namespace Game.Tests
     {
         // Guides come from the config tables: the rows go in before any test, into the one database of the run;
         // the guide and leader Blls, which only these tests read, are loaded at once so no later path change can hide them.
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void SetUpGuides()
+        internal static void Rows()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "tutorial-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             Insert("insert into protagonistprop(id,name) select 1,'leader' where not exists (select 1 from protagonistprop);");
             Insert("insert into guidetrigger(id,dataKey,value) values (1002,'Player.UserLevel',3);");
             Insert("insert into newguideconfig(id,stepId,nextStep,isForce,isKeyStep,isShowPeople,guideText,mark) values (1002,1,2,0,0,1,'welcome','0'),(1002,2,0,0,0,1,'go fight','0');");
+        }
+
+        internal static void Load()
+        {
             TechDataConfigBll.Instance.GuideIsToggle(0);
             ProtagonistPropBll.Instance.GetProtagonistPropModel();
         }
