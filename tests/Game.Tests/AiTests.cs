@@ -32,6 +32,9 @@ namespace Game.Tests
             new GameObject("gun").transform.SetParent(prefab.transform);
             new GameObject("head").transform.SetParent(prefab.transform);
             Resources.Register("ID1", prefab);
+            var box = new GameObject("AIMessageBox");
+            box.AddComponent<AIMessage_Box>();
+            Resources.Register("Prefabs/Enemy/AIMessageBox", box);
         }
 
         static AIFactory Factory()
@@ -79,6 +82,32 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(new Vector3(4f, 0f, 10f), enemy.transform.position) < 0.2f);
             Vector3 toPlayer = (GamePlayerManager.Instance.MainPlayer.transform.position - enemy.transform.position).normalized;
             Assert.True(Vector3.Dot(toPlayer, enemy.transform.forward) > 0.99f);
+        }
+    
+        [Fact]
+        public void HitsTakeTheEnemysHealthAndKillingTheLastEnemyWinsTheBattle()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            new GameObject("EnemyTimeWarmming").AddComponent<EnemyTimeWarmmingControl>();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(Wave(9, 100));
+            game.SetGameBegin();
+            AIFunction_Data enemy = AIFactory.Instance.AllAliveAIDic[9];
+            Engine.RunSeconds(1f);
+
+            Assert.False(enemy.AIDecreaseHealth(new DamageData { Damage = 40, Type = DamageType.COMMON }));
+            Assert.Equal(60, enemy.NowHP);
+            Assert.Equal(60, enemy.GetComponentInChildren<AIMessage_Box>().Hp);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            Assert.True(enemy.AIDecreaseHealth(new DamageData { Damage = 70, Type = DamageType.DOT }));
+            Assert.True(enemy.GetComponent<AIControl>().IsDead);
+            Assert.False(AIFactory.Instance.AllAliveAIDic.ContainsKey(9));
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Engine.RunSeconds(3f);
+            Assert.False(enemy);
         }
     }
 }
