@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using MelvaLio.Model;
 using UnityEngine;
 using Xunit;
 
@@ -108,6 +109,52 @@ namespace Game.Tests
             Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
             Engine.RunSeconds(3f);
             Assert.False(enemy);
+        }
+    
+        [Fact]
+        public void BuffsChangeTheEnemyForTheirTimeAndAreThenTakenOff()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            factory.AIWaveDataList.Add(Wave(10, 100));
+            AIGetFunction enemy = factory.CreateAIByIC(10);
+            Engine.RunFrame();
+
+            enemy.AI_Buff.CreateNewBuff(AIFunction_Buff.BuffType.Invincible, 1f);
+            enemy.AI_Buff.CreateNewBuff(AIFunction_Buff.BuffType.ChangeMoveSpeed, 2f, -0.5f);
+            Assert.False(enemy.AI_Data.AIDecreaseHealth(new DamageData { Damage = 30, Type = DamageType.COMMON }));
+            Assert.Equal(100, enemy.AI_Data.NowHP);
+            Assert.Equal(1f, enemy.AI_Data.getData.Runspeed);
+
+            Engine.RunSeconds(1.2f);
+            Assert.False(enemy.AI_Buff.IsInvincible);
+            enemy.AI_Data.AIDecreaseHealth(new DamageData { Damage = 30, Type = DamageType.COMMON });
+            Assert.Equal(70, enemy.AI_Data.NowHP);
+            Assert.Equal(1f, enemy.AI_Data.getData.Runspeed);
+
+            Engine.RunSeconds(1f);
+            Assert.Equal(2f, enemy.AI_Data.getData.Runspeed);
+            Assert.False(enemy.AI_Buff.IsUpdate);
+        }
+
+        [Fact]
+        public void SoundPoolReusesAnObjectOnceItHasStoppedPlaying()
+        {
+            EngineRun.NewScene();
+            var prefab = new GameObject("sound");
+            var source = prefab.AddComponent<AudioSource>();
+            source.clip = Resources.Load<AudioClip>("Sound/shot");
+            source.loop = true;
+            Resources.Register("sound", prefab);
+            var pool = new ObjectPool(prefab, ObjectPoolType.SoundEffect);
+
+            GameObject first = pool.GetObject();
+            first.GetComponent<AudioSource>().Play();
+            GameObject second = pool.GetObject();
+            Assert.NotSame(first, second);
+
+            first.GetComponent<AudioSource>().Stop();
+            Assert.Same(first, pool.GetObject());
         }
     }
 }
