@@ -138,6 +138,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HitsTakeThePlayersLevelHealthUntilItDies()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var health = player.GetComponent<RoleHealthControl>();
+            float shown = -1f;
+            health.OnPlayerHealthChangeAction += (now, max, from) => shown = now;
+
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(150f, shown);
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+
+            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0f, shown);
+            Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            health.PlayerDecreaseHealth(new DamageData { Damage = -50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0f, shown);
+        }
+
+        [Fact]
         public void DestorySelfRemovesItsObjectAfterItsTime()
         {
             EngineRun.NewScene();
