@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using MelvaLio.Bll;
+using MelvaLio.Model;
 using Sfs2X.Entities.Data;
 using MelvaLio.InGame.Data;
 using UnityEngine;
@@ -159,6 +160,34 @@ namespace Game.Tests
             Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
             health.PlayerDecreaseHealth(new DamageData { Damage = -50, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal(0f, shown);
+        }
+
+        [Fact]
+        public void EachShotSpendsABulletInItsFireTimeUntilTheClipIsReloaded()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var gun = new GameObject("Weapon_Rifle");
+            gun.transform.SetParent(GamePlayerManager.Instance.MainPlayer.transform);
+            gun.AddComponent<WeaponEffect>();
+            var weapon = gun.AddComponent<WeaponControl>();
+            weapon.weaponData = new WeaponBaseData { Type = WeaponTypeEnum.Rifle, BulletNumber = 2, CDTimer = 0.2f, Range = 100f };
+            weapon.InitWeaponData();
+
+            Assert.True(weapon.SetFireOnce());
+            Assert.False(weapon.SetFireOnce());
+            Assert.Equal(1, weapon.NowBulletNumber);
+            Engine.RunSeconds(0.3f);
+            Assert.True(weapon.SetFireOnce());
+            Engine.RunSeconds(0.3f);
+            Assert.False(weapon.SetFireOnce());
+            Assert.Equal(0, weapon.NowBulletNumber);
+
+            weapon.LoadingOver();
+            Assert.Equal(2, weapon.NowBulletNumber);
+            Assert.True(weapon.SetFireOnce());
         }
 
         [Fact]
