@@ -191,6 +191,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PauseButtonStopsTheBattleClockUntilResumed()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.InRange(game.gamePastTimer, 177.8f, 178.2f);
+
+            InputInGameManager.thisobj.buttons[4].up = true;
+            Engine.RunFrames(2);
+            Assert.Equal(MainGameControl.GameStatus.PAUSE, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.IsGamePause);
+            Assert.Equal(0f, Time.timeScale);
+            float paused = game.gamePastTimer;
+            Engine.RunFrames(30);
+            Assert.Equal(paused, game.gamePastTimer);
+
+            game.SetGamePauseDeActive();
+            Engine.RunSeconds(1f);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Assert.InRange(game.gamePastTimer, paused - 1.1f, paused - 0.9f);
+        }
+
+        [Fact]
         public void DestorySelfRemovesItsObjectAfterItsTime()
         {
             EngineRun.NewScene();
