@@ -156,5 +156,35 @@ namespace Game.Tests
             first.GetComponent<AudioSource>().Stop();
             Assert.Same(first, pool.GetObject());
         }
+    
+        [Fact]
+        public void LaterWavesAreBornByTheBattleClockOrByTheDeathCount()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            new GameObject("EnemyTimeWarmming").AddComponent<EnemyTimeWarmmingControl>();
+            Engine.RunFrames(10);
+            var waves = InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList;
+            AIWaveData byTime = Wave(12, 100), byDeath = Wave(13, 100);
+            byTime.BornType = byDeath.BornType = AIBornType.CHOOSEAIDIE;
+            byTime.BornTime = 2;
+            byTime.BornValue = 5;
+            byDeath.BornTime = 100;
+            byDeath.BornValue = 1;
+            waves.AddRange(new[] { Wave(11, 100), byTime, byDeath });
+            game.SetGameBegin();
+            Assert.Equal(new[] { 11 }, AIFactory.Instance.AllAliveAIDic.Keys);
+
+            // The countdown's whole seconds: 179.x counts as one second gone, 178.x as two.
+            Engine.RunSeconds(0.5f);
+            Assert.False(AIFactory.Instance.AllAliveAIDic.ContainsKey(12));
+            Engine.RunSeconds(1f);
+            Assert.True(AIFactory.Instance.AllAliveAIDic.ContainsKey(12));
+
+            AIFactory.Instance.AllAliveAIDic[11].AIDecreaseHealth(new DamageData { Damage = 100, Type = DamageType.DOT });
+            Assert.Equal(new[] { 12, 13 }, AIFactory.Instance.AllAliveAIDic.Keys);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+        }
     }
 }
