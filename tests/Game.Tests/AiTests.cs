@@ -8,11 +8,6 @@ namespace Game.Tests
 {
     public class AiTests
     {
-        static AiTests()
-        {
-            BattleData.Ensure();
-        }
-
         // An assault trooper as a wave names it: born at its first point, it moves on to the second and does its action there.
         static AIWaveData Wave(int ic, int health, AIActionType second = AIActionType.IDLE_STAND)
         {
@@ -40,6 +35,7 @@ namespace Game.Tests
 
         static AIFactory Factory()
         {
+            BattleData.Ensure();
             RegisterTrooper();
             new GameObject("AIAppear").AddComponent<AIAppearControl>();
             new GameObject("MainGameTest").AddComponent<MainGameTest>();
@@ -86,7 +82,7 @@ namespace Game.Tests
         }
     
         [Fact]
-        public void HitsTakeTheEnemysHealthAndKillingTheLastEnemyWinsTheBattle()
+        public void HitsTakeTheEnemysHealthAndKillingTheLastEnemyWinsTheBattleWithItsStatistics()
         {
             EngineRun.NewScene();
             MainGameControl game = IngameTests.PveBattle();
@@ -107,6 +103,10 @@ namespace Game.Tests
             Assert.True(enemy.GetComponent<AIControl>().IsDead);
             Assert.False(AIFactory.Instance.AllAliveAIDic.ContainsKey(9));
             Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            Assert.True(statistics.CommonStatisticsData.GameWin);
+            Assert.Equal(110, statistics.StatisticsDataInPVE.TotalDamage);
+            Assert.Equal(1, statistics.StatisticsDataInPVE.MainPlayerData.TotalKillNumber);
             Engine.RunSeconds(3f);
             Assert.False(enemy);
         }

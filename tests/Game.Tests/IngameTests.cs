@@ -12,14 +12,10 @@ namespace Game.Tests
 {
     public class IngameTests
     {
-        static IngameTests()
-        {
-            BattleData.Ensure();
-        }
-
         // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
         internal static MainGameControl PveBattle()
         {
+            BattleData.Ensure();
             var reply = new SFSObject();
             var info = new SFSObject();
             info.PutInt("playerId", 42);

@@ -5,11 +5,6 @@ namespace Game.Tests
 {
     public class UnitsTests
     {
-        static UnitsTests()
-        {
-            BattleData.Ensure();
-        }
-
         [Fact]
         public void BattleBuildsTheLevelsBunkerWhoseShotBlocksBreakDownTheirColumn()
         {

@@ -32,7 +32,7 @@ public class InGameSettingDataManager
     public GameCarrierPathData CarrierPathData = new GameCarrierPathData();
     public GameSettingModel ThisGameSettingData = new GameSettingModel();
 
-    // count: the players of a PVP match, the kind of a GVE match.
+    // count: the players of a PVP match, the kind of a GVE match; the statistics are kept for the chosen mode.
     public void SetGameData(MainGameMode mode, MainGameDifficulty difficulty, int count)
     {
         CurrentGameMode = mode;
@@ -45,6 +45,7 @@ public class InGameSettingDataManager
         {
             CurrentGVEMode = count;
         }
+        InGameDataSingleton.Instance.GameStatisticsManager.SetCurrentGameMode(mode, count);
     }
 
     // Reads the level's data; the level is chapter*100+section in PVE and PVC, the match kind in PVP and GVE.
