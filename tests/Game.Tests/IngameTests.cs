@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using MelvaLio.Bll;
@@ -6,6 +7,7 @@ using MelvaLio.Model;
 using Sfs2X.Entities.Data;
 using MelvaLio.InGame.Data;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -135,27 +137,33 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HitsTakeThePlayersLevelHealthUntilItDies()
+        public void HitsTakeThePlayersLevelHealthOnTheHudUntilItDies()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
+            var hud = new GameObject("PlayerHealth").AddComponent<UIPlayerHealthInfo>();
+            hud.Slider_HealthRate = new GameObject("Slider_HealthRate").AddComponent<Slider>();
+            hud.Slider_HealthRate_Temp = new GameObject("Slider_HealthRate_Temp").AddComponent<Slider>();
+            hud.Text_HealthBloodValue = new GameObject("Text_HealthBloodValue").AddComponent<Text>();
+            var option = new GameObject("Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[] { hud };
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { new GameObject("Image_Joyskit") };
             Engine.RunFrames(10);
             game.SetGameBegin();
             Engine.RunSeconds(2f);
             GameObject player = GamePlayerManager.Instance.MainPlayer;
             var health = player.GetComponent<RoleHealthControl>();
-            float shown = -1f;
-            health.OnPlayerHealthChangeAction += (now, max, from) => shown = now;
 
             health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(150f, shown);
-            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Assert.Equal("150/200", hud.Text_HealthBloodValue.text);
+            Assert.Equal(0.75f, hud.Slider_HealthRate.value);
 
             health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(0f, shown);
+            Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
             Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
             health.PlayerDecreaseHealth(new DamageData { Damage = -50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(0f, shown);
+            Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
         }
 
         [Fact]
