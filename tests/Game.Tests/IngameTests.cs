@@ -195,14 +195,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PauseButtonStopsTheBattleClockUntilResumed()
+        public void PauseButtonStopsTheBattleClockOnTheHudUntilResumed()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
+            var info = new GameObject("GameInfo").AddComponent<UIGameInfo>();
+            info.Text_LeftTimer = new GameObject("Text_LeftTimer").AddComponent<Text>();
             Engine.RunFrames(10);
             game.SetGameBegin();
             Engine.RunSeconds(2f);
             Assert.InRange(game.gamePastTimer, 177.8f, 178.2f);
+            Assert.Equal("02:57", info.Text_LeftTimer.text);
 
             InputInGameManager.thisobj.buttons[4].up = true;
             Engine.RunFrames(2);
@@ -212,6 +215,7 @@ namespace Game.Tests
             float paused = game.gamePastTimer;
             Engine.RunFrames(30);
             Assert.Equal(paused, game.gamePastTimer);
+            Assert.Equal("02:57", info.Text_LeftTimer.text);
 
             game.SetGamePauseDeActive();
             Engine.RunSeconds(1f);
