@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +30,30 @@ namespace Game.Tests
             Assert.False(bunker.transform.Find("1_2").gameObject.activeSelf);
             Assert.False(bunker.transform.Find("1_1").gameObject.activeSelf);
             Assert.True(bunker.transform.Find("2_1").gameObject.activeSelf);
+        }
+    
+        [Fact]
+        public void ShieldBunkerRaisesAndLowersItsShieldInTurns()
+        {
+            EngineRun.NewScene();
+            var bunker = new GameObject("ShieldBunker");
+            var shield = new GameObject("Shield");
+            shield.transform.SetParent(bunker.transform);
+            var control = bunker.AddComponent<ShieldBunkerControl>();
+            typeof(ShieldBunkerControl).GetField("shield", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(control, shield);
+
+            // Shown for 2 to 6 seconds, then hidden for 1 to 4: over 11 seconds it is up, down and up again.
+            var turns = new List<bool>();
+            for (float t = 0f; t < 11f; t += Engine.FrameTime)
+            {
+                Engine.RunFrame();
+                if (turns.Count == 0 || turns[turns.Count - 1] != shield.activeSelf)
+                {
+                    turns.Add(shield.activeSelf);
+                }
+            }
+            Assert.True(turns.Count >= 3);
+            Assert.Equal(new[] { true, false, true }, turns.GetRange(0, 3));
         }
     }
 }
