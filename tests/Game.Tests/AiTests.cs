@@ -186,5 +186,28 @@ namespace Game.Tests
             Assert.Equal(new[] { 12, 13 }, AIFactory.Instance.AllAliveAIDic.Keys);
             Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
         }
+    
+        [Fact]
+        public void BloodChangeMonitorCallsItsWaveWhenHealthFallsBelowItsShare()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            AIWaveData leader = Wave(20, 100), called = Wave(21, 100);
+            called.BornType = AIBornType.CALLED;
+            var monitor = new AIActionData { ActionReason = new AIActionReason { Type = 2, Value = "50" } };
+            monitor.ActionResultList.Add(new AIActionResult { Type = AIData.ActionContent.RoutineName, ID = 21 });
+            leader.ActionDataList.Add(monitor);
+            factory.AIWaveDataList.AddRange(new[] { leader, called });
+            AIGetFunction enemy = factory.CreateAIByIC(20);
+
+            enemy.AI_Data.AIDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.COMMON });
+            Engine.RunFrames(3);
+            Assert.False(factory.AllAliveAIDic.ContainsKey(21));
+
+            enemy.AI_Data.AIDecreaseHealth(new DamageData { Damage = 1, Type = DamageType.COMMON });
+            Engine.RunFrames(3);
+            Assert.True(factory.AllAliveAIDic.ContainsKey(21));
+            Assert.Equal(new Vector3(0f, 0f, 10f), factory.AllAliveAIDic[21].transform.position);
+        }
     }
 }
