@@ -119,7 +119,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MoveRightRollsThePlayerToTheNextPointOfItsPath()
+        public void MoveRightRollsThePlayerToTheNextPointOfItsPathWithTheCameraFollowing()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
@@ -134,6 +134,7 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.Equal(PlayerStatus.ROLLING_RIGHT, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
             Assert.InRange(player.transform.position.x, 4.2f, 5f);
+            Assert.Equal(player.transform.Find("RoleCenter/RoleTarget").position, CameraFollowControl.Instance.transform.position);
         }
 
         [Fact]
