@@ -225,6 +225,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LookAxesTurnTheCameraWithinTheLevelsLimits()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Transform pivotY = CameraFollowControl.Instance.transform.Find("PivotY");
+            Transform pivotX = pivotY.Find("PivotX");
+            Assert.True(pivotY.eulerAngles.y < 0.01f || pivotY.eulerAngles.y > 359.99f);
+
+            InputInGameManager.thisobj.axes[0].axis = 1f;
+            InputInGameManager.thisobj.axes[1].axis = -1f;
+            Engine.RunSeconds(0.5f);
+            Assert.InRange(pivotY.eulerAngles.y, 5f, 65f);
+            Assert.InRange(pivotX.localEulerAngles.x, 5f, 70f);
+
+            // GameSettingConfig's limits: 70 degrees aside, 75 up.
+            Engine.RunSeconds(10f);
+            Assert.Equal(70f, pivotY.eulerAngles.y, 2);
+            Assert.Equal(75f, pivotX.localEulerAngles.x, 2);
+        }
+
+        [Fact]
         public void DestorySelfRemovesItsObjectAfterItsTime()
         {
             EngineRun.NewScene();
