@@ -249,6 +249,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BattleIsLostWhenItsClockRunsOut()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(179f);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData;
+            Assert.False(statistics.GameWin);
+            Assert.Equal(DefeatReason.TIMER_OFF, statistics.GameDefeatReason);
+            Engine.RunSeconds(5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.Equal(1f, Time.timeScale);
+        }
+
+        [Fact]
         public void DestorySelfRemovesItsObjectAfterItsTime()
         {
             EngineRun.NewScene();
