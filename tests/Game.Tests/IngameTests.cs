@@ -249,10 +249,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BattleIsLostWhenItsClockRunsOut()
+        public void BattleIsLostWhenItsClockRunsOutAndItsResultPageOpens()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            pve.PageObj = new GameObject("WaitPage");
+            pve.PageObj.SetActive(false);
+            result.Mode_PVE = pve;
             Engine.RunFrames(10);
             game.SetGameBegin();
             Engine.RunSeconds(179f);
@@ -263,9 +270,12 @@ namespace Game.Tests
             var statistics = InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData;
             Assert.False(statistics.GameWin);
             Assert.Equal(DefeatReason.TIMER_OFF, statistics.GameDefeatReason);
+            Assert.False(result.PageObj.activeSelf);
             Engine.RunSeconds(5f);
             Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
             Assert.Equal(1f, Time.timeScale);
+            Assert.True(result.PageObj.activeSelf);
+            Assert.True(pve.PageObj.activeSelf);
         }
 
         [Fact]
