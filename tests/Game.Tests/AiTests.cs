@@ -209,5 +209,26 @@ namespace Game.Tests
             Assert.True(factory.AllAliveAIDic.ContainsKey(21));
             Assert.Equal(new Vector3(0f, 0f, 10f), factory.AllAliveAIDic[21].transform.position);
         }
+    
+        [Fact]
+        public void BurningTakesTwoHealthASecondForTenSeconds()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(Wave(30, 100));
+            game.SetGameBegin();
+            AIGetFunction enemy = AIFactory.Instance.AllAliveAIDic[30].GetFunction;
+
+            enemy.AI_Buff.IsBurning = true;
+            Engine.RunSeconds(3.1f);
+            Assert.Equal(94, enemy.AI_Data.NowHP);
+            Assert.True(enemy.AI_Buff.IsUpdate);
+
+            Engine.RunSeconds(10f);
+            Assert.Equal(80, enemy.AI_Data.NowHP);
+            Assert.False(enemy.AI_Buff.IsUpdate);
+        }
     }
 }

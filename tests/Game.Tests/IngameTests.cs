@@ -14,10 +14,9 @@ namespace Game.Tests
 {
     public class IngameTests
     {
-        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
-        internal static MainGameControl PveBattle()
+        // The player's data as the login reply fills it in: player 42, skin 1, level 3.
+        internal static void SignIn()
         {
-            BattleData.Ensure();
             var reply = new SFSObject();
             var info = new SFSObject();
             info.PutInt("playerId", 42);
@@ -25,6 +24,13 @@ namespace Game.Tests
             info.PutInt("userLevel", 3);
             reply.PutSFSObject("PlayeInfo", info);
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
+        }
+
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
+        internal static MainGameControl PveBattle()
+        {
+            BattleData.Ensure();
+            SignIn();
             var data = InGameDataSingleton.Instance.GameDataMan;
             data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
