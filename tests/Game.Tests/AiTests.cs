@@ -230,5 +230,26 @@ namespace Game.Tests
             Assert.Equal(80, enemy.AI_Data.NowHP);
             Assert.False(enemy.AI_Buff.IsUpdate);
         }
+    
+        [Fact]
+        public void ComaHoldsAWalkingEnemyStillForItsTime()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(Wave(31, 100));
+            game.SetGameBegin();
+            AIFunction_Data enemy = AIFactory.Instance.AllAliveAIDic[31];
+            Engine.RunSeconds(1f);
+            Vector3 stunned = enemy.transform.position;
+            Assert.True(stunned.x > 0f);
+
+            enemy.AIComa(1f);
+            Engine.RunSeconds(0.9f);
+            Assert.Equal(stunned, enemy.transform.position);
+            Engine.RunSeconds(0.5f);
+            Assert.True(enemy.transform.position.x > stunned.x);
+        }
     }
 }
