@@ -251,5 +251,22 @@ namespace Game.Tests
             Engine.RunSeconds(0.5f);
             Assert.True(enemy.transform.position.x > stunned.x);
         }
+    
+        [Fact]
+        public void MedicHealsEveryLivingEnemyByFiftyUpToItsHealth()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            factory.AIWaveDataList.AddRange(new[] { Wave(40, 100), Wave(41, 100) });
+            AIGetFunction medic = factory.CreateAIByIC(40), other = factory.CreateAIByIC(41);
+            medic.AI_Data.AIDecreaseHealth(new DamageData { Damage = 60, Type = DamageType.COMMON });
+            other.AI_Data.AIDecreaseHealth(new DamageData { Damage = 10, Type = DamageType.COMMON });
+
+            medic.AI_Data.MedicalAI();
+            Assert.Equal(90, medic.AI_Data.NowHP);
+            Assert.Equal(100, other.AI_Data.NowHP);
+            Assert.Equal(90, medic.GetComponentInChildren<AIMessage_Box>().Hp);
+            Assert.Equal(100, other.GetComponentInChildren<AIMessage_Box>().Hp);
+        }
     }
 }
