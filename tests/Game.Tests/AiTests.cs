@@ -268,5 +268,26 @@ namespace Game.Tests
             Assert.Equal(90, medic.GetComponentInChildren<AIMessage_Box>().Hp);
             Assert.Equal(100, other.GetComponentInChildren<AIMessage_Box>().Hp);
         }
+    
+        [Fact]
+        public void SuicideTakesTheEnemyOutWithoutCountingAKill()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            Engine.RunFrames(10);
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.AddRange(new[] { Wave(50, 100), Wave(51, 100) });
+            game.SetGameBegin();
+            AIFunction_Data bomber = AIFactory.Instance.AllAliveAIDic[50];
+
+            bomber.Suicide();
+            Assert.True(bomber.GetComponent<AIControl>().IsDead);
+            Assert.Equal(new[] { 51 }, AIFactory.Instance.AllAliveAIDic.Keys);
+            Assert.Equal(0, InGameDataSingleton.Instance.GameStatisticsManager.CurrentCommboNumber);
+            Assert.Empty(InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInPVE.MainPlayerData.KillAIDic);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Engine.RunSeconds(2.5f);
+            Assert.False(bomber);
+        }
     }
 }
