@@ -210,12 +210,14 @@ namespace UnityEngine
         }
 
         // Runs frames until the given seconds of game time have passed.
+        // Counts the passed time from zero: Time.time grows large over a run and loses the precision to compare.
         public static void RunSeconds(float seconds)
         {
-            float end = Time.time + seconds;
-            while (Time.time < end - 1e-4f)
+            float passed = 0f;
+            while (passed < seconds - 1e-4f)
             {
                 RunFrame();
+                passed += Time.deltaTime;
             }
         }
 
