@@ -35,7 +35,6 @@ namespace Game.Tests
 
         static AIFactory Factory()
         {
-            BattleData.Ensure();
             RegisterTrooper();
             new GameObject("AIAppear").AddComponent<AIAppearControl>();
             new GameObject("MainGameTest").AddComponent<MainGameTest>();

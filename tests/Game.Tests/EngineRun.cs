@@ -33,6 +33,8 @@ namespace Game.Tests
             ModesTests.Rows();
             ShopTests.Rows();
             TutorialTests.Rows();
+            BattleData.Rows();
+            WeaponsTests.Rows();
             OnceLoadedData.Load();
             DataTests.Load();
             ModesTests.Load();

@@ -29,7 +29,6 @@ namespace Game.Tests
         // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
         internal static MainGameControl PveBattle()
         {
-            BattleData.Ensure();
             SignIn();
             var data = InGameDataSingleton.Instance.GameDataMan;
             data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);

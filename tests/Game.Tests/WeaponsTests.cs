@@ -20,23 +20,15 @@ namespace Game.Tests
         const int SmallCard = 9012, BigCard = 9014;
 
         // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels), their sale price,
-        // the exp per level and two weapon exp cards. The Blls read their tables once, so the rows go in before any test.
-        static WeaponsTests()
+        // the exp per level and two weapon exp cards (the cards: ModesTests.Rows). TestData puts them in before any test.
+        internal static void Rows()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "weapons-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
                 "insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
                 + "(9001,'M4','M4A1',1,1,40,1,4,5,'','m4'),(9002,'AK','AK47',1,1,40,1,4,5,'','ak');"
                 + "insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (1,9001,2,2,300,1),(1,9002,2,2,500,1);"
                 + "insert into mfweaponupgradeconfig(level,starLevel,needExpVal,needResourceId,needResourceVal) values "
-                + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
-                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
-                + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);");
+                + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
