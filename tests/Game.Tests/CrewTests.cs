@@ -74,15 +74,9 @@ namespace Game.Tests
         // same mercenary and 300 gold, half the used one's exp coming back as cards), a 150-exp mercenary card, and mecha
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
         // ones shorter than 16 characters).
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void InsertConfig()
+        // TestData puts these rows in before any test.
+        internal static void Rows()
         {
-            if (System.Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "crew-tests-" + System.Guid.NewGuid().ToString("N"));
-                System.IO.Directory.CreateDirectory(dir);
-                System.Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
                 "insert into employfightcellunlock(fightCell,needUserLevel,needVIPLevel) values (1,1,9),(2,10,9),(3,30,9);"
                 + "insert into employprop(id,name,descript,weaponType,grade,skillIds,defaultWeapon,initStarLevel,starLevelLimit,initLevel,levelLimit,canBuy,buyInitStarLevl,buyInitLevel,isNewPlayerDefault,image) values "

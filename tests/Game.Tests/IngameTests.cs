@@ -1,23 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using MelvaLio.Bll;
+using MelvaLio.Model;
 using Sfs2X.Entities.Data;
 using MelvaLio.InGame.Data;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
     public class IngameTests
     {
-        static IngameTests()
-        {
-            BattleData.Ensure();
-        }
-
-        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
-        internal static MainGameControl PveBattle()
+        // The player's data as the login reply fills it in: player 42, skin 1, level 3.
+        internal static void SignIn()
         {
             var reply = new SFSObject();
             var info = new SFSObject();
@@ -26,6 +24,12 @@ namespace Game.Tests
             info.PutInt("userLevel", 3);
             reply.PutSFSObject("PlayeInfo", info);
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
+        }
+
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
+        internal static MainGameControl PveBattle()
+        {
+            SignIn();
             var data = InGameDataSingleton.Instance.GameDataMan;
             data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
@@ -120,7 +124,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MoveRightRollsThePlayerToTheNextPointOfItsPath()
+        public void MoveRightRollsThePlayerToTheNextPointOfItsPathWithTheCameraFollowing()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
@@ -135,6 +139,148 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.Equal(PlayerStatus.ROLLING_RIGHT, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
             Assert.InRange(player.transform.position.x, 4.2f, 5f);
+            Assert.Equal(player.transform.Find("RoleCenter/RoleTarget").position, CameraFollowControl.Instance.transform.position);
+        }
+
+        [Fact]
+        public void HitsTakeThePlayersLevelHealthOnTheHudUntilItDies()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var hud = new GameObject("PlayerHealth").AddComponent<UIPlayerHealthInfo>();
+            hud.Slider_HealthRate = new GameObject("Slider_HealthRate").AddComponent<Slider>();
+            hud.Slider_HealthRate_Temp = new GameObject("Slider_HealthRate_Temp").AddComponent<Slider>();
+            hud.Text_HealthBloodValue = new GameObject("Text_HealthBloodValue").AddComponent<Text>();
+            var option = new GameObject("Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[] { hud };
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { new GameObject("Image_Joyskit") };
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var health = player.GetComponent<RoleHealthControl>();
+
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal("150/200", hud.Text_HealthBloodValue.text);
+            Assert.Equal(0.75f, hud.Slider_HealthRate.value);
+
+            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
+            Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            health.PlayerDecreaseHealth(new DamageData { Damage = -50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
+        }
+
+        [Fact]
+        public void EachShotSpendsABulletInItsFireTimeUntilTheClipIsReloaded()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var gun = new GameObject("Weapon_Rifle");
+            gun.transform.SetParent(GamePlayerManager.Instance.MainPlayer.transform);
+            gun.AddComponent<WeaponEffect>();
+            var weapon = gun.AddComponent<WeaponControl>();
+            weapon.weaponData = new WeaponBaseData { Type = WeaponTypeEnum.Rifle, BulletNumber = 2, CDTimer = 0.2f, Range = 100f };
+            weapon.InitWeaponData();
+
+            Assert.True(weapon.SetFireOnce());
+            Assert.False(weapon.SetFireOnce());
+            Assert.Equal(1, weapon.NowBulletNumber);
+            Engine.RunSeconds(0.3f);
+            Assert.True(weapon.SetFireOnce());
+            Engine.RunSeconds(0.3f);
+            Assert.False(weapon.SetFireOnce());
+            Assert.Equal(0, weapon.NowBulletNumber);
+
+            weapon.LoadingOver();
+            Assert.Equal(2, weapon.NowBulletNumber);
+            Assert.True(weapon.SetFireOnce());
+        }
+
+        [Fact]
+        public void PauseButtonStopsTheBattleClockOnTheHudUntilResumed()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var info = new GameObject("GameInfo").AddComponent<UIGameInfo>();
+            info.Text_LeftTimer = new GameObject("Text_LeftTimer").AddComponent<Text>();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.InRange(game.gamePastTimer, 177.8f, 178.2f);
+            Assert.Equal("02:57", info.Text_LeftTimer.text);
+
+            InputInGameManager.thisobj.buttons[4].up = true;
+            Engine.RunFrames(2);
+            Assert.Equal(MainGameControl.GameStatus.PAUSE, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.IsGamePause);
+            Assert.Equal(0f, Time.timeScale);
+            float paused = game.gamePastTimer;
+            Engine.RunFrames(30);
+            Assert.Equal(paused, game.gamePastTimer);
+            Assert.Equal("02:57", info.Text_LeftTimer.text);
+
+            game.SetGamePauseDeActive();
+            Engine.RunSeconds(1f);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Assert.InRange(game.gamePastTimer, paused - 1.1f, paused - 0.9f);
+        }
+
+        [Fact]
+        public void LookAxesTurnTheCameraWithinTheLevelsLimits()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Transform pivotY = CameraFollowControl.Instance.transform.Find("PivotY");
+            Transform pivotX = pivotY.Find("PivotX");
+            Assert.True(pivotY.eulerAngles.y < 0.01f || pivotY.eulerAngles.y > 359.99f);
+
+            InputInGameManager.thisobj.axes[0].axis = 1f;
+            InputInGameManager.thisobj.axes[1].axis = -1f;
+            Engine.RunSeconds(0.5f);
+            Assert.InRange(pivotY.eulerAngles.y, 5f, 65f);
+            Assert.InRange(pivotX.localEulerAngles.x, 5f, 70f);
+
+            // GameSettingConfig's limits: 70 degrees aside, 75 up.
+            Engine.RunSeconds(10f);
+            Assert.Equal(70f, pivotY.eulerAngles.y, 2);
+            Assert.Equal(75f, pivotX.localEulerAngles.x, 2);
+        }
+
+        [Fact]
+        public void BattleIsLostWhenItsClockRunsOutAndItsResultPageOpens()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            pve.PageObj = new GameObject("WaitPage");
+            pve.PageObj.SetActive(false);
+            result.Mode_PVE = pve;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(179f);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData;
+            Assert.False(statistics.GameWin);
+            Assert.Equal(DefeatReason.TIMER_OFF, statistics.GameDefeatReason);
+            Assert.False(result.PageObj.activeSelf);
+            Engine.RunSeconds(5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.True(result.PageObj.activeSelf);
+            Assert.True(pve.PageObj.activeSelf);
         }
 
         [Fact]

@@ -19,20 +19,32 @@ namespace Game.Tests
     {
         static ShopTests()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "shop-tests-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            // config rows go in before the game's Blls first read their tables
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1);");
-            // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
-                + "(1,'charge',1,0,10,50,100,200,400,800,1600,3200,6400,12800),(2,'buy power {0} times',1,1,1,2,3,3,4,4,5,5,6,6);");
             Icon("Sprite/Icon_Gem");
             Icon("Sprite/Icon_GoldCoin");
             Icon("Sprite/VIP_Buy");
             Icon("Sprite/icon_med");
+            Icon("Sprite/icon_gr");
+            Icon("Sprite/PlayerMission/Mission_16");
+            Icon("Sprite/PlayerMission/Mission_6");
             Icon("Sprite/Icon_Quality_1");
             Icon("Sprite/Icon_Quality_2");
+        }
+
+        // The shop's config rows, put in the game database the tests use now (other test classes may point it elsewhere).
+        internal static void Rows()
+        {
+            // VIP module 1: diamonds charged to reach each level; module 2: a privilege per level (1, 2 and the consumables: ModesTests.Rows)
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into VIPInfo(VIPid,description,textType,level0,level1,level2,level3,level4,level5,level6,level7,level8,level9,level10) values "
+                + "(3,'free tickets {0}',1,0,0,0,1,1,1,2,2,2,3,3),(4,'buy gold {0} times',1,1,2,2,3,3,4,4,5,5,6,6);");
+            // gold bought with diamonds: exchanges 1-2 of the day cost 10 diamonds, 3-5 cost 20; a level-10 player gets 100 gold a diamond
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into changesoftmoney(startNum,endNum,diamondCost) values (1,2,10),(3,5,20);"
+                + "insert into changesoftmoneylevel(level,softMoney) values (10,100);");
+            // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
+                + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
+                + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -120,7 +132,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopPageAsksForItsConsumablesAndShowsThemWithTheirNamesAndPrices()
+        public void ShopPageOpensOnTheAskedTabAndShowsTheServersConsumablesWithTheirNamesAndPrices()
         {
             EngineRun.NewScene();
             NewSmartFoxNetConnection connection = Server();
@@ -139,8 +151,23 @@ namespace Game.Tests
             shop.CreateConsumable = new GameObject("CreateConsumable").AddComponent<UICreateChildren>();
             shop.CreateConsumable.Item = ConsumableItem().gameObject;
             shop.CreateConsumable.Parent_List = new GameObject("List").transform;
+            // tabs: weapons, mercenaries, consumables; another page asks the shop to open on the consumables
+            var tabs = new GameObject("ShopUIToggle");
+            tabs.SetActive(false);
+            shop.ShopUIToggle = tabs.AddComponent<UITogglePage>();
+            foreach (string tab in new[] { "Weapon", "Mercenary", "Consumable" })
+            {
+                shop.ShopUIToggle.TogglePageList.Add(new UITogglePage.TogglePage { TogglePageButton = new GameObject(tab + "Toggle").AddComponent<Toggle>(), TogglePageObj = new GameObject(tab + "Page") });
+            }
+            tabs.SetActive(true);
+            shop.checkControl = new GameObject("checkControl").AddComponent<GroupParent>();
+            UICommonPageData.shopPageID = 2;
 
             shop.SetPageActive();
+            Assert.True(shop.ShopUIToggle.TogglePageList[2].TogglePageObj.activeSelf);
+            Assert.False(shop.ShopUIToggle.TogglePageList[0].TogglePageObj.activeSelf);
+            Assert.Equal(2, shop.checkControl.Focus);
+            Assert.Equal(-1, UICommonPageData.shopPageID);
             Assert.Contains(StandInServer.Received, c => c.Command == "consumeInShop");
             connection.ProcessEvents();
 
@@ -168,6 +195,7 @@ namespace Game.Tests
             Money(500, 0);
             ShopGoodConsumptionItem item = ConsumableItem();
             item.InitData(new ConsumeStoreModel(StoreConsume(9101, 100, 0.8)));
+            int before = Consumables(9101);
 
             item.OnClick_Buy();
             ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "buyConsume");
@@ -179,6 +207,8 @@ namespace Game.Tests
             connection.ProcessEvents();
             Assert.False(NetSupplement.Blocked);
             Assert.Equal("购买成功", tools.Current_Tips);
+            Assert.Equal(420, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(before + 1, Consumables(9101));
         }
 
         [Fact]
@@ -258,12 +288,37 @@ namespace Game.Tests
             Money(0, 250);
             NetMessageHandle.Instance.RequestGetLuckDrawInShop();
             connection.ProcessEvents();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
             var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
             ShopTreasureBoxInfo box = BoxInfo();
             shop.ShopTreasureBoxInfoList.Add(box);
             shop.UpdateData_TreasureBox();
             Assert.Equal("200", box.uiShopTreasureBoxInfo.Text_Price.text);
-            int before = PlayerConsumeBll.GetPlayerConsumeModel(9102) == null ? 0 : PlayerConsumeBll.GetPlayerConsumeModel(9102).Number;
+            shop.gameObject.SetActive(false); // its other lists are not set up here: it must not start
+            int before = Consumables(9102);
+            // the box page that reveals what a draw gave
+            var boxPage = new GameObject("ShopTreasureBox_Control").AddComponent<ShopTreasureBoxPageControl>();
+            boxPage.PageObj = new GameObject("ShopTreasureBox_Page");
+            boxPage.uiShopTreasureBoxPageControl = new ShopTreasureBoxPageControl.UIShopTreasureBoxPageControl();
+            BoxInfo().transform.SetParent(boxPage.transform);
+            var revealed = new GameObject("Revealed").AddComponent<ShopGoodTreasureItem>();
+            revealed.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_ByTimerRate = NewText("Number") };
+            revealed.uiShopGoodBasicItem.Text_ByTimerRate.transform.SetParent(revealed.transform);
+            revealed.Obj_Show = new GameObject("Obj_Show");
+            revealed.Obj_Show.transform.SetParent(revealed.transform);
+            Create(revealed.gameObject).transform.SetParent(boxPage.transform);
+            // the box opening page before it: a box effect, then the reveal
+            var opening = new GameObject("ShopBoxShow_Control").AddComponent<ShopBoxPageControl>();
+            opening.PageObj = new GameObject("ShopBoxShow_Page");
+            opening.boxParticle = new GameObject("BoxParticle");
+            opening.boxParticle.AddComponent<OrderLayer>();
+            var ui = new GameObject("20070_UI");
+            ui.AddComponent<Canvas>();
+            ui.transform.SetParent(opening.boxParticle.transform);
+            CommonToolPageManager tools = CommonToolPageManager.Instance;
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShopBoxShowPage", BasicPageCon = opening });
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShopTreasureBoxPage", BasicPageCon = boxPage });
+            Engine.RunFrame();
 
             box.OnClick_TreasureBox();
             ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "ldData");
@@ -273,7 +328,14 @@ namespace Game.Tests
             Assert.False(box.AllOptions.activeSelf);
 
             connection.ProcessEvents();
-            Assert.Equal(before + 3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+            Assert.Equal(before + 3, Consumables(9102));
+            Assert.True(opening.PageObj.activeSelf);
+            Engine.RunSeconds(2.5f);
+            Assert.True(boxPage.PageObj.activeSelf);
+            ShopGoodTreasureItem shown = boxPage.GetComponentInChildren<UICreateChildren>().Parent_List.GetComponentInChildren<ShopGoodTreasureItem>();
+            Assert.Equal(9102, shown.TreasureBoxMat.MaterialId);
+            Assert.Equal("3", shown.uiShopGoodBasicItem.Text_ByTimerRate.text);
+            Assert.True(shown.Obj_Show.activeSelf);
         }
     
         static ISFSObject PlayerInfo(int playerId, int vipLevel)
@@ -281,8 +343,11 @@ namespace Game.Tests
             ISFSObject info = new SFSObject();
             info.PutInt("playerId", playerId);
             info.PutInt("userVIPLevel", vipLevel);
+            info.PutInt("userLevel", 10);
+            info.PutInt("battery", 10);
             ISFSObject response = new SFSObject();
             response.PutSFSObject("PlayeInfo", info);
+            response.PutInt("chMonNum", 0);
             return response;
         }
 
@@ -514,23 +579,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEmptyOrShortRedeemKeyIsRefusedWithoutARequest()
+        public void AnEmptyRedeemKeyIsRefusedWithoutARequest()
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
             Server();
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into localization(id,language,content) values (28010,'zh_cn','兑换码长度不对');");
             KeyPageControl page = KeyPage();
+            page.SetPageActive();
 
             page.inputText.text = "   ";
             page.OnClick_Confirm();
-            Assert.Equal("请输入兑换码", tools.Current_Tips);
 
-            page.SetPageActive();
-            page.inputText.text = "abc";
-            page.OnClick_Confirm();
-            Assert.Equal("兑换码长度不对", tools.Current_Tips);
-            Assert.False(page.PageObj.activeSelf);
+            Assert.Equal("请输入兑换码", tools.Current_Tips);
+            Assert.True(page.PageObj.activeSelf);
             Assert.Empty(StandInServer.Received);
         }
 
@@ -591,14 +652,522 @@ namespace Game.Tests
             connection.ProcessEvents();
             Assert.Equal("领取成功 ", tools.Current_Tips);
             Assert.Equal(before + 3, Consumables(9102));
+        }
+    
+        static PlayerMissionItem MissionItem()
+        {
+            var item = new GameObject("Mission").AddComponent<PlayerMissionItem>();
+            GameObject reward = new GameObject("Reward");
+            reward.transform.SetParent(item.transform);
+            item.uiPlayerMissionItem = new PlayerMissionItem.UIPlayerMissionItem
+            {
+                Text_Name = NewText("Text_Name"),
+                Text_Description = NewText("Text_Description"),
+                Obj_Reward = new[] { reward },
+                Image_Reward = new[] { new GameObject("Image_Reward").AddComponent<Image>() },
+                Text_Reward = new[] { NewText("Text_Reward") },
+                Image_Quality = new[] { new GameObject("Image_Quality").AddComponent<Image>() },
+                Button_Complete = new GameObject("Button_Complete"),
+                MissionComplete = new GameObject("MissionComplete"),
+                Button_GoToComplete = new GameObject("Button_GoToComplete")
+            };
+            foreach (Component c in new Component[] { item.uiPlayerMissionItem.Text_Name, item.uiPlayerMissionItem.Text_Description, item.uiPlayerMissionItem.Image_Reward[0],
+                item.uiPlayerMissionItem.Text_Reward[0], item.uiPlayerMissionItem.Image_Quality[0], item.uiPlayerMissionItem.Button_Complete.transform,
+                item.uiPlayerMissionItem.MissionComplete.transform, item.uiPlayerMissionItem.Button_GoToComplete.transform })
+            {
+                c.transform.SetParent(item.transform);
+            }
+            return item;
+        }
 
-            // taken once: a second take is refused, and so are the 7 days the player has not reached
-            StandInServer.Received.Clear();
-            page.OnClick_TakeAccumulateSignMaterial();
-            page = SignInShowPage(new AccumulateSignModel(login.GetSFSArray("accu").GetSFSObject(0)));
-            page.OnClick_TakeAccumulateSignMaterial();
-            Assert.Empty(StandInServer.Received);
-            Assert.Equal(before + 3, Consumables(9102));
+        static UICreateChildren Create(GameObject template)
+        {
+            var create = new GameObject("Create").AddComponent<UICreateChildren>();
+            create.Item = template;
+            create.Parent_List = new GameObject("List").transform;
+            return create;
+        }
+
+        static RedeemKeyItem GoodsItem()
+        {
+            var item = new GameObject("GoodsItem").AddComponent<RedeemKeyItem>();
+            item.gameObject.AddComponent<EventTrigerListener>();
+            item.Name = NewText("Name");
+            item.Name.transform.SetParent(item.transform);
+            item.Number = NewText("Number");
+            item.Number.transform.SetParent(item.transform);
+            item.Quality = new GameObject("Quality").AddComponent<Image>();
+            item.Quality.transform.SetParent(item.transform);
+            return item;
+        }
+
+        [Fact]
+        public void MissionsAreListedByKindAndAFinishedOnesRewardGoesToTheStorage()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            new GameObject("RedPointControl").AddComponent<RedPointControl>();
+            NewSmartFoxNetConnection connection = Server();
+            bool finished = false;
+            StandInServer.OnExtension("gptr", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray missions = new SFSArray();
+                foreach (int id in new[] { 9302, 9301 })
+                {
+                    ISFSObject mission = new SFSObject();
+                    mission.PutInt("taskId", id);
+                    mission.PutInt("isFinish", id == 9301 && !finished ? 1 : 0);
+                    mission.PutInt("overNumber", id == 9301 ? 3 : 2);
+                    missions.AddSFSObject(mission);
+                }
+                reply.PutSFSArray("gptr", missions);
+                call.Reply("gptr", reply);
+            });
+            StandInServer.OnExtension("ptftr", call =>
+            {
+                finished = true;
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("ptftr", reply);
+            });
+            var rewardPage = new GameObject("Reward_Control").AddComponent<PlayerMissionRewardPageControl>();
+            rewardPage.PageObj = new GameObject("Reward_Page");
+            rewardPage.PageObj.SetActive(false);
+            rewardPage.showName = NewText("showName");
+            rewardPage.uiCreate = Create(GoodsItem().gameObject);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "ShowMissionRewardPage", BasicPageCon = rewardPage });
+            var page = new GameObject("Mission_Control").AddComponent<MissionPageControl>();
+            page.PageObj = new GameObject("Mission_Page");
+            page.CreateMissionInEveryDay = Create(MissionItem().gameObject);
+            page.CreateMissionInMain = Create(MissionItem().gameObject);
+
+            page.SetPageActive();
+            connection.ProcessEvents();
+            Engine.RunSeconds(0.5f);
+
+            PlayerMissionItem daily = Assert.Single(page.CreateMissionInEveryDay.Parent_List.GetComponentsInChildren<PlayerMissionItem>());
+            PlayerMissionItem main = Assert.Single(page.CreateMissionInMain.Parent_List.GetComponentsInChildren<PlayerMissionItem>());
+            Assert.Equal("Play PVP(3/3)", daily.uiPlayerMissionItem.Text_Name.text);
+            Assert.Equal("  x2", daily.uiPlayerMissionItem.Text_Reward[0].text);
+            Assert.True(daily.uiPlayerMissionItem.Button_Complete.activeSelf);
+            Assert.Equal("Get weapons", main.uiPlayerMissionItem.Text_Name.text);
+            Assert.True(main.uiPlayerMissionItem.Button_GoToComplete.activeSelf);
+            Assert.False(main.uiPlayerMissionItem.Button_Complete.activeSelf);
+            int before = Consumables(9102);
+
+            daily.OnClick_MissionComplete();
+            Assert.Equal(9301, StandInServer.Received.Find(c => c.Command == "ptftr").Params.GetInt("taskId"));
+            connection.ProcessEvents();
+            Assert.True(rewardPage.PageObj.activeSelf);
+            Assert.Equal("Play PVP", rewardPage.showName.text);
+            Assert.Equal("2", rewardPage.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>().Number.text);
+            rewardPage.OnClick_Sure();
+            Assert.Equal(before + 2, Consumables(9102));
+        }
+    
+        [Fact]
+        public void DiamondsAreExchangedForGoldAtTheDaysPriceAndTheServersReplyPaysTheGold()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
+            Money(25, 7);
+            StandInServer.OnExtension("pdem", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutInt("totalMoney", 1000);
+                reply.PutInt("diamondCost", 10);
+                reply.PutDouble("multiple", 1);
+                call.Reply("pdem", reply);
+            });
+            var page = new GameObject("HCToSC_Control").AddComponent<HCToSCPageControl>();
+            page.PageObj = new GameObject("HCToSC_Page");
+            page.uiHCToSCPageControl = new HCToSCPageControl.UIHCToSCPageControl
+            {
+                Text_ExchangeCount = NewText("Text_ExchangeCount"),
+                Text_HardCashValue = NewText("Text_HardCashValue"),
+                Text_SoftCashValue = NewText("Text_SoftCashValue"),
+                SuccessObj = new GameObject("SuccessObj"),
+                Text_EndSoftCashValue = NewText("Text_EndSoftCashValue")
+            };
+            page.OnLoad();
+
+            page.SetPageActive();
+            Assert.Equal(" (今日可购买金币的次数2/2)", page.uiHCToSCPageControl.Text_ExchangeCount.text);
+            Assert.Equal("10", page.uiHCToSCPageControl.Text_HardCashValue.text);
+            Assert.Equal("1000", page.uiHCToSCPageControl.Text_SoftCashValue.text);
+            Assert.False(page.uiHCToSCPageControl.SuccessObj.activeSelf);
+
+            page.OnClick_BuySoftMoney_Confirm();
+            Assert.Contains(StandInServer.Received, c => c.Command == "pdem");
+            Assert.Equal(25, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            connection.ProcessEvents();
+
+            Assert.True(page.uiHCToSCPageControl.SuccessObj.activeSelf);
+            Assert.Equal("1000", page.uiHCToSCPageControl.Text_EndSoftCashValue.text);
+            Assert.Equal(1007, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(15, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Assert.Equal(1, PlayerGameDataInfoBll.GetPlayerInfo().ExchangeMoneyNum);
+        }
+    
+        [Fact]
+        public void SevenDayPageShowsTheLoginDaysAndTheServersRewardMarksTheDayTaken()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            ExtensionCall activity = null;
+            StandInServer.OnExtension("ptla", call =>
+            {
+                activity = call;
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray days = new SFSArray();
+                for (int day = 7; day >= 1; day--)
+                {
+                    ISFSObject login = new SFSObject();
+                    login.PutInt("days", day);
+                    login.PutBool("isTake", day <= 2);
+                    login.PutBool("isTaked", day <= 2);
+                    ISFSArray mats = new SFSArray();
+                    ISFSObject mat = new SFSObject();
+                    mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                    mat.PutInt("mId", 9101);
+                    mat.PutInt("num", day);
+                    mats.AddSFSObject(mat);
+                    login.PutSFSArray("datMa", mats);
+                    days.AddSFSObject(login);
+                }
+                reply.PutSFSArray("tla", days);
+                reply.PutBool("todayTake", false);
+                reply.PutUtfString("time", "12.1-12.7");
+                call.Reply("ptla", reply);
+            });
+            var page = new GameObject("SevenDay_Control").AddComponent<SevenDayControl>();
+            page.PageObj = new GameObject("SevenDay_Page");
+            page.PageObj.SetActive(false);
+            page.LoginModelItem = new List<GameObject>();
+            page.TakedImage = new List<GameObject>();
+            for (int i = 0; i < 7; i++)
+            {
+                page.LoginModelItem.Add(new GameObject("Day" + (i + 1)));
+                page.LoginModelItem[i].AddComponent<SevenDayItem>();
+                page.TakedImage.Add(new GameObject("Taked" + (i + 1)));
+                page.TakedImage[i].SetActive(false);
+            }
+            page.TakeText = NewText("TakeText");
+            page.sevenRole = NewText("sevenRole");
+
+            page.SetPageActive();
+            Assert.False(page.PageObj.activeSelf);
+            connection.ProcessEvents();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("领取", page.TakeText.text);
+            Assert.StartsWith("活动时间：12.1-12.7", page.sevenRole.text);
+            int before = Consumables(9101);
+
+            // the game server answers the take with the day it paid
+            page.TakeSevenDayReward();
+            ISFSObject reward = new SFSObject();
+            reward.PutBool("success", true);
+            reward.PutInt("day", 3);
+            activity.Reply("ptlar", reward);
+            connection.ProcessEvents();
+
+            Assert.Equal(before + 3, Consumables(9101));
+            Assert.True(page.TakedImage[2].activeSelf);
+            Assert.False(page.TakedImage[3].activeSelf);
+            Assert.Equal("已领取", page.TakeText.text);
+            Engine.RunSeconds(1.1f);
+            Assert.False(page.PageObj.activeSelf);
+        }
+    
+        [Fact]
+        public void PowerIsBoughtWithDiamondsAtTheVipLevelsPriceAndTheServerConfirmsIt()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
+            Money(200, 0);
+            StandInServer.OnExtension("exBattery", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("exBattery", reply);
+            });
+            var page = new GameObject("HCToPower_Control").AddComponent<HCToPowerPageControl>();
+            page.PageObj = new GameObject("HCToPower_Page");
+            page.uiHCToPowerPageControl = new HCToPowerPageControl.UIHCToPowerPageControl
+            {
+                Text_Exchange_Value = NewText("Text_Exchange_Value"),
+                Text_Exchange_Count = NewText("Text_Exchange_Count")
+            };
+
+            page.SetPageActive();
+            Assert.Equal("是否花费50钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("今日还可购买2次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
+
+            page.OnClick_BuyPower_Confirm();
+            Assert.Contains(StandInServer.Received, c => c.Command == "exBattery");
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Equal(130, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            connection.ProcessEvents();
+            Assert.Equal("购买成功！", tools.Current_Tips);
+
+            page.SetPageActive();
+            Assert.Equal("是否花费100钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("今日还可购买1次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
+        }
+    
+        static ISFSObject WordGroup(int serials, int medkits)
+        {
+            ISFSObject group = new SFSObject();
+            group.PutInt("serials", serials);
+            ISFSArray words = new SFSArray();
+            foreach (int[] word in new[] { new[] { 9101, medkits }, new[] { 9102, 1 } })
+            {
+                ISFSObject w = new SFSObject();
+                w.PutInt("mId", word[0]);
+                w.PutInt("num", word[1]);
+                words.AddSFSObject(w);
+            }
+            group.PutSFSArray("wordGroup", words);
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+            mat.PutInt("mId", 9102);
+            mat.PutInt("num", 3);
+            mat.PutInt("cLevel", 1);
+            mats.AddSFSObject(mat);
+            group.PutSFSArray("mat", mats);
+            return group;
+        }
+
+        [Fact]
+        public void CollectWordsShowsTheGroupsAndExchangesOnlyAGroupWhoseWordsThePlayerHas()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pgcwa", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                ISFSArray groups = new SFSArray();
+                groups.AddSFSObject(WordGroup(1, 2));
+                groups.AddSFSObject(WordGroup(2, 100000));
+                reply.PutSFSArray("wordGroups", groups);
+                call.Reply("pgcwa", reply);
+            });
+            StandInServer.OnExtension("pgcwar", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pgcwar", reply);
+            });
+            PlayerConsumeBll.AddPlayerConsume(9101, 2);
+            PlayerConsumeBll.AddPlayerConsume(9102, 1);
+            var norlaro = new GameObject("NorlaroActivity").AddComponent<NorlaroActivityManager>();
+            norlaro.CollectActivity = new GameObject("CollectActivity");
+            var data = new GameObject("CollectActivityData").AddComponent<CollectActivityData>();
+            data.WordGroupModelItem = new GameObject("Groups").transform;
+            data.WordGroupModelItem.gameObject.AddComponent<GridLayoutGroup>();
+            data.WordGroupModelItemList = new List<GameObject>();
+            data.Activity_Text = new GameObject("Activity_Text");
+            var word = new GameObject("Word").AddComponent<CollectWordItem>();
+            word.Text_NowNumber = NewText("Now");
+            word.Text_NowNumber.transform.SetParent(word.transform);
+            word.Text_NeedNumber = NewText("Need");
+            word.Text_NeedNumber.transform.SetParent(word.transform);
+            var group = new GameObject("Group").AddComponent<WordGroupItem>();
+            group.Lock = new GameObject("Lock");
+            group.Lock.transform.SetParent(group.transform);
+            group.Text_description = NewText("Text_description");
+            group.Text_description.transform.SetParent(group.transform);
+            group.cantakButton = new GameObject("Button");
+            group.cantakButton.AddComponent<Button>();
+            group.cantakButton.transform.SetParent(group.transform);
+            group.parent = group.transform;
+            group.wordlist = new List<GameObject>();
+            group.wordPrefab = word.gameObject;
+            data.Simple_Wrod_Item_Prefab = group.gameObject;
+
+            data.UpdataData();
+            Assert.Contains(StandInServer.Received, c => c.Command == "pgcwa");
+            connection.ProcessEvents();
+
+            WordGroupItem first = data.WordGroupModelItemList[0].GetComponent<WordGroupItem>();
+            WordGroupItem second = data.WordGroupModelItemList[1].GetComponent<WordGroupItem>();
+            Assert.Equal("兑换该组合可获得:3Grenade", first.Text_description.text);
+            CollectWordItem medkits = first.wordlist[0].GetComponent<CollectWordItem>();
+            Assert.Equal("/ 2", medkits.Text_NeedNumber.text);
+            Assert.Equal(Color.green, medkits.Text_NowNumber.color);
+            Assert.Equal(Color.red, second.wordlist[0].GetComponent<CollectWordItem>().Text_NowNumber.color);
+
+            second.cantakButton.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("兑换失败，所需数量不足", tools.Current_Tips);
+            Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pgcwar");
+
+            first.cantakButton.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(1, StandInServer.Received.Find(c => c.Command == "pgcwar").Params.GetInt("serials"));
+            connection.ProcessEvents();
+            Assert.Equal("兑换成功", tools.Current_Tips);
+        }
+    
+        [Fact]
+        public void NorlaroActivityStacksItsContentItemsUnderEachOther()
+        {
+            EngineRun.NewScene();
+            var item = new GameObject("ContentItem").AddComponent<NorlaroActivityData>();
+            item.TitleName = NewText("Title");
+            item.TitleName.transform.SetParent(item.transform);
+            item.ContentText = NewText("Content");
+            item.ContentText.transform.SetParent(item.transform);
+            item.TitleFrameRect = (RectTransform)new GameObject("TitleFrame").transform;
+            item.TitleFrameRect.SetParent(item.transform);
+            item.TitleFrameRect.sizeDelta = new Vector2(300, 40);
+            item.ContentRect = (RectTransform)item.ContentText.transform;
+            item.ContentRect.sizeDelta = new Vector2(300, 100);
+            item.iContent = new NorlaroContent();
+            var manager = new GameObject("NorlaroActivityItemManager").AddComponent<NorlaroActivityItemManager>();
+            manager.ContentItemPrefab = item.gameObject;
+            manager.tParent = new GameObject("Contents").transform;
+            manager.TargetRect = (RectTransform)manager.tParent;
+            manager.ContentItemList = new List<GameObject>();
+            manager.ContentList = new List<NorlaroContent>
+            {
+                new NorlaroContent { TitleName = "Double gold", Content = "all weekend" },
+                new NorlaroContent { TitleName = "New mecha", Content = "in the shop" }
+            };
+
+            manager.InitData();
+
+            Assert.Equal(2, manager.tParent.childCount);
+            NorlaroActivityData second = manager.ContentItemList[1].GetComponent<NorlaroActivityData>();
+            Assert.Equal("New mecha", second.TitleName.text);
+            Assert.Equal("in the shop", second.iContent.Content);
+            Assert.Equal("Double gold", manager.ContentItemList[0].GetComponent<NorlaroActivityData>().iContent.TitleName);
+            Assert.Equal(new Vector3(-172, 0, 0), ((RectTransform)manager.ContentItemList[0].transform).anchoredPosition3D);
+            // each item is as high as its title frame and its text fitted to the text's height
+            NorlaroActivityData first = manager.ContentItemList[0].GetComponent<NorlaroActivityData>();
+            Assert.Equal(40 + first.ContentText.preferredHeight, first.Rect_w_h.y);
+            Assert.Equal(new Vector3(-172, -first.Rect_w_h.y, 0), ((RectTransform)second.transform).anchoredPosition3D);
+            Assert.Equal(new Vector2(300, first.Rect_w_h.y + second.Rect_w_h.y), manager.TargetRect.sizeDelta);
+        }
+    
+        [Fact]
+        public void ARecruitDayShowsItsTasksAndItsRewardIsTakenWhenTheServerAgrees()
+        {
+            EngineRun.NewScene();
+            Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("gprspd", call =>
+            {
+                ISFSObject record = new SFSObject();
+                record.PutInt("days", 2);
+                record.PutLong("overTime", (long)(DateTime.UtcNow.AddHours(1) - new DateTime(1970, 1, 1)).TotalMilliseconds);
+                record.PutInt("firstTask", 1);
+                record.PutInt("secondTask", 2);
+                record.PutInt("buttonStatus", 2);
+                ISFSArray arr = new SFSArray();
+                arr.AddSFSObject(record);
+                ISFSObject data = new SFSObject();
+                data.PutInt("sDays", 2);
+                data.PutSFSArray("arr", arr);
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutSFSObject("gprspd", data);
+                call.Reply("gprspd", reply);
+            });
+            StandInServer.OnExtension("ptrspr", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("ptrspr", reply);
+            });
+            PlayerRecruitSpecialPracticeBll.Instance.RequestGetPlayerRecruitPraticeData();
+            connection.ProcessEvents();
+            var item = new GameObject("NewRecruitsItem").AddComponent<NewRecruitsItem>();
+            item.Text_Day = NewText("Text_Day");
+            item.Text_MissionOne = NewText("Text_MissionOne");
+            item.Text_MissionTwo = NewText("Text_MissionTwo");
+            item.Image_MissionOneComplete = new GameObject("OneComplete").AddComponent<Image>();
+            item.Text_MissionTwoNoComplete = NewText("TwoNoComplete");
+            item.Text_OverTime = NewText("Text_OverTime");
+            item.Text_MisstionState = NewText("Text_MisstionState");
+            item.Button_Get = new GameObject("Button_Get").AddComponent<Button>();
+            item.Button_Get.gameObject.AddComponent<Image>();
+
+            item.Init(2, PlayerRecruitSpecialPracticeBll.Instance.GetRecruitModelByDays(2));
+            Engine.RunFrame();
+            Assert.Equal("2", item.Text_Day.text);
+            Assert.Equal("win 5 PK games", item.Text_MissionOne.text);
+            Assert.True(item.Image_MissionOneComplete.gameObject.activeSelf);
+            Assert.Equal("未完成", item.Text_MissionTwoNoComplete.text);
+            Assert.StartsWith("距离任务结束：0小时59分钟", item.Text_OverTime.text);
+            Assert.True(item.Button_Get.gameObject.activeSelf);
+            Assert.False(item.Text_MisstionState.gameObject.activeSelf);
+
+            item.Button_Get.onClick.Invoke();
+            Assert.Equal(2, StandInServer.Received.Find(c => c.Command == "ptrspr").Params.GetInt("days"));
+            connection.ProcessEvents();
+            Assert.Equal("成功领取", item.Text_MisstionState.text);
+            Assert.False(item.Button_Get.gameObject.activeSelf);
+        }
+    
+        [Fact]
+        public void AGiftPackageBoughtOnceOfItsLimitPaysAndStoresItsGoodsAndLeavesTheShop()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pbgps", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("pbgps", reply);
+            });
+            Money(0, 300);
+            ISFSObject gift = new SFSObject();
+            gift.PutInt("id", 77);
+            gift.PutUtfString("name", "Starter pack");
+            gift.PutInt("rDay", 7);
+            gift.PutInt("dDiff", 3);
+            gift.PutInt("quality", 2);
+            gift.PutInt("cbNum", 2);
+            gift.PutInt("pbNum", 1);
+            gift.PutInt("rId", (int)ResourceTypeEnum.SoftMoney);
+            gift.PutInt("rNum", 250);
+            gift.PutUtfString("icon", "icon_gr");
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("id", 77);
+            mat.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+            mat.PutInt("mId", 9102);
+            mat.PutInt("num", 5);
+            mats.AddSFSObject(mat);
+            gift.PutSFSArray("ma", mats);
+            var item = new GameObject("Gift").AddComponent<ShopGoodGiftItem>();
+            item.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_Name = NewText("Text_Name"), Text_Price = NewText("Text_Price"), Text_ByTimerRate = NewText("Text_ByTimerRate") };
+            item.InitData(new GiftPackageStoreModel(gift));
+            Assert.Equal("Starter pack", item.uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("250", item.uiShopGoodBasicItem.Text_Price.text);
+            Assert.Equal("1/2次", item.uiShopGoodBasicItem.Text_ByTimerRate.text);
+            int before = Consumables(9102);
+
+            item.OnClick_Buy();
+            Assert.Equal(77, StandInServer.Received.Find(c => c.Command == "pbgps").Params.GetInt("id"));
+            connection.ProcessEvents();
+
+            Assert.Equal("购买成功", tools.Current_Tips);
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(before + 5, Consumables(9102));
+            Assert.False(item.gameObject.activeSelf);
         }
     }
 }

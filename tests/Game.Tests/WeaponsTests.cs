@@ -40,24 +40,15 @@ namespace Game.Tests
         // colour-1 clothes materials and 100 gold each. Level props, part material costs and property weights are those
         // DataTests loads before any test (their Blls read their tables once; the game reads them at star 1): a level-3 rifle
         // has 12.5 attack more, a gun body takes five colour-1 materials to level 2 and seven plus one colour-2 to level 3,
-        // and fire power counts attack twice. The rows here go in when the assembly loads.
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void InsertConfig()
+        // and fire power counts attack twice. The exp cards are ModesTests.Rows'. TestData puts them in before any test.
+        internal static void Rows()
         {
-            if (Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH") == null)
-            {
-                string dir = Path.Combine(Path.GetTempPath(), "weapons-tests-" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(dir);
-                Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
-            }
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
                 "insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
                 + "(9001,'M4','M4A1',1,1,40,1,4,5,'','m4'),(9002,'AK','AK47',1,1,40,1,4,5,'','ak');"
                 + "insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (1,9001,2,2,300,1),(1,9002,2,2,500,1);"
                 + "insert into mfweaponupgradeconfig(level,starLevel,needExpVal,needResourceId,needResourceVal) values "
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
-                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);"
-                + "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);"
                 + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9402,'body',1,1,2);"
                 + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
                 + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
