@@ -18,16 +18,21 @@ namespace Game.Tests
         }
     }
 
-    // One game.db for the whole run, made from the schema. The game's config Blls read their table once, so every test
-    // class's rows go in first, then the Blls are loaded; no test moves the database afterwards.
+    // One game.db for the whole run, made from the schema; the game's http addresses go to this machine (a test that serves
+    // them points UNITY_WWW_HOST at its own listener and puts NoServer back), never to the addresses SystemConfig names.
+    // The game's config Blls read their table once, so every test class's rows go in first, then the Blls are loaded;
+    // no test moves the database afterwards.
     public static class TestData
     {
+        public const string NoServer = "127.0.0.1:9";
+
         [ModuleInitializer]
         internal static void SetUp()
         {
             string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+            Environment.SetEnvironmentVariable("UNITY_WWW_HOST", NoServer);
             OnceLoadedData.Rows();
             DataTests.Rows();
             ModesTests.Rows();

@@ -298,7 +298,7 @@ namespace Game.Tests
             }
             finally
             {
-                System.Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
+                System.Environment.SetEnvironmentVariable("UNITY_WWW_HOST", TestData.NoServer);
                 web.Stop();
             }
         }

@@ -21,7 +21,7 @@ namespace Game.Tests
             {
                 web.Stop();
                 web = null;
-                Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
+                Environment.SetEnvironmentVariable("UNITY_WWW_HOST", TestData.NoServer);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Game.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("UNITY_STREAMING_ASSETS_PATH", null);
-                Environment.SetEnvironmentVariable("UNITY_WWW_HOST", null);
+                Environment.SetEnvironmentVariable("UNITY_WWW_HOST", TestData.NoServer);
                 web.Stop();
             }
         }
