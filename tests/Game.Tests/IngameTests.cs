@@ -173,6 +173,38 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void InvinciblePropKeepsHitsOffThePlayerForThreeSeconds()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var health = player.GetComponent<RoleHealthControl>();
+            var shield = new GameObject("InvincibleProp");
+            shield.transform.SetParent(player.transform);
+            var glow = new GameObject("EffectPar");
+            glow.SetActive(false);
+            var prop = shield.AddComponent<InvinciblePropEffect>();
+            prop.EffectPar = glow;
+            prop.InitializeData(player.GetComponent<RoleStatusManager>().RoleData);
+
+            prop.SetPropUse();
+            Assert.True(glow.activeSelf);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(1f, health.PlayerBloodRation);
+            Engine.RunSeconds(2.8f);
+            Assert.True(health.IsInvincible);
+
+            Engine.RunSeconds(0.4f);
+            Assert.False(health.IsInvincible);
+            Assert.False(glow.activeSelf);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+        }
+
+        [Fact]
         public void EachShotSpendsABulletInItsFireTimeUntilTheClipIsReloaded()
         {
             EngineRun.NewScene();
