@@ -205,6 +205,40 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APickedUpMedikitHealsByItsRateAndIsUsedUp()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var health = player.GetComponent<RoleHealthControl>();
+            var props = player.AddComponent<RolePropsControl>();
+            props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<InvinciblePropEffect>();
+            props.RocketProp = new GameObject("RocketProp").AddComponent<RoleBasicPropEffect>();
+            props.GrenadeProp = new GameObject("GrenadeProp").AddComponent<RoleBasicPropEffect>();
+            props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
+            var medikit = new GameObject("MedikitProp");
+            medikit.transform.SetParent(player.transform);
+            var glow = new GameObject("EffectPar");
+            glow.SetActive(false);
+            medikit.AddComponent<MedikitPropEffect>().EffectPar = glow;
+            props.MedikitProp = medikit.GetComponent<MedikitPropEffect>();
+            props.InitializePlayerData(player.GetComponent<RoleStatusManager>().RoleData);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 150, Type = DamageType.PROP_GRENADE_DAMAGE });
+
+            GamePropManager.Instance.AddPropOnce(PropType.Medikit);
+            Assert.True(GamePropManager.Instance.IsPropCanUse(0));
+            props.SetUseProp(PropType.Medikit);
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Assert.True(glow.activeSelf);
+            Assert.False(GamePropManager.Instance.IsPropCanUse(0));
+            Engine.RunSeconds(2.1f);
+            Assert.False(glow.activeSelf);
+        }
+
+        [Fact]
         public void EachShotSpendsABulletInItsFireTimeUntilTheClipIsReloaded()
         {
             EngineRun.NewScene();
