@@ -392,6 +392,31 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachShotKicksTheCameraUpByTheWeaponsRecoilAndSettlesItBack()
+        {
+            EngineRun.NewScene();
+            var camera = new GameObject("CameraRoot");
+            var pivotY = new GameObject("PivotY");
+            pivotY.transform.SetParent(camera.transform);
+            var pivotX = new GameObject("PivotX");
+            pivotX.transform.SetParent(pivotY.transform);
+            var offset = new GameObject("CameraOffsetEffect");
+            offset.transform.SetParent(pivotX.transform);
+            var effect = camera.AddComponent<CameraOffsetEffect>();
+            Engine.RunFrame();
+            effect.SetWeapon(new WeaponBaseData { Type = WeaponTypeEnum.Rifle, Recoil = 100f });
+
+            // A rifle of 100 recoil kicks 60 degrees a second for 0.05 s (two frames: 4 degrees), then settles at half that speed.
+            effect.SetEffectBegin();
+            Engine.RunFrames(2);
+            Assert.InRange(offset.transform.localEulerAngles.x, 355.5f, 356.5f);
+            Assert.Equal(0f, offset.transform.localEulerAngles.y, 3);
+
+            Engine.RunSeconds(0.5f);
+            Assert.Equal(0f, offset.transform.localEulerAngles.x, 3);
+        }
+
+        [Fact]
         public void MouseMovesTurnTheLookAxesBySensitivity()
         {
             EngineRun.NewScene();
