@@ -417,6 +417,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void KillsInARowShowTheComboAndItsScoreOnTheHudUntilTheComboRunsOut()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var hud = new GameObject("Statistics");
+            var combo = hud.AddComponent<UIStatisticsCombo>();
+            combo.Text_CommonNumber = new GameObject("Text_CommonNumber").AddComponent<Text>();
+            combo.Ani_CommonNumber = new GameObject("Ani_CommonNumber").AddComponent<Animation>();
+            combo.Slider_CommonLeftTimer = new GameObject("Slider_CommonLeftTimer").AddComponent<Slider>();
+            hud.AddComponent<UIStatisticsDamageType>();
+            var score = hud.AddComponent<UIStatisticsScore>();
+            score.ScoreParent = new GameObject("ScoreParent").transform;
+            score.Obj_CommonKillScore = new GameObject("Obj_CommonKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_CommonKillScore.transform);
+            hud.AddComponent<UIStatisticsInformation>();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            var kill = new DamageData { Damage = 100, Type = DamageType.COMMON, DamageFrom = 42 };
+
+            statistics.SetAIDead_InPVE(kill, 7);
+            Assert.Equal(0, score.ScoreParent.childCount);
+            statistics.SetAIDead_InPVE(kill, 7);
+            Assert.Equal("2", combo.Text_CommonNumber.text);
+            Assert.Equal(1, score.ScoreParent.childCount);
+            Assert.Equal("连击加成+100", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.Equal(2, statistics.StatisticsDataInPVE.MainPlayerData.KillAIDic[0]);
+
+            // The combo lasts 7 seconds after the last kill.
+            Engine.RunSeconds(3.5f);
+            Assert.InRange(combo.Slider_CommonLeftTimer.value, 0.45f, 0.55f);
+            Engine.RunSeconds(4f);
+            Assert.Equal(0, statistics.CurrentCommboNumber);
+            Assert.Equal(0f, combo.Slider_CommonLeftTimer.value);
+            hud.SetActive(false); // its OnDisable lets go of the battle statistics, which outlive the scene
+        }
+
+        [Fact]
         public void MouseMovesTurnTheLookAxesBySensitivity()
         {
             EngineRun.NewScene();
