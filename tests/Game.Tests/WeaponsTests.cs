@@ -41,6 +41,7 @@ namespace Game.Tests
         // DataTests loads before any test (their Blls read their tables once; the game reads them at star 1): a level-3 rifle
         // has 12.5 attack more, a gun body takes five colour-1 materials to level 2 and seven plus one colour-2 to level 3,
         // and fire power counts attack twice. The exp cards are ModesTests.Rows'. TestData puts them in before any test.
+        // The M4's shot values (by its id, as the info items ask) and the fight formula constants the weapon info texts go through.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -51,6 +52,10 @@ namespace Game.Tests
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
                 + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9402,'body',1,1,2);"
                 + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
+                + "insert into weapontypepropinitval(weaponType,propKey,propVal) values (9001,'bulletbasenum',1),(9001,'shootperiod',0.5),(9001,'correction',0.5),(9001,'atkloop',1),(9001,'reloadtime',2),(9001,'maxoffset',1),(9001,'recoilbase',1);"
+                + "insert into fightcalcbase(propKey,propVal) values ('RELOAD_R1',1),('MIN_RES',0),('MAX_RELOAD_RES',0.5),('CRITICAL_C1',1),('MIN_RATE_CRIT',0),"
+                + "('MAX_CRITICAL_RATE',0.5),('ATTACK_SPEED_S1',1),('MIN_SPEED',0),('MAX_ATTACK_SPEED',0.5),('HIT_A1',1),('HIT_I1',1),('MIN_HIT',0),('MAX_HIT',1),"
+                + "('STR_T1',1),('MIN_STR',0),('MAX_STR',0.5);"
                 + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
@@ -449,6 +454,63 @@ namespace Game.Tests
             Assert.Equal(5, PlayerWeaponBll.GetPlayerAllWeapon().Count);
             Assert.Equal(1000, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Empty(StandInServer.Received);
+        }
+
+        static WeaponDepthInfoItem DepthInfo(Component page, string name)
+        {
+            var item = Child<WeaponDepthInfoItem>(page, name);
+            item.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem();
+            item.uiWeaponDepthInfoItem = new WeaponDepthInfoItem.UIWeaponDepthInfoItem
+            {
+                Text_Damage = NewText("Text_Damage"), Text_ReloadTime = NewText("Text_ReloadTime"), Text_CriticalProbably = NewText("Text_CriticalProbably"),
+                Text_RateOfFire = NewText("Text_RateOfFire"), Text_ClipSize = NewText("Text_ClipSize"), Text_Precision = NewText("Text_Precision"),
+                Text_Penetrate = NewText("Text_Penetrate"), Text_Recoil = NewText("Text_Recoil"),
+            };
+            return item;
+        }
+
+        // A difference text with its arrow image under it, as the compare page's prefab has them.
+        static UnityEngine.UI.Text ArrowText(Component page, string name)
+        {
+            var text = Child<UnityEngine.UI.Text>(page, name);
+            Child<UnityEngine.UI.Image>(text, "Arrow");
+            return text;
+        }
+
+        [Fact]
+        public void TheComparePageShowsWhatTheChosenWeaponAddsToTheOneInHand()
+        {
+            NewLobby(1000, 0);
+            var page = NewPage<WeaponComparePageControl>("WeaponComparePage");
+            page.CurrentWeaponInfo = DepthInfo(page, "CurrentWeaponDepthInfo");
+            page.ChooseWeaponInfo = DepthInfo(page, "ChooseWeaponDepthInfo");
+            page.Toggle_NowInfo = Child<UnityEngine.UI.Toggle>(page, "Toggle_NowInfo");
+            page.Toggle_TopInfo = Child<UnityEngine.UI.Toggle>(page, "Toggle_TopInfo");
+            page.Text_WeaponType = NewText("Text_WeaponType");
+            page.Damage_Text = ArrowText(page, "Damage_Text");
+            page.ReloadTime_Text = ArrowText(page, "ReloadTime_Text");
+            page.CriticalProbably_Text = ArrowText(page, "CriticalProbably_Text");
+            page.RateOfFire_Text = ArrowText(page, "RateOfFire_Text");
+            page.ClipSize_Text = ArrowText(page, "ClipSize_Text");
+            page.Precision_Text = ArrowText(page, "Precision_Text");
+            page.Penetrate_Text = ArrowText(page, "Penetrate_Text");
+            page.Recoil_Text = ArrowText(page, "Recoil_Text");
+            Engine.RunFrame();
+            UICommonPageData.Instance.CurrentCompare_WeaponId = M4;
+            UICommonPageData.Instance.CurrentChoose_WeaponId = M4Copy;
+            UICommonPageData.Instance.Current_EquipMode = UICommonPageData.EquipMode.Player_Main;
+
+            page.SetPageActive();
+            page.OnValueChange_InfoMode(0);
+
+            Assert.Equal("主角主手", page.Text_WeaponType.text);
+            // a level-1 and a level-3 M4: 30 and 48.75 attack, half taken by armour, one bullet a shot cycle of 1
+            Assert.Equal("15", page.CurrentWeaponInfo.uiWeaponDepthInfoItem.Text_Damage.text);
+            Assert.Equal("24", page.ChooseWeaponInfo.uiWeaponDepthInfoItem.Text_Damage.text);
+            Assert.Equal("9.00", page.Damage_Text.text);
+            Assert.Equal(Color.green, page.Damage_Text.color);
+            Assert.Equal(Color.green, page.Damage_Text.GetComponentInChildren<UnityEngine.UI.Image>().color);
+            Assert.False(page.ReloadTime_Text.gameObject.activeSelf);
         }
     }
 }
