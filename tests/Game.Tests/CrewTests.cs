@@ -73,14 +73,14 @@ namespace Game.Tests
         // mercenaries (100 exp a level, level n costs 10n gold, star 1 caps at level 10; star 2 takes a level-11 mercenary, one
         // same mercenary and 300 gold, half the used one's exp coming back as cards), a 150-exp mercenary card, and mecha
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
-        // ones shorter than 16 characters).
+        // ones shorter than 16 characters). Queen, a sniper, is in the handbook only.
         // TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
                 "insert into employfightcellunlock(fightCell,needUserLevel,needVIPLevel) values (1,1,9),(2,10,9),(3,30,9);"
                 + "insert into employprop(id,name,descript,weaponType,grade,skillIds,defaultWeapon,initStarLevel,starLevelLimit,initLevel,levelLimit,canBuy,buyInitStarLevl,buyInitLevel,isNewPlayerDefault,image) values "
-                + "(301,'Ace','',1,'A','1',9001,1,5,1,60,1,1,1,0,'ace'),(302,'King','',1,'A','1',9001,1,5,1,60,1,1,1,0,'king');"
+                + "(301,'Ace','',1,'A','1',9001,1,5,1,60,1,1,1,0,'ace'),(302,'King','',1,'A','1',9001,1,5,1,60,1,1,1,0,'king'),(303,'Queen','',2,'A','1',9001,1,5,1,60,0,1,1,0,'queen');"
                 + "insert into employexpval(level,grade,expVal,reourceId,recourceNum) values "
                 + "(1,'A',100,2,10),(2,'A',100,2,20),(3,'A',100,2,30),(4,'A',100,2,40),(5,'A',100,2,50),(6,'A',100,2,60),(7,'A',100,2,70),(8,'A',100,2,80),(9,'A',100,2,90),(10,'A',100,2,100);"
                 + "insert into employlevelmapstar(level,starLevel,qualityId,empStarLevel,empCount,needResourceId,needResourceNum) values (10,1,1,1,1,2,500),(20,2,2,1,1,2,300);"
@@ -285,6 +285,51 @@ namespace Game.Tests
             Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(MercCard).Number);
             ExtensionCall call = StandInServer.Received.Single(c => c.Command == "employStarUpgrade");
             Assert.Equal(AceOld, call.Params.GetLong("playerEmployId"));
+        }
+
+        static T ChildOf<T>(GameObject parent, string name) where T : Component
+        {
+            var child = new GameObject(name).AddComponent<T>();
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        [Fact]
+        public void TheHandbookListsEveryMercenaryWithItsClassAndWhetherThePlayerHasIt()
+        {
+            NewLobby();
+            var sample = new GameObject("EmployeeHandBookItem");
+            sample.SetActive(false);
+            sample.AddComponent<EmployeeHandBookItem>().uiHandBookItem = new EmployeeHandBookItem.UIHandBookItem
+            {
+                Text_Name = ChildOf<Text>(sample, "Text_Name"),
+                TextType = ChildOf<Text>(sample, "TextType"),
+                NoHave = ChildOf<Text>(sample, "NoHave"),
+                Image_IsHave = ChildOf<Image>(sample, "Image_IsHave"),
+            };
+            var page = new GameObject("EmployeePage").AddComponent<EmployeePageControl>();
+            page.PageObj = page.gameObject;
+            page.uiCreateWeapon = new GameObject("List").AddComponent<UICreateChildren>();
+            page.uiCreateWeapon.Item = sample;
+            page.uiCreateWeapon.Parent_List = page.uiCreateWeapon.transform;
+
+            page.Init();
+
+            Dictionary<int, EmployeeHandBookItem> book = page.AllEmployeeList.Select(g => g.GetComponent<EmployeeHandBookItem>()).ToDictionary(i => i.employeeMode.EmployeeId);
+            Assert.Equal(new[] { 301, 302, 303 }, book.Keys.OrderBy(k => k));
+            EmployeeHandBookItem ace = book[301], queen = book[303];
+            Assert.Equal("Ace", ace.uiHandBookItem.Text_Name.text);
+            Assert.Equal("突击步兵", ace.uiHandBookItem.TextType.text);
+            Assert.True(ace.uiHandBookItem.Image_IsHave.gameObject.activeSelf);
+            Assert.False(ace.uiHandBookItem.NoHave.gameObject.activeSelf);
+            Assert.Equal("狙击兵", queen.uiHandBookItem.TextType.text);
+            Assert.False(queen.uiHandBookItem.Image_IsHave.gameObject.activeSelf);
+            Assert.Equal("未拥有", queen.uiHandBookItem.NoHave.text);
+
+            page.OnClick_Tab((int)WeaponTypeEnum.SniperRifle);
+            Assert.Equal(new[] { 303 }, book.Values.Where(i => i.gameObject.activeSelf).Select(i => i.employeeMode.EmployeeId));
+            page.OnClick_Tab(0);
+            Assert.All(book.Values, i => Assert.True(i.gameObject.activeSelf));
         }
     }
 }
