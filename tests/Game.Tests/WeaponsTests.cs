@@ -512,5 +512,33 @@ namespace Game.Tests
             Assert.Equal(Color.green, page.Damage_Text.GetComponentInChildren<UnityEngine.UI.Image>().color);
             Assert.False(page.ReloadTime_Text.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void ThePlayersInfoPageShowsHisPartsLevelsAndWhetherOneCanBeUpgraded()
+        {
+            NewLobby(1000, 0);
+            var page = NewPage<PlayerInfoPageControl>("PlayerInfoPage");
+            page.Image_CanUpgrade = Child<UnityEngine.UI.Image>(page, "Image_CanUpgrade");
+            var parts = Child<PlayerPartsInfoItem>(page, "PlayerPartsInfo");
+            var clothes = new PlayerPartsInfoItem.UIPartsInfoItem
+            {
+                PartType = (int)DefendTypeEnum.DefendBulletproofClothes,
+                Text_Level = NewText("Text_Level"),
+                Image_CanUpgrade = NewText("CanUpgrade").gameObject.AddComponent<UnityEngine.UI.Image>(),
+            };
+            parts.UIPartsInfoItemList.Add(clothes);
+            Engine.RunFrame();
+
+            page.SetPageActive();
+            Assert.Equal("Lv.1", clothes.Text_Level.text);
+            Assert.True(clothes.Image_CanUpgrade.gameObject.activeSelf);
+            Assert.True(page.Image_CanUpgrade.gameObject.activeSelf);
+
+            // four materials are there but not the 100 gold
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            page.SetPageActive();
+            Assert.False(clothes.Image_CanUpgrade.gameObject.activeSelf);
+            Assert.False(page.Image_CanUpgrade.gameObject.activeSelf);
+        }
     }
 }
