@@ -1,12 +1,91 @@
 using System.Collections.Generic;
 using System.Reflection;
+using MelvaLio.Base.Utils;
+using MelvaLio.Bll;
+using MelvaLio.Game.PVP;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class UnitsTests
+    public class UnitsTests : System.IDisposable
     {
+        // The player's data is the game's, kept for the process: each test leaves it as a logged-out game has it.
+        public void Dispose()
+        {
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
+            NetSupplement.ReStart();
+            StandInServer.Reset();
+        }
+
+        static ISFSObject DayShopGood(int cell, int price, int amount)
+        {
+            ISFSObject good = new SFSObject();
+            good.PutInt("matType", (int)MaterialsTypeEnum.Consumption);
+            good.PutInt("matId", 9102);
+            good.PutInt("cell", cell);
+            good.PutInt("price", price);
+            good.PutInt("amount", amount);
+            good.PutInt("buynum", 0);
+            good.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);
+            return good;
+        }
+
+        [Fact]
+        public void PvpDayShopListsTheServersGoodsAndSellsEachForPkMoneyUpToItsLimit()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(conn);
+            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
+            servers.SetCurrentServer(3);
+            ISFSArray resources = new SFSArray();
+            ISFSObject money = new SFSObject();
+            money.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);
+            money.PutInt("resourceValue", 100);
+            resources.AddSFSObject(money);
+            PlayerResourceBll.InitPlayerResource(resources);
+            PlayerConsumeBll.InitData(new SFSArray());
+            PVPManager pvp = Singleton<PVPManager>.Instance;
+
+            NetMessageHandle.Instance.RequestGetPvpDayShop();
+            Assert.Equal("gpcds", StandInServer.Received[0].Command);
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", true);
+            reply.PutInt("shopType", 1);
+            ISFSArray goods = new SFSArray();
+            goods.AddSFSObject(DayShopGood(1, 40, 1));
+            goods.AddSFSObject(DayShopGood(2, 500, 3));
+            reply.PutSFSArray("dayShop", goods);
+            StandInServer.Received[0].Reply("gpcds", reply);
+            conn.ProcessEvents();
+            Assert.Equal(2, pvp.EveryDayShopGoodsList.Count);
+
+            Assert.True(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 1));
+            Assert.Equal(60, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
+            Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+            Assert.Equal("bgpcds", StandInServer.Received[1].Command);
+            Assert.Equal(1, StandInServer.Received[1].Params.GetInt("cell"));
+
+            // Bought up to its limit, too dear, or not on the list: refused, nothing spent or sent.
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 1));
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 2));
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 3));
+            Assert.Equal(60, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
+            Assert.Equal(2, StandInServer.Received.Count);
+        }
+
         [Fact]
         public void BattleBuildsTheLevelsBunkerWhoseShotBlocksBreakDownTheirColumn()
         {
