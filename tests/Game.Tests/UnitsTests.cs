@@ -20,6 +20,7 @@ namespace Game.Tests
         {
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerConsumeBll.InitData(new SFSArray());
+            PlayerGameDataInfoBll.ClearPlayerData();
             NetSupplement.ReStart();
             StandInServer.Reset();
         }
@@ -84,6 +85,57 @@ namespace Game.Tests
             Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 3));
             Assert.Equal(60, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
             Assert.Equal(2, StandInServer.Received.Count);
+        }
+
+        [Fact]
+        public void PvpMatchLogsInToTheZoneWithTheMainTeammatesSessionJoinsItsRoomAndLoadsTheBattle()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            ISFSObject me = new SFSObject();
+            me.PutInt("playerId", 77);
+            ISFSObject loginReply = new SFSObject();
+            loginReply.PutSFSObject("PlayeInfo", me);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(loginReply);
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 2);
+            ISFSArray result = new SFSArray();
+            ISFSObject mate = new SFSObject();
+            mate.PutInt("posi", 1);
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 501);
+            mate.PutSFSObject("PlayeInfo", info);
+            mate.PutSFSArray("weaponInfo", new SFSArray());
+            result.AddSFSObject(mate);
+            match.PutSFSArray("result", result);
+            Singleton<PVPManager>.Instance.PVPMatchHandler(match);
+            string user = null, zone = null;
+            ISFSObject login = null;
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                user = u;
+                zone = z;
+                login = p;
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "pvp-501");
+                data.PutIntArray("rand", new[] { 4, 8 });
+                return data;
+            };
+
+            PVPMatchManager.Instance.StartMatch();
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            PVPMatchManager.Instance.StopMatch();
+
+            Assert.Equal("InGame", Application.loadedLevelName);
+            Assert.Equal("77", user);
+            Assert.Equal(MelvaLio.Commom.SystemConfig.pvpZone, zone);
+            Assert.Equal("501", login.GetUtfString("key"));
+            Assert.Equal(2, PVPMatchManager.Instance.GetTeamID());
+            Assert.Equal("pvp-501", MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.NetMatchRoom);
+            Assert.Equal(new[] { 4, 8 }, MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.NetRandomSeed);
         }
 
         [Fact]
