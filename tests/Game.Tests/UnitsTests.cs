@@ -1,12 +1,143 @@
 using System.Collections.Generic;
 using System.Reflection;
+using MelvaLio.Base.Utils;
+using MelvaLio.Bll;
+using MelvaLio.Game.PVP;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class UnitsTests
+    public class UnitsTests : System.IDisposable
     {
+        // The player's data is the game's, kept for the process: each test leaves it as a logged-out game has it.
+        public void Dispose()
+        {
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
+            PlayerGameDataInfoBll.ClearPlayerData();
+            NetSupplement.ReStart();
+            StandInServer.Reset();
+        }
+
+        static ISFSObject DayShopGood(int cell, int price, int amount)
+        {
+            ISFSObject good = new SFSObject();
+            good.PutInt("matType", (int)MaterialsTypeEnum.Consumption);
+            good.PutInt("matId", 9102);
+            good.PutInt("cell", cell);
+            good.PutInt("price", price);
+            good.PutInt("amount", amount);
+            good.PutInt("buynum", 0);
+            good.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);
+            return good;
+        }
+
+        [Fact]
+        public void PvpDayShopListsTheServersGoodsAndSellsEachForPkMoneyUpToItsLimit()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
+            new NetMessageHandle(conn);
+            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
+            servers.SetCurrentServer(3);
+            ISFSArray resources = new SFSArray();
+            ISFSObject money = new SFSObject();
+            money.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);
+            money.PutInt("resourceValue", 100);
+            resources.AddSFSObject(money);
+            PlayerResourceBll.InitPlayerResource(resources);
+            PlayerConsumeBll.InitData(new SFSArray());
+            PVPManager pvp = Singleton<PVPManager>.Instance;
+
+            NetMessageHandle.Instance.RequestGetPvpDayShop();
+            Assert.Equal("gpcds", StandInServer.Received[0].Command);
+            ISFSObject reply = new SFSObject();
+            reply.PutBool("success", true);
+            reply.PutInt("shopType", 1);
+            ISFSArray goods = new SFSArray();
+            goods.AddSFSObject(DayShopGood(1, 40, 1));
+            goods.AddSFSObject(DayShopGood(2, 500, 3));
+            reply.PutSFSArray("dayShop", goods);
+            StandInServer.Received[0].Reply("gpcds", reply);
+            conn.ProcessEvents();
+            Assert.Equal(2, pvp.EveryDayShopGoodsList.Count);
+
+            Assert.True(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 1));
+            Assert.Equal(60, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
+            Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+            Assert.Equal("bgpcds", StandInServer.Received[1].Command);
+            Assert.Equal(1, StandInServer.Received[1].Params.GetInt("cell"));
+
+            // Bought up to its limit, too dear, or not on the list: refused, nothing spent or sent.
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 1));
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 2));
+            Assert.False(pvp.BuyEveryDayShopGoods((int)MaterialsTypeEnum.Consumption, 9102, 3));
+            Assert.Equal(60, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
+            Assert.Equal(2, StandInServer.Received.Count);
+        }
+
+        [Fact]
+        public void PvpMatchLogsInToTheZoneWithTheMainTeammatesSessionJoinsItsRoomAndLoadsTheBattle()
+        {
+            EngineRun.NewScene();
+            StandInServer.Reset();
+            ISFSObject me = new SFSObject();
+            me.PutInt("playerId", 77);
+            ISFSObject loginReply = new SFSObject();
+            loginReply.PutSFSObject("PlayeInfo", me);
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(loginReply);
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 2);
+            ISFSArray result = new SFSArray();
+            ISFSObject mate = new SFSObject();
+            mate.PutInt("posi", 1);
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 501);
+            mate.PutSFSObject("PlayeInfo", info);
+            mate.PutSFSArray("weaponInfo", new SFSArray());
+            result.AddSFSObject(mate);
+            match.PutSFSArray("result", result);
+            Singleton<PVPManager>.Instance.PVPMatchHandler(match);
+            string user = null, zone = null;
+            ISFSObject login = null;
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                user = u;
+                zone = z;
+                login = p;
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "pvp-501");
+                data.PutIntArray("rand", new[] { 4, 8 });
+                return data;
+            };
+
+            PVPMatchManager.Instance.StartMatch();
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            PVPMatchManager.Instance.StopMatch();
+
+            Assert.Equal("InGame", Application.loadedLevelName);
+            Assert.Equal("77", user);
+            Assert.Equal(MelvaLio.Commom.SystemConfig.pvpZone, zone);
+            Assert.Equal("501", login.GetUtfString("key"));
+            Assert.Equal(2, PVPMatchManager.Instance.GetTeamID());
+            Assert.Equal("pvp-501", MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.NetMatchRoom);
+            Assert.Equal(new[] { 4, 8 }, MelvaLio.Commom.MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.NetRandomSeed);
+        }
+
         [Fact]
         public void BattleBuildsTheLevelsBunkerWhoseShotBlocksBreakDownTheirColumn()
         {
