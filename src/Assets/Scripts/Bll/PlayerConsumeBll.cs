@@ -11,36 +11,34 @@ namespace MelvaLio.Bll
     /// </summary>
     public class PlayerConsumeBll
     {
-        private static Dictionary<int, PlayerConsumeModel> playerConsumeDic = new Dictionary<int, PlayerConsumeModel>();
+        private static readonly PlayerItemStore<PlayerConsumeModel> store = new PlayerItemStore<PlayerConsumeModel>(MaterialsTypeEnum.Consumption,
+            LocalizetionKeyConstant.PlayerDontHaveConsumeMat, LocalizetionKeyConstant.PlayerConsumeNumIsNotEnough, LocalizetionKeyConstant.CantFindConsumeSalePrice,
+            (id, num) => new PlayerConsumeModel { ConsumeId = id, Number = num });
 
         public static void InitData(ISFSArray arr)
         {
-            playerConsumeDic.Clear();
+            store.Items.Clear();
             for (int i = 0; i < arr.Size(); i++)
             {
                 PlayerConsumeModel model = new PlayerConsumeModel(arr.GetSFSObject(i));
-                playerConsumeDic[model.ConsumeId] = model;
+                store.Items[model.ConsumeId] = model;
             }
         }
 
         public static PlayerConsumeModel GetPlayerConsumeModel(int consumeId)
         {
-            if (!playerConsumeDic.ContainsKey(consumeId))
-            {
-                return null;
-            }
-            return playerConsumeDic[consumeId];
+            return store.Get(consumeId);
         }
 
         public static List<PlayerConsumeModel> GetPlayerAllConsume()
         {
-            return new List<PlayerConsumeModel>(playerConsumeDic.Values);
+            return new List<PlayerConsumeModel>(store.Items.Values);
         }
 
         public static List<PlayerConsumeModel> GetConsumeListByType(ConsumeTypeEnum type)
         {
             List<PlayerConsumeModel> list = new List<PlayerConsumeModel>();
-            foreach (PlayerConsumeModel model in playerConsumeDic.Values)
+            foreach (PlayerConsumeModel model in store.Items.Values)
             {
                 if (model.ConsumeBaseInfo != null && model.ConsumeBaseInfo.Type == type)
                 {
@@ -130,72 +128,22 @@ namespace MelvaLio.Bll
 
         public static ResultActionModel CheckPlayerConsumeIsEnough(int consumeId, int num)
         {
-            ResultActionModel r = new ResultActionModel();
-            PlayerConsumeModel model = GetPlayerConsumeModel(consumeId);
-            if (model == null)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerDontHaveConsumeMat;
-                return r;
-            }
-            if (model.Number < num)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerConsumeNumIsNotEnough;
-                return r;
-            }
-            r.IsSuccess = true;
-            return r;
+            return store.CheckIsEnough(consumeId, num);
         }
 
         public static void AddPlayerConsume(int consumeId, int num)
         {
-            if (playerConsumeDic.ContainsKey(consumeId))
-            {
-                playerConsumeDic[consumeId].Number += num;
-            }
-            else
-            {
-                PlayerConsumeModel model = new PlayerConsumeModel();
-                model.ConsumeId = consumeId;
-                model.Number = num;
-                playerConsumeDic[consumeId] = model;
-            }
+            store.Add(consumeId, num);
         }
 
         public static bool DeductPlayerConsumeNum(int consumeId, int num)
         {
-            if (!CheckPlayerConsumeIsEnough(consumeId, num).IsSuccess)
-            {
-                return false;
-            }
-            playerConsumeDic[consumeId].Number -= num;
-            if (playerConsumeDic[consumeId].Number == 0)
-            {
-                playerConsumeDic.Remove(consumeId);
-            }
-            return true;
+            return store.Deduct(consumeId, num);
         }
 
         public static ResultActionModel SalePlayerConsume(int consumeId, int saleNum)
         {
-            ResultActionModel r = CheckPlayerConsumeIsEnough(consumeId, saleNum);
-            if (!r.IsSuccess)
-            {
-                return r;
-            }
-            MaterialsPriceModel priceModel = MaterialsPriceBll.Instance.GetMateriaslPriceModel(MaterialsTypeEnum.Consumption, consumeId, PriceTypeEnum.Sale);
-            if (priceModel == null)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.CantFindConsumeSalePrice;
-                return r;
-            }
-            PlayerResourceBll.AddPlayerResource(priceModel.ResourceType, priceModel.Price * saleNum);
-            DeductPlayerConsumeNum(consumeId, saleNum);
-            NetMessageHandle.Instance.RequestSalePlayerItem(consumeId, MaterialsTypeEnum.Consumption, saleNum);
-            r.IsSuccess = true;
-            return r;
+            return store.Sale(consumeId, saleNum);
         }
     }
 }

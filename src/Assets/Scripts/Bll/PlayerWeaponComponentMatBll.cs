@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelvaLio.Constant;
 using MelvaLio.Model;
-using MelvaLio.Scripts.NetScript.Connection;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Bll
@@ -11,96 +10,48 @@ namespace MelvaLio.Bll
     /// </summary>
     public class PlayerWeaponComponentMatBll
     {
-        private static Dictionary<int, PlayerWeaponComponentMatModel> playerMatDic = new Dictionary<int, PlayerWeaponComponentMatModel>();
+        private static readonly PlayerItemStore<PlayerWeaponComponentMatModel> store = new PlayerItemStore<PlayerWeaponComponentMatModel>(MaterialsTypeEnum.WeaponComponent,
+            LocalizetionKeyConstant.PlayerDontHaveWeaponComponentMat, LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough, LocalizetionKeyConstant.CantFindWeaponComponentSalePrice,
+            (id, num) => new PlayerWeaponComponentMatModel(id, num));
 
         public static void InitData(ISFSArray arr)
         {
-            playerMatDic.Clear();
+            store.Items.Clear();
             for (int i = 0; i < arr.Size(); i++)
             {
                 PlayerWeaponComponentMatModel model = new PlayerWeaponComponentMatModel(arr.GetSFSObject(i));
-                playerMatDic[model.ComponentMatId] = model;
+                store.Items[model.ComponentMatId] = model;
             }
         }
 
         public static List<PlayerWeaponComponentMatModel> GetPlayerAllFragment()
         {
-            return new List<PlayerWeaponComponentMatModel>(playerMatDic.Values);
+            return new List<PlayerWeaponComponentMatModel>(store.Items.Values);
         }
 
         public static PlayerWeaponComponentMatModel GetPlayerWeaponComponentMatModel(int id)
         {
-            if (!playerMatDic.ContainsKey(id))
-            {
-                return null;
-            }
-            return playerMatDic[id];
+            return store.Get(id);
         }
 
         public static ResultActionModel CheckPlayerWeaponComponentMatIsEnough(int id, int num)
         {
-            ResultActionModel r = new ResultActionModel();
-            if (!playerMatDic.ContainsKey(id))
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerDontHaveWeaponComponentMat;
-                return r;
-            }
-            if (playerMatDic[id].Number < num)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough;
-                return r;
-            }
-            r.IsSuccess = true;
-            return r;
+            return store.CheckIsEnough(id, num);
         }
 
         public static void AddPlayerWeaponComponentMat(int id, int num)
         {
-            if (playerMatDic.ContainsKey(id))
-            {
-                playerMatDic[id].Number += num;
-            }
-            else
-            {
-                playerMatDic[id] = new PlayerWeaponComponentMatModel(id, num);
-            }
+            store.Add(id, num);
         }
 
         public static bool DeductWeaponComponentMat(int id, int num)
         {
-            if (!CheckPlayerWeaponComponentMatIsEnough(id, num).IsSuccess)
-            {
-                return false;
-            }
-            playerMatDic[id].Number -= num;
-            if (playerMatDic[id].Number == 0)
-            {
-                playerMatDic.Remove(id);
-            }
-            return true;
+            return store.Deduct(id, num);
         }
 
         public static ResultActionModel SalePlayerWeaponComponentMat(int id, int saleNum)
         {
-            ResultActionModel r = CheckPlayerWeaponComponentMatIsEnough(id, saleNum);
-            if (!r.IsSuccess)
-            {
-                return r;
-            }
-            MaterialsPriceModel priceModel = MaterialsPriceBll.Instance.GetMateriaslPriceModel(MaterialsTypeEnum.WeaponComponent, id, PriceTypeEnum.Sale);
-            if (priceModel == null)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.CantFindWeaponComponentSalePrice;
-                return r;
-            }
-            PlayerResourceBll.AddPlayerResource(priceModel.ResourceType, priceModel.Price * saleNum);
-            DeductWeaponComponentMat(id, saleNum);
-            NetMessageHandle.Instance.RequestSalePlayerItem(id, MaterialsTypeEnum.WeaponComponent, saleNum);
-            r.IsSuccess = true;
-            return r;
+            return store.Sale(id, saleNum);
         }
     }
 }

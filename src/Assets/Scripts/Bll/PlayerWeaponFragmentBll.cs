@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelvaLio.Constant;
 using MelvaLio.Model;
-using MelvaLio.Scripts.NetScript.Connection;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Bll
@@ -11,96 +10,48 @@ namespace MelvaLio.Bll
     /// </summary>
     public class PlayerWeaponFragmentBll
     {
-        private static Dictionary<int, PlayerWeaponFragmentModel> playerMatDic = new Dictionary<int, PlayerWeaponFragmentModel>();
+        private static readonly PlayerItemStore<PlayerWeaponFragmentModel> store = new PlayerItemStore<PlayerWeaponFragmentModel>(MaterialsTypeEnum.WeaponFragment,
+            LocalizetionKeyConstant.PlayerDontHaveWeaponFragment, LocalizetionKeyConstant.PlayerWeaponFragmentNumIsNotEnough, LocalizetionKeyConstant.CantFindWeaponFragmentSalePrice,
+            (id, num) => new PlayerWeaponFragmentModel(id, num));
 
         public static void InitData(ISFSArray arr)
         {
-            playerMatDic.Clear();
+            store.Items.Clear();
             for (int i = 0; i < arr.Size(); i++)
             {
                 PlayerWeaponFragmentModel model = new PlayerWeaponFragmentModel(arr.GetSFSObject(i));
-                playerMatDic[model.FragmentId] = model;
+                store.Items[model.FragmentId] = model;
             }
         }
 
         public static List<PlayerWeaponFragmentModel> GetPlayerAllFragment()
         {
-            return new List<PlayerWeaponFragmentModel>(playerMatDic.Values);
+            return new List<PlayerWeaponFragmentModel>(store.Items.Values);
         }
 
         public static PlayerWeaponFragmentModel GetPlayerWeaponFragmentModel(int id)
         {
-            if (!playerMatDic.ContainsKey(id))
-            {
-                return null;
-            }
-            return playerMatDic[id];
+            return store.Get(id);
         }
 
         public static ResultActionModel CheckPlayerWeaponFragmentIsEnough(int id, int num)
         {
-            ResultActionModel r = new ResultActionModel();
-            if (!playerMatDic.ContainsKey(id))
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerDontHaveWeaponFragment;
-                return r;
-            }
-            if (playerMatDic[id].Number < num)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.PlayerWeaponFragmentNumIsNotEnough;
-                return r;
-            }
-            r.IsSuccess = true;
-            return r;
+            return store.CheckIsEnough(id, num);
         }
 
         public static void AddPlayerWeaponFragment(int id, int num)
         {
-            if (playerMatDic.ContainsKey(id))
-            {
-                playerMatDic[id].Number += num;
-            }
-            else
-            {
-                playerMatDic[id] = new PlayerWeaponFragmentModel(id, num);
-            }
+            store.Add(id, num);
         }
 
         public static bool DeductWeaponFragment(int id, int num)
         {
-            if (!CheckPlayerWeaponFragmentIsEnough(id, num).IsSuccess)
-            {
-                return false;
-            }
-            playerMatDic[id].Number -= num;
-            if (playerMatDic[id].Number == 0)
-            {
-                playerMatDic.Remove(id);
-            }
-            return true;
+            return store.Deduct(id, num);
         }
 
         public static ResultActionModel SalePlayerWeaponFragment(int id, int saleNum)
         {
-            ResultActionModel r = CheckPlayerWeaponFragmentIsEnough(id, saleNum);
-            if (!r.IsSuccess)
-            {
-                return r;
-            }
-            MaterialsPriceModel priceModel = MaterialsPriceBll.Instance.GetMateriaslPriceModel(MaterialsTypeEnum.WeaponFragment, id, PriceTypeEnum.Sale);
-            if (priceModel == null)
-            {
-                r.IsSuccess = false;
-                r.ErrorCode = LocalizetionKeyConstant.CantFindWeaponFragmentSalePrice;
-                return r;
-            }
-            PlayerResourceBll.AddPlayerResource(priceModel.ResourceType, priceModel.Price * saleNum);
-            DeductWeaponFragment(id, saleNum);
-            NetMessageHandle.Instance.RequestSalePlayerItem(id, MaterialsTypeEnum.WeaponFragment, saleNum);
-            r.IsSuccess = true;
-            return r;
+            return store.Sale(id, saleNum);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家拥有的消耗品
     /// </summary>
-    public class PlayerConsumeModel
+    public class PlayerConsumeModel : IPlayerItemModel
     {
         public PlayerConsumeModel()
         {

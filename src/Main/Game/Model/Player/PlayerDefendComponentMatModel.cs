@@ -6,7 +6,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家拥有的防具配件材料
     /// </summary>
-    public class PlayerDefendComponentMatModel
+    public class PlayerDefendComponentMatModel : IPlayerItemModel
     {
         public PlayerDefendComponentMatModel(int id, int number)
         {

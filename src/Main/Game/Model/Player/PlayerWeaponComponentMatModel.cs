@@ -7,7 +7,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家拥有的武器配件材料
     /// </summary>
-    public class PlayerWeaponComponentMatModel
+    public class PlayerWeaponComponentMatModel : IPlayerItemModel
     {
         public PlayerWeaponComponentMatModel(int id, int number)
         {

@@ -6,7 +6,7 @@ namespace MelvaLio.Model
     /// <summary>
     /// 玩家拥有的武器碎片
     /// </summary>
-    public class PlayerWeaponFragmentModel
+    public class PlayerWeaponFragmentModel : IPlayerItemModel
     {
         public PlayerWeaponFragmentModel(int id, int number)
         {
