@@ -1,6 +1,12 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using MelvaLio.Bll;
+using MelvaLio.Commom;
+using MelvaLio.Model;
+using MelvaLio.Scripts.NetScript;
+using MelvaLio.Scripts.NetScript.Connection;
+using Sfs2X;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +21,21 @@ namespace Game.Tests
         {
             Engine.ClearScene(true);
             Time.timeScale = 1f;
+        }
+
+        // The game's connection to the stand-in server with NetMessageHandle over it and server 3 chosen, as the login leaves it.
+        public static NewSmartFoxNetConnection ConnectToServer()
+        {
+            StandInServer.Reset();
+            NetSupplement.ReStart();
+            var conn = new NewSmartFoxNetConnection();
+            conn.Client.Connect(SystemConfig.BalancerServerIp, SystemConfig.BalancerServerPort);
+            new NetMessageHandle(conn);
+            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
+            servers.CleanData();
+            servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
+            servers.SetCurrentServer(3);
+            return conn;
         }
     }
 

@@ -69,15 +69,7 @@ namespace Game.Tests
         // The game's connection, joined to the stand-in server, as the login leaves it.
         static NewSmartFoxNetConnection Connect()
         {
-            StandInServer.Reset();
-            NetSupplement.ReStart();
-            var conn = new NewSmartFoxNetConnection();
-            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
-            new NetMessageHandle(conn);
-            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
-            servers.CleanData();
-            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
-            servers.SetCurrentServer(3);
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
             new GameObject("GameAudioManager").AddComponent<GameAudioManager>();
             new GameObject("MusicManager").AddComponent<MusicManager>();
             return conn;

@@ -42,15 +42,7 @@ namespace Game.Tests
         public void PvpDayShopListsTheServersGoodsAndSellsEachForPkMoneyUpToItsLimit()
         {
             EngineRun.NewScene();
-            StandInServer.Reset();
-            NetSupplement.ReStart();
-            var conn = new NewSmartFoxNetConnection();
-            conn.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
-            new NetMessageHandle(conn);
-            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
-            servers.CleanData();
-            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
-            servers.SetCurrentServer(3);
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
             ISFSArray resources = new SFSArray();
             ISFSObject money = new SFSObject();
             money.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);

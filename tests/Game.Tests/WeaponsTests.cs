@@ -85,15 +85,7 @@ namespace Game.Tests
         static void NewLobby(int softMoney, int smallCards, int bodyMats = 0, int bodyMats2 = 0)
         {
             EngineRun.NewScene();
-            StandInServer.Reset();
-            MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
-            Connection = new NewSmartFoxNetConnection();
-            Connection.Client.Connect(MelvaLio.Commom.SystemConfig.BalancerServerIp, MelvaLio.Commom.SystemConfig.BalancerServerPort);
-            new NetMessageHandle(Connection);
-            ServerListManage servers = MelvaLio.Commom.MonoSingleton<DataControlCenter>.Instance.ServerList;
-            servers.CleanData();
-            servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "s3" });
-            servers.SetCurrentServer(3);
+            Connection = EngineRun.ConnectToServer();
 
             ISFSObject info = new SFSObject();
             ISFSObject player = new SFSObject();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using MelvaLio.Constant;
 using MelvaLio.Model;
-using MelvaLio.Scripts.NetScript.Connection;
 using Sfs2X.Entities.Data;
 
 namespace MelvaLio.Bll
