@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Reflection;
 using MelvaLio.Base.Utils;
+using MelvaLio.InGame.Data;
 using MelvaLio.Bll;
 using MelvaLio.Game.PVP;
 using MelvaLio.Model;
@@ -21,6 +22,8 @@ namespace Game.Tests
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerConsumeBll.InitData(new SFSArray());
             PlayerGameDataInfoBll.ClearPlayerData();
+            PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
+            MelvaLio.Game.Rule.RuleManager.Instance.RestoreAdditive();
             NetSupplement.ReStart();
             StandInServer.Reset();
         }
@@ -37,6 +40,149 @@ namespace Game.Tests
             good.PutInt("resourceId", (int)ResourceTypeEnum.PK_Money);
             return good;
         }
+
+        #region Mercenaries, mechas, carriers and bunkers in battle (s2u1)
+
+        static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
+        }
+
+        // A mercenary's prefab as the game loads it by its employ id: animated body, gun place, skill effects, its components.
+        static void RegisterMercenary(int employId, MercenaryControl.MercenaryType type)
+        {
+            var prefab = new GameObject("Mercenary");
+            new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
+            var gunPos = new GameObject("GunPos");
+            gunPos.transform.SetParent(prefab.transform);
+            var effects = new GameObject("MedikitPropEffect");
+            effects.transform.SetParent(prefab.transform);
+            var medikit = new GameObject("Prop_Medikit");
+            medikit.transform.SetParent(effects.transform);
+            new GameObject("Effect").transform.SetParent(medikit.transform);
+            new GameObject("Skill_Frenzy").transform.SetParent(effects.transform);
+            effects.transform.Find("Skill_Frenzy").gameObject.SetActive(false);
+            Set(prefab.AddComponent<MercenaryControl>(), "typeMercenary", type);
+            prefab.AddComponent<MercenaryData>();
+            prefab.AddComponent<MercenaryFunction>();
+            prefab.AddComponent<MercenaryBehavior>();
+            Set(prefab.AddComponent<MercenaryFire>(), "GunPos", gunPos);
+            Resources.Register(string.Format(MainGameData.Path_Mercenary, employId), prefab);
+            var box = new GameObject("MercenaryMessageBox");
+            box.AddComponent<AIMessage_Box>();
+            Resources.Register("Prefabs/Mercenary/MercenaryMessageBox", box);
+        }
+
+        // The player's level-5 mercenaries of these employ ids, in fight cells 1, 2, ...
+        static void HireMercenaries(params int[] employIds)
+        {
+            ISFSArray employees = new SFSArray();
+            for (int i = 0; i < employIds.Length; i++)
+            {
+                ISFSObject e = new SFSObject();
+                e.PutLong("playerEmployeeId", 6100 + i);
+                e.PutInt("playerId", 42);
+                e.PutInt("employId", employIds[i]);
+                e.PutInt("starLevel", 1);
+                e.PutInt("level", 5);
+                e.PutInt("expValue", 0);
+                e.PutInt("fightCell", i + 1);
+                employees.AddSFSObject(e);
+            }
+            PlayerEmployeeBll.InitEmployeeModel(employees);
+        }
+
+        [Fact]
+        public void MercenaryIdlesThenShootsTheFirstEnemyAndReloadsAndDiesOfItsWounds()
+        {
+            EngineRun.NewScene();
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Langya);
+            HireMercenaries(301);
+            MainGameControl game = IngameTests.PveBattle();
+            AiTests.RegisterTrooper();
+            Engine.RunFrames(10);
+            var wave = new AIWaveData { IC = 31, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = 100, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.IDLE_STAND, 100, 1f) } } });
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(wave);
+            game.SetGameBegin();
+            GameObject mercenary = Assert.Single(GamePlayerManager.Instance.MainMercenary);
+            Assert.Equal(new Vector3(3f, 0f, 1f), mercenary.transform.position);
+            Assert.Equal(AIFactory.Instance.AllAliveAIDic[31].gameObject, mercenary.GetComponent<MercenaryFunction>().GetShootTarget());
+
+            // Its body plays idle, shoot, idle and reload in turn (the shots themselves are the shoot clip's events).
+            Animator body = mercenary.GetComponentInChildren<Animator>();
+            var played = new List<string>();
+            for (float t = 0f; t < 8f; t += Engine.FrameTime)
+            {
+                Engine.RunFrame();
+                foreach (string clip in new[] { "Idle", "Shoot", "Reload", "Dead" })
+                {
+                    if (body.GetCurrentAnimatorStateInfo(0).IsName(clip) && (played.Count == 0 || played[played.Count - 1] != clip))
+                    {
+                        played.Add(clip);
+                    }
+                }
+            }
+            Assert.Equal(new[] { "Idle", "Shoot", "Idle", "Reload" }, played);
+
+            var function = mercenary.GetComponent<MercenaryFunction>();
+            function.MercenaryDecreaseHealth(new DamageData { Damage = 100 });
+            Assert.Equal(200, mercenary.GetComponent<MercenaryData>().NowHp);
+            Assert.Equal(200, mercenary.GetComponentInChildren<AIMessage_Box>().Hp);
+            function.MercenaryDecreaseHealth(new DamageData { Damage = 250 });
+            Assert.True(mercenary.GetComponent<MercenaryControl>().Isdead);
+            Assert.True(body.GetCurrentAnimatorStateInfo(0).IsName("Dead"));
+            Assert.Contains(mercenary.GetComponent<MercenaryControl>(), GamePlayerManager.Instance.DeadMercenary);
+            Engine.RunSeconds(5f);
+            Assert.True(body.GetCurrentAnimatorStateInfo(0).IsName("Dead"));
+        }
+
+        [Fact]
+        public void MercenarySkillsRaiseDamageForTheirTimeRaiseAttackAndHealTheWoundedPlayerOncePerCoolDown()
+        {
+            EngineRun.NewScene();
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Langya);
+            RegisterMercenary(302, MercenaryControl.MercenaryType.Irene);
+            RegisterMercenary(303, MercenaryControl.MercenaryType.lilis);
+            HireMercenaries(301, 302, 303);
+            MainGameControl game = IngameTests.PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(1f);
+            List<GameObject> mercenaries = GamePlayerManager.Instance.MainMercenary;
+            EmployeeWeaponFightingDataModel gun = mercenaries[0].GetComponent<MercenaryFire>().GetWeaponInfo;
+            double damage = gun.CalcBulletDamage(0, 10f);
+
+            // Frenzy: 30% more damage and its effect for 5 seconds, then not again before its 8-second cool-down ends.
+            mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
+            Assert.True(mercenaries[0].transform.Find("MedikitPropEffect/Skill_Frenzy").gameObject.activeSelf);
+            Assert.Equal(damage * 1.3, gun.CalcBulletDamage(0, 10f), 3);
+            Engine.RunSeconds(5.2f);
+            Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
+            mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
+            Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
+
+            // Plus blood: the player hurt below 30% gets half its blood back; hurt again in the cool-down, at its end.
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 100, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.5f, health.PlayerBloodRation, 3);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 60, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.7f, health.PlayerBloodRation, 3);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 100, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.2f, health.PlayerBloodRation, 3);
+            Engine.RunSeconds(8.2f);
+            Assert.Equal(0.7f, health.PlayerBloodRation, 3);
+
+            // Stimulate: 20% more attack until the mercenary is stood down at the battle's end.
+            mercenaries[2].GetComponent<MercenaryFunction>().UseSkill();
+            Assert.Equal(damage * 1.2, gun.CalcBulletDamage(0, 10f), 3);
+            GamePlayerManager.Instance.SetMercenaryActive();
+            Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
+        }
+
+        #endregion
 
         [Fact]
         public void PvpDayShopListsTheServersGoodsAndSellsEachForPkMoneyUpToItsLimit()

@@ -118,7 +118,7 @@ public class MercenarySkillBase : MercenarySkill
     private void StarSkillHoldCD()
     {
         if (SkillHoldTime == 0) { return; }
-        if (this.SkillCDFinish && !SkillIsHold)
+        if (!SkillIsHold)
         {
             this.SkillIsHold = true;
             gameTimer_SkillHold = new MonoTimer(SkillHoldTime);
