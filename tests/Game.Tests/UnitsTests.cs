@@ -182,6 +182,75 @@ namespace Game.Tests
             Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
         }
 
+        [Fact]
+        public void CarrierWaitsAtItsPointsMovesOnFiresItsClipOutAndLaunchesRockets()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var fire = new GameObject("CarrierFire").AddComponent<InputItemProperty>();
+            fire.id = "CarrierFire";
+            var launch = new GameObject("CarrierSkill").AddComponent<InputItemProperty>();
+            launch.id = "CarrierSkill";
+            InputInGameManager.thisobj.buttons = new List<InputItemProperty>(InputInGameManager.thisobj.buttons) { fire, launch }.ToArray();
+            InGameDataSingleton.Instance.GameDataMan.CarrierPathData = new GameCarrierPathData
+            {
+                CarrierPointList = { new Vector3(0f, 0f, 20f), new Vector3(10f, 0f, 20f) },
+                CarrierAngleList = { Vector3.zero, new Vector3(0f, 90f, 0f) },
+                CarrierWaitTimerList = { 1, 100 },
+            };
+            // The carrier as its prefab holds it: a machine gun of 3 bullets, a rocket launcher, its movement and controls.
+            var carrier = new GameObject("Carrier");
+            carrier.AddComponent<WeaponEffect>();
+            carrier.AddComponent<WeaponControl>().weaponData = new WeaponBaseData { Type = WeaponTypeEnum.MachineGun, BulletNumber = 3, CDTimer = 0.2f, Range = 100f };
+            carrier.AddComponent<CarrierMovementControl>().MoveSpeed = 5f;
+            carrier.AddComponent<CarrierAttackControl>();
+            var rocket = new GameObject("Rocket");
+            rocket.AddComponent<SimpleBulletControl>().FlySpeed = 10f;
+            Resources.Register("Prefabs/Carrier/Rocket", rocket);
+            var launcher = carrier.AddComponent<CarrierSkillControl>();
+            launcher.SkillTarget = carrier.transform;
+            launcher.SkillObject = rocket;
+            var status = carrier.AddComponent<CarrierStatusManager>();
+            carrier.AddComponent<CarrierInputManager>();
+            status.InitializerData();
+            status.SetActive(true, true);
+
+            Engine.RunSeconds(2f);
+            Assert.InRange(carrier.transform.position.x, 4.5f, 5.5f);
+            Engine.RunSeconds(1.5f);
+            Assert.Equal(new Vector3(10f, 0f, 20f), carrier.transform.position);
+            Assert.Equal(90f, carrier.transform.eulerAngles.y, 3);
+
+            fire.down = true;
+            fire.got = true;
+            Engine.RunFrame();
+            Assert.Equal(CarrierStatus.ATTACK, status.ThisCarrierStatus);
+            Assert.Equal(2, carrier.GetComponent<WeaponControl>().NowBulletNumber);
+            Engine.RunSeconds(1f);
+            Assert.Equal(0, carrier.GetComponent<WeaponControl>().NowBulletNumber);
+            fire.got = false;
+            fire.up = true;
+            Engine.RunFrame();
+            Assert.Equal(CarrierStatus.OUTATTACK, status.ThisCarrierStatus);
+
+            // Rockets go where the battle's camera looks, about 50 metres out as nothing is hit.
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var left = new List<int>();
+            launcher.OnSkillUseCountChangeAction = (count, max) => left.Add(count);
+            launch.down = true;
+            Engine.RunFrame();
+            launch.down = true;
+            Engine.RunFrame();
+            Assert.Equal(new[] { 3, 2 }, left);
+            SimpleBulletControl[] rockets = Object.FindObjectsOfType<SimpleBulletControl>();
+            Assert.Equal(2, rockets.Length);
+            Transform view = Camera.main.transform;
+            Assert.True(Vector3.Dot((rockets[0].EndPosition - view.position).normalized, view.forward) > 0.99f);
+            Assert.InRange(Vector3.Distance(rockets[0].EndPosition, view.position), 50f, 51f);
+        }
+
         #endregion
 
         [Fact]
