@@ -92,6 +92,66 @@ namespace Game.Tests
             PlayerEmployeeBll.InitEmployeeModel(employees);
         }
 
+        // The object at this path of the scene, made with its parents where they are missing.
+        static GameObject At(string path)
+        {
+            string[] names = path.Split('/');
+            GameObject node = GameObject.Find(names[0]) ?? new GameObject(names[0]);
+            for (int i = 1; i < names.Length; i++)
+            {
+                Transform child = node.transform.Find(names[i]);
+                if (child == null)
+                {
+                    child = new GameObject(names[i]).transform;
+                    child.SetParent(node.transform);
+                }
+                node = child.gameObject;
+            }
+            return node;
+        }
+
+        // The battle page's mecha controls and the mecha's models, as the scene and the mecha's prefabs hold them.
+        static void MechaScene()
+        {
+            foreach (string image in new[] { "Option_Mecha/Button_Loading/Mecha_LoadingCD", "Option_Mecha/Button_Cannon/Mecha_CannonCD", "Option_Mecha/Button_Skill/Mecha_SkillCD",
+                "Option_Mecha/Button_Skill/Button_Hidden/Mask/MechaSkillIcon", "Option_Mecha/Power/battlePowerCoefficient", "Option/Button_ChangeMecha/powerCoefficient", "Option/Button_ChangeMecha/Button_MechaIcon",
+                "Option_Mecha/Button_Prop0/Image_CD", "Option_Mecha/Button_Prop1/Image_CD", "Option_Mecha/Button_Prop2/Image_CD" })
+            {
+                At("Page_InGame/" + image).AddComponent<UnityEngine.UI.Image>();
+            }
+            foreach (string text in new[] { "Option_Mecha/MechaWeaponInfo/Image_Weapon_BG/Text_JiGuanQiangNowNum", "Option_Mecha/MechaWeaponInfo/Image_Weapon_BG2/Text_HuoPaoNowNum", "Option_Mecha/Button_Loading/Button_Loading/Text_MechaBullet_Number" })
+            {
+                At("Page_InGame/" + text).AddComponent<UnityEngine.UI.Text>();
+            }
+            At("CrossHair/Obj_Shooting_Mecha/Obj_OutFire/Image_LoadingMecha").AddComponent<UnityEngine.UI.Image>();
+            At("CrossHair/Obj_Shooting_Mecha/Obj_OutFire/Text_LoadingMecha").AddComponent<UnityEngine.UI.Text>();
+            At("CrossHair/Obj_Shooting_Mecha/Obj_OutFire/Image_MechaAim").AddComponent<UnityEngine.UI.Image>().gameObject.AddComponent<Animation>();
+            At("CrossHair/Obj_Shooting");
+            At("Page_InGame/Option_Mecha/Button_Fire");
+            var option = At("Page_InGame/Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[0];
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { At("Page_InGame/Option/Image_Joyskit") };
+            option.Obj_ChangeMechaTip = At("Page_InGame/Option/ChangeMechaTip");
+            option.Obj_ChangeMechaTip.SetActive(false);
+
+            int id = MechaPageModel.Instance.MechaID;
+            foreach (string model in new[] { "R_GunOld/boneBase", "R_GunOld/boneBase/BaseRoot/Gun", "L_cannonOld/boneBase", "L_cannon/Cannon" })
+            {
+                At("MechaFPS/" + model).AddComponent<Animator>();
+            }
+            At("MechaFPS/R_GunOld/BulletCreateTargetPos");
+            Resources.Register("Prefabs/Mecha/MechaFPS_" + id, At("MechaFPS"));
+            Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
+            Resources.Register("Prefabs/Mecha/Mech_" + id, At("Mech/RoleCenter/RoleTarget").transform.root.gameObject);
+            foreach (string icon in new[] { "MechaIcon_" + id, MechaPageModel.Instance.MechaSkillImage })
+            {
+                var sprite = new GameObject("Icon");
+                sprite.AddComponent<SpriteRenderer>();
+                Resources.Register("Sprite/" + icon, sprite);
+            }
+        }
+
         [Fact]
         public void MercenaryIdlesThenShootsTheFirstEnemyAndReloadsAndDiesOfItsWounds()
         {
@@ -249,6 +309,47 @@ namespace Game.Tests
             Transform view = Camera.main.transform;
             Assert.True(Vector3.Dot((rockets[0].EndPosition - view.position).normalized, view.forward) > 0.99f);
             Assert.InRange(Vector3.Distance(rockets[0].EndPosition, view.position), 50f, 51f);
+        }
+
+        [Fact]
+        public void MechaGathersPowerFromTimeAndKillsIsBoardedWhenFullAndLeftWhenTheBattleCloses()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            MechaScene();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            new GameObject("Mecha").AddComponent<MechaControl>();
+            Engine.RunFrame();
+            DataSystem data = Mecha.Instance.GetDataSystem;
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+
+            // Half a point of power a second while waiting, twelve a kill; full, the change tip shows.
+            Engine.RunSeconds(2f);
+            Assert.Equal(1f, data.NowPower);
+            Assert.Equal(0.01f, GameObject.Find("powerCoefficient").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            Engine.RunFrame();
+            Assert.True(UIOptionInfo.Instance.Obj_ChangeMechaTip.activeSelf);
+
+            // The change button boards it: a second of change, then the mecha's controls instead of the player's.
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.Attack, data.state);
+            Assert.Equal(PlayerMode.USE_MECHA, GamePlayerManager.Instance.CurrentPlayerMode);
+            Assert.True(At("Page_InGame/Option_Mecha").activeSelf);
+            Assert.False(UIOptionInfo.Instance.gameObject.activeSelf);
+
+            // Closing the battle empties its power and the player gets out.
+            GamePlayerManager.Instance.SetMechaClose();
+            Engine.RunSeconds(0.7f);
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+            Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
+            Assert.True(UIOptionInfo.Instance.gameObject.activeSelf);
         }
 
         #endregion

@@ -312,8 +312,9 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // A leading '/' means from a root; else the path's first object may have a parent.
                 string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.Roots())
+                foreach (GameObject root in name.StartsWith("/") ? Engine.Roots() : Engine.AllSceneObjects())
                 {
                     if (root.name == parts[0])
                     {

@@ -234,7 +234,7 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             Transform current = this;
-            foreach (string part in n.Split('/'))
+            foreach (string part in n.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
             {
                 Transform next = null;
                 foreach (Transform child in current.m_Children)
