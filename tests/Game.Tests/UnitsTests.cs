@@ -127,7 +127,9 @@ namespace Game.Tests
             At("CrossHair/Obj_Shooting_Mecha/Obj_OutFire/Text_LoadingMecha").AddComponent<UnityEngine.UI.Text>();
             At("CrossHair/Obj_Shooting_Mecha/Obj_OutFire/Image_MechaAim").AddComponent<UnityEngine.UI.Image>().gameObject.AddComponent<Animation>();
             At("CrossHair/Obj_Shooting");
-            At("Page_InGame/Option_Mecha/Button_Fire");
+            At("UIMechaCrossHairInfo/UIFireEffect").AddComponent<UICrossHairScaleEffectInfo>().Tran_CrosshairScaleEffect = (RectTransform)At("Page_InGame/Option_Mecha/Button_Fire").transform;
+            At("UIMechaCrossHairInfo").AddComponent<UICrossHairScaleEffectInfo>().Tran_CrosshairScaleEffect = (RectTransform)At("UIMechaCrossHairInfo/Image_CrossHair").transform;
+            GameObject.Find("CameraRoot").name = "CameraFollowControl";
             var option = At("Page_InGame/Option").AddComponent<UIOptionInfo>();
             option.UIBasicInfos = new UIBasicInfo[0];
             option.UIBasicInfosInMecha = new UIBasicInfo[0];
@@ -143,6 +145,8 @@ namespace Game.Tests
             At("MechaFPS/R_GunOld/BulletCreateTargetPos");
             Resources.Register("Prefabs/Mecha/MechaFPS_" + id, At("MechaFPS"));
             Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
+            At("Bullet").AddComponent<BulletControl>();
+            Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCommon", At("Bullet"));
             Resources.Register("Prefabs/Mecha/Mech_" + id, At("Mech/RoleCenter/RoleTarget").transform.root.gameObject);
             foreach (string icon in new[] { "MechaIcon_" + id, MechaPageModel.Instance.MechaSkillImage })
             {
@@ -343,6 +347,13 @@ namespace Game.Tests
             Assert.Equal(PlayerMode.USE_MECHA, GamePlayerManager.Instance.CurrentPlayerMode);
             Assert.True(At("Page_InGame/Option_Mecha").activeSelf);
             Assert.False(UIOptionInfo.Instance.gameObject.activeSelf);
+
+            // Its machine gun fires its clip of one.
+            InputInGameManager.thisobj.buttons[0].down = true;
+            Engine.RunFrame();
+            Assert.Equal("0/1", GameObject.Find("Text_MechaBullet_Number").GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Single(Object.FindObjectsOfType<BulletControl>());
+            Assert.True(GameObject.Find("R_GunOld/boneBase/BaseRoot/Gun").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Shoot"));
 
             // Closing the battle empties its power and the player gets out.
             GamePlayerManager.Instance.SetMechaClose();
