@@ -143,9 +143,15 @@ namespace Game.Tests
                 At("MechaFPS/" + model).AddComponent<Animator>();
             }
             At("MechaFPS/R_GunOld/BulletCreateTargetPos");
+            At("MechaFPS/MechaSkill_Transform");
+            At("MechaFPS/UAV_Transform");
             Resources.Register("Prefabs/Mecha/MechaFPS_" + id, At("MechaFPS"));
             Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
             At("Bullet").AddComponent<BulletControl>();
+            var missile = At("Missile").AddComponent<Daodan>().gameObject.AddComponent<SimpleBulletControl>();
+            missile.FlySpeed = 30f;
+            missile.IsDestoryOnEnd = false;
+            Resources.Register("Pre_UI/MechaWeapon/Missile", At("Missile"));
             Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCommon", At("Bullet"));
             Resources.Register("Prefabs/Mecha/Mech_" + id, At("Mech/RoleCenter/RoleTarget").transform.root.gameObject);
             foreach (string icon in new[] { "MechaIcon_" + id, MechaPageModel.Instance.MechaSkillImage })
@@ -315,8 +321,8 @@ namespace Game.Tests
             Assert.InRange(Vector3.Distance(rockets[0].EndPosition, view.position), 50f, 51f);
         }
 
-        [Fact]
-        public void MechaGathersPowerFromTimeAndKillsIsBoardedWhenFullAndLeftWhenTheBattleCloses()
+        // A begun PVE battle (its camera the main one) with the player's mecha made in it by its control.
+        static DataSystem MechaInBattle()
         {
             EngineRun.NewScene();
             MainGameControl game = IngameTests.PveBattle();
@@ -326,7 +332,13 @@ namespace Game.Tests
             GameObject.Find("RealCamera").tag = "MainCamera";
             new GameObject("Mecha").AddComponent<MechaControl>();
             Engine.RunFrame();
-            DataSystem data = Mecha.Instance.GetDataSystem;
+            return Mecha.Instance.GetDataSystem;
+        }
+
+        [Fact]
+        public void MechaGathersPowerFromTimeAndKillsIsBoardedWhenFullAndLeftWhenTheBattleCloses()
+        {
+            DataSystem data = MechaInBattle();
             Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
 
             // Half a point of power a second while waiting, twelve a kill; full, the change tip shows.
@@ -361,6 +373,50 @@ namespace Game.Tests
             Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
             Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
             Assert.True(UIOptionInfo.Instance.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BoardedMechasPropsSendAFiringDroneRaiseDamageAndPowerAndItsSkillLaunchesTenMissiles()
+        {
+            DataSystem data = MechaInBattle();
+            var enemy = new GameObject("Enemy");
+            enemy.transform.position = new Vector3(0f, 0f, 30f);
+            AIFactory.Instance.MercenaryTarget = enemy;
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.Attack, data.state);
+            // A hit takes a tenth of its damage off the power.
+            float damage = data.Damage, power = data.NowPower;
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 500 });
+            Assert.Equal(power - 50f, data.NowPower);
+            power = data.NowPower;
+
+            // Prop 0: a drone under the mecha fires at the enemy until it goes after 10 seconds; prop 1: 100 more damage for
+            // 10 seconds; prop 2: 30% of the power back. Each is then cooling down.
+            foreach (int prop in new[] { 10, 11, 12 })
+            {
+                InputInGameManager.thisobj.buttons[prop].up = true;
+            }
+            Engine.RunSeconds(1.5f);
+            MechaUAVControl drone = Object.FindObjectOfType<MechaUAVControl>();
+            Assert.Equal(GameObject.Find("UAV_Transform").transform, drone.transform.parent);
+            Assert.True(Object.FindObjectsOfType<BulletControl>().Length > 1);
+            Assert.True(Vector3.Dot((enemy.transform.position - drone.transform.position).normalized, drone.transform.forward) > 0.99f);
+            Assert.Equal(damage + 100f, data.Damage);
+            Assert.InRange(data.NowPower, power + 30f - 1.01f, power + 30f);
+            InputInGameManager.thisobj.buttons[11].up = true;
+            Engine.RunSeconds(9f);
+            Assert.False(drone);
+            Assert.Equal(damage, data.Damage);
+
+            // The skill (mecha 1's cruise missiles): ten of them, one each tenth of a second.
+            InputInGameManager.thisobj.buttons[8].down = true;
+            Engine.RunSeconds(2f);
+            Assert.Equal(10, Object.FindObjectsOfType<Daodan>().Length);
         }
 
         #endregion
