@@ -92,6 +92,42 @@ namespace Game.Tests
             PlayerEmployeeBll.InitEmployeeModel(employees);
         }
 
+        [Fact]
+        public void MercenaryDefendKeepsHitsOffThePlayerForItsTimeOncePerCoolDown()
+        {
+            EngineRun.NewScene();
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Shanmao);
+            HireMercenaries(301);
+            MainGameControl game = IngameTests.PveBattle();
+            // The player's props as its prefab holds them.
+            var player = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
+            var props = player.AddComponent<RolePropsControl>();
+            props.InvincibleProp = At("Props/Invincible").AddComponent<InvinciblePropEffect>();
+            props.MedikitProp = At("Props/Medikit").AddComponent<MedikitPropEffect>();
+            props.RocketProp = At("Props/Rocket").AddComponent<RocketPropEffect>();
+            props.GrenadeProp = At("Props/Grenade").AddComponent<GrenadePropEffect>();
+            props.PointFireProp = At("Props/PointFire").AddComponent<PointFirePropEffect>();
+            At("Props").transform.SetParent(player.transform);
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(1f);
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            MercenaryFunction mercenary = GamePlayerManager.Instance.MainMercenary[0].GetComponent<MercenaryFunction>();
+
+            // Held 2 seconds, cooling down 8.
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(1f, health.PlayerBloodRation);
+            Engine.RunSeconds(2.5f);
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Engine.RunSeconds(6f);
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+        }
+
         // The object at this path of the scene, made with its parents where they are missing.
         static GameObject At(string path)
         {
