@@ -24,6 +24,7 @@ namespace Game.Tests
             PlayerGameDataInfoBll.ClearPlayerData();
             PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             MelvaLio.Game.Rule.RuleManager.Instance.RestoreAdditive();
+            MechaPageModel.Instance.BattleType = 1;
             NetSupplement.ReStart();
             StandInServer.Reset();
         }
@@ -357,17 +358,17 @@ namespace Game.Tests
             Assert.InRange(Vector3.Distance(rockets[0].EndPosition, view.position), 50f, 51f);
         }
 
-        // A begun PVE battle (its camera the main one) with the player's mecha made in it by its control.
+        // A PVE battle (its camera the main one) with the player's mecha made in it by its control, then begun.
         static DataSystem MechaInBattle()
         {
             EngineRun.NewScene();
             MainGameControl game = IngameTests.PveBattle();
             MechaScene();
             Engine.RunFrames(10);
-            game.SetGameBegin();
             GameObject.Find("RealCamera").tag = "MainCamera";
             new GameObject("Mecha").AddComponent<MechaControl>();
             Engine.RunFrame();
+            game.SetGameBegin();
             return Mecha.Instance.GetDataSystem;
         }
 
@@ -380,7 +381,7 @@ namespace Game.Tests
             // Half a point of power a second while waiting, twelve a kill; full, the change tip shows.
             Engine.RunSeconds(2f);
             Assert.Equal(1f, data.NowPower);
-            Assert.Equal(0.01f, GameObject.Find("powerCoefficient").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+            Assert.Equal(0.01f, At("Page_InGame/Option/Button_ChangeMecha/powerCoefficient").GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
             for (int i = 0; i < 9; i++)
             {
                 PowerForMecha.Instance.PowerKillAdd();
@@ -409,6 +410,34 @@ namespace Game.Tests
             Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
             Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
             Assert.True(UIOptionInfo.Instance.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void PureModeMechaTakesThePlayersPlaceAndMovesBetweenThePointsOfItsPath()
+        {
+            MechaPageModel.Instance.BattleType = 0;
+            DataSystem data = MechaInBattle();
+            Engine.RunFrames(2);
+            Assert.Equal(DataSystem.MechaState.Attack, data.state);
+            Assert.Equal(PlayerMode.USE_MECHA, GamePlayerManager.Instance.CurrentPlayerMode);
+            Assert.Equal(Vector3.zero, data.mecha.transform.position);
+            Assert.True(At("Page_InGame/Option_Mecha").activeSelf);
+
+            // Left of the first point it cannot go; right it goes to the next in a second, and no further than the last.
+            InputInGameManager.thisobj.buttons[2].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(Vector3.zero, data.mecha.transform.position);
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(0.5f);
+            Assert.InRange(data.mecha.transform.position.x, 2f, 3f);
+            Engine.RunSeconds(0.7f);
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(new Vector3(5f, 0f, 0f), data.mecha.transform.position);
+
+            // Its power is full, and a hit takes a tenth of its damage off.
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 500 });
+            Assert.Equal(0.5f, At("Page_InGame/Option_Mecha/Power/battlePowerCoefficient").GetComponent<UnityEngine.UI.Image>().fillAmount);
         }
 
         [Fact]
