@@ -53,21 +53,14 @@ namespace Game.Tests
         static void RegisterMercenary(int employId, MercenaryControl.MercenaryType type)
         {
             var prefab = new GameObject("Mercenary");
-            new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
-            var gunPos = new GameObject("GunPos");
-            gunPos.transform.SetParent(prefab.transform);
-            var effects = new GameObject("MedikitPropEffect");
-            effects.transform.SetParent(prefab.transform);
-            var medikit = new GameObject("Prop_Medikit");
-            medikit.transform.SetParent(effects.transform);
-            new GameObject("Effect").transform.SetParent(medikit.transform);
-            new GameObject("Skill_Frenzy").transform.SetParent(effects.transform);
-            effects.transform.Find("Skill_Frenzy").gameObject.SetActive(false);
+            At("Mercenary/model").AddComponent<Animator>();
+            At("Mercenary/MedikitPropEffect/Prop_Medikit/Effect");
+            At("Mercenary/MedikitPropEffect/Skill_Frenzy").SetActive(false);
             Set(prefab.AddComponent<MercenaryControl>(), "typeMercenary", type);
             prefab.AddComponent<MercenaryData>();
             prefab.AddComponent<MercenaryFunction>();
             prefab.AddComponent<MercenaryBehavior>();
-            Set(prefab.AddComponent<MercenaryFire>(), "GunPos", gunPos);
+            Set(prefab.AddComponent<MercenaryFire>(), "GunPos", At("Mercenary/GunPos"));
             Resources.Register(string.Format(MainGameData.Path_Mercenary, employId), prefab);
             var box = new GameObject("MercenaryMessageBox");
             box.AddComponent<AIMessage_Box>();
@@ -91,42 +84,6 @@ namespace Game.Tests
                 employees.AddSFSObject(e);
             }
             PlayerEmployeeBll.InitEmployeeModel(employees);
-        }
-
-        [Fact]
-        public void MercenaryDefendKeepsHitsOffThePlayerForItsTimeOncePerCoolDown()
-        {
-            EngineRun.NewScene();
-            RegisterMercenary(301, MercenaryControl.MercenaryType.Shanmao);
-            HireMercenaries(301);
-            MainGameControl game = IngameTests.PveBattle();
-            // The player's props as its prefab holds them.
-            var player = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
-            var props = player.AddComponent<RolePropsControl>();
-            props.InvincibleProp = At("Props/Invincible").AddComponent<InvinciblePropEffect>();
-            props.MedikitProp = At("Props/Medikit").AddComponent<MedikitPropEffect>();
-            props.RocketProp = At("Props/Rocket").AddComponent<RocketPropEffect>();
-            props.GrenadeProp = At("Props/Grenade").AddComponent<GrenadePropEffect>();
-            props.PointFireProp = At("Props/PointFire").AddComponent<PointFirePropEffect>();
-            At("Props").transform.SetParent(player.transform);
-            Engine.RunFrames(10);
-            game.SetGameBegin();
-            Engine.RunSeconds(1f);
-            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
-            MercenaryFunction mercenary = GamePlayerManager.Instance.MainMercenary[0].GetComponent<MercenaryFunction>();
-
-            // Held 2 seconds, cooling down 8.
-            mercenary.UseSkill();
-            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(1f, health.PlayerBloodRation);
-            Engine.RunSeconds(2.5f);
-            mercenary.UseSkill();
-            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(0.75f, health.PlayerBloodRation);
-            Engine.RunSeconds(6f);
-            mercenary.UseSkill();
-            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(0.75f, health.PlayerBloodRation);
         }
 
         // The object at this path of the scene, made with its parents where they are missing.
@@ -197,6 +154,20 @@ namespace Game.Tests
                 sprite.AddComponent<SpriteRenderer>();
                 Resources.Register("Sprite/" + icon, sprite);
             }
+        }
+
+        // A PVE battle (its camera the main one) with the player's mecha made in it by its control, then begun.
+        static DataSystem MechaInBattle()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            MechaScene();
+            Engine.RunFrames(10);
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            new GameObject("Mecha").AddComponent<MechaControl>();
+            Engine.RunFrame();
+            game.SetGameBegin();
+            return Mecha.Instance.GetDataSystem;
         }
 
         [Fact]
@@ -290,6 +261,42 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MercenaryDefendKeepsHitsOffThePlayerForItsTimeOncePerCoolDown()
+        {
+            EngineRun.NewScene();
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Shanmao);
+            HireMercenaries(301);
+            MainGameControl game = IngameTests.PveBattle();
+            // The player's props as its prefab holds them.
+            var player = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
+            var props = player.AddComponent<RolePropsControl>();
+            props.InvincibleProp = At("Props/Invincible").AddComponent<InvinciblePropEffect>();
+            props.MedikitProp = At("Props/Medikit").AddComponent<MedikitPropEffect>();
+            props.RocketProp = At("Props/Rocket").AddComponent<RocketPropEffect>();
+            props.GrenadeProp = At("Props/Grenade").AddComponent<GrenadePropEffect>();
+            props.PointFireProp = At("Props/PointFire").AddComponent<PointFirePropEffect>();
+            At("Props").transform.SetParent(player.transform);
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(1f);
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            MercenaryFunction mercenary = GamePlayerManager.Instance.MainMercenary[0].GetComponent<MercenaryFunction>();
+
+            // Held 2 seconds, cooling down 8.
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(1f, health.PlayerBloodRation);
+            Engine.RunSeconds(2.5f);
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Engine.RunSeconds(6f);
+            mercenary.UseSkill();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+        }
+
+        [Fact]
         public void CarrierWaitsAtItsPointsMovesOnFiresItsClipOutAndLaunchesRockets()
         {
             EngineRun.NewScene();
@@ -356,20 +363,6 @@ namespace Game.Tests
             Transform view = Camera.main.transform;
             Assert.True(Vector3.Dot((rockets[0].EndPosition - view.position).normalized, view.forward) > 0.99f);
             Assert.InRange(Vector3.Distance(rockets[0].EndPosition, view.position), 50f, 51f);
-        }
-
-        // A PVE battle (its camera the main one) with the player's mecha made in it by its control, then begun.
-        static DataSystem MechaInBattle()
-        {
-            EngineRun.NewScene();
-            MainGameControl game = IngameTests.PveBattle();
-            MechaScene();
-            Engine.RunFrames(10);
-            GameObject.Find("RealCamera").tag = "MainCamera";
-            new GameObject("Mecha").AddComponent<MechaControl>();
-            Engine.RunFrame();
-            game.SetGameBegin();
-            return Mecha.Instance.GetDataSystem;
         }
 
         [Fact]
