@@ -110,6 +110,90 @@ namespace Game.Tests
             return item;
         }
 
+        #region props thrown and aimed, revive
+
+        // The player's props as its prefab holds them: a gun in the right hand, an empty left hand that throws, the grenade,
+        // rocket and point fire effects with their objects, plain effects for the others. The camera is the main one.
+        static RolePropsControl ArmWithProps(GameObject player)
+        {
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var attack = player.AddComponent<RoleAttackControl>();
+            attack.WeaponsParent = new[] { Child(player, "Hand_L"), Child(player, "Hand_R") };
+            Child(attack.WeaponsParent[1].gameObject, "Prop_Grenade_Target");
+            var gun = new GameObject("Weapon_Rifle").AddComponent<WeaponControl>();
+            gun.weaponData = new WeaponBaseData { Type = WeaponTypeEnum.Rifle, BulletNumber = 30 };
+            var guns = (List<WeaponControl>)typeof(RoleAttackControl).GetField("WeaponControlList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(attack);
+            guns.Add(gun);
+            attack.ChangeWeaponHand(WeaponHand.HAND_RIGHT);
+
+            var props = player.AddComponent<RolePropsControl>();
+            var grenade = Child(player, "GrenadeProp").gameObject.AddComponent<GrenadePropEffect>();
+            grenade.EffectObj = new GameObject("GrenadeInHand");
+            grenade.CreateObj = new GameObject("Prop_Grenade");
+            grenade.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            grenade.CreateObj.GetComponent<PropBombControl>().ParBombProjector = new GameObject("Par_Warning");
+            grenade.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            grenade.CreateObj.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
+            props.GrenadeProp = grenade;
+            props.RocketProp = new GameObject("RocketProp").AddComponent<RoleBasicPropEffect>();
+            props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
+            props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
+            props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
+            props.InitializePlayerData(player.GetComponent<RoleStatusManager>().RoleData);
+            return props;
+        }
+
+        static Transform Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child.transform;
+        }
+
+        [Fact]
+        public void AThrownGrenadeIsSpentFliesFromTheFreeHandToTheAimAndExplodes()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            RolePropsControl props = ArmWithProps(player);
+            var grenade = (GrenadePropEffect)props.GrenadeProp;
+            GamePropManager.Instance.AddPropOnce(PropType.Grenade);
+            GamePropManager.Instance.AddPropOnce(PropType.Grenade);
+            int left = 0;
+            GamePropManager.Instance.OnPropNumberChangeAction = (box, icon, number, picked) => left = number + picked;
+
+            props.SetReadyToUseProp(PropType.Grenade);
+            Assert.Equal("Hand_R/Prop_Grenade_Target", grenade.EffectObj.transform.parent.parent.name + "/" + grenade.EffectObj.transform.parent.name);
+            Assert.True(grenade.EffectObj.activeSelf);
+            Assert.Equal("Hand_L", GameObject.Find("Weapon_Rifle").transform.parent.name);
+            props.SetUseProp(PropType.Grenade);
+            props.SetUseRealProp(PropType.Grenade); // the throw animation's events
+            props.SetPropUseOver();
+            Assert.False(grenade.EffectObj.activeSelf);
+            Assert.Equal("Hand_R", GameObject.Find("Weapon_Rifle").transform.parent.name);
+            Assert.Equal(1, left);
+            Assert.False(GamePropManager.Instance.IsPropCanUse(0));
+            GameObject thrown = GameObject.Find("Prop_Grenade(Clone)");
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            Assert.Equal(aim + Vector3.up * 5f, GameObject.Find("Par_Warning(Clone)").transform.position);
+
+            Engine.RunSeconds(1f);
+            Assert.True((thrown.transform.position - aim).magnitude < 0.01f);
+            Assert.False(GameObject.Find("Par_Bomb(Clone)"));
+            Engine.RunSeconds(1.5f);
+            Assert.True(GameObject.Find("Par_Bomb(Clone)"));
+            Assert.False(thrown);
+            Assert.False(GameObject.Find("Par_Warning(Clone)"));
+            Engine.RunSeconds(3f);
+            Assert.True(GamePropManager.Instance.IsPropCanUse(0));
+        }
+
+        #endregion
+
         [Fact]
         public void PveBattleIsInitializedFromItsModesData()
         {
