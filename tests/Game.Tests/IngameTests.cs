@@ -135,11 +135,22 @@ namespace Game.Tests
             grenade.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
             grenade.CreateObj.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
             props.GrenadeProp = grenade;
-            props.RocketProp = new GameObject("RocketProp").AddComponent<RoleBasicPropEffect>();
+            var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
+            rocket.EffectObj = new GameObject("Launcher");
+            Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
+            rocket.CreateTarget = Child(rocket.EffectObj, "Muzzle");
+            rocket.CreateObj = new GameObject("Prop_Rocket");
+            rocket.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            rocket.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
+            flight.FlySpeed = 100f;
+            flight.IsEndToBomb = true;
+            props.RocketProp = rocket;
             props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
             props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
             props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
             props.InitializePlayerData(player.GetComponent<RoleStatusManager>().RoleData);
+            Engine.RunFrame();
             return props;
         }
 
@@ -190,6 +201,43 @@ namespace Game.Tests
             Assert.False(GameObject.Find("Par_Warning(Clone)"));
             Engine.RunSeconds(3f);
             Assert.True(GamePropManager.Instance.IsPropCanUse(0));
+        }
+
+        [Fact]
+        public void AFiredRocketIsSpentFromTheLauncherInHandAndExplodesAtTheAim()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            RolePropsControl props = ArmWithProps(GamePlayerManager.Instance.MainPlayer);
+            var rocket = (RocketPropEffect)props.RocketProp;
+            GameObject gun = GameObject.Find("Weapon_Rifle");
+            GamePropManager.Instance.AddPropOnce(PropType.Rocket);
+
+            props.SetReadyToUseProp(PropType.Rocket);
+            Assert.False(gun.activeSelf);
+            Assert.Equal("Hand_R", rocket.EffectObj.transform.parent.name);
+            Assert.True(rocket.EffectObj.activeSelf);
+            props.SetUseProp(PropType.Rocket);
+            props.SetUseRealProp(PropType.Rocket); // the firing animation's events
+            props.SetPropUseOver();
+            Assert.False(rocket.EffectObj.transform.Find("RocketShow").GetComponent<MeshRenderer>().enabled);
+            Assert.False(rocket.EffectObj.activeSelf);
+            Assert.True(gun.activeSelf);
+            Assert.False(GamePropManager.Instance.IsPropCanUse(0));
+            GameObject fired = GameObject.Find("Prop_Rocket(Clone)");
+            Assert.Equal(rocket.CreateTarget.position, fired.transform.position);
+
+            // 50.3 units at 100 a second.
+            Engine.RunSeconds(0.45f);
+            Assert.True(fired);
+            Assert.False(GameObject.Find("Par_Bomb(Clone)"));
+            Engine.RunSeconds(0.1f);
+            Assert.False(fired);
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
         }
 
         #endregion
@@ -300,7 +348,17 @@ namespace Game.Tests
             var health = player.GetComponent<RoleHealthControl>();
             var props = player.AddComponent<RolePropsControl>();
             props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<InvinciblePropEffect>();
-            props.RocketProp = new GameObject("RocketProp").AddComponent<RoleBasicPropEffect>();
+            var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
+            rocket.EffectObj = new GameObject("Launcher");
+            Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
+            rocket.CreateTarget = Child(rocket.EffectObj, "Muzzle");
+            rocket.CreateObj = new GameObject("Prop_Rocket");
+            rocket.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            rocket.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
+            flight.FlySpeed = 100f;
+            flight.IsEndToBomb = true;
+            props.RocketProp = rocket;
             props.GrenadeProp = new GameObject("GrenadeProp").AddComponent<RoleBasicPropEffect>();
             props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
             var medikit = new GameObject("MedikitProp");
