@@ -240,6 +240,43 @@ namespace Game.Tests
             Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
         }
 
+        [Fact]
+        public void AnEnemysGrenadeWarnsThePlayerAndHurtsItOnlyWithinItsRange()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var warning = new GameObject("Warmming").AddComponent<UIWarmming>();
+            warning.Image_WarmmingIcon = new GameObject("Image_WarmmingIcon").AddComponent<Image>();
+            var icon = new GameObject("Warmming_Grenade").AddComponent<SpriteRenderer>();
+            icon.sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            Resources.Register("Sprite/Warmming_Grenade", icon.gameObject);
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            var prefab = new GameObject("AI_Grenade");
+            prefab.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            prefab.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
+
+            // As an AI throws: one at the player's feet, one 10 away (the grenade's range is 5).
+            foreach (float z in new[] { 0f, 10f })
+            {
+                var grenade = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 2f, 20f), Quaternion.identity);
+                grenade.GetComponent<PropBombControl>().InitData(GamePropBll.Instance.GetPropData((int)PropType.Grenade), false, 7);
+                grenade.GetComponent<PropGrenadeControl>().Throw(new Vector3(0f, 0f, z));
+            }
+            Assert.True(warning.Image_WarmmingIcon.enabled);
+            Assert.Equal(icon.sprite, warning.Image_WarmmingIcon.sprite);
+            Engine.RunSeconds(2f);
+            Assert.Equal(1f, health.PlayerBloodRation);
+
+            // Trigger time 1 s after landing; 100 damage, a twice-halved hit on the player.
+            Engine.RunSeconds(0.6f);
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Assert.False(warning.Image_WarmmingIcon.enabled);
+            Assert.False(GameObject.Find("AI_Grenade(Clone)"));
+        }
+
         #endregion
 
         [Fact]
