@@ -277,6 +277,39 @@ namespace Game.Tests
             Assert.False(GameObject.Find("AI_Grenade(Clone)"));
         }
 
+        [Fact]
+        public void PointFireMarksTheAimedEnemyForTheMercenariesForFiveSeconds()
+        {
+            EngineRun.NewScene();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            var player = new GameObject("Player");
+            var mark = new GameObject("EffectPar");
+            var prop = Child(player, "PointFireProp").gameObject.AddComponent<PointFirePropEffect>();
+            prop.EffectPar = mark;
+            prop.InitializeData(new SimplePlayerData());
+            Engine.RunFrame();
+            Assert.False(mark.activeSelf);
+
+            // Aimed at nothing, nothing is marked.
+            prop.SetPropUse();
+            Assert.False(mark.activeSelf);
+            Assert.Null(AIFactory.Instance.MercenaryTarget);
+
+            var enemy = new GameObject("AI_1");
+            prop.EndTarget = enemy;
+            prop.SetPropUse();
+            Assert.True(mark.activeSelf);
+            Assert.Equal(enemy.transform, mark.transform.parent);
+            Assert.Equal(enemy, AIFactory.Instance.MercenaryTarget);
+            Engine.RunSeconds(4.9f);
+            Assert.Equal(enemy, AIFactory.Instance.MercenaryTarget);
+
+            Engine.RunSeconds(0.2f);
+            Assert.Null(AIFactory.Instance.MercenaryTarget);
+            Assert.False(mark.activeSelf);
+            Assert.Null(mark.transform.parent);
+        }
+
         #endregion
 
         [Fact]
