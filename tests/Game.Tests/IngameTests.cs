@@ -30,6 +30,7 @@ namespace Game.Tests
         internal static MainGameControl PveBattle()
         {
             SignIn();
+            MelvaLio.Base.Utils.Singleton<GamePropBll>.Instance.SetCarriedProp(MainGameMode.PVE, new List<int> { 0, 0, 0 }); // none carried
             var data = InGameDataSingleton.Instance.GameDataMan;
             data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
@@ -308,6 +309,40 @@ namespace Game.Tests
             Assert.Null(AIFactory.Instance.MercenaryTarget);
             Assert.False(mark.activeSelf);
             Assert.Null(mark.transform.parent);
+        }
+
+        [Fact]
+        public void AKilledPlayerRevivedInPvcComesBackWithFullHealthAfterThreeSeconds()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVC, MainGameDifficulty.EASY, 0);
+            var page = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
+            page.PageObj = new GameObject("PageObj");
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var status = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>();
+            var health = status.GetComponent<RoleHealthControl>();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(PlayerStatus.DEATH, status.ThisPlayerStatus);
+
+            // The revive page opens, the server grants the revive (the page's reply handler).
+            page.SetPageActive();
+            Assert.Equal(0f, Time.timeScale);
+            page.HanlderRelife(new ResultActionModel { IsSuccess = true });
+            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Assert.False(page.PageObj.activeSelf);
+            Engine.RunSeconds(2.9f);
+            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
+
+            Engine.RunSeconds(0.2f);
+            Assert.Equal(PlayerStatus.HIDDEN, status.ThisPlayerStatus);
+            Assert.False(health.IsDead);
+            Assert.Equal(1f, health.PlayerBloodRation);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
         }
 
         #endregion

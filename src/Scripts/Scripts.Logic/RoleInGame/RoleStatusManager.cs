@@ -196,6 +196,9 @@ public class RoleStatusManager : MonoBehaviour
                     movementControl.UpdatePlayerMovement();
                 }
                 break;
+            case PlayerStatus.TempPVCDeath:
+                UpdateRevive();
+                break;
         }
     }
 
@@ -314,6 +317,7 @@ public class RoleStatusManager : MonoBehaviour
     {
         if (playerHealthControl && playerHealthControl.UpdateRevive())
         {
+            playerHealthControl.AddPlayerBloodToFull();
             ChangePlayerStatus(PlayerStatus.HIDDEN);
         }
     }
