@@ -113,8 +113,8 @@ namespace Game.Tests
 
         #region props thrown and aimed, revive
 
-        // The player's props as its prefab holds them: a gun in the right hand, an empty left hand that throws, the grenade,
-        // rocket and point fire effects with their objects, plain effects for the others. The camera is the main one.
+        // The player's props as its prefab holds them: two hands, a gun in the right one, the grenade and rocket effects with
+        // the objects they show and make, plain effects for the others. The battle's camera is the main one (the props aim by it).
         static RolePropsControl ArmWithProps(GameObject player)
         {
             GameObject.Find("RealCamera").tag = "MainCamera";
