@@ -60,7 +60,9 @@ namespace Game.Tests
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
-                + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (2,1,2,2,40),(2,1,3,2,40),(2,1,4,2,40);");
+                + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (2,1,2,2,40),(2,1,3,2,40),(2,1,4,2,40);"
+                // the small, medium and big weapon exp cards the weapon page shows by their ids
+                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (12,'exp S',4,'','c12',99,1),(13,'exp M',4,'','c13',99,2),(14,'exp L',4,'','c14',99,3);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
@@ -531,6 +533,68 @@ namespace Game.Tests
             page.SetPageActive();
             Assert.False(clothes.Image_CanUpgrade.gameObject.activeSelf);
             Assert.False(page.Image_CanUpgrade.gameObject.activeSelf);
+        }
+
+        // The weapon page the storage opens (NewWeaponUpGrade) as its prefab sets it: the weapon's info now and at the next level,
+        // its star (advance) panel, the three weapon exp cards and the upgrade effect.
+        static WeaponUpGradeControl NewWeaponPage()
+        {
+            var page = NewPage<WeaponUpGradeControl>("WeaponUpGrade");
+            page.bManager = new WeaponUpGradeControl.ButtonManage();
+            WeaponDepthInfoItem current = DepthInfo(page, "WeaponCurrentInfo");
+            current.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem { Text_Level = NewText("Text_Level"), Text_Power = NewText("Text_Power") };
+            DepthInfo(page, "WeaponUpGradeInfo");
+            Child<WeaponUpStarButtonControl>(page, "WeaponUpStarInfo");
+            page.text_Desc = NewText("text_Desc");
+            page.text_exp = NewText("text_exp");
+            page.text_MoneyCost = NewText("text_MoneyCost");
+            page.WeaponName = NewText("WeaponName");
+            page.NowGradeNum = NewText("NowGradeNum");
+            page.MaxGradeNum = NewText("MaxGradeNum");
+            page.QualityBG = Child<UnityEngine.UI.Image>(page, "QualityBG");
+            page.fullGradeActive = Child<UnityEngine.UI.Image>(page, "fullGradeActive");
+            page.fullGradeDeActive = new GameObject("fullGradeDeActive");
+            page.shengji = new GameObject("shengji");
+            page.shengxing = new GameObject("shengxing");
+            for (int i = 0; i < 3; i++)
+            {
+                page.ExpCardList[i] = Child<GoodCardControl>(page, "ExpCard" + i);
+                page.ExpCardList[i].Text_Name = NewText("Text_Name");
+                page.ExpCardList[i].Image_Icon = Child<UnityEngine.UI.Image>(page.ExpCardList[i], "Image_Icon");
+                page.text_cardNum[i] = NewText("text_cardNum");
+                var icon = new GameObject("c" + (12 + i)).AddComponent<SpriteRenderer>();
+                Resources.Register("Sprite/c" + (12 + i), icon.gameObject);
+            }
+            page.effectcontrol = Child<WeaponEffectControl>(page, "Effect");
+            page.effectcontrol.LoopPart = new GameObject("LoopPart");
+            page.effectcontrol.IsntLoopPart = new GameObject("IsntLoopPart");
+            page.effectcontrol.Mask = new GameObject("Mask");
+            CommonToolPageManager.Instance.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "NewWeaponUpGrade", BasicPageCon = page });
+            return page;
+        }
+
+        [Fact]
+        public void AWeaponChosenInTheStorageOpensItsPageWithItsPropertiesAndTheNextLevelsCost()
+        {
+            NewLobby(1000, 0);
+            WeaponUpGradeControl page = NewWeaponPage();
+            var item = new GameObject("GoodWeaponItem").AddComponent<GoodWeaponItem>();
+            item.uiGoodWeaponItem = new GoodWeaponItem.UIGoodWeaponItem();
+            item.UpdateData(M4Copy);
+            Engine.RunFrame();
+
+            item.OnClick_ChangePage();
+
+            // a level-3 M4 (48.75 attack, half taken by armour) with no exp yet; the player has none of the exp cards
+            WeaponDepthInfoItem current = page.transform.Find("WeaponCurrentInfo").GetComponent<WeaponDepthInfoItem>();
+            Assert.Equal("3", current.uiWeaponBasicInfoItem.Text_Level.text);
+            Assert.Equal("24", current.uiWeaponDepthInfoItem.Text_Damage.text);
+            Assert.Equal("0/100经验值", page.text_exp.text);
+            Assert.Equal("80", page.text_MoneyCost.text);
+            Assert.Equal("exp S", page.ExpCardList[0].Text_Name.text);
+            Assert.Equal("0", page.text_cardNum[0].text);
+            Assert.True(page.shengji.activeSelf);
+            Assert.False(page.shengxing.activeSelf);
         }
     }
 }
