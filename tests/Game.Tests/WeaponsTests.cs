@@ -19,6 +19,12 @@ namespace Game.Tests
         // The player's data is the game's, kept for the process: each test leaves it as a logged-out game has it.
         public void Dispose()
         {
+            if (Warning != null)
+            {
+                UICommonPageData.CommonWarmmingActionList -= Warning.InitWarmmingPage;
+                UICommonPageData.CommonWarmmingAction -= Warning.InitWarmmingPage;
+                Warning = null;
+            }
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
             PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             PlayerResourceBll.InitPlayerResource(new SFSArray());
@@ -544,7 +550,14 @@ namespace Game.Tests
             WeaponDepthInfoItem current = DepthInfo(page, "WeaponCurrentInfo");
             current.uiWeaponBasicInfoItem = new WeaponBasicInfoItem.UIWeaponBasicInfoItem { Text_Level = NewText("Text_Level"), Text_Power = NewText("Text_Power") };
             DepthInfo(page, "WeaponUpGradeInfo");
-            Child<WeaponUpStarButtonControl>(page, "WeaponUpStarInfo");
+            var star = Child<WeaponUpStarButtonControl>(page, "WeaponUpStarInfo");
+            for (int i = 0; i < 2; i++)
+            {
+                var cost = Child<GoodColorLevelCost>(star, "Cost" + i);
+                cost.gameObject.AddComponent<EventTrigerListener>();
+                cost.Text_Count = NewText("Text_Count");
+                star.Costlist.Add(cost);
+            }
             page.text_Desc = NewText("text_Desc");
             page.text_exp = NewText("text_exp");
             page.text_MoneyCost = NewText("text_MoneyCost");
@@ -595,6 +608,50 @@ namespace Game.Tests
             Assert.Equal("0", page.text_cardNum[0].text);
             Assert.True(page.shengji.activeSelf);
             Assert.False(page.shengxing.activeSelf);
+        }
+
+        static CommonWarmmingPageControl Warning;
+
+        // The warning page with its button panels as its prefab has them; once loaded it shows the game's warnings.
+        static void NewWarningPage()
+        {
+            Warning = NewPage<CommonWarmmingPageControl>("CommonWarmmingPage");
+            Warning.Text_PageTips = NewText("Text_PageTips");
+            var option = new GameObject("Option");
+            option.transform.SetParent(Warning.transform, false);
+            var one = new GameObject("OneButtonPanel");
+            one.transform.SetParent(option.transform, false);
+            new GameObject("DoubleButtonPanel").transform.SetParent(option.transform, false);
+            Child<UnityEngine.UI.Text>(Child<UnityEngine.UI.Button>(one.transform, "Button_Sure"), "Text");
+        }
+
+        [Fact]
+        public void AStarUpgradeIsRefusedWithoutEnoughCardsOrASameNameWeapon()
+        {
+            NewLobby(1000, 1);
+            WeaponUpGradeControl page = NewWeaponPage();
+            NewWarningPage();
+            Engine.RunFrame();
+            UICommonPageData.Instance.OnfocusWeapon_Id = M4Max;
+            // a weapon at its colour level's cap opens on the star panel: colour 2 wants a colour-1 M4 and two small cards (no gold)
+            page.SetPageActive();
+            Assert.True(page.shengxing.activeSelf);
+            Assert.Equal("1", page.NowGradeNum.text);
+            var star = page.transform.Find("WeaponUpStarInfo").GetComponent<WeaponUpStarButtonControl>();
+            Assert.Equal("<color=#e00000>1/2</color>", star.Costlist[1].Text_Count.text);
+
+            star.OnClick_AdvanceWeaponStarConfirm();
+            Assert.Equal("消耗品数量不足，可前往以下途径获取：", Warning.Text_PageTips.text);
+            Assert.Equal(QualityEnum.White, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
+            Assert.NotNull(PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy));
+            Assert.Equal(1, PlayerConsumeBll.GetPlayerConsumeModel(SmallCard).Number);
+
+            // the only other M4 free to use is of colour 2
+            PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).Quality = QualityEnum.Green;
+            star.OnClick_AdvanceWeaponStarConfirm();
+            Assert.Equal("所需枪械不足，可前往以下途径获取：", Warning.Text_PageTips.text);
+            Assert.Equal(QualityEnum.White, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
+            Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pclup");
         }
     }
 }
