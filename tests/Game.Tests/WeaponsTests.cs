@@ -68,7 +68,10 @@ namespace Game.Tests
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
                 + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (2,1,2,2,40),(2,1,3,2,40),(2,1,4,2,40);"
                 // the small, medium and big weapon exp cards the weapon page shows by their ids
-                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (12,'exp S',4,'','c12',99,1),(13,'exp M',4,'','c13',99,2),(14,'exp L',4,'','c14',99,3);");
+                + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (12,'exp S',4,'','c12',99,1),(13,'exp M',4,'','c13',99,2),(14,'exp L',4,'','c14',99,3);"
+                // the rifle body's materials of colour 1 and 2 and the colour-1 bulletproof clothes material, as the storage names them
+                + "insert into mfweaponcomponent(id,name,type,weaponType,colorLevel,descript,iconname,superimPosition) values (121,'body 1',2,1,1,'','b1',99),(122,'body 2',2,1,2,'','b2',99);"
+                + "insert into defendcomponent(id,name,type,qualityId,descript,iconname,superimPosition) values (21,'clothes 1',2,1,'','d1',99);");
             // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
@@ -652,6 +655,51 @@ namespace Game.Tests
             Assert.Equal("所需枪械不足，可前往以下途径获取：", Warning.Text_PageTips.text);
             Assert.Equal(QualityEnum.White, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
             Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pclup");
+        }
+    
+        // A storage list as its prefab has it: the template of its items (the item's name and count texts) and the list they go in.
+        static UICreateChildren StorageList<T>(System.Action<T, UnityEngine.UI.Text, UnityEngine.UI.Text> setTexts) where T : Component
+        {
+            var list = new GameObject("List").AddComponent<UICreateChildren>();
+            list.Parent_List = new GameObject("Parent_List").transform;
+            T item = new GameObject("Item").AddComponent<T>();
+            setTexts(item, Child<UnityEngine.UI.Text>(item, "Text_Name"), Child<UnityEngine.UI.Text>(item, "Text_Number"));
+            list.Item = item.gameObject;
+            return list;
+        }
+
+        static string[] Listed(UICreateChildren list)
+        {
+            return list.Parent_List.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text).ToArray();
+        }
+
+        [Fact]
+        public void TheStoragesMaterialsTabListsThePlayersPartMaterialsArmourMaterialsAndConsumablesWithTheirCounts()
+        {
+            NewLobby(1000, 5, 8, 2);
+            PlayerWeaponFragmentBll.InitData(new SFSArray());
+            PlayerMechaMatBll.InitData(new SFSArray());
+            var page = NewPage<StoragePageControl>("Storage_Page");
+            var materials = page.MaterialControl = Child<StoragePageMaterialControl>(page, "Material");
+            materials.UICreate_Mode3_Patch = StorageList<GoodPatchItem>((item, name, number) => item.uiGoodPatchItem = new GoodPatchItem.UIGoodPatchItem { Text_Name = name });
+            materials.UICreate_Mode4_Consumable = StorageList<GoodConsumableItem>((item, name, number) => item.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem { Text_Name = name, Text_Number = number });
+            materials.UICreate_Mode5_Material = StorageList<GoodMaterialItem>((item, name, number) => item.uiGoodMaterialItem = new GoodMaterialItem.UIGoodMaterialItem { Text_Name = name, Text_Number = number });
+            materials.UICreate_Mode6_Material = StorageList<GoodMaterialItem>((item, name, number) => item.uiGoodMaterialItem = new GoodMaterialItem.UIGoodMaterialItem { Text_Name = name, Text_Number = number });
+            materials.UICreate_Mode7_Material = StorageList<GoodMaterialItem>((item, name, number) => item.uiGoodMaterialItem = new GoodMaterialItem.UIGoodMaterialItem { Text_Name = name, Text_Number = number });
+            Engine.RunFrame();
+
+            page.OnMaterialToggle();
+
+            Assert.Empty(Listed(materials.UICreate_Mode3_Patch));
+            Assert.Equal(new[] { "small", "5" }, Listed(materials.UICreate_Mode4_Consumable));
+            Assert.Equal(new[] { "body 1", "8", "body 2", "2" }, Listed(materials.UICreate_Mode5_Material));
+            Assert.Equal(new[] { "clothes 1", "6" }, Listed(materials.UICreate_Mode6_Material));
+            Assert.Empty(Listed(materials.UICreate_Mode7_Material));
+
+            // the materials spent elsewhere leave the list when it is shown again
+            PlayerWeaponComponentMatBll.InitData(new SFSArray());
+            page.OnMaterialToggle();
+            Assert.False(materials.UICreate_Mode5_Material.Parent_List.GetChild(0).gameObject.activeSelf);
         }
     }
 }
