@@ -62,7 +62,7 @@ namespace Game.Tests
                 + "insert into fightcalcbase(propKey,propVal) values ('RELOAD_R1',1),('MIN_RES',0),('MAX_RELOAD_RES',0.5),('CRITICAL_C1',1),('MIN_RATE_CRIT',0),"
                 + "('MAX_CRITICAL_RATE',0.5),('ATTACK_SPEED_S1',1),('MIN_SPEED',0),('MAX_ATTACK_SPEED',0.5),('HIT_A1',1),('HIT_I1',1),('MIN_HIT',0),('MAX_HIT',1),"
                 + "('STR_T1',1),('MIN_STR',0),('MAX_STR',0.5);"
-                + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2);"
+                + "insert into Advanced(type,colorLevel,coefficient) values (2,1,1),(2,2,1.2),(2,4,1.5);"
                 + "insert into coefficient(type,grade,star,coefficient) values (2,'0',5,1.5);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
@@ -656,7 +656,7 @@ namespace Game.Tests
             Assert.Equal(QualityEnum.White, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
             Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pclup");
         }
-    
+
         // A storage list as its prefab has it: the template of its items (the item's name and count texts) and the list they go in.
         static UICreateChildren StorageList<T>(System.Action<T, UnityEngine.UI.Text, UnityEngine.UI.Text> setTexts) where T : Component
         {
@@ -700,6 +700,40 @@ namespace Game.Tests
             PlayerWeaponComponentMatBll.InitData(new SFSArray());
             page.OnMaterialToggle();
             Assert.False(materials.UICreate_Mode5_Material.Parent_List.GetChild(0).gameObject.activeSelf);
+        }
+
+        // The weapon handbook (every configured weapon, marked when the player has one) and the info page it opens for one.
+        [Fact]
+        public void TheHandbookListsTheConfiguredWeaponsAndShowsOnesTopProperties()
+        {
+            NewLobby(1000, 0);
+            var book = NewPage<WeaponMessagePageControl>("WeaponMessagePage");
+            book.uiCreateWeapon = new GameObject("List").AddComponent<UICreateChildren>();
+            book.uiCreateWeapon.Parent_List = new GameObject("Parent_List").transform;
+            var template = new GameObject("Item").AddComponent<WeaponHandBookItem>();
+            template.uiWeapon = new WeaponHandBookItem.UIWeaponHandBook
+            {
+                Text_Name = Child<UnityEngine.UI.Text>(template, "Text_Name"),
+                Image_IsHave = Child<UnityEngine.UI.Image>(template, "Image_IsHave"),
+                Text_IsHave = Child<UnityEngine.UI.Text>(template, "Text_IsHave"),
+            };
+            book.uiCreateWeapon.Item = template.gameObject;
+            var info = NewPage<WeapomInfoPageControl>("WeaponInfoPage");
+            info.uiWeaponinfo = new WeapomInfoPageControl.UIWeaponInfo { Text_Name = NewText("Text_Name"), Text_Fire = NewText("Text_Fire") };
+            CommonToolPageManager.Instance.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "WeaponInfoPage", BasicPageCon = info });
+            Engine.RunFrame();
+
+            book.Init();
+            WeaponHandBookItem[] items = book.uiCreateWeapon.Parent_List.GetComponentsInChildren<WeaponHandBookItem>();
+            Assert.Equal(MelvaLio.Bll.MF.WeaponBaseInfoBll.Instance.GetAllWeaponBaseInfoDic().Count, items.Length);
+            WeaponHandBookItem m4 = items.Single(i => i.uiWeapon.Text_Name.text.Contains("M4A1"));
+            Assert.True(m4.uiWeapon.Text_IsHave.gameObject.activeSelf);
+            Assert.False(m4.uiWeapon.Image_IsHave.gameObject.activeSelf);
+
+            // the M4 at its top level 40 and colour 4: attack 20 times 1.5 for star 5 and 1.5 at colour 4, counted twice in fire power
+            m4.OnClick_GotoWeaponMore();
+            Assert.Equal("M4A1", info.uiWeaponinfo.Text_Name.text);
+            Assert.Equal("90", info.uiWeaponinfo.Text_Fire.text);
         }
     }
 }
