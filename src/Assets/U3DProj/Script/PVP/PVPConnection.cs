@@ -16,7 +16,7 @@ using MelvaLio.Model;
 
 // pvp 网络连接
 public class PVPConnection {
-    enum ConnectionState {
+    protected enum ConnectionState {
         IDLE        = 0,
 
         CONNECT     = 1,
@@ -53,9 +53,9 @@ public class PVPConnection {
     public event ExtensionHandler   CommandExtensionHandler;
     public event Notify             NotifyHandler;
 
-    private SmartFox                smartFox;
-    private int                     loginUser;                                      // 登录账号
-    private string                  loginPassword = string.Empty;                   // 登录密码
+    protected SmartFox              smartFox;
+    protected int                   loginUser;                                      // 登录账号
+    protected string                loginPassword = string.Empty;                   // 登录密码
     private float                   dtime;                                          // 网络速度
     private string                  session;                                        // 验证
     private int                     matchType;                                      // 匹配类型
@@ -234,7 +234,7 @@ public class PVPConnection {
     private void OnOther(BaseEvent evt) {
     }
 
-    private void SendReady() {
+    protected virtual void SendReady() {
         ISFSObject parameter = new SFSObject();
         PvpFightingDataModel mainWeaponData = MelvaLio.Base.Utils.Singleton<MelvaLio.Game.PVP.PVPManager>.Instance.GetCurrentPlayerPvpFightingPropData()[WeaponOnHandTypeEnum.Primary];
         if (mainWeaponData != null) {
@@ -340,7 +340,7 @@ public class PVPConnection {
         return false;
     }
 
-    private void ChangeState(ConnectionState state) {
+    protected void ChangeState(ConnectionState state) {
         if ((state == ConnectionState.CONNECTED || state == ConnectionState.LOGGED || state == ConnectionState.JOINED || state == ConnectionState.MATCH 
              || state == ConnectionState.IDLE)) {
             reconnectCount = 0;
@@ -348,7 +348,7 @@ public class PVPConnection {
         this.state = state;
     }
 
-    private void OnExtension(BaseEvent evt) {
+    protected virtual void OnExtension(BaseEvent evt) {
         string command = (string)evt.Params["cmd"];
         ISFSObject parameter = (SFSObject)evt.Params["params"];
 
@@ -411,7 +411,7 @@ public class PVPConnection {
         ISFSArray array = parameter.GetSFSArray("S");
     }
 
-    public Sfs2X.Entities.Data.ISFSObject  BuildParameters(params object[] parameters) {
+    public virtual Sfs2X.Entities.Data.ISFSObject  BuildParameters(params object[] parameters) {
         if (parameters.Length % 2 != 0) {
             return null;
         }
@@ -490,10 +490,10 @@ public class PVPConnection {
         ChangeState(ConnectionState.CONNECTING);
 
         reconnectCount++;
-        smartFox.Connect(SystemConfig.pvpServerAddress, SystemConfig.pvpServerPort);
+        ConnectServer();
     }
 
-    public void SendLoginRequest() {
+    public virtual void SendLoginRequest() {
         ISFSObject parameters = new SFSObject();
         parameters.PutUtfString("key", session);
         parameters.PutInt("type", matchType);
@@ -504,6 +504,16 @@ public class PVPConnection {
         smartFox.Send(new LoginRequest(loginUser.ToString(), loginPassword, SystemConfig.pvpZone, parameters));
 
         state = ConnectionState.LOGINING;
+    }
+
+    protected virtual void ConnectServer() {
+        smartFox.Connect(SystemConfig.pvpServerAddress, SystemConfig.pvpServerPort);
+    }
+
+    protected void OnNotify(string notify) {
+        if (NotifyHandler != null) {
+            NotifyHandler(notify);
+        }
     }
 
     public void SetGameReady() {
@@ -531,7 +541,7 @@ public class PVPConnection {
         smartFox.AddEventListener(SFSEvent.CONNECTION, OnTestConnection);
 
         ChangeState(ConnectionState.CONNECTING);
-        smartFox.Connect(SystemConfig.pvpServerAddress, SystemConfig.pvpServerPort);
+        ConnectServer();
         MonoTimer testTimer = new MonoTimer(SystemConfig.pvpNetSpeedThreshold);
         testTimer.Interval = SystemConfig.pvpNetSpeedThreshold * 1000;
         testTimer.Elapsed += new ElapsedEventHandler(LowSpeedEvent);
