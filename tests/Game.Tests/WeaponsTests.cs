@@ -41,7 +41,7 @@ namespace Game.Tests
         static readonly int ClothesMat = MelvaLio.Commom.MaterialsIdConvertUtils.GetDefendMeatialsId((int)DefendTypeEnum.DefendBulletproofClothes, 1);
 
         // The weapon config of these tests: two star-5 rifles (levels to 40 over 4 colour levels; the M4's base attack is 20,
-        // times 1.5 for star 5 and 1.2 at colour 2), their sale price, the exp per level, two weapon exp cards, the rifle's gun
+        // times 1.5 for star 5 and 1.2 at colour 2, 1.5 at colour 4), their sale price, the exp per level, two weapon exp cards, the rifle's gun
         // body with its gold cost a level, and the leader's grade-A bulletproof clothes going to levels 2 and 3 for four
         // colour-1 clothes materials and 100 gold each. Level props, part material costs and property weights are those
         // DataTests loads before any test (their Blls read their tables once; the game reads them at star 1): a level-3 rifle
