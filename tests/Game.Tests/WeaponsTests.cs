@@ -47,7 +47,8 @@ namespace Game.Tests
         // DataTests loads before any test (their Blls read their tables once; the game reads them at star 1): a level-3 rifle
         // has 12.5 attack more, a gun body takes five colour-1 materials to level 2 and seven plus one colour-2 to level 3,
         // and fire power counts attack twice. The exp cards are ModesTests.Rows'. TestData puts them in before any test.
-        // The M4's shot values (by its id, as the info items ask) and the fight formula constants the weapon info texts go through.
+        // The M4's shot values (by its id, as the info items ask) and the fight formula constants the weapon info texts go through;
+        // its crit, penetration and clip are 0 (the part page reads them).
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -57,7 +58,7 @@ namespace Game.Tests
                 + "insert into mfweaponupgradeconfig(level,starLevel,needExpVal,needResourceId,needResourceVal) values "
                 + "(1,5,100,2,50),(2,5,100,2,60),(3,5,100,2,70),(4,5,100,2,80),(5,5,100,2,90),(6,5,100,2,100),(7,5,100,2,110),(8,5,100,2,120),(9,5,100,2,130),(10,5,100,2,140);"
                 + "insert into weaponcomponenttype(id,name,weaponType,initLevel,type) values (9402,'body',1,1,2);"
-                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20);"
+                + "insert into mfweaponpropinitval(weaponId,propKey,propVal) values (9001,'atk',20),(9001,'crit',0),(9001,'per',0),(9001,'clip',0);"
                 + "insert into weapontypepropinitval(weaponType,propKey,propVal) values (9001,'bulletbasenum',1),(9001,'shootperiod',0.5),(9001,'correction',0.5),(9001,'atkloop',1),(9001,'reloadtime',2),(9001,'maxoffset',1),(9001,'recoilbase',1);"
                 + "insert into fightcalcbase(propKey,propVal) values ('RELOAD_R1',1),('MIN_RES',0),('MAX_RELOAD_RES',0.5),('CRITICAL_C1',1),('MIN_RATE_CRIT',0),"
                 + "('MAX_CRITICAL_RATE',0.5),('ATTACK_SPEED_S1',1),('MIN_SPEED',0),('MAX_ATTACK_SPEED',0.5),('HIT_A1',1),('HIT_I1',1),('MIN_HIT',0),('MAX_HIT',1),"
@@ -111,12 +112,16 @@ namespace Game.Tests
             weapons.AddSFSObject(Weapon(AK, 9002, 2, 1));
             weapons.AddSFSObject(Weapon(Used, 9002, 1, 1, 2));
             weapons.AddSFSObject(Weapon(M4Max, 9001, 10, 1));
+            // the copy's six parts (gun stock to bullet) at level 1
             ISFSArray components = new SFSArray();
-            ISFSObject body = new SFSObject();
-            body.PutLong("playerWeaponId", M4Copy);
-            body.PutInt("type", (int)WeaponComponentTypeEnum.GUNBODY);
-            body.PutInt("level", 1);
-            components.AddSFSObject(body);
+            for (int type = (int)WeaponComponentTypeEnum.GUNSTOCK; type <= (int)WeaponComponentTypeEnum.BULLET; type++)
+            {
+                ISFSObject part = new SFSObject();
+                part.PutLong("playerWeaponId", M4Copy);
+                part.PutInt("type", type);
+                part.PutInt("level", 1);
+                components.AddSFSObject(part);
+            }
             PlayerWeaponBll.InitPlayrWeapon(weapons, components);
             ISFSArray mats = new SFSArray();
             foreach (int[] mat in new[] { new[] { BodyMat, bodyMats }, new[] { BodyMat2, bodyMats2 } })
@@ -262,29 +267,88 @@ namespace Game.Tests
         }
 
 
+        // The server's answer to a part upgrade request: the upgrade is done.
+        static void ReplySuccess(string command)
+        {
+            StandInServer.OnExtension(command, call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply(command, reply);
+            });
+        }
+
+        // The weapon's part page as its prefab sets it: the weapon's info now and after the part's upgrade, the part texts, and the
+        // parts list whose gun body row shows its two materials; it returns that row.
+        static WeaponPartUpgradePageControl NewWeaponPartPage(out WeaponPartsInfoItem.UIPartsInfoItem body)
+        {
+            var page = NewPage<WeaponPartUpgradePageControl>("WeaponPartUpgradePage");
+            page.gameObject.AddComponent<UITogglePage>();
+            DepthInfo(page, "CurrentWeaponDepthInfo");
+            WeaponDepthInfoItem add = DepthInfo(page, "AddWeaponDepthInfo");
+            add.ChangePropNameList = new List<UnityEngine.UI.Text>();
+            add.ChangePropValueList = new List<UnityEngine.UI.Text>();
+            add.AddPropValueList = new List<UnityEngine.UI.Text>();
+            page.uiWeaponPartUpgradePageControl = new WeaponPartUpgradePageControl.UIWeaponPartUpgradePageControl
+            {
+                Text_Cost = NewText("Text_Cost"), Text_Part_Level = NewText("Text_Part_Level"), Text_Part_Add_Level = NewText("Text_Part_Add_Level"),
+            };
+            body = new WeaponPartsInfoItem.UIPartsInfoItem { PartType = (int)WeaponComponentTypeEnum.GUNBODY, Text_Level = NewText("Text_Level") };
+            Child<WeaponPartsInfoItem>(page, "WeaponPartsInfo").UIPartsInfoItemList.Add(body);
+            for (int i = 0; i < 2; i++)
+            {
+                var mat = Child<UpgradeComponentItem>(page, "Material" + i);
+                mat.uiUpgradeComponentItem = new UpgradeComponentItem.UIUpgradeComponentItem { Text_Name = NewText("Text_Name"), Text_Number = NewText("Text_Number") };
+                body.ComponentList.Add(mat);
+            }
+            Engine.RunFrame();
+            return page;
+        }
+
         [Fact]
-        public void APartUpgradeTakesItsMaterialsAndGoldAndTellsTheServer()
+        public void APartChosenOnTheWeaponsPartPageIsUpgradedForItsMaterialsAndGoldUntilTheyRunOut()
         {
             NewLobby(1000, 0, 8);
+            ReplySuccess("componentUpgrade");
+            WeaponPartsInfoItem.UIPartsInfoItem body;
+            WeaponPartUpgradePageControl page = NewWeaponPartPage(out body);
+            var texts = page.uiWeaponPartUpgradePageControl;
+            UICommonPageData.Instance.OnfocusWeapon_Id = M4Copy;
+            UICommonPageData.Instance.OnfocusWeapon_PartId = 1;
+            page.SetPageActive();
+            Assert.Equal("1", texts.Text_Part_Level.text);
+            Assert.Equal("2", texts.Text_Part_Add_Level.text);
+            Assert.Equal("40", texts.Text_Cost.text);
+            Assert.Equal("<color=#30e300>可升级</color>", body.Text_Level.text);
+            Assert.Equal("body 1", body.ComponentList[0].uiUpgradeComponentItem.Text_Name.text);
+            Assert.Equal("8/5", body.ComponentList[0].uiUpgradeComponentItem.Text_Number.text);
+            Assert.False(body.ComponentList[1].gameObject.activeSelf);
 
-            ResultActionDataModel<UpgradeResultModel> result = PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY);
-
-            Assert.True(result.IsSuccess);
+            page.OnClick_UpgradeWeaponComponent();
             Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
             Assert.Equal(3, PlayerWeaponComponentMatBll.GetPlayerWeaponComponentMatModel(BodyMat).Number);
             Assert.Equal(960, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             ExtensionCall call = StandInServer.Received.Single(c => c.Command == "componentUpgrade");
             Assert.Equal(M4Copy, call.Params.GetLong("weaponId"));
             Assert.Equal((int)WeaponComponentTypeEnum.GUNBODY, call.Params.GetInt("type"));
+            Connection.ProcessEvents();
+            Assert.Equal("2", texts.Text_Part_Level.text);
+            Assert.False(texts.Text_Part_Add_Level.gameObject.activeSelf);
+            Assert.Equal("等级:2", body.Text_Level.text);
+            Assert.Equal("3/7", body.ComponentList[0].uiUpgradeComponentItem.Text_Number.text);
+            Assert.Equal(Color.red, body.ComponentList[0].uiUpgradeComponentItem.Text_Number.color);
+            Assert.Equal("0/1", body.ComponentList[1].uiUpgradeComponentItem.Text_Number.text);
+
+            // level 3 wants seven colour-1 materials and one of colour 2: three and none are there
+            page.OnClick_UpgradeWeaponComponent();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough), CommonToolPageManager.Instance.Current_Tips);
+            Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
+            Assert.Single(StandInServer.Received, c => c.Command == "componentUpgrade");
         }
 
         [Fact]
-        public void APartStopsAtItsWeaponsLevelAndWantsItsMaterialsAndGold()
+        public void APartStopsAtItsWeaponsLevelAndWantsGold()
         {
-            NewLobby(1000, 0, 4);
-            Assert.Equal(LocalizetionKeyConstant.PlayerWeaponComponentMatNumIsNotEnough, PlayerWeaponBll.UpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ErrorCode);
-            Assert.Equal(1, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
-
             NewLobby(1000, 0, 20, 2);
             Assert.Equal(3, PlayerWeaponBll.OneKeyUpgradeWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ResultData.UpgradeOverLevel);
             Assert.Equal(LocalizetionKeyConstant.DontFindWeaponComponentLevelMaxWeaponLevel, PlayerWeaponBll.CanUpgradWeaponComponentLevel(M4Copy, WeaponComponentTypeEnum.GUNBODY).ErrorCode);
@@ -400,33 +464,62 @@ namespace Game.Tests
         }
 
 
-        [Fact]
-        public void ALeadersPartIsUpgradedForItsMaterialsAndGoldUntilTheyRunOut()
+        // The player's part page as its prefab sets it: the leader's and a mercenary's info now and after the upgrade, the part
+        // texts, and the lobby's 3D show the leader's info puts his model in.
+        static PlayerPartUpgradePageControl NewPlayerPartPage()
         {
-            NewLobby(1000, 0);
-            const DefendTypeEnum clothes = DefendTypeEnum.DefendBulletproofClothes;
-
-            StandInServer.OnExtension("defendUpgrade", call =>
+            new GameObject("3DShow").AddComponent<ShowModelController>().Model_parent = new GameObject("Model").transform;
+            var page = NewPage<PlayerPartUpgradePageControl>("PlayerPartUpgradePage");
+            page.gameObject.AddComponent<UITogglePage>();
+            foreach (string name in new[] { "CurrentPlayerDepthInfo", "AddPlayerDepthInfo" })
             {
-                ISFSObject reply = new SFSObject();
-                reply.PutBool("success", true);
-                call.Reply("defendUpgrade", reply);
-            });
-
-            Assert.True(PlayerDefendBll.UpgradeLeaderDefend(clothes).IsSuccess);
-
-            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
-            Assert.Equal(2, PlayerDefendComponentMatBll.GetPlayerDefendComponentMatModel(ClothesMat).Number);
-            Assert.Equal(900, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
-            Assert.Equal((int)clothes, StandInServer.Received.Single(c => c.Command == "defendUpgrade").Params.GetInt("defendId"));
-            // a second upgrade waits for the server's answer to the first, then finds too few materials
-            Assert.False(PlayerDefendBll.UpgradeLeaderDefend(clothes).IsSuccess);
-            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
-            Connection.ProcessEvents();
-            Assert.Equal(LocalizetionKeyConstant.PlayerDefendComponentMatNumIsNotEnough, PlayerDefendBll.UpgradeLeaderDefend(clothes).ErrorCode);
-            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(clothes).Level);
+                var depth = Child<PlayerDepthInfoItem>(page, name);
+                depth.uiPlayerBasicInfoItem = new PlayerBasicInfoItem.UIPlayerBasicInfoItem();
+                depth.uiPlayerDepthInfoItem = new PlayerDepthInfoItem.UIPlayerDepthInfoItem();
+            }
+            Child<MercenaryDepthInfoItem>(page, "CurrentMercenaryDepthInfo");
+            Child<MercenaryDepthInfoItem>(page, "AddMercenaryDepthInfo");
+            page.uiPlayerPartUpgradePageControl = new PlayerPartUpgradePageControl.UIPlayerPartUpgradePageControl
+            {
+                Text_Cost = NewText("Text_Cost"), Text_Level = NewText("Text_Level"), Text_Add_Level = NewText("Text_Add_Level"),
+            };
+            Engine.RunFrame();
+            return page;
         }
 
+        [Fact]
+        public void ALeadersPartChosenOnThePlayersPartPageIsUpgradedForItsMaterialsAndGoldUntilTheyRunOut()
+        {
+            NewLobby(1000, 0);
+            ReplySuccess("defendUpgrade");
+            PlayerPartUpgradePageControl page = NewPlayerPartPage();
+            var texts = page.uiPlayerPartUpgradePageControl;
+            UICommonPageData.Instance.currentDefendPartType = UICommonPageData.DefendPartType.Player;
+            UICommonPageData.Instance.OnfocusPlayer_PartId = (int)DefendTypeEnum.DefendBulletproofClothes;
+            page.SetPageActive();
+            Assert.Equal("1", texts.Text_Level.text);
+            Assert.True(texts.Text_Add_Level.gameObject.activeSelf);
+            Assert.Equal("100", texts.Text_Cost.text);
+
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(DefendTypeEnum.DefendBulletproofClothes).Level);
+            Assert.Equal(2, PlayerDefendComponentMatBll.GetPlayerDefendComponentMatModel(ClothesMat).Number);
+            Assert.Equal(900, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal((int)DefendTypeEnum.DefendBulletproofClothes, StandInServer.Received.Single(c => c.Command == "defendUpgrade").Params.GetInt("defendId"));
+            // a second press waits for the server's answer to the first
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(DefendTypeEnum.DefendBulletproofClothes).Level);
+            Connection.ProcessEvents();
+            Assert.Equal("升级成功!!!", CommonToolPageManager.Instance.Current_Tips);
+            Assert.Equal("2", texts.Text_Level.text);
+            Assert.False(texts.Text_Add_Level.gameObject.activeSelf);
+
+            // level 3 wants four colour-1 clothes materials: two are left
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(LocalizetionKeyConstant.PlayerDefendComponentMatNumIsNotEnough), CommonToolPageManager.Instance.Current_Tips);
+            Assert.Equal(2, PlayerDefendBll.GetLeaderDefendById(DefendTypeEnum.DefendBulletproofClothes).Level);
+            Assert.Single(StandInServer.Received, c => c.Command == "defendUpgrade");
+        }
 
         [Fact]
         public void SellingAWeaponPaysItsPriceRemovesItAndTellsTheServer()
