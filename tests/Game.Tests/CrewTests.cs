@@ -74,7 +74,8 @@ namespace Game.Tests
         // same mercenary and 300 gold, half the used one's exp coming back as cards), a 150-exp mercenary card, and mecha
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
         // ones shorter than 16 characters). Queen, a sniper, is in the handbook only.
-        // TestData puts these rows in before any test.
+        // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at level 5):
+        // fight power counts attack twice. TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -87,7 +88,8 @@ namespace Game.Tests
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9031,'merc card',3,'','c31',99,1);"
                 + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);"
                 + "insert into systemconfig(strKey,value) values ('MechaMaxStarLevel','3'),('EMPLOY_STAR_UPGRADE_EMPLOY_EXP_BASE','0.5');"
-                + "insert into mechastarupgradeconfig(star,costItem) values (1,'11-801-5-0-1-1-0-0'),(2,'11-801-9-0-1-1-0-0');");
+                + "insert into mechastarupgradeconfig(star,costItem) values (1,'11-801-5-0-1-1-0-0'),(2,'11-801-9-0-1-1-0-0');"
+                + "insert into employeelevelprop(level,grade,propKey,propVal) values (3,'A','hp',120),(3,'A','atk',10);");
         }
 
         static ISFSObject Employee(long id, int employId, int level, int fightCell, int exp = 0)
@@ -322,6 +324,79 @@ namespace Game.Tests
             Assert.Equal(new[] { 303 }, book.Values.Where(i => i.gameObject.activeSelf).Select(i => i.employeeMode.EmployeeId));
             page.OnClick_Tab(0);
             Assert.All(book.Values, i => Assert.True(i.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void AMercenarysInfoPageShowsItsLevelPowerAndExpAndWhetherCardsCanRaiseIt()
+        {
+            NewLobby(1000, 3);
+            var page = new GameObject("MercenaryInfoPage").AddComponent<MercenaryInfoPageControl>();
+            page.PageObj = page.gameObject;
+            page.Obj_CanUpgrade = new GameObject("CanUpgrade");
+            var info = ChildOf<MercenaryBasicInfoItem>(page.gameObject, "MercenaryBasicInfo");
+            info.uiMercenaryBasicInfoItem = new MercenaryBasicInfoItem.UIMercenaryBasicInfoItem
+            {
+                Text_NickName = ChildOf<Text>(info.gameObject, "Name"),
+                Text_Level = ChildOf<Text>(info.gameObject, "Level"),
+                Text_Power = ChildOf<Text>(info.gameObject, "Power"),
+                Text_ExpRate = ChildOf<Text>(info.gameObject, "Exp"),
+            };
+            Engine.RunFrame();
+
+            UICommonPageData.Instance.OnfocusTeam_PlayerId = AceTwin;
+            page.SetPageActive();
+            Assert.Equal(AceTwin, UICommonPageData.Instance.CurrentCompare_EmployeeId);
+            Assert.Equal("Ace", info.uiMercenaryBasicInfoItem.Text_NickName.text);
+            Assert.Equal("3", info.uiMercenaryBasicInfoItem.Text_Level.text);
+            Assert.Equal("140", info.uiMercenaryBasicInfoItem.Text_Power.text);
+            Assert.Equal("300/100", info.uiMercenaryBasicInfoItem.Text_ExpRate.text);
+            Assert.True(page.Obj_CanUpgrade.activeSelf);
+
+            // Ace is at the player's level already: no card can raise it
+            UICommonPageData.Instance.OnfocusTeam_PlayerId = Ace;
+            page.SetPageActive();
+            Assert.Equal("5", info.uiMercenaryBasicInfoItem.Text_Level.text);
+            Assert.Equal("385", info.uiMercenaryBasicInfoItem.Text_Power.text);
+            Assert.False(page.Obj_CanUpgrade.activeSelf);
+        }
+
+        [Fact]
+        public void TheComparePageShowsBothMercenariesAndTheHpBetweenThem()
+        {
+            NewLobby();
+            var page = new GameObject("MercenaryComparePage").AddComponent<MercenaryComparePageControl>();
+            page.PageObj = page.gameObject;
+            page.Toggle_NowInfo = ChildOf<Toggle>(page.gameObject, "Now");
+            page.Toggle_TopInfo = ChildOf<Toggle>(page.gameObject, "Top");
+            page.Page = new GameObject("Page");
+            page.Title = new GameObject("Title");
+            var infos = new[] { "CurrentMercenaryDepthInfo", "ChooseMercenaryDepthInfo" }.Select(n =>
+            {
+                var item = ChildOf<MercenaryDepthInfoItem>(page.gameObject, n);
+                item.uiMercenaryBasicInfoItem = new MercenaryBasicInfoItem.UIMercenaryBasicInfoItem { Text_Level = ChildOf<Text>(item.gameObject, "Level") };
+                item.uiMercenaryDepthInfoItem = new MercenaryDepthInfoItem.UIMercenaryDepthInfoItem { Text_CurrentHp = ChildOf<Text>(item.gameObject, "Hp") };
+                return item;
+            }).ToArray();
+            var compare = ChildOf<MercenaryCompareItem>(page.gameObject, "Compare");
+            compare.uiMercenaryCompareItem = new MercenaryCompareItem.UIMercenaryCompareItem
+            {
+                Text_Compare_Hp = ChildOf<Text>(compare.gameObject, "Hp"),
+                Text_Compare_Defense = ChildOf<Text>(compare.gameObject, "Def"),
+            };
+            Engine.RunFrame();
+            UICommonPageData.Instance.CurrentCompare_EmployeeId = Ace;
+            UICommonPageData.Instance.CurrentChoose_EmployeeId = AceTwin;
+
+            page.SetPageActive();
+
+            Assert.True(page.Page.activeSelf);
+            Assert.False(page.Title.activeSelf);
+            Assert.True(page.Toggle_NowInfo.isOn);
+            Assert.Equal(new[] { "5", "3" }, infos.Select(i => i.uiMercenaryBasicInfoItem.Text_Level.text));
+            Assert.Equal(new[] { "300", "120" }, infos.Select(i => i.uiMercenaryDepthInfoItem.Text_CurrentHp.text));
+            Assert.Equal("180", compare.uiMercenaryCompareItem.Text_Compare_Hp.text);
+            Assert.True(compare.uiMercenaryCompareItem.Text_Compare_Hp.gameObject.activeSelf);
+            Assert.False(compare.uiMercenaryCompareItem.Text_Compare_Defense.gameObject.activeSelf);
         }
     }
 }
