@@ -21,6 +21,7 @@ namespace Game.Tests
             PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerConsumeBll.InitData(new SFSArray());
+            PlayerDefendComponentMatBll.InitData(new SFSArray());
             PlayerGameDataInfoBll.ClearPlayerData();
             MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.ClearMechaData();
             MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
@@ -75,7 +76,9 @@ namespace Game.Tests
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
         // ones shorter than 16 characters). Queen, a sniper, is in the handbook only.
         // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at level 5):
-        // fight power counts attack twice. TestData puts these rows in before any test.
+        // fight power counts attack twice. A grade-A mercenary's helmet goes to level 2 for three colour-1 helmet materials and
+        // 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates with the last fight constants
+        // (the others are DataTests' and WeaponsTests'). TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -89,7 +92,10 @@ namespace Game.Tests
                 + "insert into consumeprop(consumeId,propId,propValue) values (9031,1,150);"
                 + "insert into systemconfig(strKey,value) values ('MechaMaxStarLevel','3'),('EMPLOY_STAR_UPGRADE_EMPLOY_EXP_BASE','0.5');"
                 + "insert into mechastarupgradeconfig(star,costItem) values (1,'11-801-5-0-1-1-0-0'),(2,'11-801-9-0-1-1-0-0');"
-                + "insert into employeelevelprop(level,grade,propKey,propVal) values (3,'A','hp',120),(3,'A','atk',10);");
+                + "insert into employeelevelprop(level,grade,propKey,propVal) values (3,'A','hp',120),(3,'A','atk',10);"
+                + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (2,'A',1,2,1,3),(2,'A',1,3,1,3);"
+                + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (2,'A',1,2,2,200),(2,'A',1,3,2,100);"
+                + "insert into fightcalcbase(propKey,propVal) values ('DODGE_O1',1),('MIN_DOD',0),('MAX_RATE_DOD',0.5),('MIN_ACC',0),('MAX_RATE_ACC',0.5);");
         }
 
         static ISFSObject Employee(long id, int employId, int level, int fightCell, int exp = 0)
@@ -397,6 +403,75 @@ namespace Game.Tests
             Assert.Equal("180", compare.uiMercenaryCompareItem.Text_Compare_Hp.text);
             Assert.True(compare.uiMercenaryCompareItem.Text_Compare_Hp.gameObject.activeSelf);
             Assert.False(compare.uiMercenaryCompareItem.Text_Compare_Defense.gameObject.activeSelf);
+        }
+
+        static readonly int HelmetMat = MelvaLio.Commom.MaterialsIdConvertUtils.GetDefendMeatialsId((int)DefendTypeEnum.DefendHelmet, 1);
+
+        static void HelmetMats(int number)
+        {
+            ISFSArray mats = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("componentMatId", HelmetMat);
+            mat.PutInt("number", number);
+            mats.AddSFSObject(mat);
+            PlayerDefendComponentMatBll.InitData(mats);
+        }
+
+        [Fact]
+        public void AMercenarysPartIsUpgradedOnItsPageAndRefusedWhenMaterialsOrGoldFallShort()
+        {
+            NewLobby(250);
+            ISFSArray defends = new SFSArray();
+            ISFSObject helmet = new SFSObject();
+            helmet.PutInt("defendId", (int)DefendTypeEnum.DefendHelmet);
+            helmet.PutInt("userType", (int)RoleTypeEnum.Employee);
+            helmet.PutLong("userId", Ace);
+            helmet.PutInt("level", 1);
+            helmet.PutUtfString("grade", "A");
+            defends.AddSFSObject(helmet);
+            PlayerDefendBll.InitPlayerDefendData(defends);
+            HelmetMats(4);
+            StandInServer.OnExtension("defendUpgrade", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("defendUpgrade", reply);
+            });
+            var page = new GameObject("PlayerPartUpgradePage").AddComponent<MercenaryPartUpgradePageControl>();
+            page.PageObj = page.gameObject;
+            page.gameObject.AddComponent<UITogglePage>();
+            page.uiPlayerPartUpgradePageControl = new MercenaryPartUpgradePageControl.UIPlayerPartUpgradePageControl { Text_Cost = NewText("Cost") };
+            foreach (string name in new[] { "CurrentMercenaryDepthInfo", "AddMercenaryDepthInfo" })
+            {
+                var info = ChildOf<MercenaryDepthInfoItem>(page.gameObject, name);
+                info.uiMercenaryBasicInfoItem = new MercenaryBasicInfoItem.UIMercenaryBasicInfoItem();
+                info.uiMercenaryDepthInfoItem = new MercenaryDepthInfoItem.UIMercenaryDepthInfoItem();
+            }
+            Engine.RunFrame();
+            UICommonPageData.Instance.CurrentCompare_EmployeeId = Ace;
+            UICommonPageData.Instance.OnfocusPlayer_PartId = (int)DefendTypeEnum.DefendHelmet;
+
+            page.SetPageActive();
+            Assert.Equal("200", page.uiPlayerPartUpgradePageControl.Text_Cost.text);
+
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(2, PlayerDefendBll.GetEmployeeDefendById(Ace, DefendTypeEnum.DefendHelmet).Level);
+            Assert.Equal(1, PlayerDefendComponentMatBll.GetPlayerDefendComponentMatModel(HelmetMat).Number);
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "defendUpgrade");
+            Assert.Equal(Ace, call.Params.GetLong("userId"));
+            Assert.False(call.Params.GetBool("isLeader"));
+            Connection.ProcessEvents();
+            Assert.Equal("升级成功", CommonToolPageManager.Instance.Current_Tips);
+            Assert.Equal("100", page.uiPlayerPartUpgradePageControl.Text_Cost.text);
+
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerDefendComponentMatNumIsNotEnough), CommonToolPageManager.Instance.Current_Tips);
+            HelmetMats(3);
+            page.OnClick_UpgradePlayerComponent();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough), CommonToolPageManager.Instance.Current_Tips);
+            Assert.Equal(2, PlayerDefendBll.GetEmployeeDefendById(Ace, DefendTypeEnum.DefendHelmet).Level);
+            Assert.Single(StandInServer.Received, c => c.Command == "defendUpgrade");
         }
     }
 }
