@@ -24,6 +24,7 @@ namespace Game.Tests
             PlayerDefendComponentMatBll.InitData(new SFSArray());
             PlayerGameDataInfoBll.ClearPlayerData();
             MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.ClearMechaData();
+            new MechaPageModel();
             MelvaLio.Scripts.NetScript.NetSupplement.ReStart();
             StandInServer.Reset();
         }
@@ -78,7 +79,10 @@ namespace Game.Tests
         // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at level 5):
         // fight power counts attack twice. A grade-A mercenary's helmet goes to level 2 for three colour-1 helmet materials and
         // 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates with the last fight constants
-        // (the others are DataTests' and WeaponsTests'). TestData puts these rows in before any test.
+        // (the others are DataTests' and WeaponsTests'). Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and
+        // 200 gold), stars 1 to 3 capping levels at 10, 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of
+        // cannon stage 2; cannons 1 to 3 and cannon levels 23 and 24 (stage 2, a stage being 11 levels); the seven units'
+        // levels 1 and 2, trained with mecha material 802. TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -95,7 +99,19 @@ namespace Game.Tests
                 + "insert into employeelevelprop(level,grade,propKey,propVal) values (3,'A','hp',120),(3,'A','atk',10);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (2,'A',1,2,1,3),(2,'A',1,3,1,3);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (2,'A',1,2,2,200),(2,'A',1,3,2,100);"
-                + "insert into fightcalcbase(propKey,propVal) values ('DODGE_O1',1),('MIN_DOD',0),('MAX_RATE_DOD',0.5),('MIN_ACC',0),('MAX_RATE_ACC',0.5);");
+                + "insert into fightcalcbase(propKey,propVal) values ('DODGE_O1',1),('MIN_DOD',0),('MAX_RATE_DOD',0.5),('MIN_ACC',0),('MAX_RATE_ACC',0.5);"
+                + "insert into mechabasedataconfig(mechaId,mechaName,DMG,CRT,fireRate,Clip,pHP,pDEF) values (1,'Titan',50,5,2,30,100,20),(2,'Titan II',80,6,2,30,150,30);"
+                + "insert into mechalevelupgradeconfig(Lv,costRe,costItem,DMG,clip,pHP,pDEF) values (1,'1-2-100-0-1-1-0-0','',0,0,0,0),(2,'1-2-200-0-1-1-0-0','',10,2,50,5);"
+                + "insert into mechastareffectconfig(starLevel,color,levelLimit,skillLimit,unLockMechaId) values (1,1,10,1,1),(2,2,20,2,2),(3,3,30,3,3);"
+                + "insert into mechaskillbasedataconfig(skillId,skillType,deepType,skillIcon,skillName,description) values "
+                + "(1001,1,1,'skill1','Overdrive',''),(1002,1,1,'skill2','Overdrive II',''),(2001,2,1,'ball1','Flak',''),(2002,2,1,'ball2','Shock',''),(2003,2,1,'ball3','Fire',''),(2004,2,1,'ball4','Ice','');"
+                + "insert into mechaskillleveldataconfig(skillId,skillType,deepType,sourceLevel,skillLevel,skillEffect,skillChance) values "
+                + "(2001,2,1,2,1,0.1,10),(2002,2,1,2,1,0.1,10),(2003,2,1,2,1,0.1,10),(2004,2,1,2,1,0.1,10);"
+                + "insert into mechacannonbasedataconfig(cannonId,cannonName,cannonIcon) values (1,'Howitzer','cannon1'),(2,'Railgun','cannon2'),(3,'Ion','cannon3');"
+                + "insert into mechacannonupgradeconfig(Lv,costRe,costMat,starLevel,type,Exp,DMG,reload,area,burst) values "
+                + "(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,3);"
+                + "insert into mechaunitupgradeconfig(unitType,Lv,EXP) values (1,1,100),(2,1,100),(3,1,100),(4,1,100),(5,1,100),(6,1,100),(7,1,100),(1,2,200),(2,2,200),(3,2,200),(4,2,200),(5,2,200),(6,2,200),(7,2,200);"
+                + "insert into systemconfig(strKey,value) values ('MechaUnitUpGradeConsumeItemID','802'),('MechaMaxCannonLevel','100');");
         }
 
         static ISFSObject Employee(long id, int employId, int level, int fightCell, int exp = 0)
@@ -472,6 +488,144 @@ namespace Game.Tests
             Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough), CommonToolPageManager.Instance.Current_Tips);
             Assert.Equal(2, PlayerDefendBll.GetEmployeeDefendById(Ace, DefendTypeEnum.DefendHelmet).Level);
             Assert.Single(StandInServer.Received, c => c.Command == "defendUpgrade");
+        }
+
+        // Every Text, Image, Slider and GameObject field (and those of its serialized parts) left empty gets an object of its
+        // own under the page, as the prefab sets them.
+        static void Prefab(object holder, GameObject page)
+        {
+            foreach (System.Reflection.FieldInfo field in holder.GetType().GetFields())
+            {
+                if (field.GetValue(holder) != null && !(field.GetValue(holder) is Object))
+                {
+                    continue;
+                }
+                if (field.FieldType == typeof(GameObject))
+                {
+                    var go = new GameObject(field.Name);
+                    go.transform.SetParent(page.transform, false);
+                    field.SetValue(holder, go);
+                }
+                else if (typeof(Component).IsAssignableFrom(field.FieldType) && field.FieldType.Namespace == "UnityEngine.UI")
+                {
+                    var go = new GameObject(field.Name);
+                    go.transform.SetParent(page.transform, false);
+                    field.SetValue(holder, go.AddComponent(field.FieldType));
+                }
+                else if (field.FieldType.IsClass && field.FieldType.IsSerializable && field.FieldType.DeclaringType != null)
+                {
+                    object part = System.Activator.CreateInstance(field.FieldType);
+                    Prefab(part, page);
+                    field.SetValue(holder, part);
+                }
+            }
+        }
+
+        static Sprite SpritePrefab(string name)
+        {
+            var prefab = new GameObject(name).AddComponent<SpriteRenderer>();
+            prefab.sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            Resources.Register("Sprite/" + name, prefab.gameObject);
+            return prefab.sprite;
+        }
+
+        const long Titan = 71;
+        const int UnitMat = 802;
+
+        // The lobby with the player's mecha as the server's answers fill it in: Titan (level 1, star 1, cannon 1, its seven
+        // units at level 1, the attack unit adding 4), the cannon at level 23, and mecha materials; the mecha page open.
+        static MechaPageController MechaLobby(int unitMats = 1)
+        {
+            NewLobby();
+            ISFSObject data = new SFSObject();
+            data.PutBool("success", true);
+            ISFSArray list = new SFSArray();
+            ISFSObject mecha = new SFSObject();
+            mecha.PutLong("playerMechaId", Titan);
+            mecha.PutInt("mechaId", 1);
+            mecha.PutInt("mechaLv", 1);
+            mecha.PutInt("mechaStarLv", 1);
+            mecha.PutInt("cannonId", 1);
+            mecha.PutInt("skillLv", 1);
+            mecha.PutInt("useType", 1);
+            mecha.PutDouble("fightPower", 500);
+            mecha.PutDouble("firePower", 300);
+            mecha.PutSFSArray("unitData", Units(1, 0));
+            list.AddSFSObject(mecha);
+            data.PutSFSArray("mechaData", list);
+            ISFSObject cannon = new SFSObject();
+            cannon.PutInt("cannonLevel", 23);
+            cannon.PutInt("cannonExp", 40);
+            cannon.PutDouble("firePower", 90);
+            data.PutSFSObject("cannonData", cannon);
+            var mechas = MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance;
+            mechas.InitPlayerMechaData(data);
+            ISFSObject mats = new SFSObject();
+            mats.PutInt("unlock", 1);
+            ISFSArray matList = new SFSArray();
+            ISFSObject mat = new SFSObject();
+            mat.PutInt("mechaMatId", UnitMat);
+            mat.PutInt("number", unitMats);
+            matList.AddSFSObject(mat);
+            mats.PutSFSArray("mechaMatData", matList);
+            mechas.InitPlayerMechaMatData(mats);
+            // the page model is made once a game, from the mecha data the login brought
+            new MechaPageModel();
+            var page = new GameObject("Mecha_Page").AddComponent<MechaPageController>();
+            page.PageObj = page.gameObject;
+            page.SetPageActive();
+            return page;
+        }
+
+        static ISFSArray Units(int level, int attackLevel)
+        {
+            ISFSArray units = new SFSArray();
+            for (int i = 1; i <= 7; i++)
+            {
+                ISFSObject unit = new SFSObject();
+                unit.PutInt("unitType", i);
+                unit.PutInt("unitLevel", i == (int)MechaEnum.MechaUnitType.AttackComponent && attackLevel > 0 ? attackLevel : level);
+                unit.PutInt("unitExp", 0);
+                unit.PutDouble("unitVal", i == (int)MechaEnum.MechaUnitType.AttackComponent ? 4 * System.Math.Max(level, attackLevel) : 0);
+                units.AddSFSObject(unit);
+            }
+            return units;
+        }
+
+        [Fact]
+        public void TheMechaMainPageShowsTheMechaItsCannonAndWhatItsNextLevelAdds()
+        {
+            var cannonModel = new GameObject("Cannon_1");
+            new GameObject("Barrel").transform.SetParent(cannonModel.transform, false);
+            Resources.Register("Prefabs/3DShow/Cannon/Cannon_1", cannonModel);
+            SpritePrefab("skill1");
+            Sprite cannonIcon = SpritePrefab("cannon1");
+            MechaPageController mechaPage = MechaLobby();
+            new GameObject("ShowModel").AddComponent<ShowModelController>();
+            var info = new GameObject("MechaMain").AddComponent<MechaMainPageInfo>();
+            Prefab(info, info.gameObject);
+            info.upGradeMeterialsList = new List<GameObject> { new GameObject("m1"), new GameObject("m2"), new GameObject("m3") };
+            var main = info.gameObject.AddComponent<MechaMainPageController>();
+            main.PageObj = info.gameObject;
+
+            mechaPage.UpdataMechaMain();
+            main.SetPageActive();
+
+            Assert.Equal("Titan", info.MechaName.text);
+            Assert.Equal("Lv.1/10", info.MechaLecvel.text);
+            Assert.Equal(1f, info.MechaStar.value);
+            Assert.Equal("Overdrive", info.SkillName.text);
+            Assert.Equal("Howitzer", info.CannonName.text);
+            Assert.Equal("2阶0星", info.CannonLevel.text);
+            Assert.Same(cannonIcon, info.CannonIcon.sprite);
+            Assert.Equal("130", info.nowMecha.FirePower.text);
+            Assert.Equal("50", info.nowMecha.ATK.text);
+            Assert.Equal("+10", info.nextMecha.ATK.text);
+            Assert.False(info.nextMecha.CRT.gameObject.activeSelf);
+            Assert.Equal("+100", info.playerAdd.pHP.text);
+            Assert.Equal("100", info.consumeCoin.text);
+            Assert.True(info.NotNeedMaterials.activeSelf);
+            Assert.False(info.ParticleUpLv.activeSelf);
         }
     }
 }
