@@ -22,6 +22,7 @@ namespace Game.Tests
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerConsumeBll.InitData(new SFSArray());
             PlayerDefendComponentMatBll.InitData(new SFSArray());
+            PlayerMechaMatBll.InitData(new SFSArray());
             PlayerGameDataInfoBll.ClearPlayerData();
             MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.ClearMechaData();
             new MechaPageModel();
@@ -82,7 +83,7 @@ namespace Game.Tests
         // (the others are DataTests' and WeaponsTests'). Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and
         // 200 gold), stars 1 to 3 capping levels at 10, 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of
         // cannon stage 2; cannons 1 to 3 and cannon levels 23 and 24 (stage 2, a stage being 11 levels); the seven units'
-        // levels 1 and 2, trained with mecha material 802. TestData puts these rows in before any test.
+        // levels 0 and 1, trained with mecha material 802. TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
@@ -110,7 +111,7 @@ namespace Game.Tests
                 + "insert into mechacannonbasedataconfig(cannonId,cannonName,cannonIcon) values (1,'Howitzer','cannon1'),(2,'Railgun','cannon2'),(3,'Ion','cannon3');"
                 + "insert into mechacannonupgradeconfig(Lv,costRe,costMat,starLevel,type,Exp,DMG,reload,area,burst) values "
                 + "(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,3);"
-                + "insert into mechaunitupgradeconfig(unitType,Lv,EXP) values (1,1,100),(2,1,100),(3,1,100),(4,1,100),(5,1,100),(6,1,100),(7,1,100),(1,2,200),(2,2,200),(3,2,200),(4,2,200),(5,2,200),(6,2,200),(7,2,200);"
+                + "insert into mechaunitupgradeconfig(unitType,Lv,EXP) values (1,0,100),(2,0,100),(3,0,100),(4,0,100),(5,0,100),(6,0,100),(7,0,100),(1,1,200),(2,1,200),(3,1,200),(4,1,200),(5,1,200),(6,1,200),(7,1,200);"
                 + "insert into systemconfig(strKey,value) values ('MechaUnitUpGradeConsumeItemID','802'),('MechaMaxCannonLevel','100');");
         }
 
@@ -533,7 +534,7 @@ namespace Game.Tests
         const int UnitMat = 802;
 
         // The lobby with the player's mecha as the server's answers fill it in: Titan (level 1, star 1, cannon 1, its seven
-        // units at level 1, the attack unit adding 4), the cannon at level 23, and mecha materials; the mecha page open.
+        // units at level 0), the cannon at level 23, and mecha materials; the mecha page open.
         static MechaPageController MechaLobby(int unitMats = 1)
         {
             NewLobby();
@@ -550,7 +551,7 @@ namespace Game.Tests
             mecha.PutInt("useType", 1);
             mecha.PutDouble("fightPower", 500);
             mecha.PutDouble("firePower", 300);
-            mecha.PutSFSArray("unitData", Units(1, 0));
+            mecha.PutSFSArray("unitData", Units(0));
             list.AddSFSObject(mecha);
             data.PutSFSArray("mechaData", list);
             ISFSObject cannon = new SFSObject();
@@ -577,16 +578,18 @@ namespace Game.Tests
             return page;
         }
 
-        static ISFSArray Units(int level, int attackLevel)
+        // The seven units at a level, the attack unit one level up if asked, adding 4 attack a level.
+        static ISFSArray Units(int level, bool attackUp = false)
         {
             ISFSArray units = new SFSArray();
             for (int i = 1; i <= 7; i++)
             {
+                bool attack = i == (int)MechaEnum.MechaUnitType.AttackComponent;
                 ISFSObject unit = new SFSObject();
                 unit.PutInt("unitType", i);
-                unit.PutInt("unitLevel", i == (int)MechaEnum.MechaUnitType.AttackComponent && attackLevel > 0 ? attackLevel : level);
+                unit.PutInt("unitLevel", attack && attackUp ? level + 1 : level);
                 unit.PutInt("unitExp", 0);
-                unit.PutDouble("unitVal", i == (int)MechaEnum.MechaUnitType.AttackComponent ? 4 * System.Math.Max(level, attackLevel) : 0);
+                unit.PutDouble("unitVal", attack && attackUp ? 4 : 0);
                 units.AddSFSObject(unit);
             }
             return units;
@@ -626,6 +629,76 @@ namespace Game.Tests
             Assert.Equal("100", info.consumeCoin.text);
             Assert.True(info.NotNeedMaterials.activeSelf);
             Assert.False(info.ParticleUpLv.activeSelf);
+        }
+
+        [Fact]
+        public void TrainingRaisesTheUnitsTheSlotMachineHitsOnTheUnitPageOnceForEachMaterial()
+        {
+            MechaLobby(1);
+            for (int i = 1; i <= 7; i++)
+            {
+                SpritePrefab("MechaUnit" + i);
+            }
+            var other = new GameObject("MechaOtherPage").AddComponent<MechaOtherPageControl>();
+            other.UnitShade = new GameObject("UnitShade");
+            var info = new GameObject("MechaUnit_Page").AddComponent<MechaUnitPageInfo>();
+            Prefab(info, info.gameObject);
+            info.ButtonEasy.AddComponent<Image>();
+            info.Particle = new List<GameObject>();
+            info.unitBaseList = Enumerable.Range(1, 7).Select(i =>
+            {
+                var unit = new MechaUnitPageInfo.UnitBase { Name = "unit" + i };
+                Prefab(unit, new GameObject("Unit" + i));
+                return unit;
+            }).ToList();
+            info.Laohuji = Enumerable.Range(0, 3).Select(i =>
+            {
+                var reel = new GameObject("Reel" + i);
+                reel.AddComponent<RectTransform>();
+                reel.AddComponent<Animation>();
+                Prefab(reel.AddComponent<UnitSimpleList>(), reel);
+                return reel;
+            }).ToList();
+            info.BaoKai = Enumerable.Range(0, 3).Select(i => new GameObject("BaoKai" + i)).ToList();
+            info.DongHua = Enumerable.Range(0, 3).Select(i => new GameObject("DongHua" + i).AddComponent<UICommonAnimation>().gameObject).ToList();
+            var unitPage = info.gameObject.AddComponent<MechaUnitPageController>();
+            unitPage.PageObj = info.gameObject;
+            unitPage.UpdataMechaUnitPage();
+            Assert.Equal("0", info.unitBaseList[2].Lv.text);
+            StandInServer.OnExtension("mulug", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray reels = new SFSArray();
+                foreach (int[] hit in new[] { new[] { 3, 100 }, new[] { 3, 100 }, new[] { 5, 0 } })
+                {
+                    ISFSObject reel = new SFSObject();
+                    reel.PutInt("unitId", hit[0]);
+                    reel.PutInt("unitExp", hit[1]);
+                    reels.AddSFSObject(reel);
+                }
+                reply.PutSFSArray("slotMachine", reels);
+                reply.PutLong("pMechaId", call.Params.GetLong("playerMechaId"));
+                reply.PutSFSArray("unitData", Units(0, true));
+                call.Reply("mulug", reply);
+            });
+
+            unitPage.ButtonTrainOnClick();
+            Assert.Equal(1, StandInServer.Received.Single(c => c.Command == "mulug").Params.GetInt("trainNum"));
+            Assert.True(other.UnitShade.activeSelf);
+            Connection.ProcessEvents();
+            Engine.RunSeconds(7f);
+
+            Assert.Equal("1", info.unitBaseList[2].Lv.text);
+            Assert.Equal("等级提升Lv.1", info.unitBaseList[2].UnitFosterTip.text);
+            Assert.Equal("0", info.unitBaseList[4].Lv.text);
+            Assert.Equal("4.00", info.UnitATK.text);
+            Assert.False(other.UnitShade.activeSelf);
+            Assert.Null(PlayerMechaMatBll.GetPlayerMechaMatById(UnitMat));
+
+            unitPage.ButtonTrainOnClick();
+            Assert.Single(StandInServer.Received, c => c.Command == "mulug");
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(56002), CommonToolPageManager.Instance.Current_Tips);
         }
     }
 }
