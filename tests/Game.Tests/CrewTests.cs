@@ -82,7 +82,8 @@ namespace Game.Tests
         // 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates with the last fight constants
         // (the others are DataTests' and WeaponsTests'). Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and
         // 200 gold), stars 1 to 3 capping levels at 10, 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of
-        // cannon stage 2; cannons 1 to 3 and cannon levels 23 and 24 (stage 2, a stage being 11 levels); the seven units'
+        // cannon stages 1 and 2; cannons 1 to 3 and cannon levels 22 to 24 (a stage being 11 levels: level 22, the last of stage 1,
+        // takes a stage-up for two of mecha material 803); the seven units'
         // levels 0 and 1, trained with mecha material 802. TestData puts these rows in before any test.
         internal static void Rows()
         {
@@ -107,10 +108,10 @@ namespace Game.Tests
                 + "insert into mechaskillbasedataconfig(skillId,skillType,deepType,skillIcon,skillName,description) values "
                 + "(1001,1,1,'skill1','Overdrive',''),(1002,1,1,'skill2','Overdrive II',''),(2001,2,1,'ball1','Flak',''),(2002,2,1,'ball2','Shock',''),(2003,2,1,'ball3','Fire',''),(2004,2,1,'ball4','Ice','');"
                 + "insert into mechaskillleveldataconfig(skillId,skillType,deepType,sourceLevel,skillLevel,skillEffect,skillChance) values "
-                + "(2001,2,1,2,1,0.1,10),(2002,2,1,2,1,0.1,10),(2003,2,1,2,1,0.1,10),(2004,2,1,2,1,0.1,10);"
+                + "(2001,2,1,2,1,0.1,10),(2002,2,1,2,1,0.1,10),(2003,2,1,2,1,0.1,10),(2004,2,1,2,1,0.1,10),(2001,2,1,1,1,0.1,10),(2002,2,1,1,1,0.1,10),(2003,2,1,1,1,0.1,10),(2004,2,1,1,1,0.1,10);"
                 + "insert into mechacannonbasedataconfig(cannonId,cannonName,cannonIcon) values (1,'Howitzer','cannon1'),(2,'Railgun','cannon2'),(3,'Ion','cannon3');"
                 + "insert into mechacannonupgradeconfig(Lv,costRe,costMat,starLevel,type,Exp,DMG,reload,area,burst) values "
-                + "(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,3);"
+                + "(22,'','11-803-2-0-1-1-0-0',10,2,100,280,2,5,3),(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,3);"
                 + "insert into mechaunitupgradeconfig(unitType,Lv,EXP) values (1,0,100),(2,0,100),(3,0,100),(4,0,100),(5,0,100),(6,0,100),(7,0,100),(1,1,200),(2,1,200),(3,1,200),(4,1,200),(5,1,200),(6,1,200),(7,1,200);"
                 + "insert into systemconfig(strKey,value) values ('MechaUnitUpGradeConsumeItemID','802'),('MechaMaxCannonLevel','100');");
         }
@@ -497,7 +498,7 @@ namespace Game.Tests
         {
             foreach (System.Reflection.FieldInfo field in holder.GetType().GetFields())
             {
-                if (field.GetValue(holder) != null && !(field.GetValue(holder) is Object))
+                if (field.GetValue(holder) != null)
                 {
                     continue;
                 }
@@ -531,11 +532,11 @@ namespace Game.Tests
         }
 
         const long Titan = 71;
-        const int UnitMat = 802;
+        const int UnitMat = 802, CannonMat = 803;
 
         // The lobby with the player's mecha as the server's answers fill it in: Titan (level 1, star 1, cannon 1, its seven
-        // units at level 0), the cannon at level 23, and mecha materials; the mecha page open.
-        static MechaPageController MechaLobby(int unitMats = 1)
+        // units at level 0), the cannon (at level 23 unless asked), and mecha materials; the mecha page open.
+        static MechaPageController MechaLobby(int unitMats = 1, int cannonLevel = 23, int cannonMats = 0)
         {
             NewLobby();
             ISFSObject data = new SFSObject();
@@ -555,7 +556,7 @@ namespace Game.Tests
             list.AddSFSObject(mecha);
             data.PutSFSArray("mechaData", list);
             ISFSObject cannon = new SFSObject();
-            cannon.PutInt("cannonLevel", 23);
+            cannon.PutInt("cannonLevel", cannonLevel);
             cannon.PutInt("cannonExp", 40);
             cannon.PutDouble("firePower", 90);
             data.PutSFSObject("cannonData", cannon);
@@ -564,10 +565,13 @@ namespace Game.Tests
             ISFSObject mats = new SFSObject();
             mats.PutInt("unlock", 1);
             ISFSArray matList = new SFSArray();
-            ISFSObject mat = new SFSObject();
-            mat.PutInt("mechaMatId", UnitMat);
-            mat.PutInt("number", unitMats);
-            matList.AddSFSObject(mat);
+            foreach (int[] number in new[] { new[] { UnitMat, unitMats }, new[] { CannonMat, cannonMats } })
+            {
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("mechaMatId", number[0]);
+                mat.PutInt("number", number[1]);
+                matList.AddSFSObject(mat);
+            }
             mats.PutSFSArray("mechaMatData", matList);
             mechas.InitPlayerMechaMatData(mats);
             // the page model is made once a game, from the mecha data the login brought
@@ -699,6 +703,62 @@ namespace Game.Tests
             unitPage.ButtonTrainOnClick();
             Assert.Single(StandInServer.Received, c => c.Command == "mulug");
             Assert.Equal(LocalizationBll.Instance.GetContentByCode(56002), CommonToolPageManager.Instance.Current_Tips);
+        }
+
+        [Fact]
+        public void TheCannonsStageUpShowsTheAdvancePageOverTheMechaPage()
+        {
+            MechaPageController mechaPage = MechaLobby(0, 22, 2);
+            Sprite cannonImage = SpritePrefab("Artillery_01");
+            var other = new GameObject("MechaOtherPage").AddComponent<MechaOtherPageControl>();
+            other.UnitShade = new GameObject("UnitShade");
+            other.UnitShade.SetActive(false);
+            var advance = new GameObject("MechaAdvanceSuccess").AddComponent<MechaAdvanceSuccessControl>();
+            advance.PageObj = advance.gameObject;
+            advance.MechaPage = mechaPage.gameObject;
+            Prefab(advance, advance.gameObject);
+            advance.gameObject.SetActive(false);
+            var cannonPage = new GameObject("MechaCannon_Page").AddComponent<MechaCannonPageInfo>().gameObject.AddComponent<MechaCannonPageController>();
+            StandInServer.OnExtension("mclug", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutInt("beforeLevel", 22);
+                reply.PutInt("beforeExp", 100);
+                reply.PutInt("currLevel", 23);
+                reply.PutInt("currExp", 0);
+                foreach (string crits in new[] { "normal", "smallCrt", "bigCrt", "levelCrt" })
+                {
+                    reply.PutInt(crits, 0);
+                }
+                call.Reply("mclug", reply);
+            });
+
+            // the last level of a stage takes a stage-up, not gold
+            cannonPage.ButtonCoin_OnClick();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(56007), CommonToolPageManager.Instance.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            cannonPage.ButtonUpStage_OnClick();
+            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "mclug");
+            Assert.Equal(new[] { 2, 1, 2 }, new[] { "type", "num", "upType" }.Select(k => call.Params.GetInt(k)));
+            Connection.ProcessEvents();
+
+            Assert.Equal(23, MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.PlayerMechaCannon.cannonLevel);
+            Assert.Null(PlayerMechaMatBll.GetPlayerMechaMatById(CannonMat));
+            Assert.Equal(2, mechaPage.MechaPageModel.CannonStageLevel);
+            Assert.True(advance.gameObject.activeSelf);
+            Assert.Equal("火炮升阶成功", advance.TextTip.text);
+            Assert.True(advance.ImageCannon.gameObject.activeSelf);
+            Assert.False(advance.ImageMecha.gameObject.activeSelf);
+            Assert.Same(cannonImage, advance.ImageCannon.sprite);
+            Assert.False(mechaPage.gameObject.activeSelf);
+            Assert.True(other.UnitShade.activeSelf);
+
+            advance.SetDeActiveMechaAdvanceSuccess();
+            Assert.True(mechaPage.gameObject.activeSelf);
+            Assert.False(other.UnitShade.activeSelf);
+            Assert.False(advance.gameObject.activeSelf);
         }
     }
 }
