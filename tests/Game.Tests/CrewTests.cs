@@ -760,5 +760,52 @@ namespace Game.Tests
             Assert.False(other.UnitShade.activeSelf);
             Assert.False(advance.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TheCannonChangePageListsTheCannonsTheStageOpensAndChangesTheMechasCannon()
+        {
+            MechaPageController mechaPage = MechaLobby();
+            for (int i = 1; i <= 3; i++)
+            {
+                SpritePrefab("Artillery_0" + i);
+            }
+            var sample = new GameObject("CannonItem");
+            sample.SetActive(false);
+            Prefab(sample.AddComponent<CannonItem>(), sample);
+            var list = new GameObject("CannonChangePage").AddComponent<UICreateChildren>();
+            list.Item = sample;
+            list.Parent_List = list.transform;
+            var page = list.gameObject.AddComponent<CannonChangePageControl>();
+            page.PageObj = page.gameObject;
+            StandInServer.OnExtension("mcpcs", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutInt("newCannonId", call.Params.GetInt("newCannonId"));
+                call.Reply("mcpcs", reply);
+            });
+            System.Func<List<CannonItem>> items = () => page.cannonTempList.Select(g => g.GetComponent<CannonItem>()).ToList();
+
+            page.SetPageActive();
+            Assert.Equal(new[] { "Howitzer", "Railgun", "Ion" }, items().Select(i => i.TextCannonName.text));
+            Assert.Equal(new[] { true, false, false }, items().Select(i => i.ImageUse.activeSelf));
+            Assert.Equal(new[] { false, false, true }, items().Select(i => i.Lock.activeSelf));
+            Assert.Equal("三阶火炮开启", items()[2].TextLock.text);
+
+            // the cannon level 23 opens stage 2's cannons only
+            items()[2].OnButtonCannonItemClick();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(56011), CommonToolPageManager.Instance.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            items()[1].OnButtonCannonItemClick();
+            ExtensionCall change = StandInServer.Received.Single(c => c.Command == "mcpcs");
+            Assert.Equal(new[] { 2, 1 }, new[] { "newCannonId", "oldCannonId" }.Select(k => change.Params.GetInt(k)));
+            Assert.Equal(Titan, change.Params.GetLong("playerMechaId"));
+            Connection.ProcessEvents();
+
+            Assert.Equal(2, MelvaLio.Base.Utils.Singleton<MechaSystemManager>.Instance.GetPlayerMechaModel(Titan).cannonId);
+            Assert.Equal("Railgun", mechaPage.MechaPageModel.CannonName);
+            Assert.Equal(new[] { false, true, false }, items().Select(i => i.ImageUse.activeSelf));
+        }
     }
 }

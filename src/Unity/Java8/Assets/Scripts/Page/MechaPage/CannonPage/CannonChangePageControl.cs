@@ -80,6 +80,7 @@ public class CannonChangePageControl : BasicPageControl
 		{
 			GameObject parent = m_CreateChildren.CreateOneItem();
 			CannonItem itemData = parent.GetComponent<CannonItem>();
+			itemData.Init(item);
 			cannonTempList.Add(parent);
 		}
 	}
