@@ -77,14 +77,15 @@ namespace Game.Tests
         // same mercenary and 300 gold, half the used one's exp coming back as cards), a 150-exp mercenary card, and mecha
         // stars up to 3, star 1 to 2 costing five of mecha material 801 (cost items are written in full, as the game skips
         // ones shorter than 16 characters). Queen, a sniper, is in the handbook only.
-        // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at level 5):
-        // fight power counts attack twice. A grade-A mercenary's helmet goes to level 2 for three colour-1 helmet materials and
-        // 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates with the last fight constants
-        // (the others are DataTests' and WeaponsTests'). Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and
-        // 200 gold), stars 1 to 3 capping levels at 10, 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of
-        // cannon stages 1 and 2; cannons 1 to 3 and cannon levels 22 to 24 (a stage being 11 levels: level 22, the last of stage 1,
-        // takes a stage-up for two of mecha material 803); the seven units'
-        // levels 0 and 1, trained with mecha material 802. TestData puts these rows in before any test.
+        // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at
+        // level 5): fight power counts attack twice. A grade-A mercenary's helmet goes to level 2 for three colour-1 helmet
+        // materials and 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates
+        // with the last fight constants (the others are DataTests' and WeaponsTests').
+        // Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and 200 gold), stars 1 to 3 capping levels at 10,
+        // 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of cannon stages 1 and 2; cannons 1 to 3 and
+        // cannon levels 22 to 24 (a stage being 11 levels, level 22, the last of stage 1, takes a stage-up for two of mecha
+        // material 803); the seven units' levels 0 and 1, trained with mecha material 802.
+        // TestData puts these rows in before any test.
         internal static void Rows()
         {
             GameBaseDal.GetSqliteDatabase().ExecuteScript(
