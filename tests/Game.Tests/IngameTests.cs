@@ -473,5 +473,67 @@ namespace Game.Tests
             Assert.Equal(1f, look.InputX.axis);
             Assert.Equal(-2f, look.InputY.axis);
         }
+
+        [Fact]
+        public void ChangeWeaponButtonSwapsTheLeadersGunsWithTheirAmmunitionOnTheHud()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var weapons = new SFSArray();
+            foreach (int[] w in new[] { new[] { 9501, 1 }, new[] { 9502, 2 } })
+            {
+                var weapon = new SFSObject();
+                weapon.PutLong("id", w[0]);
+                weapon.PutInt("weaponId", w[0]);
+                weapon.PutInt("level", 1);
+                weapon.PutInt("qualityId", 1);
+                weapon.PutInt("userType", (int)RoleTypeEnum.Leader);
+                weapon.PutInt("onHandType", w[1]);
+                weapons.AddSFSObject(weapon);
+                var gun = new GameObject("Gun");
+                gun.AddComponent<WeaponEffect>();
+                gun.AddComponent<WeaponControl>().weaponData = new WeaponBaseData { Range = 100f };
+                Resources.Register(string.Format(MainGameData.Path_Weapon, w[0] == 9501 ? "r95" : "mg96"), gun);
+            }
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            var prefab = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
+            var hands = new[] { new GameObject("Hand_L").transform, new GameObject("Hand_R").transform };
+            hands[0].SetParent(prefab.transform);
+            hands[1].SetParent(prefab.transform);
+            prefab.AddComponent<RoleAttackControl>().WeaponsParent = hands;
+            var hud = new GameObject("WeaponInfo").AddComponent<UIWeaponInfo>();
+            hud.Text_WeaponBulletNumber = new GameObject("Text_WeaponBulletNumber").AddComponent<Text>();
+            hud.Text_WeaponBulletNumber2 = new GameObject("Text_WeaponBulletNumber2").AddComponent<Text>();
+            var option = new GameObject("Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[] { hud };
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { new GameObject("Image_Joyskit") };
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var attack = player.GetComponent<RoleAttackControl>();
+            Assert.Equal("r95", attack.CurrentWeaponBaseData.Name);
+
+            // The fire animation's event starts the shots: one in the rifle's half second.
+            player.GetComponent<RoleStatusManager>().SetToReadyToAttack();
+            Engine.RunSeconds(0.3f);
+            player.GetComponent<RoleStatusManager>().SetAttackToHidden();
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber.text);
+
+            // The button starts the change animation; its events swap the guns and end it.
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Equal(PlayerStatus.CHANGEWEAPON, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            var animator = player.GetComponentInChildren<RoleAnimatorControl>();
+            animator.SetChangeWeapon();
+            animator.SetChangeWeaponOver();
+            Assert.Equal("mg96", attack.CurrentWeaponBaseData.Name);
+            Assert.Equal("50/50", hud.Text_WeaponBulletNumber.text);
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber2.text);
+            Assert.True(player.transform.Find("Hand_R/mg96").gameObject.activeSelf);
+            Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+        }
     }
 }

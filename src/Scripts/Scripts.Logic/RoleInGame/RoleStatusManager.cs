@@ -218,7 +218,7 @@ public class RoleStatusManager : MonoBehaviour
     {
         if (attackControl)
         {
-            attackControl.ChangeWeaponHand();
+            attackControl.ExChangeWeapon(WeaponHand.HAND_RIGHT);
         }
     }
 
