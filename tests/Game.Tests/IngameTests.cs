@@ -535,5 +535,41 @@ namespace Game.Tests
             Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
         }
+
+        [Fact]
+        public void LastEnemysDeathWinsTheBattleWithItsKillsAndTimeOnTheResult()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            pve.PageObj = new GameObject("WaitPage");
+            pve.PageObj.SetActive(false);
+            result.Mode_PVE = pve;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.COMMON, DamageFrom = 42 }, 7);
+            Engine.RunSeconds(5f);
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.HEAD_DAMAGE, DamageFrom = 42 }, 7);
+
+            // AIFactory's call when the last enemy falls.
+            game.SetGameOver_ByAIDead();
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.Equal(PlayerStatus.WIN, GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            GameStatisticsData data = statistics.StatisticsDataInPVE.MainPlayerData;
+            Assert.True(statistics.CommonStatisticsData.GameWin);
+            Assert.True(data.GameWin);
+            Assert.InRange(data.GameUseTimer, 4.9f, 5.1f);
+            Assert.Equal(2, data.TotalKillNumber);
+            Assert.Equal(1, data.HeadShotNumber);
+            Assert.Equal(50, data.AddComboTotalScore);
+            Assert.Equal(120, data.AddHeadShotTotalScore);
+            Engine.RunSeconds(2.5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.True(pve.PageObj.activeSelf);
+        }
     }
 }
