@@ -571,5 +571,43 @@ namespace Game.Tests
             Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
             Assert.True(pve.PageObj.activeSelf);
         }
+
+        [Fact]
+        public void GveKillsScoreByTheGveRulesOnTheHud()
+        {
+            EngineRun.NewScene();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.GVE, MainGameDifficulty.EASY, 1);
+            new GameObject("GamePlayerManager").AddComponent<GamePlayerManager>();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
+            var hud = new GameObject("Statistics");
+            var combo = hud.AddComponent<UIStatisticsCombo>();
+            combo.Text_CommonNumber = new GameObject("Text_CommonNumber").AddComponent<Text>();
+            combo.Ani_CommonNumber = new GameObject("Ani_CommonNumber").AddComponent<Animation>();
+            combo.Slider_CommonLeftTimer = new GameObject("Slider_CommonLeftTimer").AddComponent<Slider>();
+            hud.AddComponent<UIStatisticsDamageType>();
+            var score = hud.AddComponent<UIStatisticsScore>();
+            score.ScoreParent = new GameObject("ScoreParent").transform;
+            score.Obj_CommonKillScore = new GameObject("Obj_CommonKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_CommonKillScore.transform);
+            score.Obj_HeadKillScore = new GameObject("Obj_HeadKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_HeadKillScore.transform);
+            hud.AddComponent<UIStatisticsInformation>();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            int me = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance;
+
+            // A common enemy: 30 and 5 a kill of the combo; a head shot 10 more.
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.HEAD_DAMAGE, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me + 1 }, 7);
+            Assert.Equal(2, score.ScoreParent.childCount);
+            Assert.Equal("连击加成+40", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.Equal("爆头加成+55", score.ScoreParent.GetChild(1).GetComponentInChildren<Text>().text);
+            Assert.Equal("3", combo.Text_CommonNumber.text);
+            Assert.Equal(3, statistics.StatisticsDataInGVE.PlayerDataDic[me].MaxCommonKillCount);
+            Assert.Equal(1, statistics.StatisticsDataInGVE.PlayerDataDic[me + 1].KillCount);
+            hud.SetActive(false);
+        }
     }
 }
