@@ -609,5 +609,43 @@ namespace Game.Tests
             Assert.Equal(1, statistics.StatisticsDataInGVE.PlayerDataDic[me + 1].KillCount);
             hud.SetActive(false);
         }
+
+        [Fact]
+        public void RollingEasesTheCameraToItsMovingViewAndANearBlastShakesIt()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var camera = GameObject.Find("CameraRoot");
+            CameraFollowProperty moving = camera.GetComponent<CameraEffectFollow>().CameraFollowPropertys.Find(p => p.Type == CameraType.MOVING);
+            moving.ClampTimer = 0.5f;
+            moving.OffsetInLeft = new Vector3(1f, 2f, 4f);
+            moving.CameraFOV = 50f;
+            Transform pivotX = camera.transform.Find("PivotY/PivotX");
+            Transform lens = pivotX.Find("CameraOffsetEffect/RealCamera");
+            lens.GetComponent<CameraShake>().Camerashake = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.Equal(30f, lens.GetComponent<Camera>().fieldOfView);
+
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(0.25f);
+            Assert.InRange(pivotX.localPosition.y, 0.8f, 1.2f);
+            Assert.InRange(lens.GetComponent<Camera>().fieldOfView, 38f, 42f);
+            Engine.RunSeconds(0.5f);
+            Assert.Equal(new Vector3(1f, 2f, 0f), pivotX.localPosition);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            Assert.Equal(50f, lens.GetComponent<Camera>().fieldOfView);
+
+            // A blast half the shake's 15 reach away shakes half as hard; one beyond it does not.
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 7.5f));
+            Engine.RunSeconds(0.35f);
+            Assert.InRange(lens.localPosition.y, 0.55f, 0.63f);
+            Engine.RunSeconds(0.4f);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 20f));
+            Engine.RunSeconds(0.35f);
+            Assert.Equal(0f, lens.localPosition.y);
+        }
     }
 }
