@@ -533,7 +533,7 @@ namespace Game.Tests
             Assert.Equal("25/26", hud.Text_WeaponBulletNumber2.text);
             Assert.True(player.transform.Find("Hand_R/mg96").gameObject.activeSelf);
             Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
-            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray()); // no weapons, as a logged-out game has
         }
 
         [Fact]
