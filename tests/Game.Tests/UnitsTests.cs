@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Reflection;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
+using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVP;
+using MelvaLio.InGame.Data;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -177,6 +179,50 @@ namespace Game.Tests
             }
             Assert.True(turns.Count >= 3);
             Assert.Equal(new[] { true, false, true }, turns.GetRange(0, 3));
+        }
+
+        [Fact]
+        public void PveBattleWonOpensItsWaitPageAndAPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var wait = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            wait.PageObj = new GameObject("WaitPage");
+            wait.PageObj.SetActive(false);
+            result.Mode_PVE = wait;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(1f);
+
+            game.SetGameOver_ByAIDead();
+            Engine.RunSeconds(5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            Assert.True(wait.PageObj.activeSelf);
+
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
+            PlayerPveRecordBll.InitData(new SFSArray());
+            StandInServer.OnExtension("psot", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                call.Reply("psot", reply);
+            });
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            object passed = null;
+            CallbackHandlerDelegate onPass = r => passed = r;
+            pve.RegisterHandler("PlayerSectionPassOverResponse", onPass);
+            Assert.True(pve.PassPVESection(1, 1, false, 1, new List<int> { 11 }));
+            conn.ProcessEvents();
+            pve.UnregisterHandler("PlayerSectionPassOverResponse", onPass);
+
+            Assert.Equal(1110, StandInServer.Received[0].Params.GetInt("sId"));
+            Assert.Equal(false, passed);
+            Assert.Null(PlayerPveRecordBll.GetPlayerPveRecordModel(1, 1, PveSectionHardLevelEnum.Common, false));
+            Assert.Equal(0, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
         }
     }
 }
