@@ -26,12 +26,12 @@ namespace Game.Tests
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
         }
 
-        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
-        internal static MainGameControl PveBattle()
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level (or level 101 of another mode).
+        internal static MainGameControl PveBattle(MainGameMode mode = MainGameMode.PVE)
         {
             SignIn();
             var data = InGameDataSingleton.Instance.GameDataMan;
-            data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            data.SetGameData(mode, MainGameDifficulty.EASY, mode == MainGameMode.PVE ? 0 : 101);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
             var player = new GameObject("Player_1");
             var center = new GameObject("RoleCenter");

@@ -224,5 +224,103 @@ namespace Game.Tests
             Assert.Null(PlayerPveRecordBll.GetPlayerPveRecordModel(1, 1, PveSectionHardLevelEnum.Common, false));
             Assert.Equal(0, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
         }
+
+        static ISFSObject GvePlayer(int posi, params object[] values)
+        {
+            ISFSObject player = new SFSObject();
+            player.PutInt(GVEConst.GVE_POSITION, posi);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                if (values[i + 1] is bool)
+                {
+                    player.PutBool((string)values[i], (bool)values[i + 1]);
+                }
+                else
+                {
+                    player.PutInt((string)values[i], (int)values[i + 1]);
+                }
+            }
+            return player;
+        }
+
+        [Fact]
+        public void GveMatchLogsInToItsFightBeginsOnTheConfirmTakesThePlayersDataAndEndsWithTheServersResult()
+        {
+            EngineRun.NewScene();
+            EngineRun.ConnectToServer();
+            IngameTests.SignIn();
+            GVEManagerBll gve = Singleton<GVEManagerBll>.Instance;
+            gve.Start();
+            gve.InitSelectSectionData(1, 1);
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 1);
+            match.PutLong("fId", 9001L);
+            match.PutUtfString("zoneIP", MelvaLio.Commom.SystemConfig.gveServerAddress);
+            match.PutUtfString("zonePort", MelvaLio.Commom.SystemConfig.gveServerPort.ToString());
+            match.PutUtfString("zoneName", MelvaLio.Commom.SystemConfig.gveZone);
+            match.PutSFSArray("result", new SFSArray());
+            gve.GVEOpponentEndHandler(match);
+            ISFSObject login = null;
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                login = p;
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "gve-9001");
+                return data;
+            };
+            ExtensionCall ready = null;
+            StandInServer.OnExtension(GVEConst.GVE_READY, call =>
+            {
+                ready = call;
+                ISFSObject confirm = new SFSObject();
+                confirm.PutBool(GVEConst.GVE_SUCCESS, true);
+                confirm.PutLong(GVEConst.UPDATE_NET_TIMER, 0L);
+                call.Reply(GVEConst.GVE_CONFIRM, confirm);
+            });
+
+            GVEMatchManager.Instance.StartMatch();
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            MainGameControl game = IngameTests.PveBattle(MainGameMode.GVE);
+            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
+            {
+                Engine.RunFrame();
+            }
+            Assert.Equal(9001L, login.GetLong("fId"));
+            Assert.Equal(1, ready.Params.GetInt(GVEConst.GVE_POSITION));
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            ISFSObject update = new SFSObject();
+            ISFSArray players = new SFSArray();
+            players.AddSFSObject(GvePlayer(1, GVEConst.UPDATE_HEALTH, 150, GVEConst.UPDATE_SCORE, 20, GVEConst.UPDATE_JOINED, true, GVEConst.UPDATE_COMMUNICATE_SPEED, 40));
+            players.AddSFSObject(GvePlayer(2, GVEConst.UPDATE_HEALTH, 0, GVEConst.UPDATE_SCORE, 10, GVEConst.UPDATE_JOINED, true, GVEConst.UPDATE_COMMUNICATE_SPEED, 60));
+            update.PutSFSArray(GVEConst.GVE_UPDATE_PLAYERDATA, players);
+            ISFSObject transmit = new SFSObject();
+            transmit.PutSFSObject(GVEConst.UPDATE_COMMAND, update);
+            ready.Reply(GVEConst.TRANSMIT_COMMAND, transmit);
+            Engine.RunFrame();
+            Assert.Equal(0, GamePlayerManager.Instance.AllGVEPlayerDataDic[2].Health);
+            Assert.False(GamePlayerManager.Instance.CheckAcedDead());
+
+            ISFSObject over = new SFSObject();
+            over.PutBool(GVEConst.GAME_OVER_SUCCESS, true);
+            ISFSArray ends = new SFSArray();
+            ends.AddSFSObject(GvePlayer(1, GVEConst.GAME_OVER_SCORE, 300, GVEConst.GAME_OVER_DAMAGE, 900));
+            over.PutSFSArray(GVEConst.GVE_UPDATE_PLAYERDATA, ends);
+            ISFSObject gone = new SFSObject();
+            gone.PutUtfStringArray("users", new string[0]);
+            gone.PutSFSObject(GVEConst.UPDATE_COMMAND, over);
+            ready.Reply(GVEConst.GVE_DISCONNECTED, gone);
+            Engine.RunFrame();
+            Assert.Equal(300, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Score);
+            Assert.Equal(900, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Damage);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            ExtensionCall passed = StandInServer.Received.FindLast(c => c.Command == "gvepl");
+            Assert.Equal(111, passed.Params.GetInt("sId"));
+            Assert.True(passed.Params.GetBool("isWin"));
+        }
     }
 }
