@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
+using MelvaLio.Game.PVC;
 using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVP;
 using MelvaLio.InGame.Data;
@@ -321,6 +322,55 @@ namespace Game.Tests
             ExtensionCall passed = StandInServer.Received.FindLast(c => c.Command == "gvepl");
             Assert.Equal(111, passed.Params.GetInt("sId"));
             Assert.True(passed.Params.GetBool("isWin"));
+        }
+    
+        [Fact]
+        public void PvcBattleCountsUpAndADeathWithRevivesLeftWaitsOnTheRevivePageWhosePaidReviveResumesTheFight()
+        {
+            EngineRun.NewScene();
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
+            foreach (string command in new[] { "pecs", "pric" })
+            {
+                StandInServer.OnExtension(command, call =>
+                {
+                    ISFSObject reply = new SFSObject();
+                    reply.PutBool("success", true);
+                    call.Reply(command, reply);
+                });
+            }
+            ISFSArray resources = new SFSArray();
+            ISFSObject gems = new SFSObject();
+            gems.PutInt("resourceId", (int)ResourceTypeEnum.HardMoney);
+            gems.PutInt("resourceValue", 100);
+            resources.AddSFSObject(gems);
+            PlayerResourceBll.InitPlayerResource(resources);
+            IngameTests.SignIn();
+            PVCManager.Instance.EnterChallenge(0);
+            conn.ProcessEvents();
+            MainGameControl game = IngameTests.PveBattle(MainGameMode.PVC);
+            var revive = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
+            revive.PageObj = new GameObject("RelifePage");
+            revive.PageObj.SetActive(false);
+            revive.Text_RelifeTime = new GameObject("Text_RelifeTime").AddComponent<UnityEngine.UI.Text>();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.InRange(game.gamePastTimer, 1.8f, 2.2f);
+
+            game.SetGameOver(false);
+            Assert.Equal(MainGameControl.GameStatus.WAITTORIVIVE, game.gameStatus);
+            Assert.True(revive.PageObj.activeSelf);
+            Assert.Equal("2 次", revive.Text_RelifeTime.text);
+            Assert.Equal(0f, Time.timeScale);
+
+            revive.HandleButton();
+            conn.ProcessEvents();
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Assert.False(revive.PageObj.activeSelf);
+            Assert.Equal(1, PVCManager.Instance.GetPlayerNowReplayCount());
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Engine.RunSeconds(1f);
+            Assert.InRange(game.gamePastTimer, 2.8f, 3.2f);
         }
     }
 }
