@@ -372,5 +372,114 @@ namespace Game.Tests
             Engine.RunSeconds(1f);
             Assert.InRange(game.gamePastTimer, 2.8f, 3.2f);
         }
+    
+        static ISFSObject PvpPlayer(int id, int health, int score, int deaths)
+        {
+            ISFSObject player = new SFSObject();
+            player.PutInt(PVPConst.UPDATE_ID, id);
+            player.PutInt(PVPConst.UPDATE_HEALTH, health);
+            player.PutInt(PVPConst.UPDATE_SCORE, score);
+            player.PutInt(PVPConst.UPDATE_DEATH, deaths);
+            return player;
+        }
+
+        [Fact]
+        public void PvpMatchSendsReadyWithThePlayersPvpHealthTakesTheEnemysHealthFromTheServerAndIsWonByTheServersFinalScores()
+        {
+            EngineRun.NewScene();
+            EngineRun.ConnectToServer();
+            IngameTests.SignIn();
+            ISFSArray weapons = new SFSArray();
+            ISFSObject gun = new SFSObject();
+            gun.PutLong("id", 700100001L);
+            gun.PutInt("weaponId", 9001);
+            gun.PutInt("level", 1);
+            gun.PutInt("qualityId", 1);
+            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
+            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            weapons.AddSFSObject(gun);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 1);
+            ISFSObject enemy = new SFSObject();
+            enemy.PutInt("posi", 2);
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 502);
+            info.PutInt("skinId", 1);
+            info.PutInt("userLevel", 3);
+            enemy.PutSFSObject("PlayeInfo", info);
+            ISFSArray enemyWeapons = new SFSArray();
+            ISFSObject enemyGun = new SFSObject();
+            enemyGun.PutInt("weaponId", 9001);
+            enemyGun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            enemyGun.PutInt("level", 1);
+            enemyWeapons.AddSFSObject(enemyGun);
+            enemy.PutSFSArray("weaponInfo", enemyWeapons);
+            ISFSArray result = new SFSArray();
+            result.AddSFSObject(enemy);
+            match.PutSFSArray("result", result);
+            Singleton<PVPManager>.Instance.PVPMatchHandler(match);
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "pvp-42");
+                return data;
+            };
+            ExtensionCall ready = null;
+            StandInServer.OnExtension(PVPConst.PVP_READY, call =>
+            {
+                ready = call;
+                ISFSObject confirm = new SFSObject();
+                confirm.PutBool(PVPConst.PVP_SUCCESS, true);
+                confirm.PutLong(PVPConst.UPDATE_NET_TIMER, 0L);
+                call.Reply(PVPConst.PVP_CONFIRM, confirm);
+            });
+
+            PVPMatchManager.Instance.StartMatch();
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            MainGameControl game = IngameTests.PveBattle(MainGameMode.PVP);
+            ((GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1))).AddComponent<RoleNetworkControl>();
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var messageBox = new GameObject("RoleMessageBox");
+            messageBox.AddComponent<RoleMessageControl>();
+            Resources.Register("Prefabs/Player/RoleMessageBox", messageBox);
+            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
+            {
+                Engine.RunFrame();
+            }
+            Assert.Equal(300.0, ready.Params.GetDouble("B"));
+            Assert.Equal(1, ready.Params.GetInt("S"));
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            ISFSObject update = new SFSObject();
+            ISFSArray players = new SFSArray();
+            players.AddSFSObject(PvpPlayer(42, 300, 100, 0));
+            players.AddSFSObject(PvpPlayer(502, 120, 0, 1));
+            update.PutSFSArray(PVPConst.PVP_MATCH, players);
+            ISFSObject transmit = new SFSObject();
+            transmit.PutSFSObject(PVPConst.UPDATE_COMMAND, update);
+            ready.Reply(PVPConst.TRANSMIT_COMMAND, transmit);
+            Engine.RunFrame();
+            RoleHealthControl enemyHealth = GameObject.Find("ID502_Stance2").GetComponent<RoleHealthControl>();
+            Assert.Equal(0.4f, enemyHealth.PlayerBloodRation, 3);
+
+            ISFSObject over = new SFSObject();
+            ISFSArray ends = new SFSArray();
+            ends.AddSFSObject(PvpPlayer(42, 300, 300, 0));
+            ends.AddSFSObject(PvpPlayer(502, 0, 0, 3));
+            over.PutSFSArray(PVPConst.PVP_MATCH, ends);
+            ISFSObject gone = new SFSObject();
+            gone.PutUtfStringArray("users", new string[0]);
+            gone.PutSFSObject(PVPConst.UPDATE_COMMAND, over);
+            ready.Reply(PVPConst.PVP_DISCONNECTED, gone);
+            Engine.RunFrame();
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInPVP.TeamOwnData.Win);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+        }
     }
 }

@@ -73,6 +73,11 @@ public class RoleStatusManager : MonoBehaviour
         {
             entranceControl.InitializePlayerData(RoleData.Stance);
         }
+        RoleNetworkControl networkControl = GetComponent<RoleNetworkControl>();
+        if (networkControl)
+        {
+            networkControl.InitializeData();
+        }
         if (animatorControl)
         {
             animatorControl.InitializePlayerData();
