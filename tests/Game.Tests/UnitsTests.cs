@@ -226,6 +226,27 @@ namespace Game.Tests
             Assert.Equal(0, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
         }
 
+        // The battle scene a match loads: frames run until the match loads "InGame", then the scene's objects are made in the
+        // match's mode (the player's prefab with its network control, the camera, the role message box) and run until the fight begins.
+        static MainGameControl MatchedBattle(MainGameMode mode)
+        {
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            MainGameControl game = IngameTests.PveBattle(mode);
+            ((GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1))).AddComponent<RoleNetworkControl>();
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var messageBox = new GameObject("RoleMessageBox");
+            messageBox.AddComponent<RoleMessageControl>();
+            Resources.Register("Prefabs/Player/RoleMessageBox", messageBox);
+            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
+            {
+                Engine.RunFrame();
+            }
+            return game;
+        }
+
         static ISFSObject GvePlayer(int posi, params object[] values)
         {
             ISFSObject player = new SFSObject();
@@ -280,15 +301,7 @@ namespace Game.Tests
             });
 
             GVEMatchManager.Instance.StartMatch();
-            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
-            {
-                Engine.RunFrame();
-            }
-            MainGameControl game = IngameTests.PveBattle(MainGameMode.GVE);
-            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
-            {
-                Engine.RunFrame();
-            }
+            MainGameControl game = MatchedBattle(MainGameMode.GVE);
             Assert.Equal(9001L, login.GetLong("fId"));
             Assert.Equal(1, ready.Params.GetInt(GVEConst.GVE_POSITION));
             Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
@@ -323,7 +336,7 @@ namespace Game.Tests
             Assert.Equal(111, passed.Params.GetInt("sId"));
             Assert.True(passed.Params.GetBool("isWin"));
         }
-    
+
         [Fact]
         public void PvcBattleCountsUpAndADeathWithRevivesLeftWaitsOnTheRevivePageWhosePaidReviveResumesTheFight()
         {
@@ -372,7 +385,7 @@ namespace Game.Tests
             Engine.RunSeconds(1f);
             Assert.InRange(game.gamePastTimer, 2.8f, 3.2f);
         }
-    
+
         static ISFSObject PvpPlayer(int id, int health, int score, int deaths)
         {
             ISFSObject player = new SFSObject();
@@ -436,20 +449,7 @@ namespace Game.Tests
             });
 
             PVPMatchManager.Instance.StartMatch();
-            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
-            {
-                Engine.RunFrame();
-            }
-            MainGameControl game = IngameTests.PveBattle(MainGameMode.PVP);
-            ((GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1))).AddComponent<RoleNetworkControl>();
-            GameObject.Find("RealCamera").tag = "MainCamera";
-            var messageBox = new GameObject("RoleMessageBox");
-            messageBox.AddComponent<RoleMessageControl>();
-            Resources.Register("Prefabs/Player/RoleMessageBox", messageBox);
-            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
-            {
-                Engine.RunFrame();
-            }
+            MainGameControl game = MatchedBattle(MainGameMode.PVP);
             Assert.Equal(300.0, ready.Params.GetDouble("B"));
             Assert.Equal(1, ready.Params.GetInt("S"));
             Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
