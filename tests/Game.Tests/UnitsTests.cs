@@ -2,7 +2,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using MelvaLio.Base.Utils;
 using MelvaLio.Bll;
+using MelvaLio.Game.PVC;
+using MelvaLio.Game.PVE;
 using MelvaLio.Game.PVP;
+using MelvaLio.InGame.Data;
 using MelvaLio.Model;
 using MelvaLio.Scripts.NetScript;
 using MelvaLio.Scripts.NetScript.Connection;
@@ -177,6 +180,306 @@ namespace Game.Tests
             }
             Assert.True(turns.Count >= 3);
             Assert.Equal(new[] { true, false, true }, turns.GetRange(0, 3));
+        }
+
+        [Fact]
+        public void PveBattleWonOpensItsWaitPageAndAPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var wait = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            wait.PageObj = new GameObject("WaitPage");
+            wait.PageObj.SetActive(false);
+            result.Mode_PVE = wait;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(1f);
+
+            game.SetGameOver_ByAIDead();
+            Engine.RunSeconds(5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            Assert.True(wait.PageObj.activeSelf);
+
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
+            PlayerPveRecordBll.InitData(new SFSArray());
+            StandInServer.OnExtension("psot", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", false);
+                call.Reply("psot", reply);
+            });
+            PVEManager pve = Singleton<PVEManager>.Instance;
+            object passed = null;
+            CallbackHandlerDelegate onPass = r => passed = r;
+            pve.RegisterHandler("PlayerSectionPassOverResponse", onPass);
+            Assert.True(pve.PassPVESection(1, 1, false, 1, new List<int> { 11 }));
+            conn.ProcessEvents();
+            pve.UnregisterHandler("PlayerSectionPassOverResponse", onPass);
+
+            Assert.Equal(1110, StandInServer.Received[0].Params.GetInt("sId"));
+            Assert.Equal(false, passed);
+            Assert.Null(PlayerPveRecordBll.GetPlayerPveRecordModel(1, 1, PveSectionHardLevelEnum.Common, false));
+            Assert.Equal(0, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+        }
+
+        // The battle scene a match loads: frames run until the match loads "InGame", then the scene's objects are made in the
+        // match's mode (the player's prefab with its network control, the camera, the role message box) and run until the fight begins.
+        static MainGameControl MatchedBattle(MainGameMode mode)
+        {
+            for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
+            {
+                Engine.RunFrame();
+            }
+            MainGameControl game = IngameTests.PveBattle(mode);
+            ((GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1))).AddComponent<RoleNetworkControl>();
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var messageBox = new GameObject("RoleMessageBox");
+            messageBox.AddComponent<RoleMessageControl>();
+            Resources.Register("Prefabs/Player/RoleMessageBox", messageBox);
+            for (int i = 0; i < 60 && game.gameStatus != MainGameControl.GameStatus.INGAME; i++)
+            {
+                Engine.RunFrame();
+            }
+            return game;
+        }
+
+        static ISFSObject GvePlayer(int posi, params object[] values)
+        {
+            ISFSObject player = new SFSObject();
+            player.PutInt(GVEConst.GVE_POSITION, posi);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                if (values[i + 1] is bool)
+                {
+                    player.PutBool((string)values[i], (bool)values[i + 1]);
+                }
+                else
+                {
+                    player.PutInt((string)values[i], (int)values[i + 1]);
+                }
+            }
+            return player;
+        }
+
+        [Fact]
+        public void GveMatchLogsInToItsFightBeginsOnTheConfirmTakesThePlayersDataAndEndsWithTheServersResult()
+        {
+            EngineRun.NewScene();
+            EngineRun.ConnectToServer();
+            IngameTests.SignIn();
+            GVEManagerBll gve = Singleton<GVEManagerBll>.Instance;
+            gve.Start();
+            gve.InitSelectSectionData(1, 1);
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 1);
+            match.PutLong("fId", 9001L);
+            match.PutUtfString("zoneIP", MelvaLio.Commom.SystemConfig.gveServerAddress);
+            match.PutUtfString("zonePort", MelvaLio.Commom.SystemConfig.gveServerPort.ToString());
+            match.PutUtfString("zoneName", MelvaLio.Commom.SystemConfig.gveZone);
+            match.PutSFSArray("result", new SFSArray());
+            gve.GVEOpponentEndHandler(match);
+            ISFSObject login = null;
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                login = p;
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "gve-9001");
+                return data;
+            };
+            ExtensionCall ready = null;
+            StandInServer.OnExtension(GVEConst.GVE_READY, call =>
+            {
+                ready = call;
+                ISFSObject confirm = new SFSObject();
+                confirm.PutBool(GVEConst.GVE_SUCCESS, true);
+                confirm.PutLong(GVEConst.UPDATE_NET_TIMER, 0L);
+                call.Reply(GVEConst.GVE_CONFIRM, confirm);
+            });
+
+            GVEMatchManager.Instance.StartMatch();
+            MainGameControl game = MatchedBattle(MainGameMode.GVE);
+            Assert.Equal(9001L, login.GetLong("fId"));
+            Assert.Equal(1, ready.Params.GetInt(GVEConst.GVE_POSITION));
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            ISFSObject update = new SFSObject();
+            ISFSArray players = new SFSArray();
+            players.AddSFSObject(GvePlayer(1, GVEConst.UPDATE_HEALTH, 150, GVEConst.UPDATE_SCORE, 20, GVEConst.UPDATE_JOINED, true, GVEConst.UPDATE_COMMUNICATE_SPEED, 40));
+            players.AddSFSObject(GvePlayer(2, GVEConst.UPDATE_HEALTH, 0, GVEConst.UPDATE_SCORE, 10, GVEConst.UPDATE_JOINED, true, GVEConst.UPDATE_COMMUNICATE_SPEED, 60));
+            update.PutSFSArray(GVEConst.GVE_UPDATE_PLAYERDATA, players);
+            ISFSObject transmit = new SFSObject();
+            transmit.PutSFSObject(GVEConst.UPDATE_COMMAND, update);
+            ready.Reply(GVEConst.TRANSMIT_COMMAND, transmit);
+            Engine.RunFrame();
+            Assert.Equal(0, GamePlayerManager.Instance.AllGVEPlayerDataDic[2].Health);
+            Assert.False(GamePlayerManager.Instance.CheckAcedDead());
+
+            ISFSObject over = new SFSObject();
+            over.PutBool(GVEConst.GAME_OVER_SUCCESS, true);
+            ISFSArray ends = new SFSArray();
+            ends.AddSFSObject(GvePlayer(1, GVEConst.GAME_OVER_SCORE, 300, GVEConst.GAME_OVER_DAMAGE, 900));
+            over.PutSFSArray(GVEConst.GVE_UPDATE_PLAYERDATA, ends);
+            ISFSObject gone = new SFSObject();
+            gone.PutUtfStringArray("users", new string[0]);
+            gone.PutSFSObject(GVEConst.UPDATE_COMMAND, over);
+            ready.Reply(GVEConst.GVE_DISCONNECTED, gone);
+            Engine.RunFrame();
+            Assert.Equal(300, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Score);
+            Assert.Equal(900, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Damage);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            ExtensionCall passed = StandInServer.Received.FindLast(c => c.Command == "gvepl");
+            Assert.Equal(111, passed.Params.GetInt("sId"));
+            Assert.True(passed.Params.GetBool("isWin"));
+        }
+
+        [Fact]
+        public void PvcBattleCountsUpAndADeathWithRevivesLeftWaitsOnTheRevivePageWhosePaidReviveResumesTheFight()
+        {
+            EngineRun.NewScene();
+            NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
+            foreach (string command in new[] { "pecs", "pric" })
+            {
+                StandInServer.OnExtension(command, call =>
+                {
+                    ISFSObject reply = new SFSObject();
+                    reply.PutBool("success", true);
+                    call.Reply(command, reply);
+                });
+            }
+            ISFSArray resources = new SFSArray();
+            ISFSObject gems = new SFSObject();
+            gems.PutInt("resourceId", (int)ResourceTypeEnum.HardMoney);
+            gems.PutInt("resourceValue", 100);
+            resources.AddSFSObject(gems);
+            PlayerResourceBll.InitPlayerResource(resources);
+            IngameTests.SignIn();
+            PVCManager.Instance.EnterChallenge(0);
+            conn.ProcessEvents();
+            MainGameControl game = IngameTests.PveBattle(MainGameMode.PVC);
+            var revive = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
+            revive.PageObj = new GameObject("RelifePage");
+            revive.PageObj.SetActive(false);
+            revive.Text_RelifeTime = new GameObject("Text_RelifeTime").AddComponent<UnityEngine.UI.Text>();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.InRange(game.gamePastTimer, 1.8f, 2.2f);
+
+            game.SetGameOver(false);
+            Assert.Equal(MainGameControl.GameStatus.WAITTORIVIVE, game.gameStatus);
+            Assert.True(revive.PageObj.activeSelf);
+            Assert.Equal("2 次", revive.Text_RelifeTime.text);
+            Assert.Equal(0f, Time.timeScale);
+
+            revive.HandleButton();
+            conn.ProcessEvents();
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+            Assert.False(revive.PageObj.activeSelf);
+            Assert.Equal(1, PVCManager.Instance.GetPlayerNowReplayCount());
+            Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
+            Engine.RunSeconds(1f);
+            Assert.InRange(game.gamePastTimer, 2.8f, 3.2f);
+        }
+
+        static ISFSObject PvpPlayer(int id, int health, int score, int deaths)
+        {
+            ISFSObject player = new SFSObject();
+            player.PutInt(PVPConst.UPDATE_ID, id);
+            player.PutInt(PVPConst.UPDATE_HEALTH, health);
+            player.PutInt(PVPConst.UPDATE_SCORE, score);
+            player.PutInt(PVPConst.UPDATE_DEATH, deaths);
+            return player;
+        }
+
+        [Fact]
+        public void PvpMatchSendsReadyWithThePlayersPvpHealthTakesTheEnemysHealthFromTheServerAndIsWonByTheServersFinalScores()
+        {
+            EngineRun.NewScene();
+            EngineRun.ConnectToServer();
+            IngameTests.SignIn();
+            ISFSArray weapons = new SFSArray();
+            ISFSObject gun = new SFSObject();
+            gun.PutLong("id", 700100001L);
+            gun.PutInt("weaponId", 9001);
+            gun.PutInt("level", 1);
+            gun.PutInt("qualityId", 1);
+            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
+            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            weapons.AddSFSObject(gun);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 1);
+            ISFSObject enemy = new SFSObject();
+            enemy.PutInt("posi", 2);
+            ISFSObject info = new SFSObject();
+            info.PutInt("playerId", 502);
+            info.PutInt("skinId", 1);
+            info.PutInt("userLevel", 3);
+            enemy.PutSFSObject("PlayeInfo", info);
+            ISFSArray enemyWeapons = new SFSArray();
+            ISFSObject enemyGun = new SFSObject();
+            enemyGun.PutInt("weaponId", 9001);
+            enemyGun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            enemyGun.PutInt("level", 1);
+            enemyWeapons.AddSFSObject(enemyGun);
+            enemy.PutSFSArray("weaponInfo", enemyWeapons);
+            ISFSArray result = new SFSArray();
+            result.AddSFSObject(enemy);
+            match.PutSFSArray("result", result);
+            Singleton<PVPManager>.Instance.PVPMatchHandler(match);
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "pvp-42");
+                return data;
+            };
+            ExtensionCall ready = null;
+            StandInServer.OnExtension(PVPConst.PVP_READY, call =>
+            {
+                ready = call;
+                ISFSObject confirm = new SFSObject();
+                confirm.PutBool(PVPConst.PVP_SUCCESS, true);
+                confirm.PutLong(PVPConst.UPDATE_NET_TIMER, 0L);
+                call.Reply(PVPConst.PVP_CONFIRM, confirm);
+            });
+
+            PVPMatchManager.Instance.StartMatch();
+            MainGameControl game = MatchedBattle(MainGameMode.PVP);
+            Assert.Equal(300.0, ready.Params.GetDouble("B"));
+            Assert.Equal(1, ready.Params.GetInt("S"));
+            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
+
+            ISFSObject update = new SFSObject();
+            ISFSArray players = new SFSArray();
+            players.AddSFSObject(PvpPlayer(42, 300, 100, 0));
+            players.AddSFSObject(PvpPlayer(502, 120, 0, 1));
+            update.PutSFSArray(PVPConst.PVP_MATCH, players);
+            ISFSObject transmit = new SFSObject();
+            transmit.PutSFSObject(PVPConst.UPDATE_COMMAND, update);
+            ready.Reply(PVPConst.TRANSMIT_COMMAND, transmit);
+            Engine.RunFrame();
+            RoleHealthControl enemyHealth = GameObject.Find("ID502_Stance2").GetComponent<RoleHealthControl>();
+            Assert.Equal(0.4f, enemyHealth.PlayerBloodRation, 3);
+
+            ISFSObject over = new SFSObject();
+            ISFSArray ends = new SFSArray();
+            ends.AddSFSObject(PvpPlayer(42, 300, 300, 0));
+            ends.AddSFSObject(PvpPlayer(502, 0, 0, 3));
+            over.PutSFSArray(PVPConst.PVP_MATCH, ends);
+            ISFSObject gone = new SFSObject();
+            gone.PutUtfStringArray("users", new string[0]);
+            gone.PutSFSObject(PVPConst.UPDATE_COMMAND, over);
+            ready.Reply(PVPConst.PVP_DISCONNECTED, gone);
+            Engine.RunFrame();
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInPVP.TeamOwnData.Win);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
         }
     }
 }
