@@ -26,13 +26,13 @@ namespace Game.Tests
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
         }
 
-        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
-        internal static MainGameControl PveBattle()
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level (or level 101 of another mode).
+        internal static MainGameControl PveBattle(MainGameMode mode = MainGameMode.PVE)
         {
             SignIn();
             MelvaLio.Base.Utils.Singleton<GamePropBll>.Instance.SetCarriedProp(MainGameMode.PVE, new List<int> { 0, 0, 0 }); // none carried
             var data = InGameDataSingleton.Instance.GameDataMan;
-            data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            data.SetGameData(mode, MainGameDifficulty.EASY, mode == MainGameMode.PVE ? 0 : 101);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
             var player = new GameObject("Player_1");
             var center = new GameObject("RoleCenter");
@@ -719,6 +719,180 @@ namespace Game.Tests
 
             Assert.Equal(1f, look.InputX.axis);
             Assert.Equal(-2f, look.InputY.axis);
+        }
+
+        [Fact]
+        public void ChangeWeaponButtonSwapsTheLeadersGunsWithTheirAmmunitionOnTheHud()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var weapons = new SFSArray();
+            foreach (int[] w in new[] { new[] { 9501, 1 }, new[] { 9502, 2 } })
+            {
+                var weapon = new SFSObject();
+                weapon.PutLong("id", w[0]);
+                weapon.PutInt("weaponId", w[0]);
+                weapon.PutInt("level", 1);
+                weapon.PutInt("qualityId", 1);
+                weapon.PutInt("userType", (int)RoleTypeEnum.Leader);
+                weapon.PutInt("onHandType", w[1]);
+                weapons.AddSFSObject(weapon);
+                var gun = new GameObject("Gun");
+                gun.AddComponent<WeaponEffect>();
+                gun.AddComponent<WeaponControl>().weaponData = new WeaponBaseData { Range = 100f };
+                Resources.Register(string.Format(MainGameData.Path_Weapon, w[0] == 9501 ? "r95" : "mg96"), gun);
+            }
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            var prefab = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
+            var hands = new[] { new GameObject("Hand_L").transform, new GameObject("Hand_R").transform };
+            hands[0].SetParent(prefab.transform);
+            hands[1].SetParent(prefab.transform);
+            prefab.AddComponent<RoleAttackControl>().WeaponsParent = hands;
+            var hud = new GameObject("WeaponInfo").AddComponent<UIWeaponInfo>();
+            hud.Text_WeaponBulletNumber = new GameObject("Text_WeaponBulletNumber").AddComponent<Text>();
+            hud.Text_WeaponBulletNumber2 = new GameObject("Text_WeaponBulletNumber2").AddComponent<Text>();
+            var option = new GameObject("Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[] { hud };
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { new GameObject("Image_Joyskit") };
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var attack = player.GetComponent<RoleAttackControl>();
+            Assert.Equal("r95", attack.CurrentWeaponBaseData.Name);
+
+            // The fire animation's event starts the shots: one in the rifle's half second.
+            player.GetComponent<RoleStatusManager>().SetToReadyToAttack();
+            Engine.RunSeconds(0.3f);
+            player.GetComponent<RoleStatusManager>().SetAttackToHidden();
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber.text);
+
+            // The button starts the change animation; its events swap the guns and end it.
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Equal(PlayerStatus.CHANGEWEAPON, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            var animator = player.GetComponentInChildren<RoleAnimatorControl>();
+            animator.SetChangeWeapon();
+            animator.SetChangeWeaponOver();
+            Assert.Equal("mg96", attack.CurrentWeaponBaseData.Name);
+            Assert.Equal("50/50", hud.Text_WeaponBulletNumber.text);
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber2.text);
+            Assert.True(player.transform.Find("Hand_R/mg96").gameObject.activeSelf);
+            Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray()); // no weapons, as a logged-out game has
+        }
+
+        [Fact]
+        public void LastEnemysDeathWinsTheBattleWithItsKillsAndTimeOnTheResult()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            pve.PageObj = new GameObject("WaitPage");
+            pve.PageObj.SetActive(false);
+            result.Mode_PVE = pve;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.COMMON, DamageFrom = 42 }, 7);
+            Engine.RunSeconds(5f);
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.HEAD_DAMAGE, DamageFrom = 42 }, 7);
+
+            // AIFactory's call when the last enemy falls.
+            game.SetGameOver_ByAIDead();
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.Equal(PlayerStatus.WIN, GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            GameStatisticsData data = statistics.StatisticsDataInPVE.MainPlayerData;
+            Assert.True(statistics.CommonStatisticsData.GameWin);
+            Assert.True(data.GameWin);
+            Assert.InRange(data.GameUseTimer, 4.9f, 5.1f);
+            Assert.Equal(2, data.TotalKillNumber);
+            Assert.Equal(1, data.HeadShotNumber);
+            Assert.Equal(50, data.AddComboTotalScore);
+            Assert.Equal(120, data.AddHeadShotTotalScore);
+            Engine.RunSeconds(2.5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.True(pve.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void GveKillsScoreByTheGveRulesOnTheHud()
+        {
+            EngineRun.NewScene();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.GVE, MainGameDifficulty.EASY, 1);
+            new GameObject("GamePlayerManager").AddComponent<GamePlayerManager>();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
+            var hud = new GameObject("Statistics");
+            var combo = hud.AddComponent<UIStatisticsCombo>();
+            combo.Text_CommonNumber = new GameObject("Text_CommonNumber").AddComponent<Text>();
+            combo.Ani_CommonNumber = new GameObject("Ani_CommonNumber").AddComponent<Animation>();
+            combo.Slider_CommonLeftTimer = new GameObject("Slider_CommonLeftTimer").AddComponent<Slider>();
+            hud.AddComponent<UIStatisticsDamageType>();
+            var score = hud.AddComponent<UIStatisticsScore>();
+            score.ScoreParent = new GameObject("ScoreParent").transform;
+            score.Obj_CommonKillScore = new GameObject("Obj_CommonKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_CommonKillScore.transform);
+            score.Obj_HeadKillScore = new GameObject("Obj_HeadKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_HeadKillScore.transform);
+            hud.AddComponent<UIStatisticsInformation>();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            int me = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance;
+
+            // A common enemy: 30 and 5 a kill of the combo; a head shot 10 more.
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.HEAD_DAMAGE, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me + 1 }, 7);
+            Assert.Equal(2, score.ScoreParent.childCount);
+            Assert.Equal("连击加成+40", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.Equal("爆头加成+55", score.ScoreParent.GetChild(1).GetComponentInChildren<Text>().text);
+            Assert.Equal("3", combo.Text_CommonNumber.text);
+            Assert.Equal(3, statistics.StatisticsDataInGVE.PlayerDataDic[me].MaxCommonKillCount);
+            Assert.Equal(1, statistics.StatisticsDataInGVE.PlayerDataDic[me + 1].KillCount);
+            hud.SetActive(false);
+        }
+
+        [Fact]
+        public void RollingEasesTheCameraToItsMovingViewAndANearBlastShakesIt()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var camera = GameObject.Find("CameraRoot");
+            CameraFollowProperty moving = camera.GetComponent<CameraEffectFollow>().CameraFollowPropertys.Find(p => p.Type == CameraType.MOVING);
+            moving.ClampTimer = 0.5f;
+            moving.OffsetInLeft = new Vector3(1f, 2f, 4f);
+            moving.CameraFOV = 50f;
+            Transform pivotX = camera.transform.Find("PivotY/PivotX");
+            Transform lens = pivotX.Find("CameraOffsetEffect/RealCamera");
+            lens.GetComponent<CameraShake>().Camerashake = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.Equal(30f, lens.GetComponent<Camera>().fieldOfView);
+
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(0.25f);
+            Assert.InRange(pivotX.localPosition.y, 0.8f, 1.2f);
+            Assert.InRange(lens.GetComponent<Camera>().fieldOfView, 38f, 42f);
+            Engine.RunSeconds(0.5f);
+            Assert.Equal(new Vector3(1f, 2f, 0f), pivotX.localPosition);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            Assert.Equal(50f, lens.GetComponent<Camera>().fieldOfView);
+
+            // A blast half the shake's 15 reach away shakes half as hard; one beyond it does not.
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 7.5f));
+            Engine.RunSeconds(0.35f);
+            Assert.InRange(lens.localPosition.y, 0.55f, 0.63f);
+            Engine.RunSeconds(0.4f);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 20f));
+            Engine.RunSeconds(0.35f);
+            Assert.Equal(0f, lens.localPosition.y);
         }
     }
 }
