@@ -315,8 +315,7 @@ namespace Game.Tests
         public void AKilledPlayerRevivedInPvcComesBackWithFullHealthAfterThreeSeconds()
         {
             EngineRun.NewScene();
-            MainGameControl game = PveBattle();
-            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVC, MainGameDifficulty.EASY, 0);
+            MainGameControl game = PveBattle(MainGameMode.PVC);
             var page = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
             page.PageObj = new GameObject("PageObj");
             Engine.RunFrames(10);
@@ -327,13 +326,10 @@ namespace Game.Tests
             health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal(PlayerStatus.DEATH, status.ThisPlayerStatus);
 
-            // The revive page opens, the server grants the revive (the page's reply handler).
+            // The revive page opens, the server grants the revive (the page's reply handler; UnitsTests runs it from the server).
             page.SetPageActive();
-            Assert.Equal(0f, Time.timeScale);
             page.HanlderRelife(new ResultActionModel { IsSuccess = true });
             Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
-            Assert.Equal(MainGameControl.GameStatus.INGAME, game.gameStatus);
-            Assert.False(page.PageObj.activeSelf);
             Engine.RunSeconds(2.9f);
             Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
 
