@@ -26,12 +26,13 @@ namespace Game.Tests
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(reply);
         }
 
-        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level.
-        internal static MainGameControl PveBattle()
+        // The battle scene's objects as GameInitialize and MainGameControl look them up, in a PVE level (or level 101 of another mode).
+        internal static MainGameControl PveBattle(MainGameMode mode = MainGameMode.PVE)
         {
             SignIn();
+            MelvaLio.Base.Utils.Singleton<GamePropBll>.Instance.SetCarriedProp(MainGameMode.PVE, new List<int> { 0, 0, 0 }); // none carried
             var data = InGameDataSingleton.Instance.GameDataMan;
-            data.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            data.SetGameData(mode, MainGameDifficulty.EASY, mode == MainGameMode.PVE ? 0 : 101);
             data.CurrentPVELevelData = new PVELevelBasicData(1, 1, false, 1);
             var player = new GameObject("Player_1");
             var center = new GameObject("RoleCenter");
@@ -109,6 +110,238 @@ namespace Game.Tests
             item.id = id;
             return item;
         }
+
+        #region props thrown and aimed, revive
+
+        // The player's props as its prefab holds them: two hands, a gun in the right one, the grenade and rocket effects with
+        // the objects they show and make, plain effects for the others. The battle's camera is the main one (the props aim by it).
+        static RolePropsControl ArmWithProps(GameObject player)
+        {
+            GameObject.Find("RealCamera").tag = "MainCamera";
+            var attack = player.AddComponent<RoleAttackControl>();
+            attack.WeaponsParent = new[] { Child(player, "Hand_L"), Child(player, "Hand_R") };
+            Child(attack.WeaponsParent[1].gameObject, "Prop_Grenade_Target");
+            var gun = new GameObject("Weapon_Rifle").AddComponent<WeaponControl>();
+            gun.weaponData = new WeaponBaseData { Type = WeaponTypeEnum.Rifle, BulletNumber = 30 };
+            var guns = (List<WeaponControl>)typeof(RoleAttackControl).GetField("WeaponControlList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(attack);
+            guns.Add(gun);
+            attack.ChangeWeaponHand(WeaponHand.HAND_RIGHT);
+
+            var props = player.AddComponent<RolePropsControl>();
+            var grenade = Child(player, "GrenadeProp").gameObject.AddComponent<GrenadePropEffect>();
+            grenade.EffectObj = new GameObject("GrenadeInHand");
+            grenade.CreateObj = new GameObject("Prop_Grenade");
+            grenade.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            grenade.CreateObj.GetComponent<PropBombControl>().ParBombProjector = new GameObject("Par_Warning");
+            grenade.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            grenade.CreateObj.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
+            props.GrenadeProp = grenade;
+            var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
+            rocket.EffectObj = new GameObject("Launcher");
+            Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
+            rocket.CreateTarget = Child(rocket.EffectObj, "Muzzle");
+            rocket.CreateObj = new GameObject("Prop_Rocket");
+            rocket.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            rocket.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
+            flight.FlySpeed = 100f;
+            flight.IsEndToBomb = true;
+            props.RocketProp = rocket;
+            props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
+            props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
+            props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
+            props.InitializePlayerData(player.GetComponent<RoleStatusManager>().RoleData);
+            Engine.RunFrame();
+            return props;
+        }
+
+        static Transform Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child.transform;
+        }
+
+        [Fact]
+        public void AThrownGrenadeIsSpentFliesFromTheFreeHandToTheAimAndExplodes()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            RolePropsControl props = ArmWithProps(player);
+            var grenade = (GrenadePropEffect)props.GrenadeProp;
+            GamePropManager.Instance.AddPropOnce(PropType.Grenade);
+            GamePropManager.Instance.AddPropOnce(PropType.Grenade);
+            int left = 0;
+            GamePropManager.Instance.OnPropNumberChangeAction = (box, icon, number, picked) => left = number + picked;
+
+            props.SetReadyToUseProp(PropType.Grenade);
+            Assert.Equal("Hand_R/Prop_Grenade_Target", grenade.EffectObj.transform.parent.parent.name + "/" + grenade.EffectObj.transform.parent.name);
+            Assert.True(grenade.EffectObj.activeSelf);
+            Assert.Equal("Hand_L", GameObject.Find("Weapon_Rifle").transform.parent.name);
+            props.SetUseProp(PropType.Grenade);
+            props.SetUseRealProp(PropType.Grenade); // the throw animation's events
+            props.SetPropUseOver();
+            Assert.False(grenade.EffectObj.activeSelf);
+            Assert.Equal("Hand_R", GameObject.Find("Weapon_Rifle").transform.parent.name);
+            Assert.Equal(1, left);
+            Assert.False(GamePropManager.Instance.IsPropCanUse(0));
+            GameObject thrown = GameObject.Find("Prop_Grenade(Clone)");
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            Assert.Equal(aim + Vector3.up * 5f, GameObject.Find("Par_Warning(Clone)").transform.position);
+
+            Engine.RunSeconds(1f);
+            Assert.True((thrown.transform.position - aim).magnitude < 0.01f);
+            Assert.False(GameObject.Find("Par_Bomb(Clone)"));
+            Engine.RunSeconds(1.5f);
+            Assert.True(GameObject.Find("Par_Bomb(Clone)"));
+            Assert.False(thrown);
+            Assert.False(GameObject.Find("Par_Warning(Clone)"));
+            Engine.RunSeconds(3f);
+            Assert.True(GamePropManager.Instance.IsPropCanUse(0));
+        }
+
+        [Fact]
+        public void AFiredRocketIsSpentFromTheLauncherInHandAndExplodesAtTheAim()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            RolePropsControl props = ArmWithProps(GamePlayerManager.Instance.MainPlayer);
+            var rocket = (RocketPropEffect)props.RocketProp;
+            GameObject gun = GameObject.Find("Weapon_Rifle");
+            GamePropManager.Instance.AddPropOnce(PropType.Rocket);
+
+            props.SetReadyToUseProp(PropType.Rocket);
+            Assert.False(gun.activeSelf);
+            Assert.Equal("Hand_R", rocket.EffectObj.transform.parent.name);
+            Assert.True(rocket.EffectObj.activeSelf);
+            props.SetUseProp(PropType.Rocket);
+            props.SetUseRealProp(PropType.Rocket); // the firing animation's events
+            props.SetPropUseOver();
+            Assert.False(rocket.EffectObj.transform.Find("RocketShow").GetComponent<MeshRenderer>().enabled);
+            Assert.False(rocket.EffectObj.activeSelf);
+            Assert.True(gun.activeSelf);
+            Assert.False(GamePropManager.Instance.IsPropCanUse(0));
+            GameObject fired = GameObject.Find("Prop_Rocket(Clone)");
+            Assert.Equal(rocket.CreateTarget.position, fired.transform.position);
+
+            // 50.3 units at 100 a second.
+            Engine.RunSeconds(0.45f);
+            Assert.True(fired);
+            Assert.False(GameObject.Find("Par_Bomb(Clone)"));
+            Engine.RunSeconds(0.1f);
+            Assert.False(fired);
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
+        }
+
+        [Fact]
+        public void AnEnemysGrenadeWarnsThePlayerAndHurtsItOnlyWithinItsRange()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var warning = new GameObject("Warmming").AddComponent<UIWarmming>();
+            warning.Image_WarmmingIcon = new GameObject("Image_WarmmingIcon").AddComponent<Image>();
+            var icon = new GameObject("Warmming_Grenade").AddComponent<SpriteRenderer>();
+            icon.sprite = Sprite.Create(null, new Rect(0, 0, 64, 64), Vector2.zero);
+            Resources.Register("Sprite/Warmming_Grenade", icon.gameObject);
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            var prefab = new GameObject("AI_Grenade");
+            prefab.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            prefab.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
+
+            // As an AI throws: one at the player's feet, one 10 away (the grenade's range is 5).
+            foreach (float z in new[] { 0f, 10f })
+            {
+                var grenade = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(0f, 2f, 20f), Quaternion.identity);
+                grenade.GetComponent<PropBombControl>().InitData(GamePropBll.Instance.GetPropData((int)PropType.Grenade), false, 7);
+                grenade.GetComponent<PropGrenadeControl>().Throw(new Vector3(0f, 0f, z));
+            }
+            Assert.True(warning.Image_WarmmingIcon.enabled);
+            Assert.Equal(icon.sprite, warning.Image_WarmmingIcon.sprite);
+            Engine.RunSeconds(2f);
+            Assert.Equal(1f, health.PlayerBloodRation);
+
+            // Trigger time 1 s after landing; 100 damage, a twice-halved hit on the player.
+            Engine.RunSeconds(0.6f);
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+            Assert.False(warning.Image_WarmmingIcon.enabled);
+            Assert.False(GameObject.Find("AI_Grenade(Clone)"));
+        }
+
+        [Fact]
+        public void PointFireMarksTheAimedEnemyForTheMercenariesForFiveSeconds()
+        {
+            EngineRun.NewScene();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            var player = new GameObject("Player");
+            var mark = new GameObject("EffectPar");
+            var prop = Child(player, "PointFireProp").gameObject.AddComponent<PointFirePropEffect>();
+            prop.EffectPar = mark;
+            prop.InitializeData(new SimplePlayerData());
+            Engine.RunFrame();
+            Assert.False(mark.activeSelf);
+
+            // Aimed at nothing, nothing is marked.
+            prop.SetPropUse();
+            Assert.False(mark.activeSelf);
+            Assert.Null(AIFactory.Instance.MercenaryTarget);
+
+            var enemy = new GameObject("AI_1");
+            prop.EndTarget = enemy;
+            prop.SetPropUse();
+            Assert.True(mark.activeSelf);
+            Assert.Equal(enemy.transform, mark.transform.parent);
+            Assert.Equal(enemy, AIFactory.Instance.MercenaryTarget);
+            Engine.RunSeconds(4.9f);
+            Assert.Equal(enemy, AIFactory.Instance.MercenaryTarget);
+
+            Engine.RunSeconds(0.2f);
+            Assert.Null(AIFactory.Instance.MercenaryTarget);
+            Assert.False(mark.activeSelf);
+            Assert.Null(mark.transform.parent);
+        }
+
+        [Fact]
+        public void AKilledPlayerRevivedInPvcComesBackWithFullHealthAfterThreeSeconds()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle(MainGameMode.PVC);
+            var page = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
+            page.PageObj = new GameObject("PageObj");
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var status = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>();
+            var health = status.GetComponent<RoleHealthControl>();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(PlayerStatus.DEATH, status.ThisPlayerStatus);
+
+            // The revive page opens, the server grants the revive (the page's reply handler; UnitsTests runs it from the server).
+            page.SetPageActive();
+            page.HanlderRelife(new ResultActionModel { IsSuccess = true });
+            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
+            Engine.RunSeconds(2.9f);
+            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
+
+            Engine.RunSeconds(0.2f);
+            Assert.Equal(PlayerStatus.HIDDEN, status.ThisPlayerStatus);
+            Assert.False(health.IsDead);
+            Assert.Equal(1f, health.PlayerBloodRation);
+            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Equal(0.75f, health.PlayerBloodRation);
+        }
+
+        #endregion
 
         [Fact]
         public void PveBattleIsInitializedFromItsModesData()
@@ -216,7 +449,17 @@ namespace Game.Tests
             var health = player.GetComponent<RoleHealthControl>();
             var props = player.AddComponent<RolePropsControl>();
             props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<InvinciblePropEffect>();
-            props.RocketProp = new GameObject("RocketProp").AddComponent<RoleBasicPropEffect>();
+            var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
+            rocket.EffectObj = new GameObject("Launcher");
+            Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
+            rocket.CreateTarget = Child(rocket.EffectObj, "Muzzle");
+            rocket.CreateObj = new GameObject("Prop_Rocket");
+            rocket.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            rocket.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
+            flight.FlySpeed = 100f;
+            flight.IsEndToBomb = true;
+            props.RocketProp = rocket;
             props.GrenadeProp = new GameObject("GrenadeProp").AddComponent<RoleBasicPropEffect>();
             props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
             var medikit = new GameObject("MedikitProp");
@@ -472,6 +715,180 @@ namespace Game.Tests
 
             Assert.Equal(1f, look.InputX.axis);
             Assert.Equal(-2f, look.InputY.axis);
+        }
+
+        [Fact]
+        public void ChangeWeaponButtonSwapsTheLeadersGunsWithTheirAmmunitionOnTheHud()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var weapons = new SFSArray();
+            foreach (int[] w in new[] { new[] { 9501, 1 }, new[] { 9502, 2 } })
+            {
+                var weapon = new SFSObject();
+                weapon.PutLong("id", w[0]);
+                weapon.PutInt("weaponId", w[0]);
+                weapon.PutInt("level", 1);
+                weapon.PutInt("qualityId", 1);
+                weapon.PutInt("userType", (int)RoleTypeEnum.Leader);
+                weapon.PutInt("onHandType", w[1]);
+                weapons.AddSFSObject(weapon);
+                var gun = new GameObject("Gun");
+                gun.AddComponent<WeaponEffect>();
+                gun.AddComponent<WeaponControl>().weaponData = new WeaponBaseData { Range = 100f };
+                Resources.Register(string.Format(MainGameData.Path_Weapon, w[0] == 9501 ? "r95" : "mg96"), gun);
+            }
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            var prefab = (GameObject)Resources.Load(string.Format(MainGameData.Path_Player, 1));
+            var hands = new[] { new GameObject("Hand_L").transform, new GameObject("Hand_R").transform };
+            hands[0].SetParent(prefab.transform);
+            hands[1].SetParent(prefab.transform);
+            prefab.AddComponent<RoleAttackControl>().WeaponsParent = hands;
+            var hud = new GameObject("WeaponInfo").AddComponent<UIWeaponInfo>();
+            hud.Text_WeaponBulletNumber = new GameObject("Text_WeaponBulletNumber").AddComponent<Text>();
+            hud.Text_WeaponBulletNumber2 = new GameObject("Text_WeaponBulletNumber2").AddComponent<Text>();
+            var option = new GameObject("Option").AddComponent<UIOptionInfo>();
+            option.UIBasicInfos = new UIBasicInfo[] { hud };
+            option.UIBasicInfosInMecha = new UIBasicInfo[0];
+            option.AllOptionObject = new List<GameObject> { new GameObject("Image_Joyskit") };
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var attack = player.GetComponent<RoleAttackControl>();
+            Assert.Equal("r95", attack.CurrentWeaponBaseData.Name);
+
+            // The fire animation's event starts the shots: one in the rifle's half second.
+            player.GetComponent<RoleStatusManager>().SetToReadyToAttack();
+            Engine.RunSeconds(0.3f);
+            player.GetComponent<RoleStatusManager>().SetAttackToHidden();
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber.text);
+
+            // The button starts the change animation; its events swap the guns and end it.
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Equal(PlayerStatus.CHANGEWEAPON, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            var animator = player.GetComponentInChildren<RoleAnimatorControl>();
+            animator.SetChangeWeapon();
+            animator.SetChangeWeaponOver();
+            Assert.Equal("mg96", attack.CurrentWeaponBaseData.Name);
+            Assert.Equal("50/50", hud.Text_WeaponBulletNumber.text);
+            Assert.Equal("25/26", hud.Text_WeaponBulletNumber2.text);
+            Assert.True(player.transform.Find("Hand_R/mg96").gameObject.activeSelf);
+            Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray()); // no weapons, as a logged-out game has
+        }
+
+        [Fact]
+        public void LastEnemysDeathWinsTheBattleWithItsKillsAndTimeOnTheResult()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            pve.PageObj = new GameObject("WaitPage");
+            pve.PageObj.SetActive(false);
+            result.Mode_PVE = pve;
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.COMMON, DamageFrom = 42 }, 7);
+            Engine.RunSeconds(5f);
+            statistics.SetAIDead_InPVE(new DamageData { Damage = 100, Type = DamageType.HEAD_DAMAGE, DamageFrom = 42 }, 7);
+
+            // AIFactory's call when the last enemy falls.
+            game.SetGameOver_ByAIDead();
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.Equal(PlayerStatus.WIN, GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            GameStatisticsData data = statistics.StatisticsDataInPVE.MainPlayerData;
+            Assert.True(statistics.CommonStatisticsData.GameWin);
+            Assert.True(data.GameWin);
+            Assert.InRange(data.GameUseTimer, 4.9f, 5.1f);
+            Assert.Equal(2, data.TotalKillNumber);
+            Assert.Equal(1, data.HeadShotNumber);
+            Assert.Equal(50, data.AddComboTotalScore);
+            Assert.Equal(120, data.AddHeadShotTotalScore);
+            Engine.RunSeconds(2.5f);
+            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
+            Assert.True(pve.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void GveKillsScoreByTheGveRulesOnTheHud()
+        {
+            EngineRun.NewScene();
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.GVE, MainGameDifficulty.EASY, 1);
+            new GameObject("GamePlayerManager").AddComponent<GamePlayerManager>();
+            new GameObject("AIFactory").AddComponent<AIFactory>();
+            new GameObject("MusicManager").AddComponent<MusicManager>();
+            var hud = new GameObject("Statistics");
+            var combo = hud.AddComponent<UIStatisticsCombo>();
+            combo.Text_CommonNumber = new GameObject("Text_CommonNumber").AddComponent<Text>();
+            combo.Ani_CommonNumber = new GameObject("Ani_CommonNumber").AddComponent<Animation>();
+            combo.Slider_CommonLeftTimer = new GameObject("Slider_CommonLeftTimer").AddComponent<Slider>();
+            hud.AddComponent<UIStatisticsDamageType>();
+            var score = hud.AddComponent<UIStatisticsScore>();
+            score.ScoreParent = new GameObject("ScoreParent").transform;
+            score.Obj_CommonKillScore = new GameObject("Obj_CommonKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_CommonKillScore.transform);
+            score.Obj_HeadKillScore = new GameObject("Obj_HeadKillScore");
+            new GameObject("Text").AddComponent<Text>().transform.SetParent(score.Obj_HeadKillScore.transform);
+            hud.AddComponent<UIStatisticsInformation>();
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            int me = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance;
+
+            // A common enemy: 30 and 5 a kill of the combo; a head shot 10 more.
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.HEAD_DAMAGE, DamageFrom = me }, 7);
+            statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me + 1 }, 7);
+            Assert.Equal(2, score.ScoreParent.childCount);
+            Assert.Equal("连击加成+40", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.Equal("爆头加成+55", score.ScoreParent.GetChild(1).GetComponentInChildren<Text>().text);
+            Assert.Equal("3", combo.Text_CommonNumber.text);
+            Assert.Equal(3, statistics.StatisticsDataInGVE.PlayerDataDic[me].MaxCommonKillCount);
+            Assert.Equal(1, statistics.StatisticsDataInGVE.PlayerDataDic[me + 1].KillCount);
+            hud.SetActive(false);
+        }
+
+        [Fact]
+        public void RollingEasesTheCameraToItsMovingViewAndANearBlastShakesIt()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            var camera = GameObject.Find("CameraRoot");
+            CameraFollowProperty moving = camera.GetComponent<CameraEffectFollow>().CameraFollowPropertys.Find(p => p.Type == CameraType.MOVING);
+            moving.ClampTimer = 0.5f;
+            moving.OffsetInLeft = new Vector3(1f, 2f, 4f);
+            moving.CameraFOV = 50f;
+            Transform pivotX = camera.transform.Find("PivotY/PivotX");
+            Transform lens = pivotX.Find("CameraOffsetEffect/RealCamera");
+            lens.GetComponent<CameraShake>().Camerashake = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            Assert.Equal(30f, lens.GetComponent<Camera>().fieldOfView);
+
+            InputInGameManager.thisobj.buttons[3].up = true;
+            Engine.RunSeconds(0.25f);
+            Assert.InRange(pivotX.localPosition.y, 0.8f, 1.2f);
+            Assert.InRange(lens.GetComponent<Camera>().fieldOfView, 38f, 42f);
+            Engine.RunSeconds(0.5f);
+            Assert.Equal(new Vector3(1f, 2f, 0f), pivotX.localPosition);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            Assert.Equal(50f, lens.GetComponent<Camera>().fieldOfView);
+
+            // A blast half the shake's 15 reach away shakes half as hard; one beyond it does not.
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 7.5f));
+            Engine.RunSeconds(0.35f);
+            Assert.InRange(lens.localPosition.y, 0.55f, 0.63f);
+            Engine.RunSeconds(0.4f);
+            Assert.Equal(new Vector3(0f, 0f, -4f), lens.localPosition);
+            CameraFollowControl.Instance.SetCameraShakeByPosition(0.7f, 1.25f, lens.position + new Vector3(0f, 0f, 20f));
+            Engine.RunSeconds(0.35f);
+            Assert.Equal(0f, lens.localPosition.y);
         }
     }
 }

@@ -73,6 +73,11 @@ public class RoleStatusManager : MonoBehaviour
         {
             entranceControl.InitializePlayerData(RoleData.Stance);
         }
+        RoleNetworkControl networkControl = GetComponent<RoleNetworkControl>();
+        if (networkControl)
+        {
+            networkControl.InitializeData();
+        }
         if (animatorControl)
         {
             animatorControl.InitializePlayerData();
@@ -196,6 +201,9 @@ public class RoleStatusManager : MonoBehaviour
                     movementControl.UpdatePlayerMovement();
                 }
                 break;
+            case PlayerStatus.TempPVCDeath:
+                UpdateRevive();
+                break;
         }
     }
 
@@ -218,7 +226,7 @@ public class RoleStatusManager : MonoBehaviour
     {
         if (attackControl)
         {
-            attackControl.ChangeWeaponHand();
+            attackControl.ExChangeWeapon(WeaponHand.HAND_RIGHT);
         }
     }
 
@@ -314,6 +322,7 @@ public class RoleStatusManager : MonoBehaviour
     {
         if (playerHealthControl && playerHealthControl.UpdateRevive())
         {
+            playerHealthControl.AddPlayerBloodToFull();
             ChangePlayerStatus(PlayerStatus.HIDDEN);
         }
     }
