@@ -127,6 +127,7 @@ namespace Game.Tests
             At("CrossHair/Obj_Shooting");
             At("UIMechaCrossHairInfo/UIFireEffect").AddComponent<UICrossHairScaleEffectInfo>().Tran_CrosshairScaleEffect = (RectTransform)At("Page_InGame/Option_Mecha/Button_Fire").transform;
             At("UIMechaCrossHairInfo").AddComponent<UICrossHairScaleEffectInfo>().Tran_CrosshairScaleEffect = (RectTransform)At("UIMechaCrossHairInfo/Image_CrossHair").transform;
+            // The camera rig, by the name the mecha's page looks it up by.
             GameObject.Find("CameraRoot").name = "CameraFollowControl";
             var option = At("Page_InGame/Option").AddComponent<UIOptionInfo>();
             option.UIBasicInfos = new UIBasicInfo[0];
@@ -145,6 +146,7 @@ namespace Game.Tests
             At("MechaFPS/UAV_Transform");
             Resources.Register("Prefabs/Mecha/MechaFPS_" + id, At("MechaFPS"));
             Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
+            // The gun's bullet, and the skill's missile (kept where it lands, for the test to count).
             At("Bullet").AddComponent<BulletControl>();
             var missile = At("Missile").AddComponent<Daodan>().gameObject.AddComponent<SimpleBulletControl>();
             missile.FlySpeed = 30f;
