@@ -111,7 +111,7 @@ namespace Game.Tests
             return item;
         }
 
-        #region props thrown and aimed, revive
+        #region props thrown and aimed
 
         // The player's props as its prefab holds them: two hands, a gun in the right one, the grenade and rocket effects with
         // the objects they show and make, plain effects for the others. The battle's camera is the main one (the props aim by it).
@@ -150,8 +150,8 @@ namespace Game.Tests
             props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
             props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
             props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
-            props.InitializePlayerData(player.GetComponent<RoleStatusManager>().RoleData);
-            Engine.RunFrame();
+            player.GetComponent<RoleStatusManager>().InitializeData(); // the role takes its controls up again, the props with them
+            Engine.RunSeconds(2f);
             return props;
         }
 
@@ -178,13 +178,18 @@ namespace Game.Tests
             int left = 0;
             GamePropManager.Instance.OnPropNumberChangeAction = (box, icon, number, picked) => left = number + picked;
 
-            props.SetReadyToUseProp(PropType.Grenade);
+            // The first prop box's button readies the grenade; it is thrown when its release time (1 s) runs out.
+            var status = player.GetComponent<RoleStatusManager>();
+            InputInGameManager.thisobj.buttons[10].up = true;
+            Engine.RunFrame();
+            Assert.Equal(PlayerStatus.READYTOUSEPROP, status.ThisPlayerStatus);
             Assert.Equal("Hand_R/Prop_Grenade_Target", grenade.EffectObj.transform.parent.parent.name + "/" + grenade.EffectObj.transform.parent.name);
             Assert.True(grenade.EffectObj.activeSelf);
             Assert.Equal("Hand_L", GameObject.Find("Weapon_Rifle").transform.parent.name);
-            props.SetUseProp(PropType.Grenade);
-            props.SetUseRealProp(PropType.Grenade); // the throw animation's events
-            props.SetPropUseOver();
+            Engine.RunSeconds(1.1f);
+            Assert.Equal(PlayerStatus.USEPROP, status.ThisPlayerStatus);
+            status.UseProp_Grende(); // the throw animation's events
+            status.UseProp_Over();
             Assert.False(grenade.EffectObj.activeSelf);
             Assert.Equal("Hand_R", GameObject.Find("Weapon_Rifle").transform.parent.name);
             Assert.Equal(1, left);
@@ -311,36 +316,6 @@ namespace Game.Tests
             Assert.Null(mark.transform.parent);
         }
 
-        [Fact]
-        public void AKilledPlayerRevivedInPvcComesBackWithFullHealthAfterThreeSeconds()
-        {
-            EngineRun.NewScene();
-            MainGameControl game = PveBattle(MainGameMode.PVC);
-            var page = new GameObject("PVCRelife").AddComponent<PVCRelifeControl>();
-            page.PageObj = new GameObject("PageObj");
-            Engine.RunFrames(10);
-            game.SetGameBegin();
-            Engine.RunSeconds(2f);
-            var status = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>();
-            var health = status.GetComponent<RoleHealthControl>();
-            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(PlayerStatus.DEATH, status.ThisPlayerStatus);
-
-            // The revive page opens, the server grants the revive (the page's reply handler; UnitsTests runs it from the server).
-            page.SetPageActive();
-            page.HanlderRelife(new ResultActionModel { IsSuccess = true });
-            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
-            Engine.RunSeconds(2.9f);
-            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
-
-            Engine.RunSeconds(0.2f);
-            Assert.Equal(PlayerStatus.HIDDEN, status.ThisPlayerStatus);
-            Assert.False(health.IsDead);
-            Assert.Equal(1f, health.PlayerBloodRation);
-            health.PlayerDecreaseHealth(new DamageData { Damage = 50, Type = DamageType.PROP_GRENADE_DAMAGE });
-            Assert.Equal(0.75f, health.PlayerBloodRation);
-        }
-
         #endregion
 
         [Fact]
@@ -400,7 +375,9 @@ namespace Game.Tests
 
             health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
-            Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.True(health.IsDead);
+            Assert.Equal(PlayerStatus.DEFEAT, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
             health.PlayerDecreaseHealth(new DamageData { Damage = -50, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
         }

@@ -370,7 +370,10 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.InRange(game.gamePastTimer, 1.8f, 2.2f);
 
-            game.SetGameOver(false);
+            // The player's death waits on the revive page.
+            var status = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>();
+            var health = status.GetComponent<RoleHealthControl>();
+            health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal(MainGameControl.GameStatus.WAITTORIVIVE, game.gameStatus);
             Assert.True(revive.PageObj.activeSelf);
             Assert.Equal("2 次", revive.Text_RelifeTime.text);
@@ -382,8 +385,14 @@ namespace Game.Tests
             Assert.False(revive.PageObj.activeSelf);
             Assert.Equal(1, PVCManager.Instance.GetPlayerNowReplayCount());
             Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
-            Engine.RunSeconds(1f);
-            Assert.InRange(game.gamePastTimer, 2.8f, 3.2f);
+            // The player stays down for three seconds, then fights on at full health.
+            Engine.RunSeconds(2.9f);
+            Assert.Equal(PlayerStatus.TempPVCDeath, status.ThisPlayerStatus);
+            Engine.RunSeconds(0.2f);
+            Assert.Equal(PlayerStatus.HIDDEN, status.ThisPlayerStatus);
+            Assert.False(health.IsDead);
+            Assert.Equal(1f, health.PlayerBloodRation);
+            Assert.InRange(game.gamePastTimer, 4.9f, 5.3f);
         }
 
         static ISFSObject PvpPlayer(int id, int health, int score, int deaths)

@@ -1,6 +1,7 @@
 // The role's state: who it is, what it is doing (PlayerStatus), and the hand-over between its controls as the status changes.
 using System;
 using MelvaLio.InGame.Data;
+using MelvaLio.Commom;
 using UnityEngine;
 
 public class RoleStatusManager : MonoBehaviour
@@ -154,10 +155,22 @@ public class RoleStatusManager : MonoBehaviour
                     movementControl.ChangeMovementStatus(MoveStatus.ROLL_RIGHT);
                 }
                 break;
+            case PlayerStatus.USEPROP:
+                if (propsControl)
+                {
+                    propsControl.SetUseProp(GamePropManager.Instance.CurrentActivePropType);
+                }
+                break;
             case PlayerStatus.DEATH:
                 if (attackControl)
                 {
                     attackControl.SetFireOver();
+                }
+                // The player's death loses a battle that the servers do not end (PVC: waits on its revive).
+                MainGameMode mode = MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.CurrentGameMode;
+                if (RoleData.IsLocal && MainGameControl.Instance && mode != MainGameMode.PVP && mode != MainGameMode.GVE)
+                {
+                    MainGameControl.Instance.SetGameOver(false);
                 }
                 break;
         }
@@ -203,6 +216,12 @@ public class RoleStatusManager : MonoBehaviour
                 break;
             case PlayerStatus.TempPVCDeath:
                 UpdateRevive();
+                break;
+            case PlayerStatus.READYTOUSEPROP:
+                if (GamePropManager.Instance.UpdateAudoActive())
+                {
+                    ChangePlayerStatus(PlayerStatus.USEPROP);
+                }
                 break;
         }
     }
@@ -264,11 +283,24 @@ public class RoleStatusManager : MonoBehaviour
         transform.localEulerAngles = Vector3.zero;
     }
 
+    // A prop button: the prop in that box, if it has one left and is not reloading; grenades and rockets are aimed first.
     public void TryToUsePropByFightCaseIdex(int index)
     {
-        if (propsControl)
+        GamePropManager props = GamePropManager.Instance;
+        if (!propsControl || !props.IsPropCanUse(index))
         {
-            propsControl.SetReadyToUseProp((PropType)index);
+            return;
+        }
+        PropType type = props.GetPropTypeByFightCaseIndex(index);
+        if (type == PropType.Grenade || type == PropType.Rocket)
+        {
+            props.SetReadyToUsePropByFightCaseIndex(index);
+            propsControl.SetReadyToUseProp(type);
+            ChangePlayerStatus(PlayerStatus.READYTOUSEPROP);
+        }
+        else
+        {
+            propsControl.SetUseProp(type);
         }
     }
 
