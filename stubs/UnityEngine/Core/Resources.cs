@@ -44,6 +44,13 @@ namespace UnityEngine
             {
                 var prefab = new GameObject(path, true, "Untagged", 0);
                 prefab.name = path.Substring(path.LastIndexOf('/') + 1);
+                if (path.StartsWith("Sprite/"))
+                {
+                    // The game keeps its sprites as prefabs with a SpriteRenderer: blank art named after the path.
+                    Sprite blank = Sprite.Create(null, new Rect(), Vector2.zero);
+                    blank.name = prefab.name;
+                    prefab.AddComponent<SpriteRenderer>().sprite = blank;
+                }
                 asset = prefab;
             }
             else
