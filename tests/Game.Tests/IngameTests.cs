@@ -383,6 +383,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnEnemysAttackTakesThePlayersHealthByTheFightFormula()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            AiTests.RegisterTrooper();
+            Engine.RunFrames(10);
+            var wave = new AIWaveData { IC = 61, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "corpse", Level = 1, Health = 100, Attack = 200, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.IDLE_STAND, 100, 1f) } } });
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.Add(wave);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var health = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleHealthControl>();
+            Assert.Equal(1f, health.PlayerBloodRation);
+
+            // The corpse's attack animation's event: 200 attack against the level-3 player's 10 defence, by the fight
+            // formula's constants (DataTests): 200 * (1 - 10*10 / (10*10 + 3*3*1)) = 16.5, 16 off its 200.
+            AIFactory.Instance.AllAliveAIDic[61].GetComponentInChildren<AIAnimationEven>().CorpseAttack();
+            Assert.Equal(184f / 200f, health.PlayerBloodRation);
+        }
+
+        [Fact]
         public void InvinciblePropKeepsHitsOffThePlayerForThreeSeconds()
         {
             EngineRun.NewScene();
