@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using MelvaLio.Bll;
 using MelvaLio.Model;
+using Sfs2X;
 using Sfs2X.Entities.Data;
 using MelvaLio.InGame.Data;
 using UnityEngine;
@@ -403,6 +404,127 @@ namespace Game.Tests
             // formula's constants (DataTests): 200 * (1 - 10*10 / (10*10 + 3*3*1)) = 16.5, 16 off its 200.
             AIFactory.Instance.AllAliveAIDic[61].GetComponentInChildren<AIAnimationEven>().CorpseAttack();
             Assert.Equal(184f / 200f, health.PlayerBloodRation);
+        }
+
+        // One message of the PVP server to the room: an action (BO, RV, ...) with its values, and the players' update.
+        static void PvpAction(ExtensionCall room, string action, ISFSArray players, params object[] values)
+        {
+            ISFSObject command = new SFSObject();
+            command.PutUtfString(PVPConst.PVP_ACTION, action);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                if (values[i + 1] is float)
+                {
+                    command.PutFloat((string)values[i], (float)values[i + 1]);
+                }
+                else
+                {
+                    command.PutInt((string)values[i], (int)values[i + 1]);
+                }
+            }
+            ISFSObject update = new SFSObject();
+            update.PutSFSArray(PVPConst.PVP_MATCH, players);
+            ISFSObject transmit = new SFSObject();
+            transmit.PutSFSObject(PVPConst.PVP_ACTION, command);
+            transmit.PutSFSObject(PVPConst.UPDATE_COMMAND, update);
+            room.Reply(PVPConst.TRANSMIT_COMMAND, transmit);
+            Engine.RunFrame();
+        }
+
+        // A PVP match of the player (42, with BattleData's rifle) fought in level 101, as UnitsTests' match test makes it; it
+        // answers the room: the PVP server's call that the server's messages answer.
+        static ExtensionCall PvpBattle()
+        {
+            ExtensionCall room = null;
+            EngineRun.ConnectToServer();
+            SignIn();
+            var weapons = new SFSArray();
+            var gun = new SFSObject();
+            gun.PutLong("id", 9501L);
+            gun.PutInt("weaponId", 9501);
+            gun.PutInt("level", 1);
+            gun.PutInt("qualityId", 1);
+            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
+            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            weapons.AddSFSObject(gun);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            ISFSObject match = new SFSObject();
+            match.PutInt("posi", 1);
+            match.PutSFSArray("result", new SFSArray());
+            MelvaLio.Base.Utils.Singleton<MelvaLio.Game.PVP.PVPManager>.Instance.PVPMatchHandler(match);
+            StandInServer.LoginHandler = (u, z, p) =>
+            {
+                ISFSObject data = new SFSObject();
+                data.PutUtfString("room", "pvp-42");
+                return data;
+            };
+            StandInServer.OnExtension(PVPConst.PVP_READY, call =>
+            {
+                room = call;
+                ISFSObject confirm = new SFSObject();
+                confirm.PutBool(PVPConst.PVP_SUCCESS, true);
+                confirm.PutLong(PVPConst.UPDATE_NET_TIMER, 0L);
+                call.Reply(PVPConst.PVP_CONFIRM, confirm);
+            });
+            PVPMatchManager.Instance.StartMatch();
+            UnitsTests.MatchedBattle(MainGameMode.PVP);
+            return room;
+        }
+
+        // A player of the PVP server's update: its health and deaths.
+        static ISFSObject PvpPlayer(int id, int health, int deaths)
+        {
+            ISFSObject player = new SFSObject();
+            player.PutInt(PVPConst.UPDATE_ID, id);
+            player.PutInt(PVPConst.UPDATE_HEALTH, health);
+            player.PutInt(PVPConst.UPDATE_SCORE, 0);
+            player.PutInt(PVPConst.UPDATE_DEATH, deaths);
+            return player;
+        }
+
+        [Fact]
+        public void APvpPlayerKilledByTheServerWaitsOnTheRevivePageAndIsRevivedAtItsFortWithFullHealth()
+        {
+            EngineRun.NewScene();
+            ExtensionCall room = PvpBattle();
+            new GameObject("Canvas").AddComponent<GraphicRaycaster>();
+            var page = new GameObject("ReviveInPVP").AddComponent<UIReviveInPVP>();
+            page.Obj_PVPRevivePage = new GameObject("PVPRevivePage");
+            page.Obj_PVPRevivePage.SetActive(false);
+            page.Obj_Revive = new GameObject("Revive");
+            page.Obj_God = new GameObject("God");
+            page.Text_Time = new GameObject("Text_Time").AddComponent<Text>();
+            page.Image_WudiTime = new GameObject("Image_WudiTime").AddComponent<Image>();
+            Engine.RunSeconds(1f);
+            GameObject player = GamePlayerManager.Instance.MainPlayer;
+            var health = player.GetComponent<RoleHealthControl>();
+            var dead = new SFSArray();
+            dead.AddSFSObject(PvpPlayer(42, 0, 1));
+
+            // Enemy 502's shot kills the player; the update counts its death, and the page counts the revive down.
+            PvpAction(room, PVPConst.BLOOD_ACTION, dead, PVPConst.BLOOD_DAMAGE, 1000, PVPConst.BLOOD_DAMAGE_NAME, 42, PVPConst.BLOOD_KILL_NAME, 502, PVPConst.BLOOD_DAMAGE_TYPE, 0);
+            Assert.True(health.IsDead);
+            Assert.Equal(PlayerStatus.DEATH, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.True(page.Obj_PVPRevivePage.activeSelf);
+            Engine.RunSeconds(0.5f);
+            Assert.Equal("2", page.Text_Time.text);
+            Assert.True(page.Obj_Revive.activeSelf);
+
+            // The server revives it at its second fort.
+            var revived = new SFSArray();
+            revived.AddSFSObject(PvpPlayer(42, 300, 1));
+            PvpAction(room, PVPConst.REVIVE_ACTION, revived, PVPConst.PVP_OWNER_ID, 42, PVPConst.UPDATE_BUNKERNUMBER, 1f);
+            Assert.False(health.IsDead);
+            Assert.Equal(1f, health.PlayerBloodRation);
+            Assert.Equal(PlayerStatus.HIDDEN, player.GetComponent<RoleStatusManager>().ThisPlayerStatus);
+            Assert.Equal(new Vector3(5f, 0f, 0f), player.transform.position);
+            Engine.RunSeconds(2.7f);
+            Assert.True(page.Obj_God.activeSelf);
+            Assert.False(page.Obj_Revive.activeSelf);
+            Engine.RunSeconds(3f);
+            Assert.False(page.Obj_PVPRevivePage.activeSelf);
+            page.gameObject.SetActive(false);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
         }
 
         [Fact]

@@ -672,7 +672,7 @@ namespace Game.Tests
 
         // The battle scene a match loads: frames run until the match loads "InGame", then the scene's objects are made in the
         // match's mode (the player's prefab with its network control, the camera, the role message box) and run until the fight begins.
-        static MainGameControl MatchedBattle(MainGameMode mode)
+        internal static MainGameControl MatchedBattle(MainGameMode mode)
         {
             for (int i = 0; i < 30 && Application.loadedLevelName != "InGame"; i++)
             {
