@@ -684,18 +684,25 @@ namespace Game.Tests
             Assert.Equal(75f, pivotX.localEulerAngles.x, 2);
         }
 
+        // The battle's result page, closed, with its PVE part.
+        static InGameResultPageControl ResultPage()
+        {
+            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
+            result.PageObj = new GameObject("Page");
+            result.PageObj.SetActive(false);
+            result.Mode_PVE = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
+            result.Mode_PVE.PageObj = new GameObject("WaitPage");
+            result.Mode_PVE.PageObj.SetActive(false);
+            return result;
+        }
+
         [Fact]
         public void BattleIsLostWhenItsClockRunsOutAndItsResultPageOpens()
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
-            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
-            result.PageObj = new GameObject("Page");
-            result.PageObj.SetActive(false);
-            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
-            pve.PageObj = new GameObject("WaitPage");
-            pve.PageObj.SetActive(false);
-            result.Mode_PVE = pve;
+            InGameResultPageControl result = ResultPage();
+            BasicPageControl pve = result.Mode_PVE;
             Engine.RunFrames(10);
             game.SetGameBegin();
             Engine.RunSeconds(179f);
@@ -906,13 +913,8 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             MainGameControl game = PveBattle();
-            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
-            result.PageObj = new GameObject("Page");
-            result.PageObj.SetActive(false);
-            var pve = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
-            pve.PageObj = new GameObject("WaitPage");
-            pve.PageObj.SetActive(false);
-            result.Mode_PVE = pve;
+            InGameResultPageControl result = ResultPage();
+            BasicPageControl pve = result.Mode_PVE;
             Engine.RunFrames(10);
             game.SetGameBegin();
             var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
