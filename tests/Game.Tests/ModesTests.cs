@@ -767,6 +767,136 @@ namespace Game.Tests
             Assert.Equal(200, gve.GetLsMoneyNum());
         }
 
+        // The four player rows of a GVE result page as its prefab holds them, each with its list of rewards.
+        static List<SampleResultItem> GveRows(string page)
+        {
+            var parent = new GameObject(page + "Rows").transform;
+            var reward = new GameObject("Reward");
+            reward.SetActive(false);
+            reward.AddComponent<SignInGoodsEvent>();
+            reward.AddComponent<SampleResultRewardItem>().Text_Name = NewText("RewardName");
+            reward.GetComponent<SampleResultRewardItem>().Text_Name.transform.SetParent(reward.transform);
+            var rows = new List<SampleResultItem>();
+            for (int i = 0; i < 4; i++)
+            {
+                var row = new GameObject(page + i).AddComponent<SampleResultItem>();
+                row.transform.SetParent(parent);
+                row.Text_Name = NewText("Name");
+                row.Text_Type = NewText("Type");
+                row.Text_Score = NewText("Score");
+                row.MVP = new GameObject("MVP");
+                row.uicreate = row.gameObject.AddComponent<UICreateChildren>();
+                row.uicreate.Item = reward;
+                row.uicreate.Parent_List = new GameObject("Rewards").transform;
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void GveResultShowsTheWinPageWithScoresMvpAndRewardsOfTheBattleOrTheDefeatPage()
+        {
+            EngineRun.NewScene();
+            ISFSObject me = new SFSObject();
+            me.PutUtfString("nickName", "Ann");
+            Player(me, 10, 0, 50);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("gmos", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutInt("posi", 1);
+                ISFSArray team = new SFSArray();
+                for (int posi = 2; posi <= 4; posi++)
+                {
+                    ISFSObject mate = new SFSObject();
+                    mate.PutInt("posi", posi);
+                    ISFSObject info = new SFSObject();
+                    info.PutInt("playerId", 500 + posi);
+                    info.PutUtfString("nickName", "P" + posi);
+                    mate.PutSFSObject("PlayeInfo", info);
+                    mate.PutSFSArray("weaponInfo", new SFSArray());
+                    team.AddSFSObject(mate);
+                }
+                reply.PutSFSArray("result", team);
+                call.Reply("gmos", reply);
+            });
+            StandInServer.OnExtension("gvepl", call =>
+            {
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("matType", (int)MaterialsTypeEnum.Consumption);
+                mat.PutInt("matId", 9102);
+                ISFSObject mine = new SFSObject();
+                mine.PutInt("posi", 1);
+                mine.PutSFSArray("mats", new SFSArray());
+                mine.GetSFSArray("mats").AddSFSObject(mat);
+                ISFSObject reply = new SFSObject();
+                reply.PutInt("sId", call.Params.GetInt("sId"));
+                reply.PutSFSArray("reward", new SFSArray());
+                reply.GetSFSArray("reward").AddSFSObject(mine);
+                call.Reply("gvepl", reply);
+            });
+            GVEManagerBll gve = Singleton<GVEManagerBll>.Instance;
+            gve.Start();
+            gve.InitSelectSectionData(1, 1);
+            gve.StartOpponent();
+            conn.ProcessEvents();
+            gve.PassLittleSection();
+            gve.PassLittleSection();
+            conn.ProcessEvents();
+            var scores = InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic;
+            int[] score = { 0, 150, 300, 80, 20 };
+            for (int posi = 1; posi <= 4; posi++) scores[posi] = new StatisticsBasicDataInGVE { TotalScore = score[posi] };
+
+            var result = new GameObject("GVEResultPageControl").AddComponent<GVEResultPageControl>();
+            result.PageObj = result.gameObject;
+            result.PassLevel = Page("PassLevel");
+            result.BoxControl = Page("Box");
+            var win = new GameObject("Win").AddComponent<GveWinPageControl>();
+            var defeat = new GameObject("Defeat").AddComponent<GveDefeatpageControl>();
+            result.Win = win;
+            result.Defeat = defeat;
+            win.PageObj = win.gameObject;
+            defeat.PageObj = defeat.gameObject;
+            win.MapName = NewText("MapName");
+            win.GameMode = NewText("GameMode");
+            win.Coin = NewText("Coin");
+            win.Exp = NewText("Exp");
+            win.ResultList = GveRows("Win");
+            defeat.GameMode = NewText("DefeatMode");
+            defeat.ResultList = GveRows("Defeat");
+            win.CheckIn = new List<GameObject> { new GameObject("ScoreTab"), new GameObject("DamageTab") };
+            defeat.CheckIn = new List<GameObject> { new GameObject("ScoreTab"), new GameObject("DamageTab") };
+
+            InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = true;
+            result.SetPageActive();
+            Assert.True(win.PageObj.activeSelf);
+            Assert.False(defeat.PageObj.activeSelf);
+            Assert.False(result.BoxControl.PageObj.activeSelf);
+            Assert.Equal("废墟", win.MapName.text);
+            Assert.Contains("简单", win.GameMode.text);
+            Assert.Equal("500", win.Coin.text);
+            Assert.Equal("30", win.Exp.text);
+            Assert.Equal(new[] { "Ann", "P2", "P3", "P4" }, win.ResultList.ConvertAll(r => r.Text_Name.text));
+            Assert.Equal("150", win.ResultList[0].Text_Score.text);
+            Assert.Equal(new[] { false, true, false, false }, win.ResultList.ConvertAll(r => r.MVP.activeSelf));
+            Transform rows = win.ResultList[0].transform.parent;
+            Assert.Equal(new[] { "Win1", "Win0", "Win2", "Win3" }, new[] { rows.GetChild(0).name, rows.GetChild(1).name, rows.GetChild(2).name, rows.GetChild(3).name });
+            Transform rewards = win.ResultList[0].uicreate.Parent_List;
+            Assert.Equal(2, rewards.childCount);
+            Assert.Equal("Grenade", rewards.GetChild(0).GetComponent<SampleResultRewardItem>().Text_Name.text);
+            Assert.Equal(0, win.ResultList[1].uicreate.Parent_List.childCount);
+
+            InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = false;
+            result.SetPageActive();
+            Assert.False(win.PageObj.activeSelf);
+            Assert.True(defeat.PageObj.activeSelf);
+            Assert.Contains("简单", defeat.GameMode.text);
+            Assert.Equal("300", defeat.ResultList[1].Text_Score.text);
+            Assert.DoesNotContain(defeat.ResultList, r => r.MVP.activeSelf);
+            Assert.Equal("Defeat1", defeat.ResultList[0].transform.parent.GetChild(0).name);
+            scores.Clear();
+        }
+
         static void SpritePrefab(string name)
         {
             var prefab = new GameObject(name).AddComponent<SpriteRenderer>();
