@@ -124,13 +124,12 @@ namespace Game.Tests
             PlayerPveRecordBll.InitData(arr);
         }
 
-        [Fact]
-        public void PveChapterShowsItsLevelsWithStarsFromThePlayersRecords()
+        // A chapter of the PVE page as its prefab holds it: its texts, its list of levels and the level item that list is made from.
+        static ChapterItem ChapterSample()
         {
-            EngineRun.NewScene();
-            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
             var chapterObj = new GameObject("Chapter");
             chapterObj.AddComponent<RectTransform>();
+            chapterObj.AddComponent<UICommonAnimation>();
             new GameObject("Mission_Info").AddComponent<UICommonAnimation>().transform.SetParent(chapterObj.transform);
             var chapter = chapterObj.AddComponent<ChapterItem>();
             chapter.uiChapterItem = new ChapterItem.UIChapterItem
@@ -138,11 +137,15 @@ namespace Game.Tests
                 TextChapterNumber = NewText("Number"),
                 TextChapterName = NewText("Name"),
                 TextChapterStarRate = NewText("StarRate"),
-                TextChapterStarTotalNumber = NewText("StarTotal")
+                TextChapterStarTotalNumber = NewText("StarTotal"),
+                Button_GetMoreChallenge = new GameObject("MoreChallenge").AddComponent<Button>()
             };
             var list = new GameObject("MissionList");
             list.AddComponent<RectTransform>();
             list.AddComponent<ToggleGroup>();
+            list.AddComponent<GridLayoutGroup>();
+            list.AddComponent<UICommonAnimation>();
+            list.transform.SetParent(chapterObj.transform);
             chapter.Parent_MissionList = list.transform;
             var sample = new GameObject("MissionItem");
             sample.AddComponent<RectTransform>();
@@ -156,6 +159,15 @@ namespace Game.Tests
             mission.uiMissionItem.Slider_StarRate.maxValue = 3;
             mission.uiMissionItem.Slider_StarRate.transform.SetParent(sample.transform);
             chapter.Sample_MissionItem = sample;
+            return chapter;
+        }
+
+        [Fact]
+        public void PveChapterShowsItsLevelsWithStarsFromThePlayersRecords()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
+            ChapterItem chapter = ChapterSample();
 
             chapter.InitData(1);
 
@@ -173,6 +185,48 @@ namespace Game.Tests
             Assert.False(chapter.theMissionItemList[1].uiMissionItem.Obj_LockImage.activeSelf);
             Assert.True(chapter.theMissionItemList[2].uiMissionItem.Obj_LockImage.activeSelf);
             Assert.Equal(new Color(0, 0, 0), chapter.theMissionItemList[2].uiMissionItem.Image_Icon.color);
+        }
+
+        [Fact]
+        public void PvePageListsItsChaptersFocusesTheLevelThePlayersRecordsOpenAndEntersTheBattlePreparation()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
+            Singleton<PVEManager>.Instance.InitMaxData();
+            Connect();
+            var manager = new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var prepare = new GameObject("BattlePrepare_Control").AddComponent<BasicPageControl>();
+            prepare.PageObj = new GameObject("BattlePrepare_Page");
+            prepare.PageObj.SetActive(false);
+            var control = new GameObject("PVEGame_Control");
+            control.SetActive(false);
+            var page = control.AddComponent<PVEGamePageControl>();
+            page.PageObj = new GameObject("PVEGame_Page");
+            page.PageObj.SetActive(false);
+            page.Parent_ChapterList = new GameObject("Chapters").transform;
+            page.Sample_ChapterItem = ChapterSample().gameObject;
+            page.ButtonLastChapter = new GameObject("LastChapter");
+            page.ButtonNextChapter = new GameObject("NextChapter");
+            control.SetActive(true);
+
+            manager.ChangePageWithButtonClick("PVEGame_Page", false);
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal(1, page.Parent_ChapterList.childCount);
+            ChapterItem chapter = page.theChapterItemList[0];
+            Assert.Equal("港口", chapter.uiChapterItem.TextChapterName.text);
+            Assert.Equal(new[] { 3f, 1f, 0f }, chapter.theMissionItemList.ConvertAll(m => m.uiMissionItem.Slider_StarRate.value));
+            // 1-2 was played last and 1-3 asks for level 10: 1-2 is chosen
+            Assert.Equal(new[] { false, true, false }, chapter.theMissionItemList.ConvertAll(m => m.GetComponent<Toggle>().isOn));
+            Assert.False(page.ButtonLastChapter.activeSelf);
+            Assert.False(page.ButtonNextChapter.activeSelf);
+
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal(MainGameMode.PVE, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
+            Assert.Equal("BattlePrepare_Page", manager.currentPageName);
+            Assert.True(prepare.PageObj.activeSelf);
+            Assert.False(page.PageObj.activeSelf);
         }
 
         [Fact]
