@@ -51,7 +51,8 @@ namespace Game.Tests
                 "insert into PVCBigSection(Id,Name,OpenLevel,CostPower,ReplayCount,ReplayCost) values (1,'初级',1,10,2,50),(2,'中级',20,15,2,80);" +
                 "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
                 "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
-                "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);");
+                "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);" +
+                "insert into protagonistexpval(level,expVal) values (20,400);");
         }
 
         internal static void Load()
@@ -535,6 +536,75 @@ namespace Game.Tests
             items[0].OnClick_Item();
             Assert.Equal(0, UICommonPageData.Instance.CTSectionId);
             Assert.Equal(101, PVCManager.Instance.GetLittleSectionId());
+        }
+
+        [Fact]
+        public void PvcPageListsTheChallengesWithTheChosenOnesBossesAndEntersItOnlyWhileChallengesAreLeft()
+        {
+            EngineRun.NewScene();
+            Player(20, 0, 50);
+            Challenges(0, 101);
+            Connect();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            var manager = new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            UICommonPageData.Instance.CTSectionId = 0;
+            var prepare = new GameObject("BattlePrepare_Control").AddComponent<BasicPageControl>();
+            prepare.PageObj = new GameObject("BattlePrepare_Page");
+            prepare.PageObj.SetActive(false);
+            var page = new GameObject("CTGame_Control").AddComponent<CTGamePageControl>();
+            page.PageObj = new GameObject("CTGame_Page");
+            page.PageObj.SetActive(false);
+            var level = new GameObject("CTLevelItem");
+            level.SetActive(false);
+            level.AddComponent<Button>();
+            var item = level.AddComponent<CTLevelItem>();
+            item.uiCTLevelItemInfo = new CTLevelItem.UICTLevelItem { Text_LevelName = NewText("Name"), Lock = new GameObject("Lock").AddComponent<Button>(), CheckIn = new GameObject("CheckIn") };
+            item.uiCTLevelItemInfo.Text_LevelName.transform.SetParent(level.transform);
+            item.uiCTLevelItemInfo.Lock.transform.SetParent(level.transform);
+            item.uiCTLevelItemInfo.CheckIn.transform.SetParent(level.transform);
+            var levels = new GameObject("Levels").AddComponent<UICreateChildren>();
+            levels.transform.SetParent(page.transform);
+            levels.Item = level;
+            levels.Parent_List = levels.transform;
+            var boss = new GameObject("PVCBossItem");
+            boss.SetActive(false);
+            boss.AddComponent<PVCBossItem>().Text_Level = NewText("Level");
+            boss.GetComponent<PVCBossItem>().Text_Level.transform.SetParent(boss.transform);
+            page.CreateBoss = new GameObject("Bosses").AddComponent<UICreateChildren>();
+            page.CreateBoss.Item = boss;
+            page.CreateBoss.Parent_List = page.CreateBoss.transform;
+            page.ThePlayerShowInfo = new CTGamePageControl.PlayerUIInfo { Slider_EXP = new GameObject("Exp").AddComponent<Slider>(), Text_ID = NewText("Id"), Text_PowerValue = NewText("Power"), Text_FireValue = NewText("Fire"), Text_PlayerTime = NewText("Times"), Text_CostPower = NewText("Cost") };
+            page.Text_TextCurrentLevel = NewText("CurrentLevel");
+
+            manager.ChangePageWithButtonClick("CTGame_Page", false);
+            Assert.Equal(MainGameMode.PVC, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
+            Assert.Equal(2, levels.transform.childCount);
+            CTLevelItem second = levels.transform.GetChild(1).GetComponent<CTLevelItem>();
+            Assert.Equal("中级", second.uiCTLevelItemInfo.Text_LevelName.text);
+            Assert.False(second.uiCTLevelItemInfo.Lock.gameObject.activeSelf);
+            Assert.Equal(new[] { true, false }, page.Checklist.ConvertAll(c => c.activeSelf));
+            Assert.Equal("初级", page.Text_TextCurrentLevel.text);
+            Assert.Equal("  0  次", page.ThePlayerShowInfo.Text_PlayerTime.text);
+            Assert.Equal("10", page.ThePlayerShowInfo.Text_CostPower.text);
+            Assert.Single(page.bossItemList);
+            Assert.Equal("第1关", page.bossItemList[0].GetComponent<PVCBossItem>().Text_Level.text);
+
+            // the second challenge is chosen: its check mark and name, its bosses (none); entered once the day's challenges allow
+            second.OnClick_Item();
+            second.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { false, true }, page.Checklist.ConvertAll(c => c.activeSelf));
+            Assert.Equal("中级", page.Text_TextCurrentLevel.text);
+            Assert.Empty(page.bossItemList);
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal("今日挑战次数已用完", tools.Current_Tips);
+            Assert.Equal("CTGame_Page", manager.currentPageName);
+            Challenges(3, 101);
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal(PVC_RUNTIME_STATUS.BATTLE_PREPARE, PVCManager.Instance.RuntimeStatus);
+            Assert.Equal("BattlePrepare_Page", manager.currentPageName);
+            Assert.True(prepare.PageObj.activeSelf);
         }
 
         [Fact]
