@@ -28,6 +28,8 @@ namespace Game.Tests
             PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             MelvaLio.Game.Rule.RuleManager.Instance.RestoreAdditive();
             MechaPageModel.Instance.BattleType = 1;
+            MechaPageModel.Instance.MechaID = 1;
+            MechaPageModel.Instance.cannonBall.Clear();
             typeof(Mecha).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NetSupplement.ReStart();
             StandInServer.Reset();
@@ -153,6 +155,13 @@ namespace Game.Tests
             missile.IsDestoryOnEnd = false;
             Resources.Register("Pre_UI/MechaWeapon/Missile", At("Missile"));
             Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCommon", At("Bullet"));
+            // The cannon's shell: it flies to its end and bursts there.
+            At("Shell").AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            At("Shell").GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var shell = At("Shell").AddComponent<SimpleBulletControl>();
+            shell.FlySpeed = 20f;
+            shell.IsEndToBomb = true;
+            Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCannon", At("Shell"));
             Resources.Register("Prefabs/Mecha/Mech_" + id, At("Mech/RoleCenter/RoleTarget").transform.root.gameObject);
             foreach (string icon in new[] { "MechaIcon_" + id, MechaPageModel.Instance.MechaSkillImage })
             {
@@ -481,6 +490,49 @@ namespace Game.Tests
             InputInGameManager.thisobj.buttons[8].down = true;
             Engine.RunSeconds(2f);
             Assert.Equal(10, Object.FindObjectsOfType<Daodan>().Length);
+        }
+
+        [Fact]
+        public void BoardedMechasCannonSendsAShellToBurstAtTheAimAndReloadsItsClipOfOneInASecond()
+        {
+            DataSystem data = MechaInBattle();
+            // The player's cannon's four shell skills (their rare triggers give a shell its skill).
+            MechaPageModel.Instance.cannonBall.AddRange(new[] { new CannonBall(), new CannonBall(), new CannonBall(), new CannonBall() });
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            var count = GameObject.Find("Text_HuoPaoNowNum").GetComponent<UnityEngine.UI.Text>();
+            var reload = GameObject.Find("Mecha_CannonCD").GetComponent<UnityEngine.UI.Image>();
+            Assert.Equal("1", count.text);
+
+            // The change-weapon button fires the cannon: a shell to the aim, 50 metres out as nothing is hit.
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            SimpleBulletControl shell = Assert.Single(Object.FindObjectsOfType<SimpleBulletControl>());
+            Assert.Equal(aim, shell.EndPosition);
+            Assert.InRange(float.Parse(count.text), 0.9f, 0.99f);
+
+            // Empty, it fires nothing while the second of its reload counts down; then it is full and fires again.
+            Engine.RunSeconds(0.5f);
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Single(Object.FindObjectsOfType<SimpleBulletControl>());
+            Assert.InRange(reload.fillAmount, 0.35f, 0.5f);
+            Engine.RunSeconds(0.6f);
+            Assert.Equal("1", count.text);
+            Assert.Equal(0f, reload.fillAmount);
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Equal(2, Object.FindObjectsOfType<SimpleBulletControl>().Length);
+
+            // The first shell has burst where it was aimed and is gone.
+            Engine.RunSeconds(2f);
+            Assert.False(shell);
+            Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
         }
 
         #endregion
