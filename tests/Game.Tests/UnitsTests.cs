@@ -150,6 +150,7 @@ namespace Game.Tests
             Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
             // The gun's bullet, and the skill's missile (kept where it lands, for the test to count).
             At("Bullet").AddComponent<BulletControl>();
+            At("Missile").AddComponent<PropBombControl>();
             var missile = At("Missile").AddComponent<Daodan>().gameObject.AddComponent<SimpleBulletControl>();
             missile.FlySpeed = 30f;
             missile.IsDestoryOnEnd = false;
@@ -172,7 +173,7 @@ namespace Game.Tests
         }
 
         // A PVE battle (its camera the main one) with the player's mecha made in it by its control, then begun.
-        static DataSystem MechaInBattle()
+        static DataSystem MechaInBattle(params AIWaveData[] waves)
         {
             EngineRun.NewScene();
             MainGameControl game = IngameTests.PveBattle();
@@ -181,6 +182,7 @@ namespace Game.Tests
             GameObject.Find("RealCamera").tag = "MainCamera";
             new GameObject("Mecha").AddComponent<MechaControl>();
             Engine.RunFrame();
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.AddRange(waves);
             game.SetGameBegin();
             return Mecha.Instance.GetDataSystem;
         }
@@ -533,6 +535,85 @@ namespace Game.Tests
             Engine.RunSeconds(2f);
             Assert.False(shell);
             Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
+        }
+
+        [Fact]
+        public void EachMechasSkillHitsItsWayThenCoolsDownTenSeconds()
+        {
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Langya);
+            HireMercenaries(301);
+            AiTests.RegisterTrooper();
+            var wave = new AIWaveData { IC = 31, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = 100, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.IDLE_STAND, 100, 1f) } } });
+            // Mecha 2's homing missiles (ten), 3's thunder (five) and 4's battery wave (one) go to the enemy; 7's fire bombs
+            // (three) to the aim; 5's medical robot gives back half the power and half the mercenaries' blood; 6 and 8 do nothing.
+            DataSystem data = null;
+            float power = 0f;
+            foreach (int id in new[] { 2, 3, 4, 7, 5 })
+            {
+                MechaPageModel.Instance.MechaID = id;
+                data = MechaInBattle(wave);
+                for (int i = 0; i < 9; i++)
+                {
+                    PowerForMecha.Instance.PowerKillAdd();
+                }
+                InputInGameManager.thisobj.buttons[7].up = true;
+                Engine.RunSeconds(1.2f);
+                data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 1000 });
+                power = data.NowPower;
+                var mercenary = GamePlayerManager.Instance.MainMercenary[0].GetComponent<MercenaryFunction>();
+                mercenary.MercenaryDecreaseHealth(new DamageData { Damage = 200 });
+                Vector3 enemy = AIFactory.Instance.AllAliveAIDic[31].transform.position;
+                InputInGameManager.thisobj.buttons[8].down = true;
+                Engine.RunSeconds(3f);
+                Daodan[] missiles = Object.FindObjectsOfType<Daodan>();
+                Assert.Equal(new Dictionary<int, int> { { 2, 10 }, { 3, 5 }, { 4, 1 }, { 7, 3 }, { 5, 0 } }[id], missiles.Length);
+                Assert.All(missiles, m => Assert.Equal(id == 7, (m.transform.position - enemy).magnitude > 0.5f));
+                Assert.Equal(id == 5 ? 250 : 100, mercenary.GetComponent<MercenaryData>().NowHp);
+                Assert.InRange(data.NowPower - power, id == 5 ? 48f : -2f, id == 5 ? 50f : 0f);
+            }
+
+            // Not cast again before ten seconds.
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 300 });
+            power = data.NowPower;
+            InputInGameManager.thisobj.buttons[8].down = true;
+            Engine.RunSeconds(3f);
+            Assert.InRange(data.NowPower - power, -2f, 0f);
+            Engine.RunSeconds(4.5f);
+            power = data.NowPower;
+            InputInGameManager.thisobj.buttons[8].down = true;
+            Engine.RunFrames(2);
+            Assert.InRange(data.NowPower - power, 49f, 50f);
+        }
+
+        [Fact]
+        public void MechaIsNotBoardedShortOfFullPowerAndLeavesOnItsOwnWhenHitsSpendItsPower()
+        {
+            DataSystem data = MechaInBattle();
+            for (int i = 0; i < 8; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+            Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
+
+            PowerForMecha.Instance.PowerKillAdd();
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.Attack, data.state);
+
+            // Its power spent, it changes back in half a second and the player fights on.
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 1100 });
+            Assert.Equal(DataSystem.MechaState.Transformation, data.state);
+            Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
+            Engine.RunSeconds(0.7f);
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+            Assert.False(At("Page_InGame/Option_Mecha").activeSelf);
+            Assert.True(UIOptionInfo.Instance.gameObject.activeSelf);
         }
 
         #endregion
