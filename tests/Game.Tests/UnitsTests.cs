@@ -30,6 +30,7 @@ namespace Game.Tests
             MechaPageModel.Instance.BattleType = 1;
             MechaPageModel.Instance.MechaID = 1;
             MechaPageModel.Instance.cannonBall.Clear();
+            CameraOffsetEffect.weaponType = default(WeaponTypeEnum);
             typeof(Mecha).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NetSupplement.ReStart();
             StandInServer.Reset();
