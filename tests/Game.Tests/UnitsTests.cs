@@ -539,6 +539,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BoardedMechasGunHoldsFireWhileItReloadsItsEmptyClipForASecond()
+        {
+            DataSystem data = MechaInBattle();
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            var clip = GameObject.Find("Text_MechaBullet_Number").GetComponent<UnityEngine.UI.Text>();
+            var reload = GameObject.Find("Mecha_LoadingCD").GetComponent<UnityEngine.UI.Image>();
+            InputInGameManager.thisobj.buttons[0].down = true;
+            Engine.RunFrame();
+            Assert.Equal("0/1", clip.text);
+
+            // Held down, it fires nothing while the reload fills; then its clip is full and it fires again.
+            InputInGameManager.thisobj.buttons[0].got = true;
+            Engine.RunSeconds(0.5f);
+            Assert.Single(Object.FindObjectsOfType<BulletControl>());
+            Assert.InRange(reload.fillAmount, 0.35f, 0.6f);
+            InputInGameManager.thisobj.buttons[0].got = false;
+            Engine.RunSeconds(0.6f);
+            Assert.Equal("1/1", clip.text);
+            Assert.Equal(0f, reload.fillAmount);
+            InputInGameManager.thisobj.buttons[0].down = true;
+            Engine.RunFrame();
+            Assert.Equal("0/1", clip.text);
+        }
+
+        [Fact]
         public void EachMechasSkillHitsItsWayThenCoolsDownTenSeconds()
         {
             RegisterMercenary(301, MercenaryControl.MercenaryType.Langya);
