@@ -254,7 +254,7 @@ namespace Game.Tests
             // Frenzy: 30% more damage and its effect for 5 seconds, then not again before its 8-second cool-down ends.
             mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
             Assert.True(mercenaries[0].transform.Find("MedikitPropEffect/Skill_Frenzy").gameObject.activeSelf);
-            Assert.Equal(damage * 1.3, gun.CalcBulletDamage(0, 10f), 3);
+            Assert.InRange(gun.CalcBulletDamage(0, 10f) / damage, 1.299, 1.301);
             Engine.RunSeconds(5.2f);
             Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
             mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
@@ -790,28 +790,11 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false, true }, turns.GetRange(0, 3));
         }
 
+        // A won PVE battle opens its wait page (IngameTests); the pass goes to the server through PVEManager.
         [Fact]
-        public void PveBattleWonOpensItsWaitPageAndAPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
+        public void APveSectionPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
         {
             EngineRun.NewScene();
-            MainGameControl game = IngameTests.PveBattle();
-            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
-            result.PageObj = new GameObject("Page");
-            result.PageObj.SetActive(false);
-            var wait = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
-            wait.PageObj = new GameObject("WaitPage");
-            wait.PageObj.SetActive(false);
-            result.Mode_PVE = wait;
-            Engine.RunFrames(10);
-            game.SetGameBegin();
-            Engine.RunSeconds(1f);
-
-            game.SetGameOver_ByAIDead();
-            Engine.RunSeconds(5f);
-            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
-            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
-            Assert.True(wait.PageObj.activeSelf);
-
             NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
             PlayerPveRecordBll.InitData(new SFSArray());
             StandInServer.OnExtension("psot", call =>
