@@ -790,5 +790,89 @@ namespace Game.Tests
             Assert.True(changed);
             Assert.False(page.PageObj.activeSelf);
         }
+
+        // A friend as the friend list reply gives him.
+        static ISFSObject Friend(int id, string name)
+        {
+            ISFSObject friend = new SFSObject();
+            friend.PutInt("friendPlayerId", id);
+            friend.PutUtfString("friendNickName", name);
+            friend.PutInt("friendLevel", 9);
+            friend.PutInt("skinId", 1);
+            friend.PutDouble("fightPower", 800);
+            friend.PutDouble("firePower", 300);
+            return friend;
+        }
+
+        [Fact]
+        public void AnAcceptedApplicationBecomesAFriendRowAndADeletedFriendLeavesTheList()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Singleton<BlackListBll>.Instance.InitBlakcList(new SFSArray());
+            ISFSObject friends = new SFSObject();
+            friends.PutSFSArray("gf", new SFSArray());
+            friends.GetSFSArray("gf").AddSFSObject(Friend(1002, "阿狼"));
+            Singleton<PlayerFriendInfoBll>.Instance.InitFriendData(friends);
+            ISFSObject apply = new SFSObject();
+            apply.PutInt("senderId", 1003);
+            apply.PutUtfString("senderName", "小虎");
+            apply.PutInt("senderIconId", 1);
+            ISFSArray applies = new SFSArray();
+            applies.AddSFSObject(apply);
+            Singleton<PlayerFriendInfoBll>.Instance.InitFriendApplyMsgList(applies);
+            var page = NewFriendPage();
+            FriendItem row;
+            page.FriendItemCreateControl = NewList("FriendList", out row);
+            row.gameObject.AddComponent<Button>();
+            row.uiFriendItem = new FriendItem.UIFriendItem { Text_Name = ChildText(row, "Text_Name") };
+            row.uiFriendItem.ButtonDelect = new GameObject("ButtonDelect").AddComponent<Button>().gameObject;
+            row.uiFriendItem.ButtonDelect.transform.SetParent(row.transform);
+            row.uiFriendItem.ButtonSendFriend = new GameObject("ButtonSendFriend").AddComponent<Button>().gameObject;
+            row.uiFriendItem.ButtonSendFriend.transform.SetParent(row.transform);
+            FriendApplyItem applyRow;
+            page.FriendApplyCreateControl = NewList("ApplyList", out applyRow);
+            applyRow.ApplyName = ChildText(applyRow, "ApplyName");
+            applyRow.Icon = new GameObject("Icon").AddComponent<Image>();
+            applyRow.Icon.transform.SetParent(applyRow.transform);
+            applyRow.Agree = new GameObject("Agree").AddComponent<Button>();
+            applyRow.Agree.transform.SetParent(applyRow.transform);
+            applyRow.Ignore = new GameObject("Ignore").AddComponent<Button>();
+            applyRow.Ignore.transform.SetParent(applyRow.transform);
+            StandInServer.OnExtension("mfar", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("fris", Friend(call.Params.GetInt("sId"), "小虎"));
+                call.Reply("mfar", reply);
+            });
+            StandInServer.OnExtension("pdf", call => call.Reply("pdf", Reply(true, 0)));
+
+            page.SetPageActive();
+            FriendApplyItem shownApply = page.FriendApplyCreateControl.Parent_List.GetChild(0).GetComponent<FriendApplyItem>();
+            Assert.Equal("小虎", shownApply.ApplyName.text);
+            shownApply.Agree.onClick.Invoke();
+            conn.ProcessEvents();
+            ISFSObject sent = StandInServer.Received.Find(c => c.Command == "mfar").Params;
+            Assert.Equal(1003, sent.GetInt("sId"));
+            Assert.Equal(1, sent.GetInt("rt"));
+            Assert.Equal("添加成功", tools.Current_Tips);
+            Assert.Equal("2/100", page.ShowFriendNum.text);
+            Assert.False(page.ApplyFriend_RedPoint.activeSelf);
+
+            FriendItem first = page.FriendItemCreateControl.Parent_List.GetChild(0).GetComponent<FriendItem>();
+            Assert.Equal("阿狼", first.uiFriendItem.Text_Name.text);
+            first.uiFriendItem.ButtonDelect.GetComponent<Button>().onClick.Invoke();
+            Assert.True(page.DeteleFriendObj.activeSelf);
+            page.OnClick_DelectFriend();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received.Find(c => c.Command == "pdf").Params.GetInt("fId"));
+            Assert.Equal("删除成功", tools.Current_Tips);
+            Assert.Equal("1/100", page.ShowFriendNum.text);
+            Assert.Equal("小虎", first.uiFriendItem.Text_Name.text);
+            Assert.False(page.DeteleFriendObj.activeSelf);
+            Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
+        }
     }
 }
