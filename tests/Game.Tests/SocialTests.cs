@@ -874,5 +874,93 @@ namespace Game.Tests
             Assert.False(page.DeteleFriendObj.activeSelf);
             Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
         }
+
+        // A team invite as the server pushes it to the invited player.
+        static ISFSObject Invitation(int roomId, int senderId, string name)
+        {
+            ISFSObject msg = new SFSObject();
+            msg.PutUtfString("sName", name);
+            msg.PutInt("sId", senderId);
+            msg.PutInt("ft", (int)RoomEnumType.Room2v2_HasFriend);
+            msg.PutInt("skin", 1);
+            msg.PutInt("fp", 900);
+            ISFSObject invite = new SFSObject();
+            invite.PutInt("roomId", roomId);
+            invite.PutSFSObject("msg", msg);
+            return invite;
+        }
+
+        [Fact]
+        public void ARefusedInviteLeavesTheInviteListAndAnAcceptedOneJoinsTheSendersRoom()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            ISFSArray weapons = new SFSArray();
+            ISFSObject gun = new SFSObject();
+            gun.PutLong("id", 9501L);
+            gun.PutInt("weaponId", 9501);
+            gun.PutInt("level", 1);
+            gun.PutInt("qualityId", 1);
+            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
+            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            weapons.AddSFSObject(gun);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var page = new GameObject("MyInviteFriendPageControl").AddComponent<MyInviteFriendControl>();
+            page.PageObj = new GameObject("MyInviteFriendPage");
+            page.PageObj.SetActive(false);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "MyInviteFriendPage", BasicPageCon = page });
+            GetInviteItem row;
+            page.UIChildren = NewList("Invites", out row);
+            row.uiGetInvite = new GetInviteItem.UIGetInvite { Text_Name = ChildText(row, "Text_Name") };
+            Engine.RunFrame();
+            StandInServer.OnExtension("p2fir", call =>
+            {
+                ISFSArray members = new SFSArray();
+                foreach (int id in new[] { 1003, 1001 })
+                {
+                    ISFSObject member = new SFSObject();
+                    member.PutInt("clientId", id);
+                    member.PutInt("fightSeat", members.Size() + 1);
+                    member.PutInt("weaponId", 9501);
+                    foreach (string key in new[] { "ready", "level", "skinId" }) member.PutInt(key, 1);
+                    member.PutDouble("firePower", 300);
+                    member.PutDouble("fightPower", 800);
+                    members.AddSFSObject(member);
+                }
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSArray("members", members);
+                call.Reply("p2fir", reply);
+            });
+            NetMessageHandle.Instance.HandleGetFriendPVPInviteResponse(Invitation(31, 1002, "阿狼"));
+            NetMessageHandle.Instance.HandleGetFriendPVPInviteResponse(Invitation(32, 1003, "小虎"));
+
+            tools.OpenToolPageWithName("MyInviteFriendPage", false);
+            GetInviteItem first = page.ChildrenList[0].GetComponent<GetInviteItem>();
+            Assert.Equal("阿狼", first.uiGetInvite.Text_Name.text);
+            first.OnClick_Result(2);
+            conn.ProcessEvents();
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal(1002, sent.GetInt("sId"));
+            Assert.Equal(31, sent.GetInt("roomId"));
+            Assert.Equal(2, sent.GetInt("rt"));
+            Assert.Single(page.ChildrenList);
+            Assert.Equal(0, RoomManager.Instance.RoomId);
+
+            page.ChildrenList[0].GetComponent<GetInviteItem>().OnClick_Result(1);
+            conn.ProcessEvents();
+            Assert.Equal(1003, StandInServer.Received[1].Params.GetInt("sId"));
+            Assert.Equal(32, RoomManager.Instance.RoomId);
+            Assert.Equal(MemberEnumType.Member, RoomManager.Instance.MemberType);
+            Assert.Equal(1003, RoomManager.Instance.MemberDic[1].PlayerID);
+            Assert.Empty(RoomManager.Instance.InvitePVPList);
+            Assert.False(page.PageObj.activeSelf);
+            RoomManager.Instance.UnregisterHandler("ProcessFriendInvite", page.HandlerResult);
+            NetSupplement.ProcessHandler("PVPExitRoom", Reply(true, 0));
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+        }
     }
 }
