@@ -962,5 +962,65 @@ namespace Game.Tests
             NetSupplement.ProcessHandler("PVPExitRoom", Reply(true, 0));
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
         }
+
+        [Fact]
+        public void TheLegionRankListAndTheOwnLegionsPlaceAreShownFromTheServersReply()
+        {
+            EngineRun.NewScene();
+            var conn = Online();
+            Player("老王", 7);
+            StandInServer.OnExtension("gagrd", call =>
+            {
+                ISFSArray rank = new SFSArray();
+                for (int i = 1; i <= 6; i++)
+                {
+                    ISFSObject row = new SFSObject();
+                    row.PutLong("rowNo", i);
+                    row.PutInt("groupId", i);
+                    row.PutUtfString("groupName", "战队" + i);
+                    row.PutUtfString("groupIcon", "CorpsHz_1");
+                    row.PutInt("groupGrade", i);
+                    row.PutInt("groupActivePoint", 1000 - i);
+                    rank.AddSFSObject(row);
+                }
+                ISFSObject data = new SFSObject();
+                data.PutSFSArray("rank", rank);
+                data.PutLong("rt", 0L);
+                data.PutInt("prank", 4);
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("da", data);
+                call.Reply("gagrd", reply);
+            });
+            var control = new GameObject("ArmyRank").AddComponent<ArmyPageControl>();
+            control.RootPage = control.gameObject;
+            control.ParentList = new GameObject("ParentList").AddComponent<RectTransform>();
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Paging").transform.SetParent(control.ParentList);
+            }
+            RankItemInfo item;
+            control.uiCreatePlayerArmyChildren = NewList("ArmyList", out item);
+            item.uiRankItemInfo = new RankItemInfo.UIRankItemInfo();
+            item.armyUI = new RankItemInfo.ArmyUI { Text_ArmyRankNum = ChildText(item, "RankNum"), Image_ArmyName = ChildText(item, "Name"), Image_ArmyGradeName = ChildText(item, "GradeName"), Image_ArmyScore = ChildText(item, "Score") };
+            var self = new GameObject("MySelf");
+            self.SetActive(false);
+            RankItemInfo mine = self.AddComponent<RankItemInfo>();
+            mine.uiRankItemInfo = new RankItemInfo.UIRankItemInfo();
+            mine.armyUI = new RankItemInfo.ArmyUI { Text_ArmyRankNum = ChildText(mine, "RankNum") };
+            self.SetActive(true);
+
+            control.Init();
+            conn.ProcessEvents();
+
+            Assert.Equal(7, StandInServer.Received.Find(c => c.Command == "gagrd").Params.GetInt("armyId"));
+            RankItemInfo first = control.PagingItemDic[0][0], sixth = control.PagingItemDic[1][0];
+            Assert.Equal("战队1", first.armyUI.Image_ArmyName.text);
+            Assert.Equal("青铜", first.armyUI.Image_ArmyGradeName.text);
+            Assert.Equal("999", first.armyUI.Image_ArmyScore.text);
+            Assert.Equal("6", sixth.armyUI.Text_ArmyRankNum.text);
+            Assert.False(control.PagingItemDic[1][1].gameObject.activeSelf);
+            Assert.Equal("4", mine.armyUI.Text_ArmyRankNum.text);
+            self.SetActive(false);
+        }
     }
 }

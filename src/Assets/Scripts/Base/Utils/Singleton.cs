@@ -70,7 +70,7 @@ namespace MelvaLio.Base.Utils
         {
             if (handlerHolder.ContainsKey(command))
             {
-                if (handlerHolder[command].GetInvocationList().Length == 1)
+                if (handlerHolder[command] - handler == null)
                 {
                     handlerHolder[command] -= handler;
                     handlerHolder[command] = null;
