@@ -461,6 +461,13 @@ namespace Game.Tests
             return text;
         }
 
+        static Button ChildButton(Component parent, string name)
+        {
+            Button button = new GameObject(name).AddComponent<Button>();
+            button.transform.SetParent(parent.transform);
+            return button;
+        }
+
         [Fact]
         public void LegionsAreListedSearchedByNameAndOneIsAskedToJoin()
         {
@@ -828,19 +835,15 @@ namespace Game.Tests
             page.FriendItemCreateControl = NewList("FriendList", out row);
             row.gameObject.AddComponent<Button>();
             row.uiFriendItem = new FriendItem.UIFriendItem { Text_Name = ChildText(row, "Text_Name") };
-            row.uiFriendItem.ButtonDelect = new GameObject("ButtonDelect").AddComponent<Button>().gameObject;
-            row.uiFriendItem.ButtonDelect.transform.SetParent(row.transform);
-            row.uiFriendItem.ButtonSendFriend = new GameObject("ButtonSendFriend").AddComponent<Button>().gameObject;
-            row.uiFriendItem.ButtonSendFriend.transform.SetParent(row.transform);
+            row.uiFriendItem.ButtonDelect = ChildButton(row, "ButtonDelect").gameObject;
+            row.uiFriendItem.ButtonSendFriend = ChildButton(row, "ButtonSendFriend").gameObject;
             FriendApplyItem applyRow;
             page.FriendApplyCreateControl = NewList("ApplyList", out applyRow);
             applyRow.ApplyName = ChildText(applyRow, "ApplyName");
             applyRow.Icon = new GameObject("Icon").AddComponent<Image>();
             applyRow.Icon.transform.SetParent(applyRow.transform);
-            applyRow.Agree = new GameObject("Agree").AddComponent<Button>();
-            applyRow.Agree.transform.SetParent(applyRow.transform);
-            applyRow.Ignore = new GameObject("Ignore").AddComponent<Button>();
-            applyRow.Ignore.transform.SetParent(applyRow.transform);
+            applyRow.Agree = ChildButton(applyRow, "Agree");
+            applyRow.Ignore = ChildButton(applyRow, "Ignore");
             StandInServer.OnExtension("mfar", call =>
             {
                 ISFSObject reply = Reply(true, 0);
