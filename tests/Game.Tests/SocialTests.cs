@@ -461,6 +461,13 @@ namespace Game.Tests
             return text;
         }
 
+        static Button ChildButton(Component parent, string name)
+        {
+            Button button = new GameObject(name).AddComponent<Button>();
+            button.transform.SetParent(parent.transform);
+            return button;
+        }
+
         [Fact]
         public void LegionsAreListedSearchedByNameAndOneIsAskedToJoin()
         {
@@ -789,6 +796,234 @@ namespace Game.Tests
             page.OnClick_Button_R();
             Assert.True(changed);
             Assert.False(page.PageObj.activeSelf);
+        }
+
+        // A friend as the friend list reply gives him.
+        static ISFSObject Friend(int id, string name)
+        {
+            ISFSObject friend = new SFSObject();
+            friend.PutInt("friendPlayerId", id);
+            friend.PutUtfString("friendNickName", name);
+            friend.PutInt("friendLevel", 9);
+            friend.PutInt("skinId", 1);
+            friend.PutDouble("fightPower", 800);
+            friend.PutDouble("firePower", 300);
+            return friend;
+        }
+
+        [Fact]
+        public void AnAcceptedApplicationBecomesAFriendRowAndADeletedFriendLeavesTheList()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            Singleton<BlackListBll>.Instance.InitBlakcList(new SFSArray());
+            ISFSObject friends = new SFSObject();
+            friends.PutSFSArray("gf", new SFSArray());
+            friends.GetSFSArray("gf").AddSFSObject(Friend(1002, "阿狼"));
+            Singleton<PlayerFriendInfoBll>.Instance.InitFriendData(friends);
+            ISFSObject apply = new SFSObject();
+            apply.PutInt("senderId", 1003);
+            apply.PutUtfString("senderName", "小虎");
+            apply.PutInt("senderIconId", 1);
+            ISFSArray applies = new SFSArray();
+            applies.AddSFSObject(apply);
+            Singleton<PlayerFriendInfoBll>.Instance.InitFriendApplyMsgList(applies);
+            var page = NewFriendPage();
+            FriendItem row;
+            page.FriendItemCreateControl = NewList("FriendList", out row);
+            row.gameObject.AddComponent<Button>();
+            row.uiFriendItem = new FriendItem.UIFriendItem { Text_Name = ChildText(row, "Text_Name") };
+            row.uiFriendItem.ButtonDelect = ChildButton(row, "ButtonDelect").gameObject;
+            row.uiFriendItem.ButtonSendFriend = ChildButton(row, "ButtonSendFriend").gameObject;
+            FriendApplyItem applyRow;
+            page.FriendApplyCreateControl = NewList("ApplyList", out applyRow);
+            applyRow.ApplyName = ChildText(applyRow, "ApplyName");
+            applyRow.Icon = new GameObject("Icon").AddComponent<Image>();
+            applyRow.Icon.transform.SetParent(applyRow.transform);
+            applyRow.Agree = ChildButton(applyRow, "Agree");
+            applyRow.Ignore = ChildButton(applyRow, "Ignore");
+            StandInServer.OnExtension("mfar", call =>
+            {
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("fris", Friend(call.Params.GetInt("sId"), "小虎"));
+                call.Reply("mfar", reply);
+            });
+            StandInServer.OnExtension("pdf", call => call.Reply("pdf", Reply(true, 0)));
+
+            page.SetPageActive();
+            FriendApplyItem shownApply = page.FriendApplyCreateControl.Parent_List.GetChild(0).GetComponent<FriendApplyItem>();
+            Assert.Equal("小虎", shownApply.ApplyName.text);
+            shownApply.Agree.onClick.Invoke();
+            conn.ProcessEvents();
+            ISFSObject sent = StandInServer.Received.Find(c => c.Command == "mfar").Params;
+            Assert.Equal(1003, sent.GetInt("sId"));
+            Assert.Equal(1, sent.GetInt("rt"));
+            Assert.Equal("添加成功", tools.Current_Tips);
+            Assert.Equal("2/100", page.ShowFriendNum.text);
+            Assert.False(page.ApplyFriend_RedPoint.activeSelf);
+
+            FriendItem first = page.FriendItemCreateControl.Parent_List.GetChild(0).GetComponent<FriendItem>();
+            Assert.Equal("阿狼", first.uiFriendItem.Text_Name.text);
+            first.uiFriendItem.ButtonDelect.GetComponent<Button>().onClick.Invoke();
+            Assert.True(page.DeteleFriendObj.activeSelf);
+            page.OnClick_DelectFriend();
+            conn.ProcessEvents();
+            Assert.Equal(1002, StandInServer.Received.Find(c => c.Command == "pdf").Params.GetInt("fId"));
+            Assert.Equal("删除成功", tools.Current_Tips);
+            Assert.Equal("1/100", page.ShowFriendNum.text);
+            Assert.Equal("小虎", first.uiFriendItem.Text_Name.text);
+            Assert.False(page.DeteleFriendObj.activeSelf);
+            Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
+        }
+
+        // A team invite as the server pushes it to the invited player.
+        static ISFSObject Invitation(int roomId, int senderId, string name)
+        {
+            ISFSObject msg = new SFSObject();
+            msg.PutUtfString("sName", name);
+            msg.PutInt("sId", senderId);
+            msg.PutInt("ft", (int)RoomEnumType.Room2v2_HasFriend);
+            msg.PutInt("skin", 1);
+            msg.PutInt("fp", 900);
+            ISFSObject invite = new SFSObject();
+            invite.PutInt("roomId", roomId);
+            invite.PutSFSObject("msg", msg);
+            return invite;
+        }
+
+        [Fact]
+        public void ARefusedInviteLeavesTheInviteListAndAnAcceptedOneJoinsTheSendersRoom()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            var conn = Online();
+            Player("老王", 0);
+            ISFSArray weapons = new SFSArray();
+            ISFSObject gun = new SFSObject();
+            gun.PutLong("id", 9501L);
+            gun.PutInt("weaponId", 9501);
+            gun.PutInt("level", 1);
+            gun.PutInt("qualityId", 1);
+            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
+            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
+            weapons.AddSFSObject(gun);
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var page = new GameObject("MyInviteFriendPageControl").AddComponent<MyInviteFriendControl>();
+            page.PageObj = new GameObject("MyInviteFriendPage");
+            page.PageObj.SetActive(false);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "MyInviteFriendPage", BasicPageCon = page });
+            GetInviteItem row;
+            page.UIChildren = NewList("Invites", out row);
+            row.uiGetInvite = new GetInviteItem.UIGetInvite { Text_Name = ChildText(row, "Text_Name") };
+            Engine.RunFrame();
+            StandInServer.OnExtension("p2fir", call =>
+            {
+                ISFSArray members = new SFSArray();
+                foreach (int id in new[] { 1003, 1001 })
+                {
+                    ISFSObject member = new SFSObject();
+                    member.PutInt("clientId", id);
+                    member.PutInt("fightSeat", members.Size() + 1);
+                    member.PutInt("weaponId", 9501);
+                    foreach (string key in new[] { "ready", "level", "skinId" }) member.PutInt(key, 1);
+                    member.PutDouble("firePower", 300);
+                    member.PutDouble("fightPower", 800);
+                    members.AddSFSObject(member);
+                }
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSArray("members", members);
+                call.Reply("p2fir", reply);
+            });
+            NetMessageHandle.Instance.HandleGetFriendPVPInviteResponse(Invitation(31, 1002, "阿狼"));
+            NetMessageHandle.Instance.HandleGetFriendPVPInviteResponse(Invitation(32, 1003, "小虎"));
+
+            tools.OpenToolPageWithName("MyInviteFriendPage", false);
+            GetInviteItem first = page.ChildrenList[0].GetComponent<GetInviteItem>();
+            Assert.Equal("阿狼", first.uiGetInvite.Text_Name.text);
+            first.OnClick_Result(2);
+            conn.ProcessEvents();
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal(1002, sent.GetInt("sId"));
+            Assert.Equal(31, sent.GetInt("roomId"));
+            Assert.Equal(2, sent.GetInt("rt"));
+            Assert.Single(page.ChildrenList);
+            Assert.Equal(0, RoomManager.Instance.RoomId);
+
+            page.ChildrenList[0].GetComponent<GetInviteItem>().OnClick_Result(1);
+            conn.ProcessEvents();
+            Assert.Equal(1003, StandInServer.Received[1].Params.GetInt("sId"));
+            Assert.Equal(32, RoomManager.Instance.RoomId);
+            Assert.Equal(MemberEnumType.Member, RoomManager.Instance.MemberType);
+            Assert.Equal(1003, RoomManager.Instance.MemberDic[1].PlayerID);
+            Assert.Empty(RoomManager.Instance.InvitePVPList);
+            Assert.False(page.PageObj.activeSelf);
+            RoomManager.Instance.UnregisterHandler("ProcessFriendInvite", page.HandlerResult);
+            NetSupplement.ProcessHandler("PVPExitRoom", Reply(true, 0));
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+        }
+
+        [Fact]
+        public void TheLegionRankListAndTheOwnLegionsPlaceAreShownFromTheServersReply()
+        {
+            EngineRun.NewScene();
+            var conn = Online();
+            Player("老王", 7);
+            StandInServer.OnExtension("gagrd", call =>
+            {
+                ISFSArray rank = new SFSArray();
+                for (int i = 1; i <= 6; i++)
+                {
+                    ISFSObject row = new SFSObject();
+                    row.PutLong("rowNo", i);
+                    row.PutInt("groupId", i);
+                    row.PutUtfString("groupName", "战队" + i);
+                    row.PutUtfString("groupIcon", "CorpsHz_1");
+                    row.PutInt("groupGrade", i);
+                    row.PutInt("groupActivePoint", 1000 - i);
+                    rank.AddSFSObject(row);
+                }
+                ISFSObject data = new SFSObject();
+                data.PutSFSArray("rank", rank);
+                data.PutLong("rt", 0L);
+                data.PutInt("prank", 4);
+                ISFSObject reply = Reply(true, 0);
+                reply.PutSFSObject("da", data);
+                call.Reply("gagrd", reply);
+            });
+            var control = new GameObject("ArmyRank").AddComponent<ArmyPageControl>();
+            control.RootPage = control.gameObject;
+            control.ParentList = new GameObject("ParentList").AddComponent<RectTransform>();
+            for (int i = 0; i < 3; i++)
+            {
+                new GameObject("Paging").transform.SetParent(control.ParentList);
+            }
+            RankItemInfo item;
+            control.uiCreatePlayerArmyChildren = NewList("ArmyList", out item);
+            item.uiRankItemInfo = new RankItemInfo.UIRankItemInfo();
+            item.armyUI = new RankItemInfo.ArmyUI { Text_ArmyRankNum = ChildText(item, "RankNum"), Image_ArmyName = ChildText(item, "Name"), Image_ArmyGradeName = ChildText(item, "GradeName"), Image_ArmyScore = ChildText(item, "Score") };
+            var self = new GameObject("MySelf");
+            self.SetActive(false);
+            RankItemInfo mine = self.AddComponent<RankItemInfo>();
+            mine.uiRankItemInfo = new RankItemInfo.UIRankItemInfo();
+            mine.armyUI = new RankItemInfo.ArmyUI { Text_ArmyRankNum = ChildText(mine, "RankNum") };
+            self.SetActive(true);
+
+            control.Init();
+            conn.ProcessEvents();
+
+            Assert.Equal(7, StandInServer.Received.Find(c => c.Command == "gagrd").Params.GetInt("armyId"));
+            RankItemInfo first = control.PagingItemDic[0][0], sixth = control.PagingItemDic[1][0];
+            Assert.Equal("战队1", first.armyUI.Image_ArmyName.text);
+            Assert.Equal("青铜", first.armyUI.Image_ArmyGradeName.text);
+            Assert.Equal("999", first.armyUI.Image_ArmyScore.text);
+            Assert.Equal("6", sixth.armyUI.Text_ArmyRankNum.text);
+            Assert.False(control.PagingItemDic[1][1].gameObject.activeSelf);
+            Assert.Equal("4", mine.armyUI.Text_ArmyRankNum.text);
+            self.SetActive(false);
         }
     }
 }
