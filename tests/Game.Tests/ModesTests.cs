@@ -225,6 +225,7 @@ namespace Game.Tests
 
             page.OnClick_GotoBattlePreparePage();
             Assert.Equal(MainGameMode.PVE, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
+            Assert.Equal(new PVELevelBasicData(1, 1, false, 1), InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData); // the chapter's first level (ChapterItem names no chosen one)
             Assert.Equal("BattlePrepare_Page", manager.currentPageName);
             Assert.True(prepare.PageObj.activeSelf);
             Assert.False(page.PageObj.activeSelf);

@@ -478,6 +478,8 @@ public class PVEGamePageControl : BasicPageControl
         GameAudioManager.Instance.PlayAudionOnce("UI_Button_Common");
         if (IsLockForPlay())
         {
+            MissionItem item = GetTheMissionItem();
+            MonoSingleton<InGameDataSingleton>.Instance.GameDataMan.CurrentPVELevelData = new PVELevelBasicData(item.ThisPVESection.GetInt("chapter"), item.CurrentSection, item.uiMissionItem.IsSpecially, item.uiMissionItem.HardLevel);
             AllPageManager.Instance.ChangePageWithButtonClick("BattlePrepare_Page", false);
         }
         else
