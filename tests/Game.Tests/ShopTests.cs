@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Dal;
@@ -15,8 +16,18 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ShopTests
+    public class ShopTests : IDisposable
     {
+        // The weapon store the server sent and the player's weapons and money stay for the process: each test leaves them as a
+        // logged-out game has them (the shop page of another test must not get this one's store or its subscription).
+        public void Dispose()
+        {
+            WeaponStoreBll.OnServerWeaponStoreDataReturnAction = null;
+            typeof(WeaponStoreBll).GetField("storeList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+        }
+
         static ShopTests()
         {
             Icon("Sprite/Icon_Gem");
@@ -45,6 +56,9 @@ namespace Game.Tests
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
                 + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
+            // two rifles the weapon page sells
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
+                + "(9601,'P96','P96',1,1,40,1,4,3,'','p96'),(9602,'S96','S96',1,1,40,1,4,3,'','s96');");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -1168,6 +1182,88 @@ namespace Game.Tests
             Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(before + 5, Consumables(9102));
             Assert.False(item.gameObject.activeSelf);
+        }
+
+        static ISFSObject StoreWeapon(int goodsId, int weaponId, int price, int canBuy)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("goodsId", goodsId);
+            obj.PutInt("weaponId", weaponId);
+            obj.PutInt("saleType", (int)StoreWeaponBuyType.Sale);
+            obj.PutInt("colorLevel", 1);
+            obj.PutInt("days", 0);
+            obj.PutLong("endTime", 0);
+            obj.PutInt("cbNum", canBuy);
+            obj.PutInt("pbNum", 0);
+            obj.PutInt("resourceId", (int)ResourceTypeEnum.SoftMoney);
+            obj.PutInt("price", price);
+            obj.PutDouble("discount", 1);
+            return obj;
+        }
+
+        [Fact]
+        public void AWeaponBoughtOnTheWeaponPagePaysGoesToTheStorageAndIsRefusedPastItsLimitOrTheMoney()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("weaponInShop", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray weapons = new SFSArray();
+                weapons.AddSFSObject(StoreWeapon(61, 9601, 100, 1));
+                weapons.AddSFSObject(StoreWeapon(62, 9602, 500, 0));
+                reply.PutSFSArray("weapon", weapons);
+                call.Reply("weaponInShop", reply);
+            });
+            StandInServer.OnExtension("buyWeapon", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("buyWeapon", reply);
+            });
+            Money(0, 250);
+            var template = new GameObject("WeaponGood").AddComponent<ShopGoodWeaponItem>();
+            template.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_Name = NewText("Text_Name"), Text_Price = NewText("Text_Price"), Text_ByTimerRate = NewText("Text_ByTimerRate") };
+            template.uiShopGoodBasicItem.Text_Name.transform.SetParent(template.transform);
+            template.uiShopGoodBasicItem.Text_Price.transform.SetParent(template.transform);
+            template.uiShopGoodBasicItem.Text_ByTimerRate.transform.SetParent(template.transform);
+            template.uiShopGoodWeaponItem = new ShopGoodWeaponItem.UIShopGoodWeaponItem();
+            var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
+            shop.PageObj = new GameObject("Shop_Page");
+            shop.CreateWeapon = Create(template.gameObject);
+            shop.CreateConsumable = Create(ConsumableItem().gameObject);
+
+            shop.SetPageActive();
+            connection.ProcessEvents();
+            ShopGoodWeaponItem[] goods = shop.CreateWeapon.Parent_List.GetComponentsInChildren<ShopGoodWeaponItem>();
+            Assert.Equal(2, goods.Length);
+            Assert.Equal("[P96]", goods[0].uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("100", goods[0].uiShopGoodBasicItem.Text_Price.text);
+            Assert.Equal("1/1次", goods[0].uiShopGoodBasicItem.Text_ByTimerRate.text);
+
+            goods[0].OnClick_Buy();
+            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "buyWeapon");
+            Assert.Equal(61, sent.Params.GetInt("goodsId"));
+            Assert.Equal((int)StoreWeaponBuyType.Sale, sent.Params.GetInt("type"));
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            PlayerWeaponModel bought = Assert.Single(PlayerWeaponBll.GetPlayerAllWeapon());
+            Assert.Equal(9601, bought.WeaponId);
+            Assert.Equal(WeaponTakeTypeEnum.Buy, bought.TakeType);
+            Assert.Equal(bought.PlayerWeaponId, UICommonPageData.NewWeaponnewId);
+            Assert.False(goods[0].gameObject.activeSelf);
+            connection.ProcessEvents();
+            Assert.Equal(CommonToolPageManager.UpgradeSuccessType.WeaponGetNew, tools.ThisUpgradeSuccessType);
+
+            // once more (its info page keeps a buy button), and a rifle dearer than the gold left
+            goods[0].OnClick_Buy();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.StoreWeaponBuyNumIsLimit), tools.Current_Tips);
+            goods[1].OnClick_Buy();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough), tools.Current_Tips);
+            Assert.Single(StandInServer.Received, c => c.Command == "buyWeapon");
+            Assert.Single(PlayerWeaponBll.GetPlayerAllWeapon());
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
         }
     }
 }
