@@ -26,6 +26,7 @@ namespace Game.Tests
             typeof(WeaponStoreBll).GetField("storeList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
             PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
         }
 
         static ShopTests()
@@ -56,6 +57,9 @@ namespace Game.Tests
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
                 + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
+            // a flashbang the storage sells back for 15 gold each
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9103,'Flashbang',1,'','icon_fb',99,1);"
+                + "insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (5,9103,2,2,15,1);");
             // two rifles the weapon page sells
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
                 + "(9601,'P96','P96',1,1,40,1,4,3,'','p96'),(9602,'S96','S96',1,1,40,1,4,3,'','s96');");
@@ -1264,6 +1268,60 @@ namespace Game.Tests
             Assert.Single(StandInServer.Received, c => c.Command == "buyWeapon");
             Assert.Single(PlayerWeaponBll.GetPlayerAllWeapon());
             Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+        }
+
+        [Fact]
+        public void AConsumableSoldFromItsSalePagePaysItsPriceForTheNumberChosenAndTellsTheServer()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            Server();
+            PlayerConsumeBll.AddPlayerConsume(9103, 4);
+            // the storage's good info page, with its consumable and its sale page inside
+            var info = new GameObject("GoodInfo_Control");
+            info.SetActive(false);
+            var page = info.AddComponent<GoodInfoPageControl>();
+            page.PageObj = new GameObject("GoodInfo_Page");
+            page.Button_Sold = new GameObject("Button_Sold").AddComponent<Button>();
+            var shown = new GameObject("Consumable").AddComponent<GoodConsumableItem>();
+            shown.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            shown.transform.SetParent(info.transform);
+            var soldObj = new GameObject("GoodSold_Control");
+            soldObj.transform.SetParent(info.transform);
+            var sold = soldObj.AddComponent<GoodSoldPageControl>();
+            sold.PageObj = new GameObject("GoodSold_Page");
+            sold.uiGoodSold = new GoodSoldPageControl.UIGoodSold { Text_Name = NewText("Text_Name"), Text_MaxNumber = NewText("Text_MaxNumber"), Text_SoldNumber = NewText("Text_SoldNumber"), Text_SoldTotalMoney = NewText("Text_SoldTotalMoney") };
+            var input = new GameObject("InputNumber").AddComponent<InputField>();
+            input.textComponent = sold.uiGoodSold.Text_SoldNumber;
+            sold.uiGoodSold.Text_SoldNumber.transform.SetParent(input.transform);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "GoodInfoPage", BasicPageCon = page });
+            info.SetActive(true);
+            var stored = new GameObject("Good").AddComponent<GoodConsumableItem>();
+            stored.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            stored.UpdateData(PlayerConsumeBll.GetPlayerConsumeModel(9103));
+
+            stored.OnClick_Consumable();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("Flashbang", sold.uiGoodSold.Text_Name.text);
+            Assert.Equal("4", sold.uiGoodSold.Text_MaxNumber.text);
+            page.OnClick_GoToSoldPage();
+            Assert.True(sold.PageObj.activeSelf);
+            sold.OnClick_ChangeSoldNumber(1);
+            sold.OnClick_ChangeSoldNumber(1);
+            Assert.Equal("3", sold.uiGoodSold.Text_SoldNumber.text);
+            Assert.Equal("45", sold.uiGoodSold.Text_SoldTotalMoney.text);
+
+            sold.OnClick_SoldGoodConfirm();
+            Assert.Equal(45, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(1, Consumables(9103));
+            ExtensionCall sent = Assert.Single(StandInServer.Received, c => c.Command == "saleMateirals");
+            Assert.Equal(9103L, sent.Params.GetLong("id"));
+            Assert.Equal((int)MaterialsTypeEnum.Consumption, sent.Params.GetInt("type"));
+            Assert.Equal(3, sent.Params.GetInt("num"));
+            Assert.Equal("成功售出", tools.Current_Tips);
+            Engine.RunSeconds(0.3f);
+            Assert.False(sold.PageObj.activeSelf);
+            Assert.False(page.PageObj.activeSelf);
         }
     }
 }

@@ -100,9 +100,10 @@ public class SystemControl : MonoBehaviour
         return IsLockSystem("Button_Shop", ref tips);
     }
 
+    //其唯一调用者(GoodInfoPageControl.OnClick_GoToSoldPage)在返回false时拒绝出售并显示tips：返回道具功能是否已开放，锁定时给出锁定提示
     public bool IsLockProp(ref string tips)
     {
-        return IsLockSystem("Button_Prop", ref tips);
+        return !IsLockSystem("Button_Prop", ref tips);
     }
 
     public bool IsLockPropUp(ref string tips)
