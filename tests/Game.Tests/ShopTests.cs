@@ -60,6 +60,9 @@ namespace Game.Tests
             // a flashbang the storage sells back for 15 gold each
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9103,'Flashbang',1,'','icon_fb',99,1);"
                 + "insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (5,9103,2,2,15,1);");
+            // a random gift box (gift 1: the game numbers its gifts from 1) opened with one gift key
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9104,'Gift box',15,'','icon_gb',99,1),(9105,'Gift key',6,'','icon_gk',99,1);"
+                + "insert into RandomGiftBoxConfig(id,type,cId,tip,cost) values (1,1,9104,'flashbangs or grenades','5-9105-1');");
             // two rifles the weapon page sells
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
                 + "(9601,'P96','P96',1,1,40,1,4,3,'','p96'),(9602,'S96','S96',1,1,40,1,4,3,'','s96');");
@@ -1322,6 +1325,81 @@ namespace Game.Tests
             Engine.RunSeconds(0.3f);
             Assert.False(sold.PageObj.activeSelf);
             Assert.False(page.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void ARandomGiftOpenedWithItsKeyPutsTheDrawnGoodsInTheStorageAndAGiftWithoutAKeyIsRefused()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pgrg", call =>
+            {
+                ISFSObject drawn = new SFSObject();
+                drawn.PutInt("mtId", (int)MaterialsTypeEnum.Consumption);
+                drawn.PutInt("mId", 9103);
+                drawn.PutInt("num", 2);
+                foreach (string key in new[] { "lv", "olv", "plv", "days" })
+                {
+                    drawn.PutInt(key, 0);
+                }
+                ISFSObject items = new SFSObject();
+                items.PutSFSArray("arr", new SFSArray());
+                items.GetSFSArray("arr").AddSFSObject(drawn);
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutSFSObject("items", items);
+                call.Reply("pgrg", reply);
+            });
+            // the storage holds two gift boxes and one key
+            PlayerWeaponFragmentBll.InitData(new SFSArray());
+            PlayerWeaponComponentMatBll.InitData(new SFSArray());
+            PlayerDefendComponentMatBll.InitData(new SFSArray());
+            PlayerMechaMatBll.InitData(new SFSArray());
+            PlayerConsumeBll.AddPlayerConsume(9104, 2);
+            PlayerConsumeBll.AddPlayerConsume(9105, 1);
+            var storage = new GameObject("StorageMaterial").AddComponent<StoragePageMaterialControl>();
+            storage.UICreate_Mode3_Patch = Create(new GameObject("Patch"));
+            var storedTemplate = new GameObject("Good").AddComponent<GoodConsumableItem>();
+            storedTemplate.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            storage.UICreate_Mode4_Consumable = Create(storedTemplate.gameObject);
+            storage.UpdateData();
+            var page = new GameObject("RandomGift_Control").AddComponent<RandomGiftPageControl>();
+            page.PageObj = new GameObject("RandomGift_Page");
+            page.storageConsumeControl = storage;
+            page.beforeObject = new GameObject("Before");
+            page.afterObject = new GameObject("After");
+            page.text_Description = NewText("Description");
+            page.uiCreate = Create(GoodsItem().gameObject);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "RandomGiftBagPage", BasicPageCon = page });
+            GoodConsumableItem gift = storage.GoodConsumableItemList.Find(g => g.playerConsume.ConsumeId == 9104);
+
+            gift.OnClick_Consumable();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("flashbangs or grenades", page.text_Description.text);
+            page.SendMessage("OnClick_Sure"); // its button's
+            ExtensionCall sent = Assert.Single(StandInServer.Received, c => c.Command == "pgrg");
+            Assert.Equal(1, sent.Params.GetInt("giftId"));
+            Assert.Equal(1, sent.Params.GetInt("number"));
+            connection.ProcessEvents();
+            Assert.Equal("领取成功", tools.Current_Tips);
+            Assert.Equal(2, Consumables(9103));
+            Assert.Equal(1, Consumables(9104));
+            Assert.Equal(0, Consumables(9105));
+            Assert.True(page.afterObject.activeSelf);
+            RedeemKeyItem shown = page.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>();
+            Assert.Equal("Flashbang", shown.Name.text);
+            Assert.Equal("2", shown.Number.text);
+
+            // the other box: no key left
+            gift = storage.GoodConsumableItemList.Find(g => g.gameObject.activeSelf && g.playerConsume.ConsumeId == 9104);
+            gift.OnClick_Consumable();
+            Assert.True(page.beforeObject.activeSelf);
+            page.SendMessage("OnClick_Sure");
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(55002), tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Single(StandInServer.Received, c => c.Command == "pgrg");
+            Assert.Equal(1, Consumables(9104));
         }
     }
 }
