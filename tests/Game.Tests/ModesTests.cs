@@ -51,7 +51,8 @@ namespace Game.Tests
                 "insert into PVCBigSection(Id,Name,OpenLevel,CostPower,ReplayCount,ReplayCost) values (1,'初级',1,10,2,50),(2,'中级',20,15,2,80);" +
                 "insert into PVCSection(Id,BigId,BossTime,JumpId) values (101,1,30,103),(102,1,0,0),(103,1,0,0),(201,2,0,0);" +
                 "insert into PVCGrade(BigId,Grade,MaxTime) values (1,'S',60),(1,'A',120);" +
-                "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);");
+                "insert into PVCReward(SectionId,Grade,MatType,MatId,MatNum,Quality) values (1,'A',1,3001,2,1);" +
+                "insert into protagonistexpval(level,expVal) values (20,400);");
         }
 
         internal static void Load()
@@ -124,13 +125,12 @@ namespace Game.Tests
             PlayerPveRecordBll.InitData(arr);
         }
 
-        [Fact]
-        public void PveChapterShowsItsLevelsWithStarsFromThePlayersRecords()
+        // A chapter of the PVE page as its prefab holds it: its texts, its list of levels and the level item that list is made from.
+        static ChapterItem ChapterSample()
         {
-            EngineRun.NewScene();
-            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
             var chapterObj = new GameObject("Chapter");
             chapterObj.AddComponent<RectTransform>();
+            chapterObj.AddComponent<UICommonAnimation>();
             new GameObject("Mission_Info").AddComponent<UICommonAnimation>().transform.SetParent(chapterObj.transform);
             var chapter = chapterObj.AddComponent<ChapterItem>();
             chapter.uiChapterItem = new ChapterItem.UIChapterItem
@@ -138,11 +138,15 @@ namespace Game.Tests
                 TextChapterNumber = NewText("Number"),
                 TextChapterName = NewText("Name"),
                 TextChapterStarRate = NewText("StarRate"),
-                TextChapterStarTotalNumber = NewText("StarTotal")
+                TextChapterStarTotalNumber = NewText("StarTotal"),
+                Button_GetMoreChallenge = new GameObject("MoreChallenge").AddComponent<Button>()
             };
             var list = new GameObject("MissionList");
             list.AddComponent<RectTransform>();
             list.AddComponent<ToggleGroup>();
+            list.AddComponent<GridLayoutGroup>();
+            list.AddComponent<UICommonAnimation>();
+            list.transform.SetParent(chapterObj.transform);
             chapter.Parent_MissionList = list.transform;
             var sample = new GameObject("MissionItem");
             sample.AddComponent<RectTransform>();
@@ -156,6 +160,15 @@ namespace Game.Tests
             mission.uiMissionItem.Slider_StarRate.maxValue = 3;
             mission.uiMissionItem.Slider_StarRate.transform.SetParent(sample.transform);
             chapter.Sample_MissionItem = sample;
+            return chapter;
+        }
+
+        [Fact]
+        public void PveChapterShowsItsLevelsWithStarsFromThePlayersRecords()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
+            ChapterItem chapter = ChapterSample();
 
             chapter.InitData(1);
 
@@ -173,6 +186,48 @@ namespace Game.Tests
             Assert.False(chapter.theMissionItemList[1].uiMissionItem.Obj_LockImage.activeSelf);
             Assert.True(chapter.theMissionItemList[2].uiMissionItem.Obj_LockImage.activeSelf);
             Assert.Equal(new Color(0, 0, 0), chapter.theMissionItemList[2].uiMissionItem.Image_Icon.color);
+        }
+
+        [Fact]
+        public void PvePageListsItsChaptersFocusesTheLevelThePlayersRecordsOpenAndEntersTheBattlePreparation()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 1 });
+            Singleton<PVEManager>.Instance.InitMaxData();
+            Connect();
+            var manager = new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            new GameObject("SystemControl").AddComponent<SystemControl>();
+            var prepare = new GameObject("BattlePrepare_Control").AddComponent<BasicPageControl>();
+            prepare.PageObj = new GameObject("BattlePrepare_Page");
+            prepare.PageObj.SetActive(false);
+            var control = new GameObject("PVEGame_Control");
+            control.SetActive(false);
+            var page = control.AddComponent<PVEGamePageControl>();
+            page.PageObj = new GameObject("PVEGame_Page");
+            page.PageObj.SetActive(false);
+            page.Parent_ChapterList = new GameObject("Chapters").transform;
+            page.Sample_ChapterItem = ChapterSample().gameObject;
+            page.ButtonLastChapter = new GameObject("LastChapter");
+            page.ButtonNextChapter = new GameObject("NextChapter");
+            control.SetActive(true);
+
+            manager.ChangePageWithButtonClick("PVEGame_Page", false);
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal(1, page.Parent_ChapterList.childCount);
+            ChapterItem chapter = page.theChapterItemList[0];
+            Assert.Equal("港口", chapter.uiChapterItem.TextChapterName.text);
+            Assert.Equal(new[] { 3f, 1f, 0f }, chapter.theMissionItemList.ConvertAll(m => m.uiMissionItem.Slider_StarRate.value));
+            // 1-2 was played last and 1-3 asks for level 10: 1-2 is chosen
+            Assert.Equal(new[] { false, true, false }, chapter.theMissionItemList.ConvertAll(m => m.GetComponent<Toggle>().isOn));
+            Assert.False(page.ButtonLastChapter.activeSelf);
+            Assert.False(page.ButtonNextChapter.activeSelf);
+
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal(MainGameMode.PVE, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
+            Assert.Equal("BattlePrepare_Page", manager.currentPageName);
+            Assert.True(prepare.PageObj.activeSelf);
+            Assert.False(page.PageObj.activeSelf);
         }
 
         [Fact]
@@ -484,6 +539,75 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PvcPageListsTheChallengesWithTheChosenOnesBossesAndEntersItOnlyWhileChallengesAreLeft()
+        {
+            EngineRun.NewScene();
+            Player(20, 0, 50);
+            Challenges(0, 101);
+            Connect();
+            var tools = new GameObject("CommonToolPageManager").AddComponent<CommonToolPageManager>();
+            tools.AllPageList = new List<CommonToolPageManager.CommonPageItem>();
+            var manager = new GameObject("AllPageManager").AddComponent<AllPageManager>();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            UICommonPageData.Instance.CTSectionId = 0;
+            var prepare = new GameObject("BattlePrepare_Control").AddComponent<BasicPageControl>();
+            prepare.PageObj = new GameObject("BattlePrepare_Page");
+            prepare.PageObj.SetActive(false);
+            var page = new GameObject("CTGame_Control").AddComponent<CTGamePageControl>();
+            page.PageObj = new GameObject("CTGame_Page");
+            page.PageObj.SetActive(false);
+            var level = new GameObject("CTLevelItem");
+            level.SetActive(false);
+            level.AddComponent<Button>();
+            var item = level.AddComponent<CTLevelItem>();
+            item.uiCTLevelItemInfo = new CTLevelItem.UICTLevelItem { Text_LevelName = NewText("Name"), Lock = new GameObject("Lock").AddComponent<Button>(), CheckIn = new GameObject("CheckIn") };
+            item.uiCTLevelItemInfo.Text_LevelName.transform.SetParent(level.transform);
+            item.uiCTLevelItemInfo.Lock.transform.SetParent(level.transform);
+            item.uiCTLevelItemInfo.CheckIn.transform.SetParent(level.transform);
+            var levels = new GameObject("Levels").AddComponent<UICreateChildren>();
+            levels.transform.SetParent(page.transform);
+            levels.Item = level;
+            levels.Parent_List = levels.transform;
+            var boss = new GameObject("PVCBossItem");
+            boss.SetActive(false);
+            boss.AddComponent<PVCBossItem>().Text_Level = NewText("Level");
+            boss.GetComponent<PVCBossItem>().Text_Level.transform.SetParent(boss.transform);
+            page.CreateBoss = new GameObject("Bosses").AddComponent<UICreateChildren>();
+            page.CreateBoss.Item = boss;
+            page.CreateBoss.Parent_List = page.CreateBoss.transform;
+            page.ThePlayerShowInfo = new CTGamePageControl.PlayerUIInfo { Slider_EXP = new GameObject("Exp").AddComponent<Slider>(), Text_ID = NewText("Id"), Text_PowerValue = NewText("Power"), Text_FireValue = NewText("Fire"), Text_PlayerTime = NewText("Times"), Text_CostPower = NewText("Cost") };
+            page.Text_TextCurrentLevel = NewText("CurrentLevel");
+
+            manager.ChangePageWithButtonClick("CTGame_Page", false);
+            Assert.Equal(MainGameMode.PVC, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
+            Assert.Equal(2, levels.transform.childCount);
+            CTLevelItem second = levels.transform.GetChild(1).GetComponent<CTLevelItem>();
+            Assert.Equal("中级", second.uiCTLevelItemInfo.Text_LevelName.text);
+            Assert.False(second.uiCTLevelItemInfo.Lock.gameObject.activeSelf);
+            Assert.Equal(new[] { true, false }, page.Checklist.ConvertAll(c => c.activeSelf));
+            Assert.Equal("初级", page.Text_TextCurrentLevel.text);
+            Assert.Equal("  0  次", page.ThePlayerShowInfo.Text_PlayerTime.text);
+            Assert.Equal("10", page.ThePlayerShowInfo.Text_CostPower.text);
+            Assert.Single(page.bossItemList);
+            Assert.Equal("第1关", page.bossItemList[0].GetComponent<PVCBossItem>().Text_Level.text);
+
+            // the second challenge is chosen: its check mark and name, its bosses (none); entered once the day's challenges allow
+            second.OnClick_Item();
+            second.GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(new[] { false, true }, page.Checklist.ConvertAll(c => c.activeSelf));
+            Assert.Equal("中级", page.Text_TextCurrentLevel.text);
+            Assert.Empty(page.bossItemList);
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal("今日挑战次数已用完", tools.Current_Tips);
+            Assert.Equal("CTGame_Page", manager.currentPageName);
+            Challenges(3, 101);
+            page.OnClick_GotoBattlePreparePage();
+            Assert.Equal(PVC_RUNTIME_STATUS.BATTLE_PREPARE, PVCManager.Instance.RuntimeStatus);
+            Assert.Equal("BattlePrepare_Page", manager.currentPageName);
+            Assert.True(prepare.PageObj.activeSelf);
+        }
+
+        [Fact]
         public void PvcChallengeRunsThroughItsSectionsJumpingAfterAQuickBossAndEndsWithTheGradeReward()
         {
             EngineRun.NewScene();
@@ -765,6 +889,136 @@ namespace Game.Tests
             Assert.Equal(500, gve.GetLsMoneyNum());
             InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic[1].TotalScore = 40;
             Assert.Equal(200, gve.GetLsMoneyNum());
+        }
+
+        // The four player rows of a GVE result page as its prefab holds them, each with its list of rewards.
+        static List<SampleResultItem> GveRows(string page)
+        {
+            var parent = new GameObject(page + "Rows").transform;
+            var reward = new GameObject("Reward");
+            reward.SetActive(false);
+            reward.AddComponent<SignInGoodsEvent>();
+            reward.AddComponent<SampleResultRewardItem>().Text_Name = NewText("RewardName");
+            reward.GetComponent<SampleResultRewardItem>().Text_Name.transform.SetParent(reward.transform);
+            var rows = new List<SampleResultItem>();
+            for (int i = 0; i < 4; i++)
+            {
+                var row = new GameObject(page + i).AddComponent<SampleResultItem>();
+                row.transform.SetParent(parent);
+                row.Text_Name = NewText("Name");
+                row.Text_Type = NewText("Type");
+                row.Text_Score = NewText("Score");
+                row.MVP = new GameObject("MVP");
+                row.uicreate = row.gameObject.AddComponent<UICreateChildren>();
+                row.uicreate.Item = reward;
+                row.uicreate.Parent_List = new GameObject("Rewards").transform;
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void GveResultShowsTheWinPageWithScoresMvpAndRewardsOfTheBattleOrTheDefeatPage()
+        {
+            EngineRun.NewScene();
+            ISFSObject me = new SFSObject();
+            me.PutUtfString("nickName", "Ann");
+            Player(me, 10, 0, 50);
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("gmos", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutInt("posi", 1);
+                ISFSArray team = new SFSArray();
+                for (int posi = 2; posi <= 4; posi++)
+                {
+                    ISFSObject mate = new SFSObject();
+                    mate.PutInt("posi", posi);
+                    ISFSObject info = new SFSObject();
+                    info.PutInt("playerId", 500 + posi);
+                    info.PutUtfString("nickName", "P" + posi);
+                    mate.PutSFSObject("PlayeInfo", info);
+                    mate.PutSFSArray("weaponInfo", new SFSArray());
+                    team.AddSFSObject(mate);
+                }
+                reply.PutSFSArray("result", team);
+                call.Reply("gmos", reply);
+            });
+            StandInServer.OnExtension("gvepl", call =>
+            {
+                ISFSObject mat = new SFSObject();
+                mat.PutInt("matType", (int)MaterialsTypeEnum.Consumption);
+                mat.PutInt("matId", 9102);
+                ISFSObject mine = new SFSObject();
+                mine.PutInt("posi", 1);
+                mine.PutSFSArray("mats", new SFSArray());
+                mine.GetSFSArray("mats").AddSFSObject(mat);
+                ISFSObject reply = new SFSObject();
+                reply.PutInt("sId", call.Params.GetInt("sId"));
+                reply.PutSFSArray("reward", new SFSArray());
+                reply.GetSFSArray("reward").AddSFSObject(mine);
+                call.Reply("gvepl", reply);
+            });
+            GVEManagerBll gve = Singleton<GVEManagerBll>.Instance;
+            gve.Start();
+            gve.InitSelectSectionData(1, 1);
+            gve.StartOpponent();
+            conn.ProcessEvents();
+            gve.PassLittleSection();
+            gve.PassLittleSection();
+            conn.ProcessEvents();
+            var scores = InGameDataSingleton.Instance.GameStatisticsManager.StatisticsDataInGVE.PlayerDataDic;
+            int[] score = { 0, 150, 300, 80, 20 };
+            for (int posi = 1; posi <= 4; posi++) scores[posi] = new StatisticsBasicDataInGVE { TotalScore = score[posi] };
+
+            var result = new GameObject("GVEResultPageControl").AddComponent<GVEResultPageControl>();
+            result.PageObj = result.gameObject;
+            result.PassLevel = Page("PassLevel");
+            result.BoxControl = Page("Box");
+            var win = new GameObject("Win").AddComponent<GveWinPageControl>();
+            var defeat = new GameObject("Defeat").AddComponent<GveDefeatpageControl>();
+            result.Win = win;
+            result.Defeat = defeat;
+            win.PageObj = win.gameObject;
+            defeat.PageObj = defeat.gameObject;
+            win.MapName = NewText("MapName");
+            win.GameMode = NewText("GameMode");
+            win.Coin = NewText("Coin");
+            win.Exp = NewText("Exp");
+            win.ResultList = GveRows("Win");
+            defeat.GameMode = NewText("DefeatMode");
+            defeat.ResultList = GveRows("Defeat");
+            win.CheckIn = new List<GameObject> { new GameObject("ScoreTab"), new GameObject("DamageTab") };
+            defeat.CheckIn = new List<GameObject> { new GameObject("ScoreTab"), new GameObject("DamageTab") };
+
+            InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = true;
+            result.SetPageActive();
+            Assert.True(win.PageObj.activeSelf);
+            Assert.False(defeat.PageObj.activeSelf);
+            Assert.False(result.BoxControl.PageObj.activeSelf);
+            Assert.Equal("废墟", win.MapName.text);
+            Assert.Contains("简单", win.GameMode.text);
+            Assert.Equal("500", win.Coin.text);
+            Assert.Equal("30", win.Exp.text);
+            Assert.Equal(new[] { "Ann", "P2", "P3", "P4" }, win.ResultList.ConvertAll(r => r.Text_Name.text));
+            Assert.Equal("150", win.ResultList[0].Text_Score.text);
+            Assert.Equal(new[] { false, true, false, false }, win.ResultList.ConvertAll(r => r.MVP.activeSelf));
+            Transform rows = win.ResultList[0].transform.parent;
+            Assert.Equal(new[] { "Win1", "Win0", "Win2", "Win3" }, new[] { rows.GetChild(0).name, rows.GetChild(1).name, rows.GetChild(2).name, rows.GetChild(3).name });
+            Transform rewards = win.ResultList[0].uicreate.Parent_List;
+            Assert.Equal(2, rewards.childCount);
+            Assert.Equal("Grenade", rewards.GetChild(0).GetComponent<SampleResultRewardItem>().Text_Name.text);
+            Assert.Equal(0, win.ResultList[1].uicreate.Parent_List.childCount);
+
+            InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = false;
+            result.SetPageActive();
+            Assert.False(win.PageObj.activeSelf);
+            Assert.True(defeat.PageObj.activeSelf);
+            Assert.Contains("简单", defeat.GameMode.text);
+            Assert.Equal("300", defeat.ResultList[1].Text_Score.text);
+            Assert.DoesNotContain(defeat.ResultList, r => r.MVP.activeSelf);
+            Assert.Equal("Defeat1", defeat.ResultList[0].transform.parent.GetChild(0).name);
+            scores.Clear();
         }
 
         static void SpritePrefab(string name)

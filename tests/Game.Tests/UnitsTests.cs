@@ -28,6 +28,9 @@ namespace Game.Tests
             PlayerEmployeeBll.InitEmployeeModel(new SFSArray());
             MelvaLio.Game.Rule.RuleManager.Instance.RestoreAdditive();
             MechaPageModel.Instance.BattleType = 1;
+            MechaPageModel.Instance.MechaID = 1;
+            MechaPageModel.Instance.cannonBall.Clear();
+            CameraOffsetEffect.weaponType = default(WeaponTypeEnum);
             typeof(Mecha).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             NetSupplement.ReStart();
             StandInServer.Reset();
@@ -148,11 +151,19 @@ namespace Game.Tests
             Resources.Register("Prefabs/Mecha/Cannon_" + MechaPageModel.Instance.CannonID, At("Cannon/CannonCreateTargetPos").transform.root.gameObject);
             // The gun's bullet, and the skill's missile (kept where it lands, for the test to count).
             At("Bullet").AddComponent<BulletControl>();
+            At("Missile").AddComponent<PropBombControl>();
             var missile = At("Missile").AddComponent<Daodan>().gameObject.AddComponent<SimpleBulletControl>();
             missile.FlySpeed = 30f;
             missile.IsDestoryOnEnd = false;
             Resources.Register("Pre_UI/MechaWeapon/Missile", At("Missile"));
             Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCommon", At("Bullet"));
+            // The cannon's shell: it flies to its end and bursts there.
+            At("Shell").AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
+            At("Shell").GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
+            var shell = At("Shell").AddComponent<SimpleBulletControl>();
+            shell.FlySpeed = 20f;
+            shell.IsEndToBomb = true;
+            Resources.Register("Prefabs/WeaponEffect/Effect_Bullet/Sample_BulletMechaCannon", At("Shell"));
             Resources.Register("Prefabs/Mecha/Mech_" + id, At("Mech/RoleCenter/RoleTarget").transform.root.gameObject);
             foreach (string icon in new[] { "MechaIcon_" + id, MechaPageModel.Instance.MechaSkillImage })
             {
@@ -163,7 +174,7 @@ namespace Game.Tests
         }
 
         // A PVE battle (its camera the main one) with the player's mecha made in it by its control, then begun.
-        static DataSystem MechaInBattle()
+        static DataSystem MechaInBattle(params AIWaveData[] waves)
         {
             EngineRun.NewScene();
             MainGameControl game = IngameTests.PveBattle();
@@ -172,6 +183,7 @@ namespace Game.Tests
             GameObject.Find("RealCamera").tag = "MainCamera";
             new GameObject("Mecha").AddComponent<MechaControl>();
             Engine.RunFrame();
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.AddRange(waves);
             game.SetGameBegin();
             return Mecha.Instance.GetDataSystem;
         }
@@ -242,7 +254,7 @@ namespace Game.Tests
             // Frenzy: 30% more damage and its effect for 5 seconds, then not again before its 8-second cool-down ends.
             mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
             Assert.True(mercenaries[0].transform.Find("MedikitPropEffect/Skill_Frenzy").gameObject.activeSelf);
-            Assert.Equal(damage * 1.3, gun.CalcBulletDamage(0, 10f), 3);
+            Assert.InRange(gun.CalcBulletDamage(0, 10f) / damage, 1.299, 1.301);
             Engine.RunSeconds(5.2f);
             Assert.Equal(damage, gun.CalcBulletDamage(0, 10f), 3);
             mercenaries[0].GetComponent<MercenaryFunction>().UseSkill();
@@ -483,6 +495,158 @@ namespace Game.Tests
             Assert.Equal(10, Object.FindObjectsOfType<Daodan>().Length);
         }
 
+        [Fact]
+        public void BoardedMechasCannonSendsAShellToBurstAtTheAimAndReloadsItsClipOfOneInASecond()
+        {
+            DataSystem data = MechaInBattle();
+            // The player's cannon's four shell skills (their rare triggers give a shell its skill).
+            MechaPageModel.Instance.cannonBall.AddRange(new[] { new CannonBall(), new CannonBall(), new CannonBall(), new CannonBall() });
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Vector3 aim = Camera.main.ScreenPointToRay(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f)).GetPoint(50f);
+            var count = GameObject.Find("Text_HuoPaoNowNum").GetComponent<UnityEngine.UI.Text>();
+            var reload = GameObject.Find("Mecha_CannonCD").GetComponent<UnityEngine.UI.Image>();
+            Assert.Equal("1", count.text);
+
+            // The change-weapon button fires the cannon: a shell to the aim, 50 metres out as nothing is hit.
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            SimpleBulletControl shell = Assert.Single(Object.FindObjectsOfType<SimpleBulletControl>());
+            Assert.Equal(aim, shell.EndPosition);
+            Assert.InRange(float.Parse(count.text), 0.9f, 0.99f);
+
+            // Empty, it fires nothing while the second of its reload counts down; then it is full and fires again.
+            Engine.RunSeconds(0.5f);
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Single(Object.FindObjectsOfType<SimpleBulletControl>());
+            Assert.InRange(reload.fillAmount, 0.35f, 0.5f);
+            Engine.RunSeconds(0.6f);
+            Assert.Equal("1", count.text);
+            Assert.Equal(0f, reload.fillAmount);
+            InputInGameManager.thisobj.buttons[6].down = true;
+            Engine.RunFrame();
+            Assert.Equal(2, Object.FindObjectsOfType<SimpleBulletControl>().Length);
+
+            // The first shell has burst where it was aimed and is gone.
+            Engine.RunSeconds(2f);
+            Assert.False(shell);
+            Assert.True((GameObject.Find("Par_Bomb(Clone)").transform.position - aim).magnitude < 0.01f);
+        }
+
+        [Fact]
+        public void BoardedMechasGunHoldsFireWhileItReloadsItsEmptyClipForASecond()
+        {
+            DataSystem data = MechaInBattle();
+            for (int i = 0; i < 9; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            var clip = GameObject.Find("Text_MechaBullet_Number").GetComponent<UnityEngine.UI.Text>();
+            var reload = GameObject.Find("Mecha_LoadingCD").GetComponent<UnityEngine.UI.Image>();
+            InputInGameManager.thisobj.buttons[0].down = true;
+            Engine.RunFrame();
+            Assert.Equal("0/1", clip.text);
+
+            // Held down, it fires nothing while the reload fills; then its clip is full and it fires again.
+            InputInGameManager.thisobj.buttons[0].got = true;
+            Engine.RunSeconds(0.5f);
+            Assert.Single(Object.FindObjectsOfType<BulletControl>());
+            Assert.InRange(reload.fillAmount, 0.35f, 0.6f);
+            InputInGameManager.thisobj.buttons[0].got = false;
+            Engine.RunSeconds(0.6f);
+            Assert.Equal("1/1", clip.text);
+            Assert.Equal(0f, reload.fillAmount);
+            InputInGameManager.thisobj.buttons[0].down = true;
+            Engine.RunFrame();
+            Assert.Equal("0/1", clip.text);
+        }
+
+        [Fact]
+        public void EachMechasSkillHitsItsWayThenCoolsDownTenSeconds()
+        {
+            RegisterMercenary(301, MercenaryControl.MercenaryType.Langya);
+            HireMercenaries(301);
+            AiTests.RegisterTrooper();
+            var wave = new AIWaveData { IC = 31, BornType = AIBornType.UNCONDITIONAL };
+            wave.Property = new AIProperty { Type = 1, Name = "trooper", Level = 1, Health = 100, Attack = 10, ClipNumber = 3, ReloadTimer = 1f, MoveSpeed = 2f, MonsterType = AIMonsterType.COMMON };
+            wave.PathPositionList.Add(new Vector3(0f, 0f, 10f));
+            wave.PathActionList.Add(new Dictionary<int, List<AIPathAction>> { { 0, new List<AIPathAction> { new AIPathAction((int)AIActionType.IDLE_STAND, 100, 1f) } } });
+            // Mecha 2's homing missiles (ten), 3's thunder (five) and 4's battery wave (one) go to the enemy; 7's fire bombs
+            // (three) to the aim; 5's medical robot gives back half the power and half the mercenaries' blood; 6 and 8 do nothing.
+            DataSystem data = null;
+            float power = 0f;
+            foreach (int id in new[] { 2, 3, 4, 7, 5 })
+            {
+                MechaPageModel.Instance.MechaID = id;
+                data = MechaInBattle(wave);
+                for (int i = 0; i < 9; i++)
+                {
+                    PowerForMecha.Instance.PowerKillAdd();
+                }
+                InputInGameManager.thisobj.buttons[7].up = true;
+                Engine.RunSeconds(1.2f);
+                data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 1000 });
+                power = data.NowPower;
+                var mercenary = GamePlayerManager.Instance.MainMercenary[0].GetComponent<MercenaryFunction>();
+                mercenary.MercenaryDecreaseHealth(new DamageData { Damage = 200 });
+                Vector3 enemy = AIFactory.Instance.AllAliveAIDic[31].transform.position;
+                InputInGameManager.thisobj.buttons[8].down = true;
+                Engine.RunSeconds(3f);
+                Daodan[] missiles = Object.FindObjectsOfType<Daodan>();
+                Assert.Equal(new Dictionary<int, int> { { 2, 10 }, { 3, 5 }, { 4, 1 }, { 7, 3 }, { 5, 0 } }[id], missiles.Length);
+                Assert.All(missiles, m => Assert.Equal(id == 7, (m.transform.position - enemy).magnitude > 0.5f));
+                Assert.Equal(id == 5 ? 250 : 100, mercenary.GetComponent<MercenaryData>().NowHp);
+                Assert.InRange(data.NowPower - power, id == 5 ? 48f : -2f, id == 5 ? 50f : 0f);
+            }
+
+            // Not cast again before ten seconds.
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 300 });
+            power = data.NowPower;
+            InputInGameManager.thisobj.buttons[8].down = true;
+            Engine.RunSeconds(3f);
+            Assert.InRange(data.NowPower - power, -2f, 0f);
+            Engine.RunSeconds(4.5f);
+            power = data.NowPower;
+            InputInGameManager.thisobj.buttons[8].down = true;
+            Engine.RunFrames(2);
+            Assert.InRange(data.NowPower - power, 49f, 50f);
+        }
+
+        [Fact]
+        public void MechaIsNotBoardedShortOfFullPowerAndLeavesOnItsOwnWhenHitsSpendItsPower()
+        {
+            DataSystem data = MechaInBattle();
+            for (int i = 0; i < 8; i++)
+            {
+                PowerForMecha.Instance.PowerKillAdd();
+            }
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+            Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
+
+            PowerForMecha.Instance.PowerKillAdd();
+            InputInGameManager.thisobj.buttons[7].up = true;
+            Engine.RunSeconds(1.2f);
+            Assert.Equal(DataSystem.MechaState.Attack, data.state);
+
+            // Its power spent, it changes back in half a second and the player fights on.
+            data.mecha.SendMessage("PlayerDecreaseHealth", new DamageData { Damage = 1100 });
+            Assert.Equal(DataSystem.MechaState.Transformation, data.state);
+            Assert.Equal(PlayerMode.USE_PLAYER, GamePlayerManager.Instance.CurrentPlayerMode);
+            Engine.RunSeconds(0.7f);
+            Assert.Equal(DataSystem.MechaState.WaitAttack, data.state);
+            Assert.False(At("Page_InGame/Option_Mecha").activeSelf);
+            Assert.True(UIOptionInfo.Instance.gameObject.activeSelf);
+        }
+
         #endregion
 
         [Fact]
@@ -626,28 +790,11 @@ namespace Game.Tests
             Assert.Equal(new[] { true, false, true }, turns.GetRange(0, 3));
         }
 
+        // A won PVE battle opens its wait page (IngameTests); the pass goes to the server through PVEManager.
         [Fact]
-        public void PveBattleWonOpensItsWaitPageAndAPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
+        public void APveSectionPassTheServerRefusesRecordsNoStarsAndGivesNoMoney()
         {
             EngineRun.NewScene();
-            MainGameControl game = IngameTests.PveBattle();
-            var result = new GameObject("ResultPage").AddComponent<InGameResultPageControl>();
-            result.PageObj = new GameObject("Page");
-            result.PageObj.SetActive(false);
-            var wait = new GameObject("Mode_PVE").AddComponent<WaitPVEResultControl>();
-            wait.PageObj = new GameObject("WaitPage");
-            wait.PageObj.SetActive(false);
-            result.Mode_PVE = wait;
-            Engine.RunFrames(10);
-            game.SetGameBegin();
-            Engine.RunSeconds(1f);
-
-            game.SetGameOver_ByAIDead();
-            Engine.RunSeconds(5f);
-            Assert.Equal(MainGameControl.GameStatus.END, game.gameStatus);
-            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
-            Assert.True(wait.PageObj.activeSelf);
-
             NewSmartFoxNetConnection conn = EngineRun.ConnectToServer();
             PlayerPveRecordBll.InitData(new SFSArray());
             StandInServer.OnExtension("psot", call =>
