@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using MelvaLio.Bll;
 using MelvaLio.Commom;
 using MelvaLio.Dal;
@@ -15,8 +16,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class ShopTests
+    public class ShopTests : IDisposable
     {
+        // The weapon store the server sent and the player's weapons and money stay for the process: each test leaves them as a
+        // logged-out game has them (the shop page of another test must not get this one's store or its subscription).
+        public void Dispose()
+        {
+            WeaponStoreBll.OnServerWeaponStoreDataReturnAction = null;
+            typeof(WeaponStoreBll).GetField("storeList", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+            PlayerResourceBll.InitPlayerResource(new SFSArray());
+            PlayerConsumeBll.InitData(new SFSArray());
+        }
+
         static ShopTests()
         {
             Icon("Sprite/Icon_Gem");
@@ -45,6 +57,15 @@ namespace Game.Tests
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
                 + "(9301,0,'Play PVP','play 3 PVP games',16,'16-3',2,1,'','','5-9102-2-0-0-0-0-0'),(9302,0,'Get weapons','own 5 weapons',6,'6-5',1,0,'','','5-9101-1-0-0-0-0-0');");
+            // a flashbang the storage sells back for 15 gold each
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9103,'Flashbang',1,'','icon_fb',99,1);"
+                + "insert into materialsprice(materialsType,materialsId,resourceId,priceType,price,discount) values (5,9103,2,2,15,1);");
+            // a random gift box (gift 1: the game numbers its gifts from 1) opened with one gift key
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9104,'Gift box',15,'','icon_gb',99,1),(9105,'Gift key',6,'','icon_gk',99,1);"
+                + "insert into RandomGiftBoxConfig(id,type,cId,tip,cost) values (1,1,9104,'flashbangs or grenades','5-9105-1');");
+            // two rifles the weapon page sells
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into mfweaponbaseinfo(id,weaponCode,name,weaponType,initLevel,levelLimit,initColorLevel,colorLevelLimit,starLevel,descript,image) values "
+                + "(9601,'P96','P96',1,1,40,1,4,3,'','p96'),(9602,'S96','S96',1,1,40,1,4,3,'','s96');");
         }
 
         // A sprite prefab as the game keeps its icons under Resources/Sprite.
@@ -1168,6 +1189,217 @@ namespace Game.Tests
             Assert.Equal(50, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(before + 5, Consumables(9102));
             Assert.False(item.gameObject.activeSelf);
+        }
+
+        static ISFSObject StoreWeapon(int goodsId, int weaponId, int price, int canBuy)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutInt("goodsId", goodsId);
+            obj.PutInt("weaponId", weaponId);
+            obj.PutInt("saleType", (int)StoreWeaponBuyType.Sale);
+            obj.PutInt("colorLevel", 1);
+            obj.PutInt("days", 0);
+            obj.PutLong("endTime", 0);
+            obj.PutInt("cbNum", canBuy);
+            obj.PutInt("pbNum", 0);
+            obj.PutInt("resourceId", (int)ResourceTypeEnum.SoftMoney);
+            obj.PutInt("price", price);
+            obj.PutDouble("discount", 1);
+            return obj;
+        }
+
+        [Fact]
+        public void AWeaponBoughtOnTheWeaponPagePaysGoesToTheStorageAndIsRefusedPastItsLimitOrTheMoney()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("weaponInShop", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                ISFSArray weapons = new SFSArray();
+                weapons.AddSFSObject(StoreWeapon(61, 9601, 100, 1));
+                weapons.AddSFSObject(StoreWeapon(62, 9602, 500, 0));
+                reply.PutSFSArray("weapon", weapons);
+                call.Reply("weaponInShop", reply);
+            });
+            StandInServer.OnExtension("buyWeapon", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("buyWeapon", reply);
+            });
+            Money(0, 250);
+            var template = new GameObject("WeaponGood").AddComponent<ShopGoodWeaponItem>();
+            template.uiShopGoodBasicItem = new uiShopGoodBasicItem { Text_Name = NewText("Text_Name"), Text_Price = NewText("Text_Price"), Text_ByTimerRate = NewText("Text_ByTimerRate") };
+            template.uiShopGoodBasicItem.Text_Name.transform.SetParent(template.transform);
+            template.uiShopGoodBasicItem.Text_Price.transform.SetParent(template.transform);
+            template.uiShopGoodBasicItem.Text_ByTimerRate.transform.SetParent(template.transform);
+            template.uiShopGoodWeaponItem = new ShopGoodWeaponItem.UIShopGoodWeaponItem();
+            var shop = new GameObject("Shop_Control").AddComponent<ShopPageControl>();
+            shop.PageObj = new GameObject("Shop_Page");
+            shop.CreateWeapon = Create(template.gameObject);
+            shop.CreateConsumable = Create(ConsumableItem().gameObject);
+
+            shop.SetPageActive();
+            connection.ProcessEvents();
+            ShopGoodWeaponItem[] goods = shop.CreateWeapon.Parent_List.GetComponentsInChildren<ShopGoodWeaponItem>();
+            Assert.Equal(2, goods.Length);
+            Assert.Equal("[P96]", goods[0].uiShopGoodBasicItem.Text_Name.text);
+            Assert.Equal("100", goods[0].uiShopGoodBasicItem.Text_Price.text);
+            Assert.Equal("1/1次", goods[0].uiShopGoodBasicItem.Text_ByTimerRate.text);
+
+            goods[0].OnClick_Buy();
+            ExtensionCall sent = StandInServer.Received.Find(c => c.Command == "buyWeapon");
+            Assert.Equal(61, sent.Params.GetInt("goodsId"));
+            Assert.Equal((int)StoreWeaponBuyType.Sale, sent.Params.GetInt("type"));
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            PlayerWeaponModel bought = Assert.Single(PlayerWeaponBll.GetPlayerAllWeapon());
+            Assert.Equal(9601, bought.WeaponId);
+            Assert.Equal(WeaponTakeTypeEnum.Buy, bought.TakeType);
+            Assert.Equal(bought.PlayerWeaponId, UICommonPageData.NewWeaponnewId);
+            Assert.False(goods[0].gameObject.activeSelf);
+            connection.ProcessEvents();
+            Assert.Equal(CommonToolPageManager.UpgradeSuccessType.WeaponGetNew, tools.ThisUpgradeSuccessType);
+
+            // once more (its info page keeps a buy button), and a rifle dearer than the gold left
+            goods[0].OnClick_Buy();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.StoreWeaponBuyNumIsLimit), tools.Current_Tips);
+            goods[1].OnClick_Buy();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough), tools.Current_Tips);
+            Assert.Single(StandInServer.Received, c => c.Command == "buyWeapon");
+            Assert.Single(PlayerWeaponBll.GetPlayerAllWeapon());
+            Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+        }
+
+        [Fact]
+        public void AConsumableSoldFromItsSalePagePaysItsPriceForTheNumberChosenAndTellsTheServer()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            Server();
+            PlayerConsumeBll.AddPlayerConsume(9103, 4);
+            // the storage's good info page, with its consumable and its sale page inside
+            var info = new GameObject("GoodInfo_Control");
+            info.SetActive(false);
+            var page = info.AddComponent<GoodInfoPageControl>();
+            page.PageObj = new GameObject("GoodInfo_Page");
+            page.Button_Sold = new GameObject("Button_Sold").AddComponent<Button>();
+            var shown = new GameObject("Consumable").AddComponent<GoodConsumableItem>();
+            shown.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            shown.transform.SetParent(info.transform);
+            var soldObj = new GameObject("GoodSold_Control");
+            soldObj.transform.SetParent(info.transform);
+            var sold = soldObj.AddComponent<GoodSoldPageControl>();
+            sold.PageObj = new GameObject("GoodSold_Page");
+            sold.uiGoodSold = new GoodSoldPageControl.UIGoodSold { Text_Name = NewText("Text_Name"), Text_MaxNumber = NewText("Text_MaxNumber"), Text_SoldNumber = NewText("Text_SoldNumber"), Text_SoldTotalMoney = NewText("Text_SoldTotalMoney") };
+            var input = new GameObject("InputNumber").AddComponent<InputField>();
+            input.textComponent = sold.uiGoodSold.Text_SoldNumber;
+            sold.uiGoodSold.Text_SoldNumber.transform.SetParent(input.transform);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "GoodInfoPage", BasicPageCon = page });
+            info.SetActive(true);
+            var stored = new GameObject("Good").AddComponent<GoodConsumableItem>();
+            stored.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            stored.UpdateData(PlayerConsumeBll.GetPlayerConsumeModel(9103));
+
+            stored.OnClick_Consumable();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("Flashbang", sold.uiGoodSold.Text_Name.text);
+            Assert.Equal("4", sold.uiGoodSold.Text_MaxNumber.text);
+            page.OnClick_GoToSoldPage();
+            Assert.True(sold.PageObj.activeSelf);
+            sold.OnClick_ChangeSoldNumber(1);
+            sold.OnClick_ChangeSoldNumber(1);
+            Assert.Equal("3", sold.uiGoodSold.Text_SoldNumber.text);
+            Assert.Equal("45", sold.uiGoodSold.Text_SoldTotalMoney.text);
+
+            sold.OnClick_SoldGoodConfirm();
+            Assert.Equal(45, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(1, Consumables(9103));
+            ExtensionCall sent = Assert.Single(StandInServer.Received, c => c.Command == "saleMateirals");
+            Assert.Equal(9103L, sent.Params.GetLong("id"));
+            Assert.Equal((int)MaterialsTypeEnum.Consumption, sent.Params.GetInt("type"));
+            Assert.Equal(3, sent.Params.GetInt("num"));
+            Assert.Equal("成功售出", tools.Current_Tips);
+            Engine.RunSeconds(0.3f);
+            Assert.False(sold.PageObj.activeSelf);
+            Assert.False(page.PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void ARandomGiftOpenedWithItsKeyPutsTheDrawnGoodsInTheStorageAndAGiftWithoutAKeyIsRefused()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = Server();
+            StandInServer.OnExtension("pgrg", call =>
+            {
+                ISFSObject drawn = new SFSObject();
+                drawn.PutInt("mtId", (int)MaterialsTypeEnum.Consumption);
+                drawn.PutInt("mId", 9103);
+                drawn.PutInt("num", 2);
+                foreach (string key in new[] { "lv", "olv", "plv", "days" })
+                {
+                    drawn.PutInt(key, 0);
+                }
+                ISFSObject items = new SFSObject();
+                items.PutSFSArray("arr", new SFSArray());
+                items.GetSFSArray("arr").AddSFSObject(drawn);
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                reply.PutSFSObject("items", items);
+                call.Reply("pgrg", reply);
+            });
+            // the storage holds two gift boxes and one key
+            PlayerWeaponFragmentBll.InitData(new SFSArray());
+            PlayerWeaponComponentMatBll.InitData(new SFSArray());
+            PlayerDefendComponentMatBll.InitData(new SFSArray());
+            PlayerMechaMatBll.InitData(new SFSArray());
+            PlayerConsumeBll.AddPlayerConsume(9104, 2);
+            PlayerConsumeBll.AddPlayerConsume(9105, 1);
+            var storage = new GameObject("StorageMaterial").AddComponent<StoragePageMaterialControl>();
+            storage.UICreate_Mode3_Patch = Create(new GameObject("Patch"));
+            var storedTemplate = new GameObject("Good").AddComponent<GoodConsumableItem>();
+            storedTemplate.uiConsumableItem = new GoodConsumableItem.UIGoodConsumableItem();
+            storage.UICreate_Mode4_Consumable = Create(storedTemplate.gameObject);
+            storage.UpdateData();
+            var page = new GameObject("RandomGift_Control").AddComponent<RandomGiftPageControl>();
+            page.PageObj = new GameObject("RandomGift_Page");
+            page.storageConsumeControl = storage;
+            page.beforeObject = new GameObject("Before");
+            page.afterObject = new GameObject("After");
+            page.text_Description = NewText("Description");
+            page.uiCreate = Create(GoodsItem().gameObject);
+            tools.AllPageList.Add(new CommonToolPageManager.CommonPageItem { Name = "RandomGiftBagPage", BasicPageCon = page });
+            GoodConsumableItem gift = storage.GoodConsumableItemList.Find(g => g.playerConsume.ConsumeId == 9104);
+
+            gift.OnClick_Consumable();
+            Assert.True(page.PageObj.activeSelf);
+            Assert.Equal("flashbangs or grenades", page.text_Description.text);
+            page.SendMessage("OnClick_Sure"); // its button's
+            ExtensionCall sent = Assert.Single(StandInServer.Received, c => c.Command == "pgrg");
+            Assert.Equal(1, sent.Params.GetInt("giftId"));
+            Assert.Equal(1, sent.Params.GetInt("number"));
+            connection.ProcessEvents();
+            Assert.Equal("领取成功", tools.Current_Tips);
+            Assert.Equal(2, Consumables(9103));
+            Assert.Equal(1, Consumables(9104));
+            Assert.Equal(0, Consumables(9105));
+            Assert.True(page.afterObject.activeSelf);
+            RedeemKeyItem shown = page.uiCreate.Parent_List.GetComponentInChildren<RedeemKeyItem>();
+            Assert.Equal("Flashbang", shown.Name.text);
+            Assert.Equal("2", shown.Number.text);
+
+            // the other box: no key left
+            gift = storage.GoodConsumableItemList.Find(g => g.gameObject.activeSelf && g.playerConsume.ConsumeId == 9104);
+            gift.OnClick_Consumable();
+            Assert.True(page.beforeObject.activeSelf);
+            page.SendMessage("OnClick_Sure");
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(55002), tools.Current_Tips);
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Single(StandInServer.Received, c => c.Command == "pgrg");
+            Assert.Equal(1, Consumables(9104));
         }
     }
 }
