@@ -73,7 +73,6 @@ namespace Game.Tests
             }
 
             Assert.Contains("OpenURL http://127.0.0.1/game-9.0.apk", log.ToString());
-            Assert.Equal(9, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.Version.MainVersion);
             Assert.Equal("Download_Page", Current);
         }
 

@@ -886,9 +886,9 @@ namespace Game.Tests
             {
                 ready = call;
                 ISFSObject confirm = new SFSObject();
-                confirm.PutBool(GVEConst.GVE_SUCCESS, true);
+                confirm.PutBool(PVPConst.PVP_SUCCESS, true);
                 confirm.PutLong(GVEConst.UPDATE_NET_TIMER, 0L);
-                call.Reply(GVEConst.GVE_CONFIRM, confirm);
+                call.Reply(PVPConst.PVP_CONFIRM, confirm);
             });
 
             GVEMatchManager.Instance.StartMatch();
@@ -904,7 +904,7 @@ namespace Game.Tests
             update.PutSFSArray(GVEConst.GVE_UPDATE_PLAYERDATA, players);
             ISFSObject transmit = new SFSObject();
             transmit.PutSFSObject(GVEConst.UPDATE_COMMAND, update);
-            ready.Reply(GVEConst.TRANSMIT_COMMAND, transmit);
+            ready.Reply(PVPConst.TRANSMIT_COMMAND, transmit);
             Engine.RunFrame();
             Assert.Equal(0, GamePlayerManager.Instance.AllGVEPlayerDataDic[2].Health);
             Assert.False(GamePlayerManager.Instance.CheckAcedDead());
@@ -917,7 +917,7 @@ namespace Game.Tests
             ISFSObject gone = new SFSObject();
             gone.PutUtfStringArray("users", new string[0]);
             gone.PutSFSObject(GVEConst.UPDATE_COMMAND, over);
-            ready.Reply(GVEConst.GVE_DISCONNECTED, gone);
+            ready.Reply(PVPConst.PVP_DISCONNECTED, gone);
             Engine.RunFrame();
             Assert.Equal(300, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Score);
             Assert.Equal(900, GamePlayerManager.Instance.AllGVEPlayerDataDic[1].Damage);

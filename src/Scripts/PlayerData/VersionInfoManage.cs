@@ -10,22 +10,10 @@ namespace MelvaLio.Bll
         public bool SameSDK;
         public Dictionary<int, string> MapUrl = new Dictionary<int, string>();
         private int mainVersion;
-        private int childVersion;
-
-        public int MainVersion
-        {
-            get { return mainVersion; }
-        }
-
-        public int ChildVersion
-        {
-            get { return childVersion; }
-        }
 
         public void SetUpgradeVersion(int mainVersion, int childVersion)
         {
             this.mainVersion = mainVersion;
-            this.childVersion = childVersion;
         }
 
         public void StartDownLoad()

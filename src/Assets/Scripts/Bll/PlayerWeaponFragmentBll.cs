@@ -34,11 +34,6 @@ namespace MelvaLio.Bll
             return store.Get(id);
         }
 
-        public static ResultActionModel CheckPlayerWeaponFragmentIsEnough(int id, int num)
-        {
-            return store.CheckIsEnough(id, num);
-        }
-
         public static void AddPlayerWeaponFragment(int id, int num)
         {
             store.Add(id, num);

@@ -8,8 +8,6 @@ public class StatisticsBasicDataInGVE
     public int DamageScore;
     public int Score;
     public int TotalScore;
-    public int Health;
     public int CurrentHealth;
     public int MaxHealth;
-    public bool Joined;
 }

@@ -35,14 +35,9 @@ public class GVEConst {
 
     public static string HIDDEN_ACTION                  = "HD";
 
-    public static string GVE_ACTION                     = "PA";
-    public static string GVE_DISCONNECTED               = "DI";
     public static string GVE_READY                      = "RE";
-    public static string GVE_CONFIRM                    = "CF";
-    public static string GVE_SUCCESS                    = "SC";
     public static string GVE_OWNER_ID                   = "ID";
     public static string GVE_POSITION                   = "posi";
-    public static string TRANSMIT_COMMAND               = "TC";
     public static string UPDATE_COMMAND                 = "UP";
 
     public static string GAME_OVER_COMMAND              = "GO";

@@ -1,22 +1,15 @@
-// What a MonoTimer hands to its Elapsed handlers: the time it went off and how many times it has gone off since it started.
+// What a MonoTimer hands to its Elapsed handlers: how many times it has gone off since it started.
 using System;
 
 namespace MelvaLio.Base.Timer
 {
     public class ElapsedEventArgs : EventArgs
     {
-        private DateTime signalTime;
         private int intervalCount;
 
-        public ElapsedEventArgs(DateTime signalTime, int intervalCount)
+        public ElapsedEventArgs(int intervalCount)
         {
-            this.signalTime = signalTime;
             this.intervalCount = intervalCount;
-        }
-
-        public DateTime SignalTime
-        {
-            get { return signalTime; }
         }
 
         public int IntervalCount

@@ -74,7 +74,7 @@ namespace MelvaLio.Base.Timer
             }
             if (Elapsed != null)
             {
-                Elapsed(this, new ElapsedEventArgs(DateTime.Now, intervalCount));
+                Elapsed(this, new ElapsedEventArgs(intervalCount));
             }
         }
     }
