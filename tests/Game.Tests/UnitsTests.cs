@@ -60,14 +60,17 @@ namespace Game.Tests
         static void RegisterMercenary(int employId, MercenaryControl.MercenaryType type)
         {
             var prefab = new GameObject("Mercenary");
-            At("Mercenary/model").AddComponent<Animator>();
+            At("Mercenary/model").AddComponent<Animator>().gameObject.AddComponent<MercenaryChangeData>();
             At("Mercenary/MedikitPropEffect/Prop_Medikit/Effect");
             At("Mercenary/MedikitPropEffect/Skill_Frenzy").SetActive(false);
             Set(prefab.AddComponent<MercenaryControl>(), "typeMercenary", type);
             prefab.AddComponent<MercenaryData>();
             prefab.AddComponent<MercenaryFunction>();
             prefab.AddComponent<MercenaryBehavior>();
-            Set(prefab.AddComponent<MercenaryFire>(), "GunPos", At("Mercenary/GunPos"));
+            var fire = prefab.AddComponent<MercenaryFire>();
+            Set(fire, "GunPos", At("Mercenary/GunPos"));
+            Set(fire, "ShootFlyBullet", At("MercenaryBullet").AddComponent<BulletControl>().gameObject);
+            fire.WeaponParticle = At("MuzzleFlash");
             Resources.Register(string.Format(MainGameData.Path_Mercenary, employId), prefab);
             var box = new GameObject("MercenaryMessageBox");
             box.AddComponent<AIMessage_Box>();
@@ -207,9 +210,13 @@ namespace Game.Tests
             Assert.Equal(new Vector3(3f, 0f, 1f), mercenary.transform.position);
             Assert.Equal(AIFactory.Instance.AllAliveAIDic[31].gameObject, mercenary.GetComponent<MercenaryFunction>().GetShootTarget());
 
-            // Its body plays idle, shoot, idle and reload in turn (the shots themselves are the shoot clip's events).
+            // Its body plays idle, shoot, idle and reload in turn.
             Animator body = mercenary.GetComponentInChildren<Animator>();
+            MercenaryFire fire = mercenary.GetComponent<MercenaryFire>();
+            GameObject.Find("RealCamera").tag = "MainCamera";
             var played = new List<string>();
+            var began = new List<float>();
+            bool shot = false;
             for (float t = 0f; t < 8f; t += Engine.FrameTime)
             {
                 Engine.RunFrame();
@@ -218,10 +225,27 @@ namespace Game.Tests
                     if (body.GetCurrentAnimatorStateInfo(0).IsName(clip) && (played.Count == 0 || played[played.Count - 1] != clip))
                     {
                         played.Add(clip);
+                        began.Add(t);
                     }
+                }
+                // The shoot clip's event (the stand-in raises none): a bullet from the gun at the enemy, the muzzle flashing.
+                if (!shot && body.GetCurrentAnimatorStateInfo(0).IsName("Shoot"))
+                {
+                    shot = true;
+                    body.SendMessage("Fire");
+                    GameObject bullet = GameObject.Find("MercenaryBullet(Clone)");
+                    Vector3 gun = mercenary.transform.Find("GunPos").position;
+                    Assert.Equal(gun, bullet.transform.position);
+                    Assert.True(Vector3.Dot(bullet.transform.forward, (new Vector3(0f, 0f, 10f) - gun).normalized) > 0.95f);
+                    Assert.True(fire.WeaponParticle.activeSelf);
                 }
             }
             Assert.Equal(new[] { "Idle", "Shoot", "Idle", "Reload" }, played);
+            // It shoots its clip out, a clip length (1 s on the stand-in) a bullet, before it reloads.
+            Assert.Equal(fire.GetWeaponInfo.ClipSize, began[2] - began[1], 1);
+            // Hitting nothing, the bullet flew its 30 metres and is gone; the flash is out.
+            Assert.Null(GameObject.Find("MercenaryBullet(Clone)"));
+            Assert.False(fire.WeaponParticle.activeSelf);
 
             var function = mercenary.GetComponent<MercenaryFunction>();
             function.MercenaryDecreaseHealth(new DamageData { Damage = 100 });
