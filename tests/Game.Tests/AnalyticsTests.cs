@@ -92,21 +92,12 @@ namespace Game.Tests
             Assert.Equal(new[] { "0>1:guide", "1>3:guide" }, seen);
             Assert.Equal(3, DataMonitorManager.Instance.Get("Test.guideStep"));
         }
-            [Fact]
+
+        [Fact]
         public void GmPageAsksTheServerForItsContactsAndOpensWithThemWhenTheyArrive()
         {
             EngineRun.NewScene();
-            StandInServer.Reset();
-            NetSupplement.ReStart();
-            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
-            if (servers.getServerById(3) == null)
-            {
-                servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "S3" });
-            }
-            servers.SetCurrentServer(3);
-            var connection = new NewSmartFoxNetConnection();
-            connection.Client.Connect(SystemConfig.BalancerServerIp, SystemConfig.BalancerServerPort);
-            new NetMessageHandle(connection);
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("si", call =>
             {
                 ISFSObject reply = new SFSObject();

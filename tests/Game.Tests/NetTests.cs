@@ -10,8 +10,14 @@ using YunvaIM;
 
 namespace Game.Tests
 {
-    public class NetTests
+    public class NetTests : System.IDisposable
     {
+        // The login data some tests load stays the game's for the process: each test leaves the player without weapons.
+        public void Dispose()
+        {
+            MelvaLio.Bll.PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
+        }
+
         [Fact]
         public void LegionInfoRequestGetsTheServersReplyReadByTheGamesModel()
         {

@@ -78,23 +78,6 @@ namespace Game.Tests
             return renderer.sprite;
         }
 
-        // The game's connection to the stand-in server, as the lobby makes it after login.
-        static NewSmartFoxNetConnection Server()
-        {
-            StandInServer.Reset();
-            NetSupplement.ReStart();
-            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
-            if (servers.getServerById(3) == null)
-            {
-                servers.ServerList.Add(new ServerListModel { ServerId = 3, ServerName = "S3" });
-            }
-            servers.SetCurrentServer(3);
-            var connection = new NewSmartFoxNetConnection();
-            connection.Client.Connect(SystemConfig.BalancerServerIp, SystemConfig.BalancerServerPort);
-            new NetMessageHandle(connection);
-            return connection;
-        }
-
         static void Money(int hard, int soft)
         {
             ISFSArray arr = new SFSArray();
@@ -156,7 +139,7 @@ namespace Game.Tests
         public void ShopPageOpensOnTheAskedTabAndShowsTheServersConsumablesWithTheirNamesAndPrices()
         {
             EngineRun.NewScene();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("consumeInShop", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -206,7 +189,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("buyConsume", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -237,7 +220,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            Server();
+            EngineRun.ConnectToServer();
             Money(79, 1000);
             ShopGoodConsumptionItem item = ConsumableItem();
             item.InitData(new ConsumeStoreModel(StoreConsume(9101, 100, 0.8)));
@@ -282,7 +265,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("ldInShop", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -403,7 +386,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 2));
             VIPManager.Instance.InitServerData(60);
             StandInServer.OnExtension("gvdcl", call =>
@@ -492,7 +475,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 0));
             VIPManager.Instance.InitServerData(0);
             Money(5, 0);
@@ -552,7 +535,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("prem", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -604,7 +587,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            Server();
+            EngineRun.ConnectToServer();
             KeyPageControl page = KeyPage();
             page.SetPageActive();
 
@@ -656,7 +639,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("pgasm", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -728,7 +711,7 @@ namespace Game.Tests
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
             new GameObject("RedPointControl").AddComponent<RedPointControl>();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             bool finished = false;
             StandInServer.OnExtension("gptr", call =>
             {
@@ -793,7 +776,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
             Money(25, 7);
             StandInServer.OnExtension("pdem", call =>
@@ -840,7 +823,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             ExtensionCall activity = null;
             StandInServer.OnExtension("ptla", call =>
             {
@@ -912,7 +895,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
             Money(200, 0);
             StandInServer.OnExtension("exBattery", call =>
@@ -975,7 +958,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("pgcwa", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -1086,7 +1069,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("gprspd", call =>
             {
                 ISFSObject record = new SFSObject();
@@ -1146,7 +1129,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("pbgps", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -1213,7 +1196,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("weaponInShop", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -1278,7 +1261,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            Server();
+            EngineRun.ConnectToServer();
             PlayerConsumeBll.AddPlayerConsume(9103, 4);
             // the storage's good info page, with its consumable and its sale page inside
             var info = new GameObject("GoodInfo_Control");
@@ -1332,7 +1315,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             CommonToolPageManager tools = Tips();
-            NewSmartFoxNetConnection connection = Server();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
             StandInServer.OnExtension("pgrg", call =>
             {
                 ISFSObject drawn = new SFSObject();

@@ -18,22 +18,6 @@ namespace Game.Tests
 {
     public class SocialTests
     {
-        // The game's connection to the stand-in server, as GetPlayerDataManager makes NetMessageHandle over it.
-        static NewSmartFoxNetConnection Online()
-        {
-            StandInServer.Reset();
-            NetSupplement.ReStart();
-            var conn = new NewSmartFoxNetConnection();
-            conn.Client.Connect("127.0.0.1", 9933);
-            conn.ProcessEvents();
-            new NetMessageHandle(conn);
-            ServerListManage servers = MonoSingleton<DataControlCenter>.Instance.ServerList;
-            servers.CleanData();
-            servers.ServerList.Add(new ServerListModel { ServerId = 3 });
-            servers.SetCurrentServer(3);
-            return conn;
-        }
-
         // The player's data as the getPlayerData reply fills it in.
         static void Player(string nickName, int legionId)
         {
@@ -115,7 +99,7 @@ namespace Game.Tests
         public void TheMarqueeShowsAServerNoticeOfAGradeReached()
         {
             EngineRun.NewScene();
-            Online();
+            EngineRun.ConnectToServer();
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (3,'黄金',300,399,0);");
             var page = new GameObject("paomadeng").AddComponent<paomadengControl>();
             page.PageObj = new GameObject("Panel");
@@ -164,7 +148,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            Online();
+            EngineRun.ConnectToServer();
             Player("老王", 0);
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             var page = NewLegionCreatePage();
@@ -186,7 +170,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.HardMoney, 300);
@@ -209,7 +193,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 7);
             new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
             var page = new GameObject("HasLegionPage").AddComponent<HasLegionPage>();
@@ -251,7 +235,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             var page = new GameObject("ChangePlayerNamePage").AddComponent<ChangePlayerNameControl>();
             page.PageObj = page.gameObject;
@@ -296,7 +280,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             var page = NewFriendPage();
             StandInServer.OnExtension("mfa", call => call.Reply("mfa", Reply(true, 0)));
@@ -318,7 +302,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             var page = NewFriendPage();
             StandInServer.OnExtension("pbtf", call =>
@@ -354,7 +338,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
             ISFSArray blacks = new SFSArray();
@@ -395,7 +379,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             var page = new GameObject("RecommendFriendPage").AddComponent<RecommendFriendControl>();
             page.PageObj = page.gameObject;
@@ -473,7 +457,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             Icon("CorpsHz_1");
             Icon("Dan_2");
@@ -561,7 +545,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             Tools();
-            Online();
+            EngineRun.ConnectToServer();
             Player("老王", 7);
             new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
             var item = new GameObject("InviteItem").AddComponent<InviteItem>();
@@ -587,7 +571,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 7);
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerResourceBll.AddPlayerResource(ResourceTypeEnum.SoftMoney, 10000);
@@ -612,7 +596,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 7);
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             var page = new GameObject("ProstratePage").AddComponent<ProstratePage>();
@@ -816,7 +800,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             Singleton<BlackListBll>.Instance.InitBlakcList(new SFSArray());
             ISFSObject friends = new SFSObject();
@@ -898,7 +882,7 @@ namespace Game.Tests
         {
             EngineRun.NewScene();
             var tools = Tools();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             ISFSArray weapons = new SFSArray();
             ISFSObject gun = new SFSObject();
@@ -970,7 +954,7 @@ namespace Game.Tests
         public void TheLegionRankListAndTheOwnLegionsPlaceAreShownFromTheServersReply()
         {
             EngineRun.NewScene();
-            var conn = Online();
+            var conn = EngineRun.ConnectToServer();
             Player("老王", 7);
             StandInServer.OnExtension("gagrd", call =>
             {
