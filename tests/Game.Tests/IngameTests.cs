@@ -137,6 +137,18 @@ namespace Game.Tests
             grenade.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
             grenade.CreateObj.AddComponent<PropGrenadeControl>().detonateDelay = 1f;
             props.GrenadeProp = grenade;
+            props.RocketProp = RocketProp(player);
+            props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
+            props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
+            props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
+            player.GetComponent<RoleStatusManager>().InitializeData(); // the role takes its controls up again, the props with them
+            Engine.RunSeconds(2f);
+            return props;
+        }
+
+        // The player's rocket launcher, with the rocket it fires: it flies at 100 a second and bursts where it ends.
+        static RocketPropEffect RocketProp(GameObject player)
+        {
             var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
             rocket.EffectObj = new GameObject("Launcher");
             Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
@@ -147,13 +159,7 @@ namespace Game.Tests
             var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
             flight.FlySpeed = 100f;
             flight.IsEndToBomb = true;
-            props.RocketProp = rocket;
-            props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
-            props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<RoleBasicPropEffect>();
-            props.MedikitProp = new GameObject("MedikitProp").AddComponent<RoleBasicPropEffect>();
-            player.GetComponent<RoleStatusManager>().InitializeData(); // the role takes its controls up again, the props with them
-            Engine.RunSeconds(2f);
-            return props;
+            return rocket;
         }
 
         static Transform Child(GameObject parent, string name)
@@ -439,14 +445,7 @@ namespace Game.Tests
             EngineRun.ConnectToServer();
             SignIn();
             var weapons = new SFSArray();
-            var gun = new SFSObject();
-            gun.PutLong("id", 9501L);
-            gun.PutInt("weaponId", 9501);
-            gun.PutInt("level", 1);
-            gun.PutInt("qualityId", 1);
-            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
-            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
-            weapons.AddSFSObject(gun);
+            weapons.AddSFSObject(WeaponsTests.Weapon(9501L, 9501, 1, 1, (int)RoleTypeEnum.Leader, (int)WeaponOnHandTypeEnum.Primary));
             PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
             ISFSObject match = new SFSObject();
             match.PutInt("posi", 1);
@@ -571,17 +570,7 @@ namespace Game.Tests
             var health = player.GetComponent<RoleHealthControl>();
             var props = player.AddComponent<RolePropsControl>();
             props.InvincibleProp = new GameObject("InvincibleProp").AddComponent<InvinciblePropEffect>();
-            var rocket = Child(player, "RocketProp").gameObject.AddComponent<RocketPropEffect>();
-            rocket.EffectObj = new GameObject("Launcher");
-            Child(rocket.EffectObj, "RocketShow").gameObject.AddComponent<MeshRenderer>();
-            rocket.CreateTarget = Child(rocket.EffectObj, "Muzzle");
-            rocket.CreateObj = new GameObject("Prop_Rocket");
-            rocket.CreateObj.AddComponent<PropBombControl>().Type = PropBombControl.BombType.ENDPOSITION_TO_BOMB;
-            rocket.CreateObj.GetComponent<PropBombControl>().ParBombInAir = new GameObject("Par_Bomb");
-            var flight = rocket.CreateObj.AddComponent<SimpleBulletControl>();
-            flight.FlySpeed = 100f;
-            flight.IsEndToBomb = true;
-            props.RocketProp = rocket;
+            props.RocketProp = RocketProp(player);
             props.GrenadeProp = new GameObject("GrenadeProp").AddComponent<RoleBasicPropEffect>();
             props.PointFireProp = new GameObject("PointFireProp").AddComponent<RoleBasicPropEffect>();
             var medikit = new GameObject("MedikitProp");
@@ -854,14 +843,7 @@ namespace Game.Tests
             var weapons = new SFSArray();
             foreach (int[] w in new[] { new[] { 9501, 1 }, new[] { 9502, 2 } })
             {
-                var weapon = new SFSObject();
-                weapon.PutLong("id", w[0]);
-                weapon.PutInt("weaponId", w[0]);
-                weapon.PutInt("level", 1);
-                weapon.PutInt("qualityId", 1);
-                weapon.PutInt("userType", (int)RoleTypeEnum.Leader);
-                weapon.PutInt("onHandType", w[1]);
-                weapons.AddSFSObject(weapon);
+                weapons.AddSFSObject(WeaponsTests.Weapon(w[0], w[0], 1, 1, (int)RoleTypeEnum.Leader, w[1]));
                 var gun = new GameObject("Gun");
                 gun.AddComponent<WeaponEffect>();
                 gun.AddComponent<WeaponControl>().weaponData = new WeaponBaseData { Range = 100f };

@@ -885,14 +885,7 @@ namespace Game.Tests
             var conn = EngineRun.ConnectToServer();
             Player("老王", 0);
             ISFSArray weapons = new SFSArray();
-            ISFSObject gun = new SFSObject();
-            gun.PutLong("id", 9501L);
-            gun.PutInt("weaponId", 9501);
-            gun.PutInt("level", 1);
-            gun.PutInt("qualityId", 1);
-            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
-            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
-            weapons.AddSFSObject(gun);
+            weapons.AddSFSObject(WeaponsTests.Weapon(9501L, 9501, 1, 1, (int)RoleTypeEnum.Leader, (int)WeaponOnHandTypeEnum.Primary));
             PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
             new GameObject("AllPageManager").AddComponent<AllPageManager>();
             new GameObject("SystemControl").AddComponent<SystemControl>();

@@ -1027,14 +1027,7 @@ namespace Game.Tests
             EngineRun.ConnectToServer();
             IngameTests.SignIn();
             ISFSArray weapons = new SFSArray();
-            ISFSObject gun = new SFSObject();
-            gun.PutLong("id", 700100001L);
-            gun.PutInt("weaponId", 9001);
-            gun.PutInt("level", 1);
-            gun.PutInt("qualityId", 1);
-            gun.PutInt("userType", (int)RoleTypeEnum.Leader);
-            gun.PutInt("onHandType", (int)WeaponOnHandTypeEnum.Primary);
-            weapons.AddSFSObject(gun);
+            weapons.AddSFSObject(WeaponsTests.Weapon(700100001L, 9001, 1, 1, (int)RoleTypeEnum.Leader, (int)WeaponOnHandTypeEnum.Primary));
             PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
             ISFSObject match = new SFSObject();
             match.PutInt("posi", 1);

@@ -77,7 +77,8 @@ namespace Game.Tests
             MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
         }
 
-        static ISFSObject Weapon(long id, int weaponId, int level, int quality, int userType = 0, int onHand = 0)
+        // A player's weapon as the server's login answer has it (bought).
+        internal static ISFSObject Weapon(long id, int weaponId, int level, int quality, int userType = 0, int onHand = 0)
         {
             ISFSObject w = new SFSObject();
             w.PutLong("id", id);
