@@ -59,6 +59,7 @@ namespace Game.Tests
             ModesTests.Rows();
             ShopTests.Rows();
             TutorialTests.Rows();
+            StartTests.Rows();
             BattleData.Rows();
             WeaponsTests.Rows();
             CrewTests.Rows();

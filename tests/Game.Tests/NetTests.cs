@@ -408,6 +408,44 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ReconnectionWithASavedAccountLogsInAgainAndEndsWithThePlayersData()
+        {
+            EngineRun.NewScene();
+            Application.LoadLevel("InitGame");
+            Engine.RunFrame();
+            StartOnServer(LoginData());
+            TipsPageControl tips = ReConnectionScene();
+            GameObject.Find("LoadingManager(Clone)").AddComponent<LoadingGameManager>();
+            GameObject.Find("LoadingManager(Clone)/NetworkManager/CheckClientVersionManager").AddComponent<MelvaLio.Scripts.Init.CheckClientVersionManager>();
+            PlayerPrefs.SetInt("UserNumber", 1);
+            PlayerPrefs.SetString("UserName0", "ann2024");
+            PlayerPrefs.SetString("Passward0", "secret99");
+            // the server's answers to the version check, the login and the server list
+            ISFSObject ok = Row("playerUniqueId", 1001);
+            ok.PutBool("success", true);
+            ok.PutBool("needUpgrade", false);
+            ok.PutSFSArray("playerAllInfo", new SFSArray());
+            ok.PutSFSArray("notices", new SFSArray());
+            foreach (string command in new[] { "checkVersion", "playerLogin", "getServerList" })
+            {
+                StandInServer.OnExtension(command, call => call.Reply(call.Command, ok));
+            }
+            Engine.RunFrame();
+
+            ReConnection.Instance.TrueReConnectionStart();
+            Engine.RunFrames(10);
+            new TestChooseNetworkPageControl().OnClick_TestCancleUserData();
+            MelvaLio.Scripts.Init.GetPlayerDataManager.PlayerLoginStatusEnumChangeAction = null;
+
+            Assert.Equal(ReConnection.LoginStatus.TheEnd, ReConnection.Instance.loginStatus);
+            Assert.False(ReConnection.Instance.IsLinking);
+            Assert.False(tips.PageObj.activeSelf);
+            Assert.Equal("ann2024", StandInServer.Received.FindLast(c => c.Command == "playerLogin").Params.GetUtfString("loginName"));
+            Assert.Equal(2, StandInServer.Received.FindAll(c => c.Command == "getPlayerData").Count);
+            Assert.True(MelvaLio.Bll.DataControlCenter.Instance.PlayerDataIsReady);
+        }
+
+        [Fact]
         public void UnansweredRequestWaitsThenTryAgainStartsTheReconnection()
         {
             EngineRun.NewScene();

@@ -13,6 +13,12 @@ namespace Game.Tests
 {
     public class StartTests : IDisposable
     {
+        // The random names' table: the create-role page joins a first name and a last name of its rows.
+        internal static void Rows()
+        {
+            MelvaLio.Dal.GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into playernicknamelib(id,firstName,lastName) values (1,'林','飞羽'),(2,'赵','云');");
+        }
+
         // The start leaves the loading manager's status listener set (the lobby never clears it); later tests start without it.
         public void Dispose()
         {
@@ -202,6 +208,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MyServersListsTheServerWhereThePlayerHasARole()
+        {
+            LaunchInitGame();
+            StandInServer.OnExtension("getServerList", call =>
+            {
+                ISFSObject reply = Ok();
+                ISFSArray mine = new SFSArray();
+                mine.AddSFSObject(new SFSObject());
+                mine.GetSFSObject(0).PutInt("serverId", 2);
+                reply.PutSFSArray("playerAllInfo", mine);
+                reply.PutSFSArray("notices", new SFSArray());
+                call.Reply("getServerList", reply);
+            });
+            ToLoginPage();
+            Control<LoginInWithQuicklyControl>("LoginInWithQuickly").Onclick_QuicklyLoginIn();
+            RunUntil(() => Current == "Init_Page");
+
+            Transform rows = Control<ServerListPageControl>("ServerList").CreateServerPlayer.Parent_List;
+            Assert.Equal(1, rows.childCount);
+            Assert.Equal("Local 2", rows.GetChild(0).Find("Text_Player_ServerName").GetComponent<Text>().text);
+        }
+
+        [Fact]
         public void EnteringGetsThePlayersDataLoadsTheLobbyAndANewPlayerCreatesARole()
         {
             LaunchInitGame();
@@ -255,6 +284,36 @@ namespace Game.Tests
             AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
             Assert.False(createRole.PageObj.activeSelf);
             Assert.True(AllPageManager.Instance.GetPageControl<MainUIPageControl>("MainUI_Page").PageObj.activeSelf);
+        }
+
+        [Fact]
+        public void TheCreateRolePagesRandomNameJoinsAFirstAndALastNameOfTheNameTable()
+        {
+            EngineRun.NewScene();
+            CreateRolePageControl createRole = LobbyWithCreateRolePage();
+
+            createRole.OnClick_RandonName();
+            Assert.Contains(createRole.InputName.text, new[] { "林飞羽", "林云", "赵飞羽", "赵云" });
+        }
+
+        [Fact]
+        public void OpeningAMissingPageKeepsTheReturnListSoTheReturnGoesBackToTheMainPage()
+        {
+            EngineRun.NewScene();
+            LobbyWithCreateRolePage();
+            TeamPageControl team = Page<TeamPageControl>(GameObject.Find("Canvas"), "Team");
+            ISFSObject info = new SFSObject();
+            info.PutSFSObject("PlayeInfo", new SFSObject());
+            info.GetSFSObject("PlayeInfo").PutInt("skinId", 1);   // a player with a role: the main page opens itself
+            MelvaLio.Bll.PlayerGameDataInfoBll.SetPlayerGameDataInfo(info);
+            AllPageManager.Instance.ChangePageWithButtonClick("MainUI_Page", false);
+            AllPageManager.Instance.ChangePageWithButtonClick("Team_Page", false);
+
+            AllPageManager.Instance.ChangePageWithButtonClick("Nowhere_Page", false);
+            Assert.Equal("Team_Page", Current);
+            AllPageManager.Instance.ChangePageWhitReturnButton();
+            Assert.Equal("MainUI_Page", Current);
+            Assert.False(team.PageObj.activeSelf);
         }
 
         // The lobby scene's part that a new player meets: the main page and the create-role page with their prefab fields.
@@ -573,6 +632,8 @@ namespace Game.Tests
             Child(item, "Text_Server_Item_Status").AddComponent<Text>();
             Child(item, "Image_Server_Item_Status").AddComponent<Image>();
             page.CreateServerPlayer = ListMaker(Child(page.PageObj, "MyServers"));
+            Child(page.CreateServerPlayer.Item, "Text_Player_ServerName").AddComponent<Text>();
+            Child(page.CreateServerPlayer.Item, "Image_Player_ServerStatus").AddComponent<Image>();
             page.SmallPage_ServerListObj = Child(page.PageObj, "Servers");
             page.uiServerListPageControl = new ServerListPageControl.UIServerListPageControl();
             Child(page.PageObj, "Current").AddComponent<Button>();

@@ -1,5 +1,8 @@
 // The player's nick name and skin: random names, renaming with rename medals, setting the skin, from the modify replies
 using System;
+using System.Collections.Generic;
+using System.Data;
+using MelvaLio.Dal;
 using MelvaLio.Model;
 using MelvaLio.Base.Utils;
 using MelvaLio.Scripts.NetScript;
@@ -22,10 +25,8 @@ namespace MelvaLio.Bll
         /// </summary>
         private const int ModifyNameCost = 1;
 
-        private static readonly string[] FirstNames = { "铁", "钢", "雷", "风", "火", "冰", "夜", "狼", "鹰", "虎" };
-        private static readonly string[] LastNames = { "战士", "狙击手", "突击", "猎手", "之刃", "先锋", "游侠", "守卫" };
-
         private Random random = new Random();
+        private List<PlayerNickNameLibModel> nickNameLib = new List<PlayerNickNameLibModel>();
         private string modifyingNickName;
         private int modifyingType;
         private int modifyingSkinId;
@@ -35,6 +36,14 @@ namespace MelvaLio.Bll
         /// </summary>
         public int modifyNameCount;
 
+        protected override void Initialize()
+        {
+            foreach (DataRow dr in PlayerNickNameLibDal.GetAllData().Rows)
+            {
+                nickNameLib.Add(new PlayerNickNameLibModel(dr));
+            }
+        }
+
         public int GetModifyNameCost()
         {
             return ModifyNameCost;
@@ -42,7 +51,7 @@ namespace MelvaLio.Bll
 
         public string GetRandomNickName()
         {
-            return FirstNames[random.Next(FirstNames.Length)] + LastNames[random.Next(LastNames.Length)];
+            return nickNameLib[random.Next(nickNameLib.Count)].FirstName + nickNameLib[random.Next(nickNameLib.Count)].LastName;
         }
 
         public bool CheckNeedInitSetSkin()

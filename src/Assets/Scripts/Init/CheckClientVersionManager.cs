@@ -242,6 +242,18 @@ namespace MelvaLio.Scripts.Init
             waitTimer = 0f;
             DownLoadManager.SetProgress(Math.Min((float)status / (float)InitStatusEnum.WaitingLogin, 1f));
             Debug.Log("CheckClientVersionManager: " + status);
+            if (ReConnection.Instance != null && ReConnection.Instance.IsLinking)
+            {
+                // the reconnection logs in with the saved account once the client waits for it, then enters the server again
+                if (status == InitStatusEnum.WaitingLogin)
+                {
+                    ReConnection.Instance.loginStatus = ReConnection.LoginStatus.CheckLogin;
+                }
+                else if (status == InitStatusEnum.GetServerList)
+                {
+                    ReConnection.Instance.loginStatus = ReConnection.LoginStatus.ChooseServer;
+                }
+            }
             if (CheckClientVersionStatusChangeAction != null)
             {
                 CheckClientVersionStatusChangeAction(status.ToString(), status);

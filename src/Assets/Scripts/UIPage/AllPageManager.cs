@@ -27,7 +27,7 @@ public class AllPageManager : MonoBehaviour
     /// </summary>
     public void ChangePageWithButtonClick(string pageName, bool isPlayAudio = true)
     {
-        if (!string.IsNullOrEmpty(currentPageName) && currentPageName != pageName)
+        if (!string.IsNullOrEmpty(currentPageName) && currentPageName != pageName && FindPage(pageName) != null)
         {
             returnPageList.Add(currentPageName);
         }

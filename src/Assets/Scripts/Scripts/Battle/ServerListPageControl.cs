@@ -63,6 +63,7 @@ public class ServerListPageControl : BasicPageControl
 		{
 			InitAreaListData();
 			InitServerPlayerListData();
+			InitServerPlayerListItems();
 			IsPlayerListShow = false;
 			InitDataOnce = false;
 			InitServerListItem(0);
