@@ -83,6 +83,7 @@ public class SevenDayControl : BasicPageControl
     {
         GameAudioManager.Instance.PlayAudionOnce("UI_Button_Common");
         Singleton<PlayerTotalLoginActivityBll>.Instance.RegisterHandler(Singleton<PlayerTotalLoginActivityBll>.Instance.TakeDataRewardReturn, Action_TakeSevenDayReward);
+        Singleton<PlayerTotalLoginActivityBll>.Instance.TakeTotalLoginReward();
     }
     public void Action_TakeSevenDayReward(object result)
     {

@@ -27,6 +27,7 @@ namespace Game.Tests
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
             PlayerResourceBll.InitPlayerResource(new SFSArray());
             PlayerConsumeBll.InitData(new SFSArray());
+            PlayerSignRecordBll.Instance.HandlerGetEveryDaySign(EveryDaySigns());
         }
 
         static ShopTests()
@@ -51,8 +52,8 @@ namespace Game.Tests
             // gold bought with diamonds: exchanges 1-2 of the day cost 10 diamonds, 3-5 cost 20; a level-10 player gets 100 gold a diamond
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into changesoftmoney(startNum,endNum,diamondCost) values (1,2,10),(3,5,20);"
                 + "insert into changesoftmoneylevel(level,softMoney) values (10,100);");
-            // power bought with diamonds: a VIP-1 player may buy twice a day, 50 then 100 diamonds for 120 power
-            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,120),(1,2,100,120);"
+            // power bought with diamonds: a VIP-1 player may buy twice a day, 90 power for 50 diamonds then 110 for 100
+            GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into batteryexchange(vipLevel,buyCount,diamondCost,batteryVal) values (1,1,50,90),(1,2,100,110);"
                 + "insert into systemconfig(strKey,value) values ('PlayerBatteryMaxLimit','999'),('PlaeyrInitBatteryLimit','60'),('PlayerBatteryLimitUpgradeValue','2');");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into RecruitSpecialPracticeConfig(day,reward,task,about) values (2,'5-9101-1','pk,5;day,2','win 5 PK games;log in 2 days');");
             GameBaseDal.GetSqliteDatabase().ExecuteScript("insert into MissionInfo(id,next_mission,name,request,deeptype,finish,type,ptype,iconname,uipage,reward) values "
@@ -622,6 +623,81 @@ namespace Game.Tests
             return obj;
         }
 
+        // the login's daily sign-in: today not signed, and a row a day of 3 grenades, doubled for VIP 1 from the second day
+        static ISFSObject EveryDaySigns(params bool[] signed)
+        {
+            ISFSObject obj = new SFSObject();
+            obj.PutBool("todaySign", false);
+            ISFSArray every = new SFSArray();
+            for (int i = 0; i < signed.Length; i++)
+            {
+                ISFSObject day = new SFSObject();
+                day.PutInt("days", i + 1);
+                day.PutBool("isSign", signed[i]);
+                day.PutInt("vl", i == 0 ? 0 : 1);
+                day.PutInt("mul", 2);
+                day.PutInt("mType", (int)MaterialsTypeEnum.Consumption);
+                day.PutInt("mId", 9102);
+                day.PutInt("num", 3);
+                every.AddSFSObject(day);
+            }
+            obj.PutSFSArray("every", every);
+            return obj;
+        }
+
+        static SignInItems SignInItem()
+        {
+            var item = new GameObject("SignInItem").AddComponent<SignInItems>();
+            item.Icon_Goods = new GameObject("Icon_Goods").AddComponent<Image>();
+            item.Icon_SignOut = new GameObject("Icon_SignOut").AddComponent<Image>();
+            item.Icon_FrameNow = new GameObject("Icon_FrameNow").AddComponent<Image>();
+            item.Image_Quality = new GameObject("Image_Quality").AddComponent<Image>();
+            item.Text_Value = NewText("Text_Value");
+            item.Text_Vip = NewText("Text_Vip");
+            item.VipTipObj = new GameObject("VipTip");
+            item.FragmentObj = new GameObject("Fragment");
+            return item;
+        }
+
+        [Fact]
+        public void TheSignInPageShowsTheDaysAndSigningInPaysTheNextDayOnceADayAtItsVipMultiple()
+        {
+            EngineRun.NewScene();
+            CommonToolPageManager tools = Tips();
+            NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
+            PlayerGameDataInfoBll.SetPlayerGameDataInfo(PlayerInfo(1001, 1));
+            StandInServer.OnExtension("peds", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("peds", reply);
+            });
+            PlayerSignRecordBll.Instance.HandlerGetEveryDaySign(EveryDaySigns(true, false));
+            var page = new GameObject("SignIn_Control").AddComponent<SignInPageControl>();
+            page.PageObj = new GameObject("SignIn_Page");
+            page.SignInItemList = new List<SignInItems> { SignInItem(), SignInItem() };
+            int before = Consumables(9102);
+
+            page.SetPageActive();
+            Assert.True(page.SignInItemList[0].Icon_SignOut.gameObject.activeSelf);
+            Assert.False(page.SignInItemList[1].Icon_SignOut.gameObject.activeSelf);
+            Assert.True(page.SignInItemList[1].Icon_FrameNow.gameObject.activeSelf);
+            Assert.Equal("V1 2倍", page.SignInItemList[1].Text_Vip.text);
+            Assert.Equal("X3", page.SignInItemList[1].Text_Value.text);
+
+            page.OnClick_SignIn();
+            Assert.False(StandInServer.Received.Find(c => c.Command == "peds").Params.GetBool("isr"));
+            connection.ProcessEvents();
+            Assert.Equal(before + 6, Consumables(9102));
+            Assert.True(PlayerSignRecordBll.Instance.TodayIsSignIn);
+            Assert.True(page.SignInItemList[1].Icon_SignOut.gameObject.activeSelf);
+
+            // signed today: refused without a request
+            page.OnClick_SignIn();
+            Assert.Single(StandInServer.Received, c => c.Command == "peds");
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerTodayIsSign), tools.Current_Tips);
+        }
+
         static SignInShowPageControl SignInShowPage(AccumulateSignModel model)
         {
             var item = new GameObject("AccumulateItem").AddComponent<AccumulateMaterialItem>();
@@ -824,10 +900,8 @@ namespace Game.Tests
             EngineRun.NewScene();
             Tips();
             NewSmartFoxNetConnection connection = EngineRun.ConnectToServer();
-            ExtensionCall activity = null;
             StandInServer.OnExtension("ptla", call =>
             {
-                activity = call;
                 ISFSObject reply = new SFSObject();
                 reply.PutBool("success", true);
                 ISFSArray days = new SFSArray();
@@ -874,12 +948,16 @@ namespace Game.Tests
             Assert.StartsWith("活动时间：12.1-12.7", page.sevenRole.text);
             int before = Consumables(9101);
 
-            // the game server answers the take with the day it paid
+            // the take asks for the first day not taken and the game server pays it
+            StandInServer.OnExtension("ptlar", call =>
+            {
+                ISFSObject reward = new SFSObject();
+                reward.PutBool("success", true);
+                reward.PutInt("day", call.Params.GetInt("day"));
+                call.Reply("ptlar", reward);
+            });
             page.TakeSevenDayReward();
-            ISFSObject reward = new SFSObject();
-            reward.PutBool("success", true);
-            reward.PutInt("day", 3);
-            activity.Reply("ptlar", reward);
+            Assert.Equal(3, StandInServer.Received.Find(c => c.Command == "ptlar").Params.GetInt("day"));
             connection.ProcessEvents();
 
             Assert.Equal(before + 3, Consumables(9101));
@@ -913,19 +991,19 @@ namespace Game.Tests
             };
 
             page.SetPageActive();
-            Assert.Equal("是否花费50钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("是否花费50钻石购买90点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
             Assert.Equal("今日还可购买2次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
 
             page.OnClick_BuyPower_Confirm();
             Assert.Contains(StandInServer.Received, c => c.Command == "exBattery");
             Assert.False(page.PageObj.activeSelf);
-            Assert.Equal(130, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
+            Assert.Equal(100, PlayerGameDataInfoBll.GetPlayerInfo().Battery);
             Assert.Equal(150, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.HardMoney));
             connection.ProcessEvents();
             Assert.Equal("购买成功！", tools.Current_Tips);
 
             page.SetPageActive();
-            Assert.Equal("是否花费100钻石购买120点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
+            Assert.Equal("是否花费100钻石购买110点体力？", page.uiHCToPowerPageControl.Text_Exchange_Value.text);
             Assert.Equal("今日还可购买1次", page.uiHCToPowerPageControl.Text_Exchange_Count.text);
         }
     

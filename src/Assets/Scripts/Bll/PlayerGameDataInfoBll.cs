@@ -589,7 +589,7 @@ namespace MelvaLio.Bll
             actionModel = CheckCanBuyBattery();
             if (actionModel.IsSuccess)
             {
-                AddPlayerBattery(Singleton<SimpleDataConfigBll>.Instance.GetPlayerExchangeBatteryVal(GetPlayerInfo().UserVIPLevel, Singleton<SimpleDataConfigBll>.Instance.GetPlayerCanExchangeBatteryNum(GetPlayerInfo().UserVIPLevel)));
+                AddPlayerBattery(Singleton<SimpleDataConfigBll>.Instance.GetPlayerExchangeBatteryVal(GetPlayerInfo().UserVIPLevel, GetPlayerInfo().BatteryBuyCount + 1));
                 NetMessageHandle.Instance.RequestPlayerExchangeBattery();
                 PlayerResourceBll.RemovePlayerResource(ResourceTypeEnum.HardMoney, Singleton<SimpleDataConfigBll>.Instance.GetPlayerExchangeBatteryDiamondCost(GetPlayerInfo().UserVIPLevel, GetPlayerInfo().BatteryBuyCount + 1));
                 GetPlayerInfo().AddBatteryBuyNum();

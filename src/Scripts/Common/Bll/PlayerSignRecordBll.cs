@@ -1,4 +1,4 @@
-// The player's daily sign-in and accumulated sign-in rewards, from the login data, the refresh replies and the take reply.
+// The player's daily sign-in and accumulated sign-in rewards, from the login data, the refresh replies, the sign-in reply and the take reply.
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Constant;
@@ -13,8 +13,15 @@ namespace MelvaLio.Bll
     {
         //领取累计签到材料的结果通知
         public readonly string ServerHandleAccumulateSignResult = "ServerHandleAccumulateSignResult";
+        //每日签到的结果通知
+        public readonly string ServerHandleEveryDaySignResult = "ServerHandleEveryDaySignResult";
 
         private List<AccumulateSignModel> accumulateSignList = new List<AccumulateSignModel>();
+
+        //每日签到的每一天
+        public List<EveryDaySignModel> EveryDaySignList { get; private set; } = new List<EveryDaySignModel>();
+
+        private EveryDaySignModel signingDay;
 
         private AccumulateSignModel takingSign;
 
@@ -35,6 +42,13 @@ namespace MelvaLio.Bll
         public void HandlerGetEveryDaySign(ISFSObject sfsObj)
         {
             TodayIsSignIn = sfsObj.GetBool("todaySign");
+            EveryDaySignList.Clear();
+            ISFSArray everyArray = sfsObj.GetSFSArray("every");
+            for (int i = 0; i < everyArray.Size(); i++)
+            {
+                EveryDaySignList.Add(new EveryDaySignModel(everyArray.GetSFSObject(i)));
+            }
+            EveryDaySignList.Sort();
         }
 
         public void HandlerGetAccumulateSign(ISFSObject sfsObj)
@@ -105,6 +119,46 @@ namespace MelvaLio.Bll
                 }
             }
             ProcessHandler(ServerHandleAccumulateSignResult, success);
+        }
+
+        /// <summary>
+        /// 每日签到(签下一个未签的天)，结果由ServerHandleEveryDaySignResult通知(bool)
+        /// </summary>
+        public ResultActionModel PlayerEveryDaySignIn()
+        {
+            if (TodayIsSignIn)
+            {
+                return new ResultActionModel(LocalizetionKeyConstant.PlayerTodayIsSign);
+            }
+            signingDay = EveryDaySignList.Find(model => !model.PlayerIsSign);
+            if (signingDay == null)
+            {
+                return new ResultActionModel(LocalizetionKeyConstant.DontFindEveryDaySignData);
+            }
+            NetSupplement.RegisterHandler("HandleEveryDaySign", HandleEveryDaySign);
+            NetMessageHandle.Instance.RequestPlayerEveryDaySignIn();
+            ResultActionModel result = new ResultActionModel();
+            result.IsSuccess = true;
+            return result;
+        }
+
+        private void HandleEveryDaySign(object parameter)
+        {
+            NetSupplement.UnregisterHandler("HandleEveryDaySign", HandleEveryDaySign);
+            bool success = (parameter as ISFSObject).GetBool("success");
+            if (success)
+            {
+                signingDay.SetSign();
+                TodayIsSignIn = true;
+                Parameters param = new Parameters();
+                param.PutInt("matType", (int)signingDay.MaterialType);
+                param.PutInt("matId", signingDay.MaterialId);
+                param.PutInt("matCount", signingDay.MaterialNum);
+                //达到vip等级的玩家得到倍数
+                bool vipMultiple = signingDay.VipLevel != 0 && Singleton<PlayerData>.Instance.UserVipLevel >= signingDay.VipLevel;
+                Singleton<PlayerData>.Instance.AddMaterial(param, vipMultiple ? signingDay.VipMultiple : 1);
+            }
+            ProcessHandler(ServerHandleEveryDaySignResult, success);
         }
     }
 }

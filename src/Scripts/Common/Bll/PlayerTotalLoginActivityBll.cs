@@ -1,4 +1,4 @@
-// The seven-day (total login) activity: each day's reward and state, from the activity reply and the reward reply.
+// The seven-day (total login) activity: each day's reward and state, from the activity reply and the reward reply (asked for the first day not taken).
 using System.Collections.Generic;
 using MelvaLio.Base.Utils;
 using MelvaLio.Model;
@@ -45,6 +45,14 @@ namespace MelvaLio.Bll
                 NetMessageHandle.Instance.RequestPlayerTotalLoginActivity();
             }
             return totalLoginList;
+        }
+
+        /// <summary>
+        /// 领取第一个未领取的天的奖励,结果由TakeDataRewardReturn通知(bool)
+        /// </summary>
+        public void TakeTotalLoginReward()
+        {
+            NetMessageHandle.Instance.RequestPlayerTotalLoginActivityReward(totalLoginList.Find(model => !model.IsTake).Days);
         }
 
         private void HandleTotalLoginDays(object parameter)
