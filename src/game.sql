@@ -56,6 +56,7 @@ CREATE TABLE mechastarupgradeconfig (star INTEGER, costItem TEXT);
 CREATE TABLE mechaunitupgradeconfig (unitType INTEGER, Lv INTEGER, EXP INTEGER);
 CREATE TABLE mfweaponbaseinfo (id INTEGER, weaponCode TEXT, name TEXT, weaponType INTEGER, initLevel INTEGER, levelLimit INTEGER, initColorLevel INTEGER, colorLevelLimit INTEGER, starLevel INTEGER, descript TEXT, image TEXT);
 CREATE TABLE mfweaponcolorlevelprop (colorLevel INTEGER, starLevel INTEGER, propkey TEXT, propVal REAL);
+CREATE TABLE mfweaponcolorlevelupgradecost (content TEXT);
 CREATE TABLE mfweaponcomponent (id INTEGER, name TEXT, type INTEGER, weaponType INTEGER, colorLevel INTEGER, descript TEXT, iconname TEXT, superimPosition INTEGER);
 CREATE TABLE mfweaponcomponentlevelprop (level INTEGER, starLevel INTEGER, componentType INTEGER, propKey TEXT, propVal REAL);
 CREATE TABLE mfweaponcomponentpropinitval (weaponId INTEGER, componentId INTEGER, propKey TEXT, propVal REAL);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using MelvaLio.Model;
 using MelvaLio.Dal;
 using MelvaLio.Model.MF;
@@ -13,6 +14,15 @@ namespace MelvaLio.Bll.MF
 
         public WeaponColorLevelUpgradeCostBll()
         { }
+
+        // 升阶材料配置表,每行一条(格式见AddData),首次使用时读一次
+        static WeaponColorLevelUpgradeCostBll()
+        {
+            foreach (DataRow row in GameBaseDal.GetSqliteDatabase().ExecuteQuery("select content from mfweaponcolorlevelupgradecost;").Rows)
+            {
+                AddData(row["content"].ToString());
+            }
+        }
 
         // color=2;3_1_7_9292_100,5_2_9_2034_200
         public static void AddData(string dataString)

@@ -72,9 +72,9 @@ namespace Game.Tests
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (12,'exp S',4,'','c12',99,1),(13,'exp M',4,'','c13',99,2),(14,'exp L',4,'','c14',99,3);"
                 // the rifle body's materials of colour 1 and 2 and the colour-1 bulletproof clothes material, as the storage names them
                 + "insert into mfweaponcomponent(id,name,type,weaponType,colorLevel,descript,iconname,superimPosition) values (121,'body 1',2,1,1,'','b1',99),(122,'body 2',2,1,2,'','b2',99);"
-                + "insert into defendcomponent(id,name,type,qualityId,descript,iconname,superimPosition) values (21,'clothes 1',2,1,'','d1',99);");
-            // Raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards.
-            MelvaLio.Bll.MF.WeaponColorLevelUpgradeCostBll.AddData("color=2;1_1_1_0_1,5_0_2_9012_2");
+                + "insert into defendcomponent(id,name,type,qualityId,descript,iconname,superimPosition) values (21,'clothes 1',2,1,'','d1',99);"
+                // raising a weapon to colour level 2 takes one same-name weapon of colour 1 and two small exp cards
+                + "insert into mfweaponcolorlevelupgradecost(content) values ('color=2;1_1_1_0_1,5_0_2_9012_2');");
         }
 
         // A player's weapon as the server's login answer has it (bought).
@@ -240,33 +240,6 @@ namespace Game.Tests
             ExtensionCall call = StandInServer.Received.Single(c => c.Command == "weaponUpgrade");
             Assert.Equal(M4, call.Params.GetLong("playerWeaponId"));
         }
-
-        [Fact]
-        public void AWeaponAtItsColourLevelCapIsAdvancedWithASameNameWeaponAndCards()
-        {
-            NewLobby(1000, 5);
-            var button = new GameObject("WeaponUpStarButton").AddComponent<WeaponUpStarButtonControl>();
-            for (int i = 0; i < 2; i++)
-            {
-                var cost = new GameObject("Cost" + i).AddComponent<GoodColorLevelCost>();
-                cost.gameObject.AddComponent<EventTrigerListener>();
-                cost.Text_Count = NewText("Text_Count");
-                button.Costlist.Add(cost);
-            }
-            Engine.RunFrame();
-            UICommonPageData.Instance.OnfocusWeapon_Id = M4Max;
-
-            button.InitData();
-            Assert.Equal("<color=#30e300>1/1</color>", button.Costlist[0].Text_Count.text);
-            button.OnClick_AdvanceWeaponStarConfirm();
-
-            Assert.Equal(QualityEnum.Green, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
-            Assert.Null(PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy));
-            Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(SmallCard).Number);
-            ExtensionCall call = StandInServer.Received.Single(c => c.Command == "pclup");
-            Assert.Equal(M4Max, call.Params.GetLong("playerWeaponId"));
-        }
-
 
         // The server's answer to a part upgrade request: the upgrade is done.
         static void ReplySuccess(string command)
@@ -723,7 +696,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AStarUpgradeIsRefusedWithoutEnoughCardsOrASameNameWeapon()
+        public void AStarUpgradeShowsItsCostsIsRefusedWithoutEnoughCardsOrASameNameWeaponAndIsDoneWithThem()
         {
             NewLobby(1000, 1);
             WeaponUpGradeControl page = NewWeaponPage();
@@ -749,6 +722,20 @@ namespace Game.Tests
             Assert.Equal("所需枪械不足，可前往以下途径获取：", Warning.Text_PageTips.text);
             Assert.Equal(QualityEnum.White, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
             Assert.DoesNotContain(StandInServer.Received, c => c.Command == "pclup");
+
+            // with the colour-1 M4 and two cards it advances and tells the server; its answer brings the page back to level upgrades
+            PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).Quality = QualityEnum.White;
+            PlayerConsumeBll.AddPlayerConsume(SmallCard, 1);
+            ReplySuccess("pclup");
+            star.OnClick_AdvanceWeaponStarConfirm();
+            Assert.Equal(QualityEnum.Green, PlayerWeaponBll.GetPlayerWeaponInfo(M4Max).Quality);
+            Assert.Null(PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy));
+            Assert.Null(PlayerConsumeBll.GetPlayerConsumeModel(SmallCard));
+            Assert.Equal(M4Max, StandInServer.Received.Single(c => c.Command == "pclup").Params.GetLong("playerWeaponId"));
+            Connection.ProcessEvents();
+            Assert.Equal(CommonToolPageManager.UpgradeSuccessType.WeaponAdvance, CommonToolPageManager.Instance.ThisUpgradeSuccessType);
+            Assert.True(page.shengji.activeSelf);
+            Assert.Equal("0/100经验值", page.text_exp.text);
         }
 
         // A storage list as its prefab has it: the template of its items (the item's name and count texts) and the list they go in.
