@@ -1002,5 +1002,98 @@ namespace Game.Tests
             Assert.Equal("4", mine.armyUI.Text_ArmyRankNum.text);
             self.SetActive(false);
         }
+
+        // The chat page as its prefab gives it: the friend name page, the player page and the send button with its countdown text.
+        static ChatControl NewChatPage()
+        {
+            var chat = NewChat();
+            chat.PageObj = chat.gameObject;
+            chat.SomeOneName = NewText("SomeOneName");
+            chat.SomeOneInput = new GameObject("SomeOneInput").AddComponent<InputField>();
+            chat.Button_wait = new GameObject("Button_wait");
+            new GameObject("Image").transform.SetParent(chat.Button_wait.transform);
+            ChildText(chat.Button_wait.transform, "Text");
+            var names = new GameObject("PersonNamePage").AddComponent<PersonNamePageControl>();
+            names.PageObj = names.gameObject;
+            names.PageObj.SetActive(false);
+            chat.PersonNameControl = names.gameObject;
+            var player = new GameObject("PersonFunPage").AddComponent<PersonFunPageControl>();
+            player.PageObj = player.gameObject;
+            player.Text_PlayerID = NewText("Id");
+            player.Text_PlayerName = NewText("Name");
+            player.Text_PlayerVip = NewText("Vip");
+            player.Text_PlayerLv = NewText("Lv");
+            chat.PersonFunControl = player.gameObject;
+            return chat;
+        }
+
+        [Fact]
+        public void AFriendChosenOnTheChatsNamePageGetsThePrivateMessage()
+        {
+            EngineRun.NewScene();
+            Tools();
+            Player("老王", 0);
+            ISFSObject friends = new SFSObject();
+            friends.PutSFSArray("gf", new SFSArray());
+            friends.GetSFSArray("gf").AddSFSObject(Friend(1002, "阿狼"));
+            Singleton<PlayerFriendInfoBll>.Instance.InitFriendData(friends);
+            var chat = NewChatPage();
+            PersonNamePageControl names = chat.PersonNameControl.GetComponent<PersonNamePageControl>();
+            PersionNameItem row;
+            names.NameList = NewList("NameList", out row);
+            row.gameObject.AddComponent<Button>();
+            row.NameText = ChildText(row, "NameText");
+            List<string> calls = YunVaImSDK.instance.Calls;
+
+            chat.SetPageActive();
+            chat.OnClick_PersonName_Button();
+            names.NameList.Parent_List.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            chat.SomeOneInput.text = "来组队";
+            chat.OnClick_SendSomeOne_Button();
+
+            Assert.Equal("阿狼", chat.SomeOneName.text);
+            Assert.Equal("YunVaGetThirdBindInfo 1002", calls[calls.Count - 1]);
+            Singleton<PlayerFriendInfoBll>.Instance.ClearFriendData();
+            ChatData.Instance.selectedID = 0;
+            ChatData.Instance.changeSomeTextBack = null;
+        }
+
+        [Fact]
+        public void TheChatsPlayerPageBlackListsTheShownPlayerOrShowsWhyNot()
+        {
+            EngineRun.NewScene();
+            var tools = Tools();
+            EngineRun.ConnectToServer();
+            Player("老王", 0);
+            Singleton<BlackListBll>.Instance.InitBlakcList(new SFSArray());
+            var chat = NewChatPage();
+            PersonFunPageControl page = chat.PersonFunControl.GetComponent<PersonFunPageControl>();
+            chat.SetPageActive();
+
+            chat.ShowPersonFunPage(1001, "老王", 0, 5);
+            page.OnClick_BlackList_Button();
+            Assert.Equal(LocalizationBll.Instance.GetContentByCode(61007), tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
+
+            chat.ShowPersonFunPage(1002, "阿狼", 0, 9);
+            page.OnClick_BlackList_Button();
+            Assert.Equal(1002, StandInServer.Received[0].Params.GetInt("bId"));
+            ChatData.Instance.changeSomeTextBack = null;
+        }
+
+        [Fact]
+        public void TheInfoPageOfAPlayerWhoHasNotPlayedPvpShowsNoBestGrade()
+        {
+            EngineRun.NewScene();
+            Player("老王", 0);
+            PlayerGameDataInfoBll.GetPlayerOtherInfo()["maxgrade"] = "0";
+            new GameObject("3DShow").AddComponent<ShowModelController>().Model_parent = new GameObject("Model").transform;
+            var page = new GameObject("MessageControl").AddComponent<MessagePageControl>();
+            page.uiMessage = new MessagePageControl.UIMessage { Text_Challege = NewText("Challege"), Text_HightScore = NewText("HightScore"), Text_MaxRank = NewText("MaxRank") };
+
+            page.UpdataData();
+
+            Assert.Equal("无", page.uiMessage.Text_MaxRank.text);
+        }
     }
 }

@@ -18,12 +18,12 @@ namespace MelvaLio.Bll
 
         public Parameters GetGradeData(int grade)
         {
-            return gradeList.Find(p => p.GetInt("grade") == grade);
+            return gradeList.Find(p => p.GetInt("grade") == grade) ?? new Parameters();
         }
 
         public Parameters GetRankData(int rank)
         {
-            return rankList.Find(p => p.GetInt("rank") == rank);
+            return rankList.Find(p => p.GetInt("rank") == rank) ?? new Parameters();
         }
 
         public int CalcGradeLevel(int gradeScore)

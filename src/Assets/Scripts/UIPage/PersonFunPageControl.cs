@@ -1,4 +1,7 @@
 using UnityEngine.UI;
+using MelvaLio.Base.Utils;
+using MelvaLio.Bll;
+using MelvaLio.Model;
 
 //聊天中的个人资料页面
 public class PersonFunPageControl : BasicPageControl
@@ -8,8 +11,11 @@ public class PersonFunPageControl : BasicPageControl
     public Text Text_PlayerVip;
     public Text Text_PlayerLv;
 
+    private int playerID;
+
     public void SetPlayerID(int playerID)
     {
+        this.playerID = playerID;
         Text_PlayerID.text = playerID.ToString();
     }
 
@@ -26,5 +32,16 @@ public class PersonFunPageControl : BasicPageControl
     public void SetPlayerLv(int playerLv)
     {
         Text_PlayerLv.text = playerLv.ToString();
+    }
+
+    //拉黑该玩家
+    public void OnClick_BlackList_Button()
+    {
+        ResultActionModel result = Singleton<BlackListBll>.Instance.SetPlayerInBlackList(playerID);
+        if (!result.IsSuccess)
+        {
+            CommonToolPageManager.Instance.Current_Tips = LocalizationBll.Instance.GetContentByCode(result.ErrorCode);
+            CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
+        }
     }
 }
