@@ -24,7 +24,8 @@ namespace Game.Tests
     public class ModesTests
     {
         // The modes' config rows go in before any test runs, and the modes' Blls that read their tables once read them then
-        // (other classes move the database later). PVE: chapter 1 with levels 1-1..1-3, 1-2 needs 3 stars on 1-1, 1-3 player level 10.
+        // (other classes move the database later). PVE: chapter 1 with levels 1-1..1-3, 1-2 needs 3 stars on 1-1, 1-3 player level 10;
+        // 1-2's stars: win, 5 head shots, a combo of 3.
         // The consume, VIP, PVP grade and game-mode rows other areas' tests insert (Shop, Weapons, Social, battle data) are put in too:
         // the modes' pages load those Blls.
         internal static void Rows()
@@ -35,6 +36,7 @@ namespace Game.Tests
                 "insert into pvesectionlimit(chapter,section,isSpecial,hardLevel,challengeTimeLimit,powerLimit,expGain,moneyGain) values (1,1,0,1,5,6,10,100),(1,2,0,1,5,6,10,100),(1,3,0,1,5,6,10,100);" +
                 "insert into pvesectionunlock(chapter,section,isSpecial,hardLevel,chapterLimit,sectionLimit,isSpecialLimit,hardLevelLimit,starLevelLimit,playerLevelLimit,allStarLevelLimit) values " +
                 "(1,2,0,1,1,1,0,1,3,1,0),(1,3,0,1,1,2,0,1,1,10,0);" +
+                "insert into pvesectiontaskconfig(chapter,section,isSpecial,taskId,damageWay,number) values (1,2,'false',1,1,0),(1,2,'false',2,4,5),(1,2,'false',3,3,3);" +
                 "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (9101,'Medkit',1,'heals','icon_med',99,2),(9102,'Grenade',2,'boom','icon_gr',99,1)," +
                 "(9012,'small',4,'','c12',99,1),(9014,'big',4,'','c14',99,3);" +
                 "insert into consumeprop(consumeId,propId,propValue) values (9012,1,100),(9014,1,250);" +
@@ -225,7 +227,7 @@ namespace Game.Tests
 
             page.OnClick_GotoBattlePreparePage();
             Assert.Equal(MainGameMode.PVE, InGameDataSingleton.Instance.GameDataMan.CurrentGameMode);
-            Assert.Equal(new PVELevelBasicData(1, 1, false, 1), InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData); // the chapter's first level (ChapterItem names no chosen one)
+            Assert.Equal(new PVELevelBasicData(1, 2, false, 1), InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData);
             Assert.Equal("BattlePrepare_Page", manager.currentPageName);
             Assert.True(prepare.PageObj.activeSelf);
             Assert.False(page.PageObj.activeSelf);
@@ -720,6 +722,50 @@ namespace Game.Tests
             Assert.Equal(2, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 2, PveSectionHardLevelEnum.Common, false).StarNum);
             Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
             Assert.Equal(3, PlayerConsumeBll.GetPlayerConsumeModel(9102).Number);
+        }
+
+        [Fact]
+        public void WonPveBattleReportsThePlayedLevelWithItsDoneTasksAndTheWinPageShowsItsStarsAndMoney()
+        {
+            EngineRun.NewScene();
+            Player(5, 0, 50, new[] { 1, 1, 3 }, new[] { 1, 2, 0 }); // 1-2 entered, no stars yet
+            NewSmartFoxNetConnection conn = Connect();
+            StandInServer.OnExtension("psot", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", true);
+                call.Reply("psot", reply);
+            });
+            InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVE, MainGameDifficulty.EASY, 0);
+            InGameDataSingleton.Instance.GameDataMan.CurrentPVELevelData = new PVELevelBasicData(1, 2, false, 1);
+            var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
+            statistics.StatisticsDataInPVE.MainPlayerData = new GameStatisticsData { GameWin = true, HeadShotNumber = 2, MaxComboNumber = 4 };
+            var result = new GameObject("RewardResult").AddComponent<RewardResultPageControl>();
+            result.PageObj = result.gameObject;
+            var win = new GameObject("FightWin").AddComponent<FightWinControl>();
+            win.PageObj = win.gameObject;
+            win.ScoreText = NewText("Score");
+            win.SoftMoneyText = NewText("SoftMoney");
+            win.FightMode = NewText("FightMode");
+            win.FightDifficul = NewText("FightDifficul");
+            result.WinPageControl = win;
+            result.DefeatPageControl = Page("Defeat");
+            int money = PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney);
+
+            statistics.CommonStatisticsData.GameWin = false;
+            result.SetPageActive();
+            Assert.Empty(StandInServer.Received);
+
+            statistics.CommonStatisticsData.GameWin = true;
+            result.SetPageActive();
+            conn.ProcessEvents();
+            ISFSObject sent = StandInServer.Received[0].Params;
+            Assert.Equal(1210, sent.GetInt("sId"));
+            Assert.Equal("1,3", sent.GetUtfString("ids"));
+            Assert.Equal(2, PlayerPveRecordBll.GetPlayerPveRecordModel(1, 2, PveSectionHardLevelEnum.Common, false).StarNum);
+            Assert.Equal(money + 100, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.SoftMoney));
+            Assert.Equal(new[] { "2", "100", "1-2 仓库", "简单" }, new[] { win.ScoreText.text, win.SoftMoneyText.text, win.FightMode.text, win.FightDifficul.text });
+            statistics.StatisticsDataInPVE.ClearData();
         }
 
         [Fact]

@@ -76,7 +76,7 @@ public class ChapterItem : MonoBehaviour
     /// <returns>The choose mission item.</returns>
     public MissionItem ReturnChooseMissionItem()
     {
-        return null;
+        return theMissionItemList.Find(item => item.GetComponent<Toggle>().isOn);
     }
 
     /// <summary>
