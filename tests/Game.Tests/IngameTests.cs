@@ -835,11 +835,10 @@ namespace Game.Tests
             Assert.Equal(-2f, look.InputY.axis);
         }
 
-        [Fact]
-        public void ChangeWeaponButtonSwapsTheLeadersGunsWithTheirAmmunitionOnTheHud()
+        // The leader's two battle weapons (BattleData's rifle r95 and machine gun mg96) as the login gives them, their gun
+        // prefabs, and the hands of the battle's player prefab (PveBattle's) that hold them.
+        static void LeadersGuns()
         {
-            EngineRun.NewScene();
-            MainGameControl game = PveBattle();
             var weapons = new SFSArray();
             foreach (int[] w in new[] { new[] { 9501, 1 }, new[] { 9502, 2 } })
             {
@@ -855,6 +854,14 @@ namespace Game.Tests
             hands[0].SetParent(prefab.transform);
             hands[1].SetParent(prefab.transform);
             prefab.AddComponent<RoleAttackControl>().WeaponsParent = hands;
+        }
+
+        [Fact]
+        public void ChangeWeaponButtonSwapsTheLeadersGunsWithTheirAmmunitionOnTheHud()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            LeadersGuns();
             var hud = new GameObject("WeaponInfo").AddComponent<UIWeaponInfo>();
             hud.Text_WeaponBulletNumber = new GameObject("Text_WeaponBulletNumber").AddComponent<Text>();
             hud.Text_WeaponBulletNumber2 = new GameObject("Text_WeaponBulletNumber2").AddComponent<Text>();
@@ -888,6 +895,33 @@ namespace Game.Tests
             Assert.True(player.transform.Find("Hand_R/mg96").gameObject.activeSelf);
             Assert.False(player.transform.Find("Hand_R/r95").gameObject.activeSelf);
             PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray()); // no weapons, as a logged-out game has
+        }
+
+        [Fact]
+        public void ReloadButtonRefillsTheClipAfterTheReloadTime()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = PveBattle();
+            LeadersGuns();
+            Engine.RunFrames(10);
+            game.SetGameBegin();
+            Engine.RunSeconds(2f);
+            var status = GamePlayerManager.Instance.MainPlayer.GetComponent<RoleStatusManager>();
+            var attack = status.GetComponent<RoleAttackControl>();
+            status.SetToReadyToAttack();
+            Engine.RunSeconds(0.3f);
+            status.SetAttackToHidden();
+            Assert.Equal(25, attack.CurrentWeaponControl.NowBulletNumber);
+
+            // The button readies the reload; the rifle's 2 s reload (its formula) later the clip is full and the player back in the fight.
+            InputInGameManager.thisobj.buttons[5].up = true;
+            Engine.RunSeconds(1.9f);
+            Assert.Equal(PlayerStatus.LOADING, status.ThisPlayerStatus);
+            Assert.Equal(25, attack.CurrentWeaponControl.NowBulletNumber);
+            Engine.RunSeconds(0.2f);
+            Assert.Equal(26, attack.CurrentWeaponControl.NowBulletNumber);
+            Assert.Equal(PlayerStatus.HIDDEN, status.ThisPlayerStatus);
+            PlayerWeaponBll.InitPlayrWeapon(new SFSArray(), new SFSArray());
         }
 
         [Fact]

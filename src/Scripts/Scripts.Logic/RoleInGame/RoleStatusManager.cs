@@ -19,6 +19,7 @@ public class RoleStatusManager : MonoBehaviour
     private RolePropsControl propsControl;
     private RoleEntranceControl entranceControl;
     private RoleAnimatorControl animatorControl;
+    private RoleNetworkControl networkControl;
 
     public PlayerStatus ThisPlayerStatus
     {
@@ -74,7 +75,7 @@ public class RoleStatusManager : MonoBehaviour
         {
             entranceControl.InitializePlayerData(RoleData.Stance);
         }
-        RoleNetworkControl networkControl = GetComponent<RoleNetworkControl>();
+        networkControl = GetComponent<RoleNetworkControl>();
         if (networkControl)
         {
             networkControl.InitializeData();
@@ -123,6 +124,13 @@ public class RoleStatusManager : MonoBehaviour
                 if (entranceControl)
                 {
                     entranceControl.SetEntrance();
+                }
+                break;
+            case PlayerStatus.READYLOADING:
+                // PVP/GVE: the others see the reload through the server's reload message.
+                if (networkControl)
+                {
+                    networkControl.SendReload();
                 }
                 break;
             case PlayerStatus.LOADING:
@@ -194,6 +202,9 @@ public class RoleStatusManager : MonoBehaviour
                 {
                     ChangePlayerStatus(PlayerStatus.HIDDEN);
                 }
+                break;
+            case PlayerStatus.READYLOADING:
+                ChangePlayerStatus(PlayerStatus.LOADING);
                 break;
             case PlayerStatus.LOADING:
                 if (attackControl == null || attackControl.UpdateLoading())
