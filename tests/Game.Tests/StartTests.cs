@@ -228,6 +228,8 @@ namespace Game.Tests
             Transform rows = Control<ServerListPageControl>("ServerList").CreateServerPlayer.Parent_List;
             Assert.Equal(1, rows.childCount);
             Assert.Equal("Local 2", rows.GetChild(0).Find("Text_Player_ServerName").GetComponent<Text>().text);
+            rows.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            Assert.Equal(2, MelvaLio.Commom.MonoSingleton<MelvaLio.Bll.DataControlCenter>.Instance.ServerList.CurrentServer.ServerId);
         }
 
         [Fact]
@@ -632,6 +634,7 @@ namespace Game.Tests
             Child(item, "Text_Server_Item_Status").AddComponent<Text>();
             Child(item, "Image_Server_Item_Status").AddComponent<Image>();
             page.CreateServerPlayer = ListMaker(Child(page.PageObj, "MyServers"));
+            page.CreateServerPlayer.Item.AddComponent<Button>();
             Child(page.CreateServerPlayer.Item, "Text_Player_ServerName").AddComponent<Text>();
             Child(page.CreateServerPlayer.Item, "Image_Player_ServerStatus").AddComponent<Image>();
             page.SmallPage_ServerListObj = Child(page.PageObj, "Servers");

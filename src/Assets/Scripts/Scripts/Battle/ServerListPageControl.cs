@@ -238,6 +238,7 @@ public class ServerListPageControl : BasicPageControl
 		{
 			GameObject tempserveritem = CreateServerPlayer.CreateOneItem();
 			int tmp_serverid = strServerPlayerList[i].ServerId;
+			tempserveritem.name = tmp_serverid.ToString();
 			ServerListModel temp = MonoSingleton<DataControlCenter>.Instance.ServerList.getServerById(tmp_serverid);
 			Text serverName = tempserveritem.transform.FindChild("Text_Player_ServerName").GetComponent<Text>();
 			if (serverName != null && temp != null)
