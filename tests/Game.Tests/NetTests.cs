@@ -408,12 +408,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReconnectionWithASavedAccountLogsInAgainAndEndsWithThePlayersData()
+        public void ReconnectionWithASavedAccountLogsInAgainAndEndsWithThePlayersDataOnTheSameServer()
         {
             EngineRun.NewScene();
             Application.LoadLevel("InitGame");
             Engine.RunFrame();
             StartOnServer(LoginData());
+            // the player is on server 12, the second of a three-server list
+            var servers = MelvaLio.Bll.DataControlCenter.Instance.ServerList;
+            servers.ServerList.Clear();
+            foreach (int id in new[] { 11, 12, 13 })
+            {
+                servers.ServerList.Add(new ServerListModel { ServerId = id, ServerIP = "127.0.0.1", ServerPort = 9933 });
+            }
+            servers.SetCurrentServer(12);
             TipsPageControl tips = ReConnectionScene();
             GameObject.Find("LoadingManager(Clone)").AddComponent<LoadingGameManager>();
             GameObject.Find("LoadingManager(Clone)/NetworkManager/CheckClientVersionManager").AddComponent<MelvaLio.Scripts.Init.CheckClientVersionManager>();
@@ -442,6 +450,7 @@ namespace Game.Tests
             Assert.False(tips.PageObj.activeSelf);
             Assert.Equal("ann2024", StandInServer.Received.FindLast(c => c.Command == "playerLogin").Params.GetUtfString("loginName"));
             Assert.Equal(2, StandInServer.Received.FindAll(c => c.Command == "getPlayerData").Count);
+            Assert.Equal(12, StandInServer.Received.FindLast(c => c.Command == "getPlayerData").Params.GetInt("SSID"));
             Assert.True(MelvaLio.Bll.DataControlCenter.Instance.PlayerDataIsReady);
         }
 

@@ -19,7 +19,6 @@ namespace MelvaLio.Bll
         {
             ServerList.Clear();
             ServerNoticeList.Clear();
-            currentServer = null;
         }
 
         public ServerListModel getServerById(int serverId)

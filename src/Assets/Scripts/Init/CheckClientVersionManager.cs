@@ -230,7 +230,10 @@ namespace MelvaLio.Scripts.Init
                 SetStatus(InitStatusEnum.GetServerListError);
                 return;
             }
-            servers.SetCurrentServer(servers.ServerList[0].ServerId);
+            // a reconnection stays on the server the player was on; a first launch preselects the list's first server
+            bool linking = ReConnection.Instance != null && ReConnection.Instance.IsLinking;
+            ServerListModel current = linking && servers.CurrentServer != null ? servers.getServerById(servers.CurrentServer.ServerId) : null;
+            servers.SetCurrentServer((current ?? servers.ServerList[0]).ServerId);
             SetStatus(InitStatusEnum.GetServerList);
             SetStatus(InitStatusEnum.CheckVersionEnd);
         }
