@@ -24,6 +24,8 @@ public class SevenDayControl : BasicPageControl
         {
             Singleton<PlayerTotalLoginActivityBll>.Instance.UnregisterHandler(Singleton<PlayerTotalLoginActivityBll>.Instance.TakeDataReturn, Action_ReturnSevenDayData);
             UpdateSevenDayData();
+            if (!Singleton<PlayerTotalLoginActivityBll>.Instance.TodayIsTakeIn)
+                base.SetPageActive();
         }
     }
     void Action_ReturnSevenDayData(object result)
