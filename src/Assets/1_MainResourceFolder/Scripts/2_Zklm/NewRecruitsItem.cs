@@ -111,7 +111,8 @@ public class NewRecruitsItem : MonoBehaviour
             if (uiCreateReward)
             {
                 var list = configModel.RewardList;
-                if (list == null) return;
+                if (list != null)
+                {
                 Delete();
 
                 for (int i = 0; i < list.Count; i++)
@@ -119,6 +120,7 @@ public class NewRecruitsItem : MonoBehaviour
                     var item = uiCreateReward.CreateOneItem();
                     item.GetComponent<PVEGiftItem>().Init(list[i].ItemType, list[i].ItemID, list[i].ItemNumber, list[i].ItemQuality);
                     RewardList.Add(item);
+                }
                 }
 
 
@@ -145,7 +147,7 @@ public class NewRecruitsItem : MonoBehaviour
 
                 string pageName = null;
 
-                switch (configModel.FirstType)
+                switch (configModel != null ? configModel.FirstType : RecruitMissionType.None)
                 {
                     case RecruitMissionType.None:
                         break;
@@ -224,7 +226,7 @@ public class NewRecruitsItem : MonoBehaviour
 
                 string pageName = null;
 
-                switch (configModel.SecondType)
+                switch (configModel != null ? configModel.SecondType : RecruitMissionType.None)
                 {
                     case RecruitMissionType.None:
                         break;
@@ -346,7 +348,7 @@ public class NewRecruitsItem : MonoBehaviour
         if (Button_Get)
         {
             Button_Get.onClick.RemoveAllListeners();
-            switch (model.ButtonStatus)
+            if (model != null) switch (model.ButtonStatus)
             {
                 case 1:
                     if (Text_MisstionState)
@@ -378,7 +380,7 @@ public class NewRecruitsItem : MonoBehaviour
             }
         }
 
-        startCount = true;
+        startCount = model != null;
     }
 
     protected TimeSpan OverTime, StartTime;
