@@ -99,7 +99,7 @@ public class NoticePageControl : BasicPageControl
 
     public bool InitNoticeData()
     {
-        strNoticeList.Clear();
+        strNoticeList = new List<NoticeModel>();
         if (TextNoticeDescription != null)
         {
             TextNoticeDescription.text = string.Empty;
