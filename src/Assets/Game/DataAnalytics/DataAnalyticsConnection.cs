@@ -37,7 +37,7 @@ public class DataAnalyticsConnection : MelvaLio.Commom.MonoSingleton<DataAnalyti
     }
 
     private string loginUser = string.Empty;
-    private int reconnectCount = 10;
+    private int reconnectCount = 0;
 
     // ==========================================
     // 私有变量
@@ -310,7 +310,9 @@ public class DataAnalyticsConnection : MelvaLio.Commom.MonoSingleton<DataAnalyti
 
     public void Connect()
     {
+        int attempts = reconnectCount;
         CreateConnection();
+        reconnectCount = attempts;
 
         ChangeState(ConnectionState.CONNECTING);
         reconnectCount++;
