@@ -220,6 +220,10 @@ public class ShopPageControl : BasicPageControl
     {
         CreateMercenaryObjList.Clear();
         List<EmployeeStoreModel> storeMercenaryList = EmployeeStoreBll.GetAllStroeEmployee();
+        if (storeMercenaryList == null)
+        {
+            return;
+        }
         for (int i = 0; i < storeMercenaryList.Count; i++)
         {
             GameObject Mer = CreateMercenary.CreateOneItem();
