@@ -108,7 +108,6 @@ namespace MelvaLio.Bll
         /// <returns>员工星级属性列表</returns>
         public Dictionary<string, double> GetEmployeeStarLevelProp(string grade, StarLevelEnum starLevel)
         {
-            starLevel = Model.StarLevelEnum.Three_Star;
             if (employeeStarLevelPropDic == null || employeeStarLevelPropDic.Count == 0)
             {
                 return null;
