@@ -491,7 +491,7 @@ public class GamePlayerManager : MonoBehaviour
                 }
                 else 
                 {
-                    if (pveLevelData.Section!=4 || pveLevelData.Section!=5 || pveLevelData.Section!=6)
+                    if (pveLevelData.Section!=4 && pveLevelData.Section!=5 && pveLevelData.Section!=6)
                     {
                         this.CreateMercenary();
                     }
