@@ -281,6 +281,7 @@ public class AIFunction_Attack : MonoBehaviour
                 hitdata.FunctionName = "MercenaryDecreaseHealth";
                 hitdata.RayHit = ShootHit;
                 hitdata.BulletOwn = aiData.IC.ToString();
+                hitdata.FunctionObject = ShootHit.transform.root.gameObject;
                 hitdata.FunctionValue.DamageFromPosition = Tran.position;
                 hitdata.FunctionValue.Damage = aiData.Property.Attack;
             }
@@ -299,6 +300,10 @@ public class AIFunction_Attack : MonoBehaviour
                 hitdata.FunctionValue.Damage = (int)aiData.Property.BunkerDamageRate;
                 hitdata.FunctionValue.IsUse = true;
             }
+        }
+        else
+        {
+            hitdata.IsEmpty = true;
         }
 
         string path = "Prefabs/Props/Prop_Laser";
@@ -1444,7 +1449,7 @@ public class AIFunction_Attack : MonoBehaviour
     public bool isBlowOver = false;
     void BlowUp()
     {
-        if (getFunction.AIControl.IsDead && getFunction.gameObject.activeSelf)
+        if (getFunction.AIControl.IsDead || !getFunction.gameObject.activeSelf)
             return;
 
         GameObject o = (GameObject)Resources.Load("Prefabs/EnvironmentPar/Par_Grenade_Explosion");
