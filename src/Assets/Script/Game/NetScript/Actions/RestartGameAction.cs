@@ -17,6 +17,7 @@ namespace MelvaLio.Scripts.NetScript.Action
 
         private void Handle_VelteviaClientInstanceOnDisconnect(DisconnectReasonEnum reason)
         {
+            VelteviaClient.Instance.OnDisconnected -= Handle_VelteviaClientInstanceOnDisconnect;
             GameHandler.ForceStart();
             Finish();
         }
