@@ -29,6 +29,7 @@ namespace MelvaLio.Scripts.NetScript.Action
         private void Handle_AuthenticatePlayer(bool success)
         {
 			authenticationInProgress = false;
+			VelteviaClient.Instance.OnJoined -= Handle_AuthenticatePlayer;
 
 			if (success == false)
 			{
@@ -78,6 +79,7 @@ namespace MelvaLio.Scripts.NetScript.Action
 
             }
 
+			VelteviaClient.Instance.OnJoined -= Handle_AuthenticatePlayer;
 			VelteviaClient.Instance.OnJoined += Handle_AuthenticatePlayer;
 			Authenticate();
         }
