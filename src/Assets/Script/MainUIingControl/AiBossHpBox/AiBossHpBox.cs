@@ -159,9 +159,9 @@ public class AiBossHpBox : MonoBehaviour
         {
             string str = info[1].ToString().Substring(3,2);
             string level = string.Empty;
-            if(str.Contains("0"))
+            if(str.StartsWith("0"))
             {
-                level = str.Replace("0",string.Empty);
+                level = str.Substring(1);
             }
             else
             {
