@@ -59,13 +59,9 @@ public class StoragePageMercenaryControl : MonoBehaviour
                 {
                     if (fightCellIdList.Count > 0)
                     {
-                        for (int i = 0; i < fightCellIdList.Count; i++)
+                        if (!fightCellIdList.Contains(oneEmployeeModel.EmployId))
                         {
-                            if (oneEmployeeModel.EmployId != fightCellIdList[i])
-                            {
-                                newPlayerEmployeeInfo.Add(oneEmployeeModel);
-                                break;
-                            }
+                            newPlayerEmployeeInfo.Add(oneEmployeeModel);
                         }
                     }
                     else
