@@ -223,8 +223,8 @@ public class StoragePageWeaponControl : MonoBehaviour
             showWeaponType = WeaponTypeEnum.None;
         }
         //删除已经过期的武器
-        playerWeaponCurrentPropertyMap = DeleteOverTimeWeapon(playerWeaponCurrentPropertyMap);
         playerWeaponCurrentPropertyMap = SortWeapon();
+        playerWeaponCurrentPropertyMap = DeleteOverTimeWeapon(playerWeaponCurrentPropertyMap);
         SortWeaponByType();
         MaxPaging = (int)Math.Ceiling(ShowWeaponIndexDic[showWeaponType].Count / (float)PagingWeaponNumber);
         ParentList.sizeDelta = new Vector2((float)Math.Ceiling(ShowWeaponIndexDic[showWeaponType].Count * 0.5f) / 3 * pagingWidth * 2, ParentList.sizeDelta.y);
@@ -316,7 +316,7 @@ public class StoragePageWeaponControl : MonoBehaviour
         {
             PlayerWeaponModel p = EmployeeWeaponList[i];
             sortList.Remove(EmployeeWeaponList[i]);
-            sortList.Insert(i + 2, p);
+            sortList.Insert(Math.Min(i + 2, sortList.Count), p);
         }
         return sortList;
     }
