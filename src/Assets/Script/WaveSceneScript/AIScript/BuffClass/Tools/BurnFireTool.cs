@@ -240,7 +240,7 @@ public class BurnFireTool : MonoBehaviour
         m_data = data;
         var playerData = GamePlayerManager.Instance.MainPlayerData;
         //计算伤害
-        int realDmg = (int)GetTrueHurt(data.Property.Attack, playerData.Level, playerData.Defend);
+        int realDmg = (int)GetTrueHurt(data.Property.Attack, playerData.Defend, playerData.Level);
         //记录伤害
         hitdata = new BulletBaseData();
         hitdata.IsEmpty = false;
