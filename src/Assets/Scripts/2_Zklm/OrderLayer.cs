@@ -16,6 +16,7 @@ public class OrderLayer : MonoBehaviour {
 
     public void SetOrder(int layer)
     {
+        order = layer;
         var renderers = this.GetComponentsInChildren<Renderer>();
         foreach (var item in renderers)
         {
