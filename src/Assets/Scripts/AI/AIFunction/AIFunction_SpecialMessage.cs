@@ -127,14 +127,16 @@ public class AIFunction_SpecialMessage : MonoBehaviour {
                 getFunction.AI_Buff.CreateNewBuff(AIFunction_Buff.BuffType.Invincible, 4, 0, 0);
             AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_Animator.transform.LookAt(getFunction.AI_Data.GetTarget(false).transform);
             AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_Animator.Play(Name);
-            AnimationName = Name;
-            IsPlayAnimation = true;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.AnimationName = Name;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.IsPlayAnimation = true;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.IsDoSpecial = true;
         }
         else {
             AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_Animator.transform.LookAt(getFunction.AI_Data.waveData.PathPositionList[getFunction.AI_Data.NowPoint]);
             AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_Animator.Play(Name);
-            AnimationName = Name;
-            IsPlayAnimation = true;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.AnimationName = Name;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.IsPlayAnimation = true;
+            AIFactory.Instance.AllAliveAIDic[ID].GetFunction.AI_SpecialMessage.IsDoSpecial = true;
         }
 
     }
