@@ -484,7 +484,7 @@ public class AIFactory : MonoBehaviour
         // 修复未选择人质导致的任务长时间不结束bug
         for (int i = 0; i < AIWaveDataList.Count; i++)
         {
-            if (AIWaveDataList[i].Property.Type == 10 || AIWaveDataList[i].Property.Type == 9 || AIWaveDataList[i].Property.Type == 50)
+            if (AIWaveDataList[i].Property.Type == 10 || AIWaveDataList[i].Property.Type == 9 || AIWaveDataList[i].Property.Type == 49 || AIWaveDataList[i].Property.Type == 50)
             {
                 AITotalCount--;
             }
@@ -743,7 +743,7 @@ public class AIFactory : MonoBehaviour
                 }
             }
         }
-        if (possible_count == list_Info.Count)
+        if (possible_count > 0)
         {
             this.list_Info = list_Info;
         }
