@@ -445,7 +445,7 @@ namespace MelvaLio.Game.PVE
 
                 if (findindex/hardlevel == sectioninfoList.Count/3-1)
                 {
-                    chapter = CurrentChapter + 1;
+                    chapter = chapterid + 1;
                     if (chapter <= GetChapterCount())
                     {
                         var nextsectioninfoList = PveDataBll.Instance.GetSectionInfoList(chapter);
@@ -534,7 +534,7 @@ namespace MelvaLio.Game.PVE
             var sectionlimit = PveDataBll.Instance.GetSectionUnlock(chapter, section, isSpecial, hardLevel);
             if (sectionlimit == null)
             {
-                return null;
+                return re;
             }
 
             //检查关卡解锁
