@@ -166,6 +166,10 @@ public class NotLegionPage : BasicPageControl
     }
     public void OnClick_RefreshButton()
     {
+        if (allLegionList == null)
+        {
+            return;
+        }
         SelectLegionList(UIList.GetComponent<UISelectList>().GetIndex());
         isRefreshWait = true;
         RefreshWait.SetActive(true);
@@ -243,6 +247,10 @@ public class NotLegionPage : BasicPageControl
         {
             CommonToolPageManager.Instance.Current_Tips = "战队名称或战队ID不能为空";
             CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
+            return;
+        }
+        if (allLegionList == null)
+        {
             return;
         }
         //清空初始化列表
