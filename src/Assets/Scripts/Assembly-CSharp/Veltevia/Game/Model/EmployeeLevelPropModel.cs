@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 namespace MelvaLio.Model
 {
@@ -21,7 +22,7 @@ namespace MelvaLio.Model
             }
             if (row["propVal"] != null && row["propVal"].ToString() != string.Empty)
             {
-                PropVal = double.Parse(row["propVal"].ToString());
+                PropVal = Convert.ToDouble(row["propVal"], CultureInfo.InvariantCulture);
             }
         }
         public int Level
