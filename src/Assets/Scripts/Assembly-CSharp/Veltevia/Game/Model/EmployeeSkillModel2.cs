@@ -1,5 +1,6 @@
 using System.Data;
 using System;
+using System.Globalization;
 using MelvaLio.Bll;
 using MelvaLio.Base.Utils;
 
@@ -45,11 +46,11 @@ namespace MelvaLio.Model
             }
             if (row["scope"] != null && row["scope"].ToString() != string.Empty)
             {
-                scope = double.Parse(row["scope"].ToString());
+                scope = Convert.ToDouble(row["scope"], CultureInfo.InvariantCulture);
             }
             if (row["scope_radii"] != null && row["scope_radii"].ToString() != string.Empty)
             {
-                scope_radii = double.Parse(row["scope_radii"].ToString());
+                scope_radii = Convert.ToDouble(row["scope_radii"], CultureInfo.InvariantCulture);
             }
             if (row["release"] != null && row["release"].ToString() != string.Empty)
             {
@@ -69,15 +70,15 @@ namespace MelvaLio.Model
             }
             if (row["restore"] != null && row["restore"].ToString() != string.Empty)
             {
-                restore = double.Parse(row["restore"].ToString());
+                restore = Convert.ToDouble(row["restore"], CultureInfo.InvariantCulture);
             }
             if (row["attack"] != null && row["attack"].ToString() != string.Empty)
             {
-                attack = double.Parse(row["attack"].ToString());
+                attack = Convert.ToDouble(row["attack"], CultureInfo.InvariantCulture);
             }
             if (row["damage"] != null && row["damage"].ToString() != string.Empty)
             {
-                damage = double.Parse(row["damage"].ToString());
+                damage = Convert.ToDouble(row["damage"], CultureInfo.InvariantCulture);
             }
             if (row["star"] != null && row["star"].ToString() != string.Empty)
             {
