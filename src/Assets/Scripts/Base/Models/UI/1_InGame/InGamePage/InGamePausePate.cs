@@ -83,7 +83,7 @@ public class InGamePausePageControl : BasicPageControl
                 {
                     Mode_PVE.UpdatePageData();
                 }
-                if (currentGameMode == MainGameMode.PVP || currentGameMode == MainGameMode.UNDEFINED || (currentGameMode == MainGameMode.GVE && Mode_UnPVE != null))
+                if (currentGameMode == MainGameMode.PVP || currentGameMode == MainGameMode.PVC || currentGameMode == MainGameMode.UNDEFINED || (currentGameMode == MainGameMode.GVE && Mode_UnPVE != null))
                 {
                     Mode_UnPVE.UpdatePageData();
                 }
