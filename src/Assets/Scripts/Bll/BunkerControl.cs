@@ -183,7 +183,7 @@ public class BunkerControl : MonoBehaviour {
 
     private void UpdateDefend(BunkerBrokenData data)
     {
-        List<BunkerBrokenData> tempdatalist = thisBrokenDataList.FindAll(d => d.Row < data.Row && d.Line == data.Line && data.Obj != null);
+        List<BunkerBrokenData> tempdatalist = thisBrokenDataList.FindAll(d => d.Row < data.Row && d.Line == data.Line && d.Obj != null && d.IsActive);
         data.Defend = thisBunkerData.Defend / totalBroken * (1 + tempdatalist.Count);
         UpdateShowInfo();
     }
