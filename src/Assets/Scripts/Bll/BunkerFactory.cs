@@ -151,7 +151,7 @@ public class BunkerFactory : MonoBehaviour {
     {
         foreach (string t in BunkerNameList)
         {
-            string pathname = string.Format(bunkerObjectsPath, t);
+            string pathname = t;
 
             loadingTips = string.Format("正在载入：{0}", pathname);
             if (LoadingTipsAction != null)
@@ -177,7 +177,7 @@ public class BunkerFactory : MonoBehaviour {
 
         foreach (string t in BunkerParNameList)
         {
-            string pathname = string.Format(bunkerObjectsPath, t);
+            string pathname = t;
 
             loadingTips = string.Format("正在载入：{0}", pathname);
             if (LoadingTipsAction != null)
