@@ -150,6 +150,7 @@ public class BunkerFactoryTest : MonoBehaviour {
             currentBunkerObj.GetComponent<BunkerControl>().TipsShowAction -= TipsShow;
             Destroy(currentBunkerObj);
         }
+        Data.Name = bunkerFactory.BunkerNameList[currentBunker];
         currentBunkerObj = bunkerFactory.CreateBunkerByIndexInTest(Data);
         currentBunkerObj.GetComponent<BunkerControl>().TipsChangeAction += TipsChange;
         currentBunkerObj.GetComponent<BunkerControl>().TipsShowAction += TipsShow;
