@@ -46,10 +46,10 @@ public class BunkerSpecialChangeBlood : MonoBehaviour {
     {
         if (other.transform.root.CompareTag("Player"))
         {
-            thisPlayer = other.transform.root.GetComponent<RoleStatusManager>();
-            if (!thisPlayer.RoleData.IsLocal)
+            RoleStatusManager enteredPlayer = other.transform.root.GetComponent<RoleStatusManager>();
+            if (enteredPlayer.RoleData.IsLocal)
             {
-                thisPlayer = null;
+                thisPlayer = enteredPlayer;
             }  
         }
     }
