@@ -54,9 +54,10 @@ public class BunkerSpecialPortal : MonoBehaviour {
     {
         if (other.transform.root.CompareTag("Player"))
         {
-            thisPlayer = other.transform.root.GetComponent<RoleStatusManager>();
-            if (thisPlayer.RoleData.IsLocal)
+            RoleStatusManager role = other.transform.root.GetComponent<RoleStatusManager>();
+            if (role.RoleData.IsLocal)
             {
+                thisPlayer = role;
                 SetActive(true);
             }
         }
