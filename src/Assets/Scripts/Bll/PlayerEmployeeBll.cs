@@ -754,17 +754,6 @@ namespace MelvaLio.Bll
 				r.ErrorCode = 11019;
 				return r;
 			}
-			PlayerEmployeeModel fightCellEmployeeModel = GetEmployeeInfoByFightCellNum(fightCellNum);
-			if (fightCellEmployeeModel != null)
-			{
-				PlayerWeaponModel useWeapon = PlayerWeaponBll.GetEmployeeUseWeapon(playerEmployeeId);
-				if (useWeapon != null)
-				{
-					useWeapon.UserType = RoleTypeEnum.UnKnow;
-					useWeapon.UserId = 0;
-					useWeapon.OnhandType = WeaponOnHandTypeEnum.UnUse;
-				}
-			}
 			// 判断玩家是不是有相同类型的员工上阵
 			List<PlayerEmployeeModel> inFightEmployeeList = GetAllInfightCellemployee();
 			if (inFightEmployeeList != null && inFightEmployeeList.Count > 0)
@@ -778,6 +767,18 @@ namespace MelvaLio.Bll
 						return r;
 					}
 				}
+			}
+			PlayerEmployeeModel fightCellEmployeeModel = GetEmployeeInfoByFightCellNum(fightCellNum);
+			if (fightCellEmployeeModel != null)
+			{
+				PlayerWeaponModel useWeapon = PlayerWeaponBll.GetEmployeeUseWeapon(fightCellEmployeeModel.playerEmployeeId);
+				if (useWeapon != null)
+				{
+					useWeapon.UserType = RoleTypeEnum.UnKnow;
+					useWeapon.UserId = 0;
+					useWeapon.OnhandType = WeaponOnHandTypeEnum.UnUse;
+				}
+				fightCellEmployeeModel.FightCell = 0;
 			}
 			targetEmployeeModel.FightCell = fightCellNum;
 			// 发协议
@@ -1142,8 +1143,8 @@ namespace MelvaLio.Bll
 				}
 				else
 				{
-					// 升到此等级
-					cloneEmployeeModel.CurrentLevel = i;
+					// 升到下一等级
+					cloneEmployeeModel.CurrentLevel = i + 1;
 					cloneEmployeeModel.ExpValue = 0;
 					leftExpVal -= expVal;
 					leftMoney -= upgradeToLevelResourceCost;
