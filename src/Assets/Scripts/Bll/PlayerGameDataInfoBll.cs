@@ -925,7 +925,7 @@ namespace MelvaLio.Bll
         }
         public static void AddExchangePKMoneyNum()
         {
-            playerGameDataInfo.AddExchangeSoftMoneyNum();
+            playerGameDataInfo.SetChangePKMoneyNum();
         }
 
         #endregion
