@@ -30,6 +30,11 @@ public class LevelUpPage : BasicPageControl
         if (!Loaded) OnLoad();
     }
 
+    void OnDestroy()
+    {
+        PlayerGameDataInfoBll.OnPlayerLevelUpgradeAction -= InitData;
+    }
+
     public override void OnLoad()
     {
         PlayerGameDataInfoBll.OnPlayerLevelUpgradeAction -= InitData;//实例化时重复增加监听，报重复错误
