@@ -22,12 +22,26 @@ public class UIPropInfo : MonoBehaviour
 
     private float autoActiveTimer;
 
+    private bool started;
+
     void Start()
     {
         GamePropManager.Instance.OnPropShowChangeAction += OnPropShowChange;
         GamePropManager.Instance.OnPropNumberChangeAction += OnPropNumberChange;
         GamePropManager.Instance.OnPropLoadingAction += OnPropLoading;
         GamePropManager.Instance.OnPropAutoActiveTimerChangeAction += OnPropAutoActiveTimerChange;
+        started = true;
+    }
+
+    void OnEnable()
+    {
+        if (started)
+        {
+            GamePropManager.Instance.OnPropShowChangeAction += OnPropShowChange;
+            GamePropManager.Instance.OnPropNumberChangeAction += OnPropNumberChange;
+            GamePropManager.Instance.OnPropLoadingAction += OnPropLoading;
+            GamePropManager.Instance.OnPropAutoActiveTimerChangeAction += OnPropAutoActiveTimerChange;
+        }
     }
 
     void OnDisable()
@@ -99,7 +113,10 @@ public class UIPropInfo : MonoBehaviour
     {
         if (show)
         {
-            autoActiveTimer = time;
+            if (time > autoActiveTimer)
+            {
+                autoActiveTimer = time;
+            }
             if (Obj_PropAutoActive)
             {
                 Obj_PropAutoActive.SetActive(true);
@@ -116,7 +133,7 @@ public class UIPropInfo : MonoBehaviour
 
         if (Image_PropAutoActive)
         {
-            Image_PropAutoActive.fillAmount = time / autoActiveTimer;
+            Image_PropAutoActive.fillAmount = autoActiveTimer > 0f ? time / autoActiveTimer : 0f;
         }
 
         if (Text_PropAutoActive)
