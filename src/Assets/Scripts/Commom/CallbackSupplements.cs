@@ -30,7 +30,7 @@ namespace MelvaLio.Scripts.NetScript
             }
             else
             {
-                handlerHolder[command] = handler.Invoke;
+                handlerHolder[command] = handler;
             }
         }
 
