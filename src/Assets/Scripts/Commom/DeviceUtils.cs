@@ -34,7 +34,7 @@ namespace MelvaLio.Base.Utils
             }
             else if (Application.platform == RuntimePlatform.Android)
             {
-                WWW srcData = new WWW(fullFileName);
+                WWW srcData = new WWW(fullFileName.Contains("://") ? fullFileName : "file://" + fullFileName);
                 while (srcData.error == null && !srcData.isDone) { }
                 dataAsString = srcData.text;
             }
