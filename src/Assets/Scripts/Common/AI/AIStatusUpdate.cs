@@ -10,7 +10,7 @@ public class AIStatusUpdate : MonoBehaviour {
     Dictionary<AIStatusEnum, AIStatusModel> statusDataDic = new Dictionary<AIStatusEnum, AIStatusModel>();
 
     // AI状态的存储字典：int->优先级；string->对应状态的method方法名
-    Dictionary<int, Dictionary<AIStatusEnum, string>> aiStatusRun_1;
+    Dictionary<int, Dictionary<AIStatusEnum, string>> aiStatusRun_1 = new Dictionary<int, Dictionary<AIStatusEnum, string>>();
     Dictionary<int, Dictionary<AIStatusEnum, string>> aiStatusRun_2;
 
     private void Init() {
@@ -18,12 +18,12 @@ public class AIStatusUpdate : MonoBehaviour {
         statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.None, 0, "None"));
 
         // Edit
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.Attack, 1, "Attack"));
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.WaitEvade, 1, "WaitEvade"));
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.UseGrende, 3, "UseGrende"));
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.UseGrende, 3, "UseRocket"));
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.ExEvade, 5, "ExEvade"));
-        statusDataDic.Add(AIStatusEnum.None, new AIStatusModel(AIStatusEnum.UseMedic, 6, "UseMedic"));
+        statusDataDic.Add(AIStatusEnum.Attack, new AIStatusModel(AIStatusEnum.Attack, 1, "Attack"));
+        statusDataDic.Add(AIStatusEnum.WaitEvade, new AIStatusModel(AIStatusEnum.WaitEvade, 1, "WaitEvade"));
+        statusDataDic.Add(AIStatusEnum.UseGrende, new AIStatusModel(AIStatusEnum.UseGrende, 3, "UseGrende"));
+        if (!statusDataDic.ContainsKey(AIStatusEnum.UseGrende)) statusDataDic.Add(AIStatusEnum.UseGrende, new AIStatusModel(AIStatusEnum.UseGrende, 3, "UseRocket"));
+        statusDataDic.Add(AIStatusEnum.ExEvade, new AIStatusModel(AIStatusEnum.ExEvade, 5, "ExEvade"));
+        statusDataDic.Add(AIStatusEnum.UseMedic, new AIStatusModel(AIStatusEnum.UseMedic, 6, "UseMedic"));
 
     }
 
@@ -34,7 +34,7 @@ public class AIStatusUpdate : MonoBehaviour {
 
     private void Run() {
         for (int i = 0; i < 9; i++) {
-            if (aiStatusRun_1[i].Count == 0) {
+            if (!aiStatusRun_1.ContainsKey(i) || aiStatusRun_1[i].Count == 0) {
                 continue;
             }
             foreach (string method in aiStatusRun_1[i].Values) {
@@ -90,7 +90,7 @@ public class AIStatusUpdate : MonoBehaviour {
         if (!aiStatusRun_1.ContainsKey(ch)) {
             aiStatusRun_1.Add(ch, new Dictionary<AIStatusEnum, string>());
         }
-        aiStatusRun_1[ch].Add(status, statusDataDic[status].methodName);
+        aiStatusRun_1[ch][status] = statusDataDic[status].methodName;
     }
 
     /// <summary>
