@@ -237,7 +237,6 @@ public class GoodInfoPageControl : BasicPageControl
         {
             goodSoldPageControl.SetPageActive();
         }
-        goodSoldPageControl.RealSetPageDeactive();
     }
 
 
