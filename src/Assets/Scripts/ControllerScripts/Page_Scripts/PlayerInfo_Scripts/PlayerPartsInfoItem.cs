@@ -141,7 +141,6 @@ public class PlayerPartsInfoItem : MonoBehaviour
             {
                 findpart.Text_Add_Level.gameObject.SetActive(IsCanUpgrade);
             }
-            else
             {
                 if (IsCanUpgrade)
                 {
