@@ -187,11 +187,7 @@ public class UserBasicInfoItem : MonoBehaviour
 
     void Action_BatteryChange(int nowbattery)
     {
-        int maxBattery = (int)PlayerGameDataInfoBll.GetPlayerInfo().MaxBattery;
-        if (nowbattery < maxBattery)
-        {
-            InitData();
-        }
+        InitData();
     }
     float GetTimer = 10;
     void Update()
