@@ -106,6 +106,7 @@ public class WeaponBasicInfoItem : MonoBehaviour
         if (uiWeaponBasicInfoItem.Image_Icon)
         {
             uiWeaponBasicInfoItem.Image_Icon.sprite =UICommonUtils.LoadSprite(playerWeaponModel.WeaonBaseInfo.Image);
+            uiWeaponBasicInfoItem.Image_Icon.enabled = true;
         }
         //武器品质
         if (uiWeaponBasicInfoItem.Quality)
@@ -295,6 +296,8 @@ public class WeaponBasicInfoItem : MonoBehaviour
                 {
                     uiWeaponBasicInfoItem.Text_Damage.gameObject.SetActive(true);
                     uiWeaponBasicInfoItem.Text_Damage.text = UICommonPageData.Instance.GetPropPercent(WeaponLevelInfo, WeaponPropertyNameConst.kAtk, WeaponPropInitVal);
+                    Transform damageCurrent = uiWeaponBasicInfoItem.Text_Damage.transform.FindChild("CurrentValue");
+                    if (damageCurrent) damageCurrent.gameObject.SetActive(true);
                 }
 
             }
@@ -305,6 +308,8 @@ public class WeaponBasicInfoItem : MonoBehaviour
                 {
                     uiWeaponBasicInfoItem.Text_Power.gameObject.SetActive(true);
                     uiWeaponBasicInfoItem.Text_Power.text = weaponFireAfterLevelUpgrade.ToString();
+                    Transform powerCurrent = uiWeaponBasicInfoItem.Text_Power.transform.FindChild("CurrentValue");
+                    if (powerCurrent) powerCurrent.gameObject.SetActive(true);
                 }
 
             }
@@ -322,6 +327,7 @@ public class WeaponBasicInfoItem : MonoBehaviour
             {
                 if (uiWeaponBasicInfoItem.Text_Damage)
                 {
+                    uiWeaponBasicInfoItem.Text_Damage.gameObject.SetActive(true);
                     uiWeaponBasicInfoItem.Text_Damage.text = UICommonPageData.Instance.GetPropPercent(WeaponLevelInfo, WeaponPropertyNameConst.kAtk, WeaponPropInitVal);
                     uiWeaponBasicInfoItem.Text_Damage.transform.FindChild("CurrentValue").gameObject.SetActive(false);
                 }
@@ -331,6 +337,7 @@ public class WeaponBasicInfoItem : MonoBehaviour
             {
                 if (uiWeaponBasicInfoItem.Text_Power)
                 {
+                    uiWeaponBasicInfoItem.Text_Power.gameObject.SetActive(true);
                     uiWeaponBasicInfoItem.Text_Power.text = weaponFireAfterLevelUpgrade.ToString();
                     uiWeaponBasicInfoItem.Text_Power.transform.FindChild("CurrentValue").gameObject.SetActive(false);
                 }
