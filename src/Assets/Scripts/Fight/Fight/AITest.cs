@@ -72,7 +72,7 @@ public class AITest : MonoBehaviour
         }
         movementTimer += Time.deltaTime;
         Vector3 tNowPosition = Vector3.Lerp(beginPosition, endPosition, movementTimer / 3f);
-        if (movementTimer >= 1f)
+        if (movementTimer >= 3f)
         {
             tNowPosition = endPosition;
             isMoving = false;
