@@ -60,13 +60,13 @@ public class PropForMecha : MonoBehaviour {
 		//技能1增加伤害
 		Par_DamageAdd= Instantiate(Resources.Load("Prefabs/MechaAttackPar/50010"),Vector3.zero,Quaternion.identity)as GameObject;
 		Par_DamageAdd.transform.SetParent(camera);
-		Par_DamageAdd.transform.position = new Vector3(-0.5f,-1,0.5f);
+		Par_DamageAdd.transform.localPosition = new Vector3(-0.5f,-1,0.5f);
 		Par_DamageAdd.SetActive(false);
 
 		//技能2能量增幅
 		Par_PowerAdd = Instantiate(Resources.Load("Prefabs/MechaAttackPar/50011_yellow"),Vector3.zero,Quaternion.identity) as GameObject;
 		Par_PowerAdd.transform.SetParent(camera);
-		Par_PowerAdd.transform.position = new Vector3(0,0,5);
+		Par_PowerAdd.transform.localPosition = new Vector3(0,0,5);
 		Par_PowerAdd.transform.Rotate(0,90,0);
 		Par_PowerAdd.SetActive(false);
 
