@@ -23,7 +23,7 @@ public class UIOptionInfo : MonoBehaviour
     public GameObject Obj_Joystick;
     public GameObject Obj_ChangeMechaTip;
     public List<GameObject> AllOptionObject;
-    Dictionary<string, GameObject> AllOptionDic;
+    Dictionary<string, GameObject> AllOptionDic = new Dictionary<string, GameObject>();
 
 
     bool AddPlayerActionOnce = true;
