@@ -91,8 +91,8 @@ public class UIPlayerHealthInfo : UIBasicInfo
             }
         }
         float rate = nowblood / maxblood;
-        SliderDifference = Slider_HealthRate_Temp.value - rate;
-        if (SliderDifference >= 0 && !FunIsRun)
+        SliderDifference = Slider_HealthRate_Temp ? Slider_HealthRate_Temp.value - rate : 0f;
+        if (Slider_HealthRate_Temp && SliderDifference >= 0 && !FunIsRun)
         {
             Invoke("DiffHPAnimation", 0.5f);
         }
@@ -115,8 +115,6 @@ public class UIPlayerHealthInfo : UIBasicInfo
         }
         else if (rate <= 0.5f && rate > 0.2f)
         {
-
-            return;
         }
 
         if (rate <= 0.15f && rate > 0.0f)
