@@ -125,6 +125,7 @@ using MelvaLio.Scripts.NetScript.Connection;
         /// </summary>
         public void OnTextButton_Click()
         {
+            InitData();
             SetPageDeactive();
         }
 
