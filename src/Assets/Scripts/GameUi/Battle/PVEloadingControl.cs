@@ -32,7 +32,8 @@ public class PVEloadingControl : BasicPageControl
 		}
 
 
-		Sprite bgSprite = Resources.Load<GameObject>(spriteResPath).GetComponent<SpriteRenderer>().sprite;
+		GameObject bgObj = Resources.Load<GameObject>(spriteResPath);
+		Sprite bgSprite = bgObj != null ? bgObj.GetComponent<SpriteRenderer>().sprite : null;
 		if(bgSprite == null)
 		{
 			spriteResPath = "Sprite/BackGround/1/LoadingPVE1";
