@@ -69,6 +69,7 @@ namespace MelvaLio.Scripts.Init
         {
             SetStatus(InitStatusEnum.Logining);
             DataControlCenter.PlayerLoginSuccess = false;
+            gettingServerList = false;
             NetMessageHandle.Instance.RequestSocialAccountLogin(uid, token, platform);
         }
 
