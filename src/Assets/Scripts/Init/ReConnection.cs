@@ -58,6 +58,7 @@ public class ReConnection : MonoBehaviour
     public void RefreshStatus()
     {
         #region 初始化状态
+        if (loginStatus != LoginStatus.Disconnection && loginStatus != LoginStatus.ChooseNet)
         switch (CheckClientVersionManager.currentStatus)
         {
             case CheckClientVersionManager.InitStatusEnum.ConnectFault:
