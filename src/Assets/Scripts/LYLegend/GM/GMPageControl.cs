@@ -40,6 +40,8 @@ public class GMPageControl : BasicPageControl {
 		CustomerServerBll.Instance.UnregisterHandler(CustomerServiceInfo,Action_UpdataData);
 		bool Successed = (bool)result;
 		serverInfolist = CustomerServerBll.Instance.GetInfoList();
+		if(!Successed || serverInfolist == null)
+			return;
 		string tempstr = string.Empty;
 		for(int i=0;i<serverInfolist.Count;i++)
 		{
