@@ -521,6 +521,7 @@ public class VIPPageControl : BasicPageControl {
 	{
 		GameAudioManager.Instance.PlayAudionOnce("UI_Button_Common");
 		VIPManager.Instance.RegisterHandler (VIPManager.Instance.GetVIPGiftBag,ActionGetGiftBag);
+		UICommonPageData.Instance.PageCurrentVIPLevel = currentVIPLevel;
 		ResultActionModel TakeGiftBag = VIPManager.Instance.RequestGetPlayerVIPGift (UICommonPageData.Instance.PageCurrentVIPLevel);
 		if (!TakeGiftBag.IsSuccess) {
 			CommonToolPageManager.Instance.Current_Tips = TakeGiftBag.ErrorMsg;
@@ -594,6 +595,7 @@ public class VIPPageControl : BasicPageControl {
 	// 打开VIP礼包界面
 	public void OnClick_OpenVIPGiftBag()
 	{
+		UICommonPageData.Instance.PageCurrentVIPLevel = currentVIPLevel;
 		CommonToolPageManager.Instance.OpenToolPageWithName("VIPGiftBagPage",true);
 
 	}
