@@ -29,6 +29,7 @@ public class SwipOutAnimation : MonoBehaviour
         SwipOutObj.IsPlay = true;
         SwipOutObj.FromPos = new Vector3(0f, -130, 0);
         SwipOutObj.ToPos = new Vector3(SwipOutObj.FromPos.x, SwipOutObj.FromPos.y + ItemHight, SwipOutObj.FromPos.z);
+        SwipOutObj.Timer = 0.0f;
         times = SwipTimes + 1;
     }
 
