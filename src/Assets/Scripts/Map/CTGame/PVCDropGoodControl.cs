@@ -76,6 +76,7 @@ public class PVCDropGoodControl : BasicPageControl
         {
             Destroy(list[i]);
         }
+        list.Clear();
     }
 
     public override void SetPageDeactive()
