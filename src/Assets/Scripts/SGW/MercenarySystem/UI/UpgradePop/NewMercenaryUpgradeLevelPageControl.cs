@@ -49,6 +49,7 @@ public class NewMercenaryUpgradeLevelPageControl : MonoBehaviour
             currentEmployeeProperty = MelvaLio.Bll.PlayerEmployeeBll.GetPlayerEmployeeInfo(employeeid);
         }
         currentMercenaryInfo.UpdateData(employeeid);
+        newLevel = currentEmployeeProperty.CurrentLevel + 1;
         OnCurrentChoose_GoodListAction();
         needExp = MelvaLio.Bll.PlayerEmployeeBll.GetEmployeeLevelNeeExpVal(currentEmployeeProperty.playerEmployeeId) - currentEmployeeProperty.ExpValue;
         int haveEmpExpCard = MelvaLio.Bll.PlayerConsumeBll.GetPlayerAllExpCardExpVal(MelvaLio.Model.ConsumeTypeEnum.Employee_Upgrade);
@@ -237,7 +238,7 @@ public class NewMercenaryUpgradeLevelPageControl : MonoBehaviour
         }
         for (int t = 0; t < 3; t++)
         {
-            if (needExp < 0)
+            if (needExp <= 0)
             {
                 OnClick_UpgradeLevel_Confirm(costWeaponExpCard);
                 needExp = 0;
