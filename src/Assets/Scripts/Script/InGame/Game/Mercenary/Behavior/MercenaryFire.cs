@@ -87,6 +87,10 @@ public class MercenaryFire : MonoBehaviour
             int damageLayer = ShootHit.transform.root.gameObject.layer;
             if (damageLayer == LayerMask.NameToLayer("AI"))
             {
+                bulletBaseData.IsEmpty = false;
+                bulletBaseData.FunctionValue.IsUse = false;
+                bulletBaseData.FunctionName = string.Empty;
+                bulletBaseData.FunctionObject = ShootHit.transform.root.gameObject;
                 if (weaponproperty.CheckHit())
                 {
                     DamageData damageData = new DamageData();
