@@ -27,6 +27,8 @@ public class ServerListPageControl : BasicPageControl
 
 	private bool InitServerItemOnce = true;
 
+	private Color serverItemNameColor = Color.white;
+
 	public UICreateChildren CreateServerGroup;
 
 	public UICreateChildren CreateServerItem;
@@ -134,6 +136,7 @@ public class ServerListPageControl : BasicPageControl
 				GameObject tempserveritem = CreateServerItem.CreateOneItem();
 				tempserveritem.name = "ServerItem_" + i;
 				tempserveritem.transform.FindChild("Image_Server_Item_HighLight").gameObject.SetActive(false);
+				serverItemNameColor = tempserveritem.transform.FindChild("Text_Server_Item_Name").GetComponent<Text>().color;
 				Button button = tempserveritem.GetComponent<Button>();
 				button.onClick.AddListener(delegate
 				{
@@ -191,6 +194,14 @@ public class ServerListPageControl : BasicPageControl
 				{
 					serverItemInGroupList[itemIndex].transform.FindChild("Text_Server_Item_Name").GetComponent<Text>().color = new Color(0.5f, 0.5f, 0.5f);
 				}
+			}
+			else
+			{
+				if ((bool)serverItemInGroupList[itemIndex].transform.GetComponent<Button>())
+				{
+					serverItemInGroupList[itemIndex].transform.GetComponent<Button>().enabled = true;
+				}
+				serverItemInGroupList[itemIndex].transform.FindChild("Text_Server_Item_Name").GetComponent<Text>().color = serverItemNameColor;
 			}
 		}
 		if (groupnumber == MaxGroupNumber - 1)
