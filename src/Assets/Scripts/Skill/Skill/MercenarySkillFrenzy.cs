@@ -56,11 +56,10 @@ public class MercenarySkillFrenzy : MercenarySkillBase
     {
         base.LoseSkill();
         RuleManager.Instance.AdditiveDamage(0);
+        Object.Destroy(kuangbao);
     }
 
     ~MercenarySkillFrenzy()
     {
-        RuleManager.Instance.AdditiveDamage(0);
-        Object.Destroy(kuangbao);
     }
 }
