@@ -15,6 +15,12 @@ public class MercenaryImages : MonoBehaviour {
 	{
 		if(!IsChoice)
 		{
+			//取消其他头像的选中状态
+			foreach (MercenaryImages other in FindObjectsOfType<MercenaryImages>())
+			{
+				other.IsChoice = false;
+				other.ChoiceMark.SetActive(false);
+			}
 			//赋值
 			MercenaryCamp.Instance.TheChoice.name = MercenaryName.text;
 			string PowerText = Power.text.Replace("战力",string.Empty).Replace(" ",string.Empty);
