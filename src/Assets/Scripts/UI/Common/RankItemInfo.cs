@@ -577,7 +577,7 @@ public class RankItemInfo : MonoBehaviour {
             string sectionGrade = Singleton<PVCManager>.Instance.GetPlayerMaxSectionGrade();
             if (uiRankItemInfo.Text_PVCSectionName)
             {
-                if (!String.IsNullOrEmpty(pvcSectionName) && !uiRankItemInfo.Text_PVCSectionName.text.Contains("尚未成功通关"))
+                if (!String.IsNullOrEmpty(pvcSectionName) && !pvcSectionName.Contains("尚未成功通关"))
                 {
                     uiRankItemInfo.Text_PVCSectionName.text = string.Format("{0} {1}", pvcSectionName, sectionGrade);
                 }
