@@ -106,17 +106,19 @@ public class FireRankControl : MonoBehaviour
 	void CheckCurrentPaging()
 	{
 		//当前页数计算
-		currentPaging = (int)System.Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2));
+		int targetPaging = (int)System.Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2));
 
 
-		//如果当前页数不为lastpage并且不小于负一页,刷新页面
-		if (lastPaging != currentPaging)
+		//如果当前页数不为lastpage并且不小于负一页,逐页刷新页面
+		while (lastPaging != targetPaging)
 		{
-			if (currentPaging >= 0)
+			currentPaging = lastPaging + (targetPaging > lastPaging ? 1 : -1);
+			if (currentPaging < 0)
 			{
-				UpdatePaging();
-				lastPaging = currentPaging;
+				break;
 			}
+			UpdatePaging();
+			lastPaging = currentPaging;
 		}
 	}
 
