@@ -165,9 +165,9 @@ public class RedPointControl : MonoBehaviour
             }
         }
         teamSecondStatus.PlayerFirst = CheckWeapon(PlayerWeaponBll.GetLeaderPrimaryWeapon()) || CheckWeaponComponent(PlayerWeaponBll.GetLeaderPrimaryWeapon());
-        teamSecondStatus.Player = teamSecondStatus.PlayerFirst;
+        teamSecondStatus.Player = teamSecondStatus.Player || teamSecondStatus.PlayerFirst;
         teamSecondStatus.PlayerSecond = CheckWeapon(PlayerWeaponBll.GetLeaderSecondaryWeapon()) || CheckWeaponComponent(PlayerWeaponBll.GetLeaderSecondaryWeapon());
-        teamSecondStatus.Player = teamSecondStatus.PlayerFirst;
+        teamSecondStatus.Player = teamSecondStatus.Player || teamSecondStatus.PlayerSecond;
     }
     //佣兵点检查
     public void CheckTeam_Employee()
