@@ -612,9 +612,9 @@ public static class UICommonUtils {
             case 7:
             case 8:
             case 9:
-                return GetGoodsRang(5);
+                return GetGoodsRang(7);
             case 10:
-                return GetGoodsRang(6);
+                return GetGoodsRang(10);
         }
 
         return GetGoodsRang(1);
