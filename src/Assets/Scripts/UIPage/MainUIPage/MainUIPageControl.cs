@@ -143,15 +143,14 @@ public class MainUIPageControl : BasicPageControl
             if (SystemControl.Instance.IsOpenPage("NoticePage") &&!SystemControl.Instance.ShowOncePageFlag)
             {
                 SystemControl.Instance.ShowOncePageFlag = true;
-                if (!TechDataConfigBll.Instance.GuideIsToggle(1002))
+                if (TechDataConfigBll.Instance.GuideIsToggle(1002))
                 {
-                    return;
+                    if (!PlayerSignRecordBll.Instance.TodayIsSignIn)
+                    {
+                        CommonToolPageManager.Instance.OpenToolPageWithName("SignInPage", false);
+                    }
+                    CommonToolPageManager.Instance.OpenToolPageWithName("SevenDaySignIn", false);
                 }
-                if (!PlayerSignRecordBll.Instance.TodayIsSignIn)
-                {
-                    CommonToolPageManager.Instance.OpenToolPageWithName("SignInPage", false);
-                }
-                CommonToolPageManager.Instance.OpenToolPageWithName("SevenDaySignIn", false);
                
             }
             SystemControl.Instance.isHideBefore = false;
