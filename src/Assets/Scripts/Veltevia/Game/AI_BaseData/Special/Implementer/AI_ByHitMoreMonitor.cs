@@ -41,6 +41,7 @@ public class ByHitMoreMonitor : MonitorBase
             {
                 timeDis = 0;
                 AiHp = aiFunction.AI_Data.NowHP;
+                AiHp2 = 0;
             }
         }
         else
