@@ -24,8 +24,10 @@ public class SpaceTimeMonitor : MonitorBase
         }
 
         time += Time.deltaTime;
-        if( (int)time / int.Parse( waveData.ActionDataList[specialNum].ActionReason.Value ) == 0 )
+        int interval = int.Parse( waveData.ActionDataList[specialNum].ActionReason.Value );
+        if( time >= interval )
         {
+            time -= interval;
             aiFunction.AI_SpecialMessage.DoSpecial( specialNum );
         }
     }
