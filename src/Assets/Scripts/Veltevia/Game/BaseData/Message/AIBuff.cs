@@ -21,7 +21,6 @@ public class BurningBuff : BuffBase
             this.data.IsServer = false;
         }
         this.data.Damage = (int)value;
-        this.data.IsServer = false;
         this.data.IsUse = true;
         this.data.Type = DamageType.DOT;
         this.data.DamagePosition = Vector3.zero;
