@@ -23,7 +23,7 @@ public class NoticeTranslate
 			int index = str.ToString().IndexOf(" rgb");
 			if (index == -1)
 				break;
-			int length = str.ToString().IndexOf(")", index) - index;
+			int length = str.ToString().IndexOf(")", index) - index + 1;
 			string target = str.ToString().Substring(index, length);
 			StringBuilder str2 = new StringBuilder();
 			str2.Append(target);
@@ -36,7 +36,8 @@ public class NoticeTranslate
 				rgb[i] = int.Parse(rgbStr[i]);
 			}
 			string colorStr = string.Format("#{0:X2}{1:X2}{2:X2}", rgb[0], rgb[1], rgb[2]);
-			str = str.Replace(target, colorStr);
+			int tagEnd = str.ToString().IndexOf(">", index);
+			str = str.Remove(index, tagEnd - index).Insert(index, colorStr);
 		}
 		return str.ToString();
 	}
