@@ -53,6 +53,7 @@ public class RankItem : MonoBehaviour
         {
             RankNumText.gameObject.SetActive(true);
             RankNumImage.gameObject.SetActive(false);
+            RankNumText.text = RInfo.RankNum.ToString();
         }
         else if (RInfo.RankNum > 0)
         {
