@@ -316,6 +316,10 @@ public class MechaPageModel
         }
 
         InitModel();
+        if (oldPlayerMechaModel == null)
+        {
+            return;
+        }
         InitMechaData();
         InitFightData();
         IniaPlayerAddData();
