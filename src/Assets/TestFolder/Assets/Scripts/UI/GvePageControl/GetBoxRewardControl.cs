@@ -34,6 +34,7 @@ public class GetBoxRewardControl : BasicPageControl
             int id = Item.materialslist[i].MatId;
             int itemType = (int)Item.materialslist[i].MatType;
             GameObject temp = uicreate.CreateOneItem();
+            GiftList.Add(temp);
             temp.GetComponent<PVEGiftItem>().Init((int)Item.materialslist[i].MatType, Item.materialslist[i].MatId, Item.materialslist[i].MatCount, 100);
             temp.GetComponent<SignInGoodsEvent>().OnDown = () => { Onclick_DropGoodsInfo(id, itemType, temp.transform.position, info.GetInt("quality")); };
             temp.GetComponent<SignInGoodsEvent>().OnUp = () => { GoodsInfoContorl.SetPageDeactive(); };
