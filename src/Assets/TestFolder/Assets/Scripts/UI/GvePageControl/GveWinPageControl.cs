@@ -54,6 +54,9 @@ public class GveWinPageControl : BasicPageControl
         {
             Exp.text = string.Format("{0}", GVEManagerBll.Instance.GetSectionExp());
         }
+        ScoreList.Clear();
+        DamageList.Clear();
+        ScoreDic.Clear();
         for (int i = 1; i < 5; i++)
         {
             if (i != GVEManagerBll.Instance.Stance)
