@@ -217,6 +217,9 @@ public class PVPConnection {
         else {
             smartFox.Send(new JoinRoomRequest(roomName, "", smartFox.LastJoinedRoom.Id));
         }
+
+        ChangeState(ConnectionState.JOINING);
+        reconnectCount++;
     }
 
     private void OnJoinRoom(BaseEvent evt) {
@@ -229,6 +232,7 @@ public class PVPConnection {
     }
 
     private void OnJoinRoomError(BaseEvent evt) {
+        OnError(ConnectionError.JOIN_FAILED, (string)evt.Params["errorMessage"]);
     }
 
     private void OnOther(BaseEvent evt) {
@@ -315,7 +319,7 @@ public class PVPConnection {
                 ErrorNoticeControl.Instance.SetErrorNotice(ErrorNoticeControl.ErrorMode.High_Error, "网络连接错误，退出游戏!");
             }
         }
-        if (state == ConnectionState.CONNECTING || state == ConnectionState.LOGINING || state == ConnectionState.WAITTING_CONFIRM) {
+        if (state == ConnectionState.CONNECTING || state == ConnectionState.LOGINING || state == ConnectionState.JOINING || state == ConnectionState.WAITTING_CONFIRM) {
             if (CheckReconnect()) {
                 MonoTimer reconnectTimer = new MonoTimer(SystemConfig.pvpReconnectDealyTime);
                 reconnectTimer.Interval = SystemConfig.pvpReconnectDealyTime * 1000;
@@ -504,6 +508,7 @@ public class PVPConnection {
         smartFox.Send(new LoginRequest(loginUser.ToString(), loginPassword, SystemConfig.pvpZone, parameters));
 
         state = ConnectionState.LOGINING;
+        reconnectCount++;
     }
 
     protected virtual void ConnectServer() {
