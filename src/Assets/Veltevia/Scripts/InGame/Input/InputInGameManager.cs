@@ -40,7 +40,7 @@ public class InputInGameManager : MonoBehaviour
 
         if (InputInPC != null)
         {
-            if (Application.platform == RuntimePlatform.WindowsEditor && InputInPC.transform.GetComponentInChildren<InputMouseLookInPC>())
+            if ((Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.WindowsPlayer) && InputInPC.transform.GetComponentInChildren<InputMouseLookInPC>())
                 InputInPC.transform.GetComponentInChildren<InputMouseLookInPC>().IsActive = active;
         }
     }
