@@ -45,6 +45,7 @@ public class WeaponComparePageControl : BasicPageControl {
 		chooseWeaponid =  UICommonPageData.Instance.CurrentChoose_WeaponId;
 		CurrentWeaponInfo.UpdateData (currentWeaponid);
 		ChooseWeaponInfo.UpdateData (chooseWeaponid);
+		ShowWeaponCompareInfo();
 		switch (UICommonPageData.Instance.Current_EquipMode) {
 		case UICommonPageData.EquipMode.Player_Main:
 			if(Text_WeaponType)
