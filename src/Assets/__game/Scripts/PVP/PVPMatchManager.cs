@@ -492,7 +492,7 @@ public class PVPMatchManager : MonoSingleton<PVPMatchManager>
     }
     void OnExtension(String command, ISFSObject parameter)
     {
-        if (pvpCommandHandlerList.ContainsKey(command))
+        if (pvpCommandHandlerList.ContainsKey(command) && pvpCommandHandlerList[command] != null)
         {
             pvpCommandHandlerList[command](parameter);
         }
