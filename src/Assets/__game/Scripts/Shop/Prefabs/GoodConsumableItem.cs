@@ -313,6 +313,7 @@ public class GoodConsumableItem : GoodBasicItem
             }
             else
             {
+                ChooseNumber = 0;
                 uiConsumableItem.Text_Number.text = string.Format("{0}", playerConsume.Number);
                 isOnFocus = false;
                 uiConsumableItem.Obj_IsOnFocus.SetActive(isOnFocus);
