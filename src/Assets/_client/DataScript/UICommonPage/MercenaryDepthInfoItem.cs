@@ -360,7 +360,7 @@ public class MercenaryDepthInfoItem : MercenaryBasicInfoItem
                 if (uiMercenaryDepthInfoItem.Text_CurrentReloadTimeAccelerator)
                 {
                     uiMercenaryDepthInfoItem.Text_CurrentReloadTimeAccelerator.transform.FindChild("CurrentValue").gameObject.SetActive(false);
-                    uiMercenaryDepthInfoItem.Text_CurrentReloadTimeAccelerator.text = UICommonPageData.Instance.GetPropPercent(employeeProperty.EmployeeLevelPropValDic, "res") + "%";
+                    uiMercenaryDepthInfoItem.Text_CurrentReloadTimeAccelerator.text = UICommonPageData.Instance.GetPropPercent(NewPropValDic, "res") + "%";
                 }
             }
             if (newFighetRate != employeeProperty.EmployeeLevelPropValDic["dod"])
@@ -368,23 +368,23 @@ public class MercenaryDepthInfoItem : MercenaryBasicInfoItem
                 if (uiMercenaryDepthInfoItem.Text_CurrentShotDodge)
                 {
                     uiMercenaryDepthInfoItem.Text_CurrentShotDodge.transform.FindChild("CurrentValue").gameObject.SetActive(false);
-                    uiMercenaryDepthInfoItem.Text_CurrentShotDodge.text = UICommonPageData.Instance.GetPropPercent(employeeProperty.EmployeeLevelPropValDic, "dod") + "%";
+                    uiMercenaryDepthInfoItem.Text_CurrentShotDodge.text = UICommonPageData.Instance.GetPropPercent(NewPropValDic, "dod") + "%";
                 }
             }
-            if (employeeProperty.EmployeeLevelPropValDic.ContainsKey("attackRate") && newAttackRate != employeeProperty.EmployeeLevelPropValDic["attackRate"])
+            if (employeeProperty.EmployeeLevelPropValDic.ContainsKey("speed") && newAttackRate != employeeProperty.EmployeeLevelPropValDic["speed"])
             {
                 if (uiMercenaryDepthInfoItem.Text_CurrentAttackRate)
                 {
                     uiMercenaryDepthInfoItem.Text_CurrentAttackRate.transform.FindChild("CurrentValue").gameObject.SetActive(false);
-                    uiMercenaryDepthInfoItem.Text_CurrentAttackRate.text = UICommonPageData.Instance.GetPropPercent(employeeProperty.EmployeeLevelPropValDic, "dod") + "%";
+                    uiMercenaryDepthInfoItem.Text_CurrentAttackRate.text = UICommonPageData.Instance.GetPropPercent(NewPropValDic, "speed", WeaponPropInitVal);
                 }
             }
-            if (employeeProperty.EmployeeLevelPropValDic.ContainsKey("hit") && newHit != employeeProperty.EmployeeLevelPropValDic["hit"])
+            if (employeeProperty.EmployeeLevelPropValDic.ContainsKey("acc") && newHit != employeeProperty.EmployeeLevelPropValDic["acc"])
             {
                 if (uiMercenaryDepthInfoItem.Text_CurrentPrecision)
                 {
                     uiMercenaryDepthInfoItem.Text_CurrentPrecision.transform.FindChild("CurrentValue").gameObject.SetActive(false);
-                    uiMercenaryDepthInfoItem.Text_CurrentPrecision.text = UICommonPageData.Instance.GetPropPercent(employeeProperty.EmployeeLevelPropValDic, "acc") + "%";
+                    uiMercenaryDepthInfoItem.Text_CurrentPrecision.text = UICommonPageData.Instance.GetPropPercent(NewPropValDic, "acc") + "%";
                 }
             }
         }
