@@ -98,6 +98,10 @@ public class StoryPassControl : BasicPageControl  {
 
 
 
+        NowAppear_time = 0;
+        NowDic_time = 0;
+        NowTextApear_time = 0;
+        isStartDis = false;
         string a = model.StoryContext;
         mes = a.Split(',');
         Image_Story.GetComponent<Image>().sprite = UICommonUtils.LoadSprite(mes[0]);
