@@ -289,7 +289,7 @@ public class WeaponSettingPageControl : BasicPageControl
             {
                 CommonToolPageManager.Instance.Current_Tips = theResault.ErrorMsg;
                 CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
-                GoodWeaponItemCaseList[currentChooseWeaponNumber+=1].Item.SetChangeOnFocus();
+                GoodWeaponItemCaseList[UICommonPageData.Instance.Current_EquipMode == UICommonPageData.EquipMode.Merecenary ? currentChooseWeaponNumber + 1 : currentChooseWeaponNumber].Item.SetChangeOnFocus();
                 currentChooseWeaponNumber = -1;
             }
             else
