@@ -442,7 +442,7 @@ public class FreshmanGuidePageControl : BasicPageControl
         {
             this.markButton.GetComponent<Button>().onClick.RemoveListener(NotForceClose);
         }
-        if (this.clonebtn.GetComponent<Button>() )
+        if (this.clonebtn != null && this.clonebtn.GetComponent<Button>())
         {
             this.clonebtn.GetComponent<Button>().onClick.RemoveListener(NotForceClose);
         }
