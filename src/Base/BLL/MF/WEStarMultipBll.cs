@@ -49,7 +49,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             WEStarMultipMap = new Dictionary<int, Dictionary<string, Dictionary<int, double>>>();
             WEStarMultipModel model = null;
