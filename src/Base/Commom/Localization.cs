@@ -116,6 +116,9 @@ namespace MelvaLio.Commom
         /// <returns></returns>
         public static string GetString(string strKey)
         {
+            if (!initialized)
+                Initialize();
+
             long num = SDBMHash(strKey);
 
             if (languageDic.ContainsKey(num))
