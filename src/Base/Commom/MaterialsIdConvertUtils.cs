@@ -48,7 +48,7 @@ namespace MelvaLio.Commom
                 return 0;
             }
             string playerWeaponString = playerEmployId.ToString();
-            string tempWeaponIdString = string.Format("{0}{1}", playerId, AddZero(employId));
+            string tempWeaponIdString = string.Format("{0}{1}", playerId, AddZero(3, employId));
             string playerWeaponIndexNumString = playerWeaponString.Substring(tempWeaponIdString.Length);
             return int.Parse(playerWeaponIndexNumString);
         }
