@@ -74,7 +74,7 @@ public class AIFunction_Move : MonoBehaviour
         Vector3 targetVec = new Vector3(pos.x, this.transform.position.y, pos.z);
         base.transform.position = Vector3.MoveTowards(this.transform.position, targetVec, Time.deltaTime * getFunction.AI_Data.getData.Runspeed);
 
-        if (Vector3.Distance(this.transform.position, pos) > Rang)
+        if (Vector3.Distance(this.transform.position, targetVec) > Rang)
         {
             return false;
         }
