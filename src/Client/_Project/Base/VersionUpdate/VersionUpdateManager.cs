@@ -282,7 +282,7 @@ public class VersionUpdateManager : MonoBehaviour
                     }
                 }
 
-                FileStream fs = new FileStream(resourcesPath, FileMode.Open);
+                FileStream fs = File.Exists(resourcesPath) ? new FileStream(resourcesPath, FileMode.Open) : null;
                 if (fs != null)
                 {
                     algorithm = SHA1.Create();
