@@ -119,11 +119,8 @@ public class WeaponUpgradeLevelPageControl : BasicPageControl
         {
             return;
         }
-        if (goodlist.Count > 0)
-        {
-            usePlayerWeaponIdList.Clear();
-            useWeaponExpCardDic.Clear();
-        }
+        usePlayerWeaponIdList.Clear();
+        useWeaponExpCardDic.Clear();
         
         for (int i = 0; i < goodlist.Count; i++)
         {
@@ -141,6 +138,8 @@ public class WeaponUpgradeLevelPageControl : BasicPageControl
         int expCardNumber = usePlayerWeaponIdList.Count + useWeaponExpCardDic.Count;
         int useExp = PlayerWeaponBll.GetWeaponUpgradeLevelUseMatExp(usePlayerWeaponIdList, useWeaponExpCardDic);
 
+        newLevel = currentWeaponProperty.Level;
+        moneyCost = 0;
         ResultActionDataModel<int> resultCanToLevel = PlayerWeaponBll.GetWeaponCanUpgradeToLevel(weaponId, useExp);
         if (resultCanToLevel.IsSuccess)
         {
