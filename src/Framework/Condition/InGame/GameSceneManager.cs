@@ -476,7 +476,7 @@ public class GameSceneManager : MonoBehaviour
         //5. weather 天气系统
         if (DataTemp.Weather != string.Empty)
         {
-            string sceneweatherpath = string.Format(MainGameData.Path_Scene, DataTemp.Weather);
+            string sceneweatherpath = DataTemp.Weather;
             environmentBundle = MonoSingleton<GameResourcesSystem>.Instance.CreateResourcesAssetBundleByName(sceneweatherpath);
             if (environmentBundle != null)
             {
