@@ -979,14 +979,14 @@ namespace Game.Tests
             var statistics = InGameDataSingleton.Instance.GameStatisticsManager;
             int me = MelvaLio.Base.Utils.Singleton<GVEManagerBll>.Instance.Stance;
 
-            // A common enemy: 30 and 5 a kill of the combo; a head shot 10 more.
+            // A common enemy: 0.8 of 30 and 5 a kill of the combo; a head shot 10 more.
             statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
             statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me }, 7);
             statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.HEAD_DAMAGE, DamageFrom = me }, 7);
             statistics.SetAIDead_InGVE(new DamageData { Type = DamageType.COMMON, DamageFrom = me + 1 }, 7);
             Assert.Equal(2, score.ScoreParent.childCount);
-            Assert.Equal("连击加成+40", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
-            Assert.Equal("爆头加成+55", score.ScoreParent.GetChild(1).GetComponentInChildren<Text>().text);
+            Assert.Equal("连击加成+32", score.ScoreParent.GetChild(0).GetComponentInChildren<Text>().text);
+            Assert.Equal("爆头加成+44", score.ScoreParent.GetChild(1).GetComponentInChildren<Text>().text);
             Assert.Equal("3", combo.Text_CommonNumber.text);
             Assert.Equal(3, statistics.StatisticsDataInGVE.PlayerDataDic[me].MaxCommonKillCount);
             Assert.Equal(1, statistics.StatisticsDataInGVE.PlayerDataDic[me + 1].KillCount);

@@ -42,13 +42,13 @@ public class GameScoreRuleManager
         switch (enemytype)
         {
             case AIMonsterType.COMMON:
-                score = (int)(0.8f + combonumber * 5 + isheadkill * 10 + 30);
+                score = (int)(0.8f * (combonumber * 5 + isheadkill * 10 + 30));
                 break;
             case AIMonsterType.SPECIAL:
-                score = (int)(1f + combonumber * 5 + isheadkill * 10 + 40);
+                score = (int)(1f * (combonumber * 5 + isheadkill * 10 + 40));
                 break;
             case AIMonsterType.BOSS:
-                score = (int)(1.2f + combonumber * 5 + isheadkill * 10 + 400);
+                score = (int)(1.2f * (combonumber * 5 + isheadkill * 10 + 400));
                 break;
             default:
                 break;
