@@ -51,7 +51,7 @@ namespace MelvaLio.Model
                 desStr = row["about"].ToString().Trim();
             }
 
-            string[] rewardArr = Reward.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] rewardArr = (Reward ?? string.Empty).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             rewardList = new List<CommonItemModel>();
 
             for (int i = 0; i < rewardArr.Length; i++)
