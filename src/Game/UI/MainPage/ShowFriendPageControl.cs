@@ -388,7 +388,8 @@ public class FriendControl : BasicPageControl
         }
         else
         {
-            SendFriendPower(Singleton<FriendSystem>.Instance.DelectFriendID);
+            CommonToolPageManager.Instance.Current_Tips = "赠送失败";
+            CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
         }
     }
 
@@ -516,11 +517,12 @@ public class FriendControl : BasicPageControl
     //发送好友申请
     public void OnClick_ApplyToFriend()
     {
+        int t_searchId;
         if (string.IsNullOrEmpty(SearchFriendIdText.text))
         {
             return;
         }
-        else if (int.Parse(SearchFriendIdText.text) >= 1000000000 || int.Parse(SearchFriendIdText.text) <= 0)
+        else if (!int.TryParse(SearchFriendIdText.text, out t_searchId) || t_searchId >= 1000000000 || t_searchId <= 0)
         {
             //添加的好友账号不存在
             CommonToolPageManager.Instance.Current_Tips = "添加的好友不存在";
@@ -585,7 +587,8 @@ public class FriendControl : BasicPageControl
         }
         else
         {
-            OnClick_DelectFriend();            
+            CommonToolPageManager.Instance.Current_Tips = "删除失败";
+            CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
         }
     }
     
