@@ -13,15 +13,21 @@ public class PVCLoadingControl : BasicPageControl
     private void InitData()
     {
         string path = "Sprite/BackGround/CT/LoadingPVECT";
-        UnityEngine.Sprite sprite = UnityEngine.Resources.Load<UnityEngine.GameObject>(path).GetComponent<UnityEngine.SpriteRenderer>().sprite;
+        UnityEngine.Sprite sprite = LoadPrefabSprite(path);
         if (sprite == null)
         {
             path = "Sprite/BackGround/1/LoadingPVE1";
             sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>(path);
         }
         this.uiGameLoading.LoadingBG.sprite = sprite;
-        this.uiGameLoading.LoadingBGR.sprite = UnityEngine.Resources.Load<UnityEngine.GameObject>(path + "_R").GetComponent<UnityEngine.SpriteRenderer>().sprite;
+        this.uiGameLoading.LoadingBGR.sprite = LoadPrefabSprite(path + "_R");
         this.uiGameLoading.Text_WaitToGame.text = Singleton<SimpleDataConfigBll>.Instance.GetBattleTips();
+    }
+    private static UnityEngine.Sprite LoadPrefabSprite(string path)
+    {
+        UnityEngine.GameObject prefab = UnityEngine.Resources.Load<UnityEngine.GameObject>(path);
+        UnityEngine.SpriteRenderer renderer = prefab != null ? prefab.GetComponent<UnityEngine.SpriteRenderer>() : null;
+        return renderer != null ? renderer.sprite : null;
     }
     private void InitEffect()
     {
