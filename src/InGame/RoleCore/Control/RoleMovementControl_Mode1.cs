@@ -60,6 +60,7 @@ public class RoleMovementMode1 : MonoBehaviour
 		{
 		case MoveStatus.NONE:
 			isright=true;
+			Direction=new Vector3(0,DirctionY,DirctionZ);
 			break;
 		case MoveStatus.ROLL_LEFT:
 			isright=(CheckStopMovementByDistance() || CheckStopMovementByEdge(status));
