@@ -309,7 +309,7 @@ namespace MelvaLio.Bll.MF
                 }
             }
 
-            double star = mfweaponAscendMultipBll.Instance.GetWeaponColorLevelPropModel(colorLevel); //基础等阶系数
+            double star = mfweaponAscendMultipBll.Instance.GetWeaponColorLevelPropModel(w_colorLevel); //基础等阶系数
             double g = WEStarMultipBll.Instance.GetMultipByTypeGradeStar(2, "0", weaponBaseInfo.StarLevel); //星级系数
             double res = star * g;
             
