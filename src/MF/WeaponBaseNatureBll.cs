@@ -44,9 +44,9 @@ namespace MelvaLio.Bll.MF
             {
                 dt = WeaponBaseNatrueDal.GetAllData();
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                return;
+                throw;
             }
 
             weaponBaseNatureMap = new Dictionary<int, Dictionary<string, double>>();
