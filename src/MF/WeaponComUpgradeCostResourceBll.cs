@@ -139,6 +139,7 @@ namespace MelvaLio.Bll.MF
             starLevel = 1;  //屏蔽橙武
             WeaponComUpgradeCostResourceModel allCostResource = new WeaponComUpgradeCostResourceModel();
             WeaponComUpgradeCostResourceModel tempModel = null;
+            bool resourceIdSet = false;
 
             for (int level = initLevel + 1; level <= upgradeToLevel; level++)
             {
@@ -148,8 +149,9 @@ namespace MelvaLio.Bll.MF
                     //本等级升级无需消耗强化石
                     continue;
                 }
-                if (level == initLevel + 1)
+                if (!resourceIdSet)
                 {
+                    resourceIdSet = true;
                     allCostResource.ResourceId = tempModel.ResourceId;
                 }
                 allCostResource.ResourceNum += tempModel.ResourceNum;
