@@ -21,7 +21,7 @@ public class AIStateMachine
         }
         else
         {
-            statusMachine[command] = handler.Invoke;
+            statusMachine[command] = handler;
         }
     }
 
