@@ -550,7 +550,7 @@ public class AIPlayer : MonoBehaviour
             }
 
         }
-        if (enemyInfoDic[lockStance].roleStatusConrtol.ThisPlayerStatus == PlayerStatus.DEATH)//当前目标死亡
+        if (enemyInfoDic.ContainsKey(lockStance) && enemyInfoDic[lockStance].roleStatusConrtol.ThisPlayerStatus == PlayerStatus.DEATH)//当前目标死亡
         {
             lockStance = -1;
             for (int i = 0, length = 0; length < enemyInfoDic.Count; i++)
@@ -746,7 +746,7 @@ public class AIPlayer : MonoBehaviour
         }
         for (int i = 0; i < dangerList.Count; i++)
         {
-            if (Time.time > dangerList[i].endTime)
+            if (dangerList[i].endTime < 0)
             {
                 dangerList.Remove(dangerList[i]);
             }
@@ -765,7 +765,7 @@ public class AIPlayer : MonoBehaviour
         }
         for (int i = 0; i < dangerList.Count; i++)
         {
-            if (Time.time > dangerList[i].endTime)
+            if (dangerList[i].endTime < 0)
             {
                 dangerList.Remove(dangerList[i]);
             }
@@ -801,13 +801,15 @@ public class AIPlayer : MonoBehaviour
             {
                 DangerItem danger = new DangerItem();
                 danger.endPos = endPos;
-                danger.endTime = Time.time + 3;
+                danger.endTime = 3;
+                dangerList.Add(danger);
             }
             if (prop == 2)//地雷
             {
                 DangerItem danger = new DangerItem();
                 danger.endPos = endPos;
-                danger.endTime = Time.time + 1;
+                danger.endTime = 1;
+                dangerList.Add(danger);
             }
             
         }
