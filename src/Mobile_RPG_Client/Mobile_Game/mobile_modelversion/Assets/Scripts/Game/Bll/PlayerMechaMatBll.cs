@@ -106,6 +106,7 @@ namespace MelvaLio.Bll
             {
                 PlayerMechaMatModel playerMechaMatModel = new PlayerMechaMatModel(id, num);
                 playerMechaMatDic.Add(id, playerMechaMatModel);
+                playerMechaMatList.Add(playerMechaMatModel);
             }
         }
 
@@ -121,6 +122,7 @@ namespace MelvaLio.Bll
             }
             else if (playerMechaMatDic[id].Number == num)
             {
+                playerMechaMatList.Remove(playerMechaMatDic[id]);
                 playerMechaMatDic.Remove(id);
             }
             else
