@@ -478,7 +478,7 @@ public class WeaponControl : MonoBehaviour
                             bulletBaseDatas[bulletnum].FunctionValue.DamageDistance = v.Value;
                         }
                         bool flag = false;
-                        flag = ((weaponDataModel == null) ? (Random.Range(1, 100) > weaponData.CriticalProbability * 100f) : weaponDataModel.CheckCritical());
+                        flag = ((weaponDataModel == null) ? (Random.Range(1, 100) <= weaponData.CriticalProbability * 100f) : weaponDataModel.CheckCritical());
                         bool flag2 = bulletBaseDatas[bulletnum].RayHit.transform.CompareTag("Head");
                         if (weaponDataModel != null)
                         {
