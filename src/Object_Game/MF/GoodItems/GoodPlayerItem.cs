@@ -262,7 +262,7 @@ public class GoodPlayerItem : GoodBasicItem
     /// </summary>
     public void OnClick_ChangePage()
     {
-        if (employeeProperty.playerEmployeeId == 0)
+        if (employeeProperty == null || employeeProperty.playerEmployeeId == 0)
         {
 
             OnClick_GoToMercenaryChooseInfo();
