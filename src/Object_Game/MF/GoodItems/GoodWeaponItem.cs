@@ -219,6 +219,7 @@ public class GoodWeaponItem : GoodBasicItem
         //武器icon背景品质写死在素材里了，所以需要单独做处理
         else if(uiGoodWeaponItem.WeaponQualityByColor)
         {
+            uiGoodWeaponItem.WeaponQualityByColor.gameObject.SetActive(true);
             uiGoodWeaponItem.WeaponQualityByColor.color = UICommonUtils.GetColorByQuality((int)prop.Quality);
         }
 
@@ -451,7 +452,7 @@ public class GoodWeaponItem : GoodBasicItem
 
                     //更新选中节点
                     SetChangeOnFocus();
-                    if (UICommonPageData.Instance.LastFocusWeapon != null)
+                    if (UICommonPageData.Instance.LastFocusWeapon != null && UICommonPageData.Instance.LastFocusWeapon != this)
                     {
                         UICommonPageData.Instance.LastFocusWeapon.UpdateOnFocusData(false);
                     }
