@@ -121,7 +121,7 @@ public class MercenaryAdvanceInfoItem : MonoBehaviour
 
         if (uiMercenaryAdvanceInfoItem.Text_Cost)
         {
-            uiMercenaryAdvanceInfoItem.Text_Cost.text = "0";
+            uiMercenaryAdvanceInfoItem.Text_Cost.text = costmoney.ToString();
         }
     }
 }
