@@ -867,7 +867,7 @@ public class Teach : MonoBehaviour
         }
 
         //关闭GameInfo部分，防止其对新手引导的干扰
-        if (GameObject.Find("GameInfo_PVE") == null)
+        if (GameObject.Find("GameInfo_PVE") == null || !GameObject.Find("FirstTeachPage(Clone)/FirstTeachControl"))
         {
             return;
         }
