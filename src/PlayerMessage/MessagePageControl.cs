@@ -61,7 +61,7 @@ public class MessagePageControl : BasicPageControl
 
         PlayerGameDataInfoModel m = PlayerGameDataInfoBll.GetPlayerInfo();
 
-        int LeaderMaxExp = PlayerGameDataInfoBll.GetLeaderLevelExpVal(m.UserLevel);
+        int LeaderMaxExp = m != null ? PlayerGameDataInfoBll.GetLeaderLevelExpVal(m.UserLevel) : 0;
 
         if (uiMessage.Text_Name && m != null)
         {
@@ -128,7 +128,7 @@ public class MessagePageControl : BasicPageControl
             }
 
         }
-        if (uiMessage.Image_Photo)
+        if (uiMessage.Image_Photo && m != null)
         {
             uiMessage.Image_Photo.sprite = UICommonUtils.LoadSprite(UICommonUtils.GetPlayerPhoto(m.SkinId));
 
@@ -148,17 +148,17 @@ public class MessagePageControl : BasicPageControl
             uiMessage.ChangeName.onClick.AddListener(() => { Onclick_ChangeName(); });
         }
 
-        if(uiMessage.Text_ID)
+        if(uiMessage.Text_ID && m != null)
         {
             uiMessage.Text_ID.text = string.Format("ID:{0}",m.PlayerId);
         }
 
-        if(uiMessage.VIPImage && m.UserVIPLevel<=0)
+        if(uiMessage.VIPImage && m != null && m.UserVIPLevel<=0)
         {
             uiMessage.VIPImage.gameObject.SetActive(false);
         }
 
-        if (uiMessage.VIPText && m.UserVIPLevel >0)
+        if (uiMessage.VIPText && m != null && m.UserVIPLevel >0)
         {
             uiMessage.VIPText.text = string.Format("{0}", m.UserVIPLevel);
         }
