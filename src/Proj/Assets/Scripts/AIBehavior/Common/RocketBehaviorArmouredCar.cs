@@ -107,6 +107,7 @@ public class RocketBehaviorArmouredCar : RocketBehavior
                 {
                     lineScript.SetPosition(0, ShootRay.origin);
                     lineScript.SetPosition(1, position + centerPosition * dtime / 2f);
+                    ShootHit.point = position + centerPosition * dtime / 2f;
                 }
             }
             else
