@@ -110,6 +110,7 @@ public class RocketBehaviorCommon : RocketBehavior
                 {
                     lineScript.SetPosition(0, ShootRay.origin);
                     lineScript.SetPosition(1, position + centerPosition * dtime / 2f);
+                    ShootHit.point = position + centerPosition * dtime / 2f;
                 }
             }
             else
