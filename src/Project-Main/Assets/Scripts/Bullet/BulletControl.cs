@@ -59,6 +59,8 @@ public class BulletControl : MonoBehaviour
 
     public bool IsSpecialBullet;
 
+    float savedFixedDeltaTime;
+
 
     /// <summary>
     /// 父类 填充初始化参数
@@ -223,6 +225,7 @@ public class BulletControl : MonoBehaviour
         {
             transform.FindChild("Bullet_AutoRotation").gameObject.SetActive(false);
             Time.timeScale = 0.2f;
+            savedFixedDeltaTime = Time.fixedDeltaTime;
             Time.fixedDeltaTime = 0.2f;
 
             Invoke("LaterToDie", 0.5f);
@@ -239,7 +242,7 @@ public class BulletControl : MonoBehaviour
         {
             mainCamera.SetActive(true);
             Time.timeScale = 1f;
-            Time.fixedDeltaTime = 1f;
+            Time.fixedDeltaTime = savedFixedDeltaTime;
         }
 
         Destroy(gameObject);
