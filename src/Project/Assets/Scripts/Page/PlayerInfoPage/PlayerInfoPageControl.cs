@@ -95,7 +95,8 @@ public class PlayerInfoPageControl : BasicPageControl
 
         if (GotoBagButton)
         {
-            GotoBagButton.onClick.AddListener(()=>OnClick_GotoBag());
+            GotoBagButton.onClick.RemoveListener(OnClick_GotoBag);
+            GotoBagButton.onClick.AddListener(OnClick_GotoBag);
         }
     }
 
