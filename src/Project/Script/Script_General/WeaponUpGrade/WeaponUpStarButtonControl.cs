@@ -219,6 +219,8 @@ public class WeaponUpStarButtonControl : MonoBehaviour {
                     CommonToolPageManager.Instance.CloseCurrentPage("NewWeaponUpGrade");
                 });
                 UICommonPageData.CommonWarmmingActionList(actionDic, "消耗品数量不足，可前往以下途径获取：");
+                NetSupplement.UnregisterHandler("OnWeaponUpgradeQualityResponse", AdvanceWeaponQualityResult);
+                return;
             }
         }
 
