@@ -297,6 +297,7 @@ public class WeaponPartUpgradePageControl : BasicPageControl
             if (upgradeNeeds == null || upgradeNeeds.Count == 0)
             {
                 hasCompentMat = false;
+                break;
             }
             foreach (var item in upgradeNeeds.Keys)
             {
@@ -501,7 +502,7 @@ public class WeaponPartUpgradePageControl : BasicPageControl
 
                 if (index != 0)
                 {
-                    OnClick_ChangeWeaponComponentPartId(index);
+                    OnClick_ChangeWeaponComponentPartId(index - 1);
                     uiToggleWeaponParts.InitFocusToggle(index - 1);
                 }
             }
@@ -613,7 +614,7 @@ public class WeaponPartUpgradePageControl : BasicPageControl
 
             if (index != 0)
             {
-                OnClick_ChangeWeaponComponentPartId(index);
+                OnClick_ChangeWeaponComponentPartId(index - 1);
                 uiToggleWeaponParts.InitFocusToggle(index - 1);
             }
         }
