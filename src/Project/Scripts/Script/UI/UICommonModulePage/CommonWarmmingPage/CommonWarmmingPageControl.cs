@@ -74,7 +74,7 @@ public class CommonWarmmingPageControl : BasicPageControl
 
     public void InitWarmmingPage(callback SureEvent, string Tip)
     {
-        if (!Btn_Sure)
+        if (!Btn_Sure || Btn_Sure.transform.parent != DoubleButtonPanel.transform)
         {
             Btn_Sure = DoubleButtonPanel.transform.FindChild("Button_Sure").GetComponent<Button>();
         }
