@@ -52,7 +52,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception ex)
             {
-                return;
+                throw;
             }
             leaderDefendLevelPropMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, List<DefendUpgradeMaterialsModel>>>>();
             employeeDefendLevelPropMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, List<DefendUpgradeMaterialsModel>>>>();
