@@ -49,7 +49,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception ex)
             {
-                return;
+                throw new InvalidOperationException("EmployExpVal data load failed", ex);
             }
             employExpValDic = new Dictionary<string, Dictionary<int, EmployExpValModel>>();
             Dictionary<int, EmployExpValModel> gradeDic = null;
