@@ -53,7 +53,7 @@ namespace MelvaLio.Bll
             catch (Exception ex)
             {
                
-                return;
+                throw;
             }
             employFightCellUnlockDic = new Dictionary<int, EmployFightCellUnlockModel>();
             EmployFightCellUnlockModel model = null;
