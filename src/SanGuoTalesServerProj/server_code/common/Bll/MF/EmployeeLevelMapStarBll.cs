@@ -50,7 +50,7 @@ namespace MelvaLio.Bll
             catch (Exception ex)
             {
 
-                return;
+                throw;
             }
             employeeLevelMapStarDic = new Dictionary<StarLevelEnum, EmployeeLevelMapStarModel>();
             EmployeeLevelMapStarModel model = null;
