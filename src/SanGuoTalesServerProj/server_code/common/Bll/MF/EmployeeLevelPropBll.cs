@@ -53,7 +53,7 @@ namespace MelvaLio.Bll
             catch (Exception ex)
             {
 
-                return;
+                throw;
             }
             employeeLevelPropDic = new Dictionary<string, Dictionary<int, Dictionary<string, double>>>();
             Dictionary<string, double> propListVal = null;
