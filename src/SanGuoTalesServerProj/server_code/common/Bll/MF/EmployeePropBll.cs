@@ -49,7 +49,7 @@ namespace MelvaLio.Bll
             catch (Exception ex)
             {
               
-                return;
+                throw;
             }
             employeePropDic = new Dictionary<int, EmployeePropModel>();
             EmployeePropModel model = null;
