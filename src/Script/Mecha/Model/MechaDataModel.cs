@@ -505,6 +505,26 @@ namespace MelvaLio.Model
             clip            = sfsObj.GetInt("clip");
             pHP             = sfsObj.GetInt("pHP");
             pDEF            = sfsObj.GetInt("pDEF");
+            costItemList    = BuildCostList(costItem);
+            costReList      = BuildCostList(costRe);
+        }
+
+        private static List<CommonItemModel> BuildCostList(string cost)
+        {
+            List<CommonItemModel> list = new List<CommonItemModel>();
+            if (cost != null)
+            {
+                string[] costStrList = cost.Split(new char[] { ';' });
+                for (int i = 0; i < costStrList.Length; i++)
+                {
+                    if (costStrList[i].Length < 16)
+                    {
+                        break;
+                    }
+                    list.Add(new CommonItemModel(costStrList[i]));
+                }
+            }
+            return list;
         }
 
         public MechaLevelUpGradeModel(DataRow row)
