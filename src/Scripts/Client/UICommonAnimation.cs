@@ -55,16 +55,16 @@ public class UICommonAnimation : MonoBehaviour
             switch (Mode)
             {
                 case AnimationMode.TweenPosition:
-                    tran.localPosition = Vector3.Lerp(Form, To, pastTimer / Duration) * rate;
+                    tran.localPosition = Form + (To - Form) * rate;
                     break;
                 case AnimationMode.TweenRotation:
-                    tran.localEulerAngles = Vector3.Lerp(Form, To, pastTimer / Duration) * rate;
+                    tran.localEulerAngles = Form + (To - Form) * rate;
                     break;
                 case AnimationMode.TweenScale:
-                    tran.localScale = Vector3.Lerp(Form, To, pastTimer / Duration) * rate;
+                    tran.localScale = Form + (To - Form) * rate;
                     break;
                 case AnimationMode.TweenColor:
-                    Vector3 vc = Vector3.Lerp(Form, To, pastTimer / Duration) * rate;
+                    Vector3 vc = Form + (To - Form) * rate;
                     tran.GetComponent<Image>().color = new Color(vc.x / 255, vc.y / 255, vc.z / 255);
                     break;
             }
