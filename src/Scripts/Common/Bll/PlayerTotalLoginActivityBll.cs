@@ -52,7 +52,12 @@ namespace MelvaLio.Bll
         /// </summary>
         public void TakeTotalLoginReward()
         {
-            NetMessageHandle.Instance.RequestPlayerTotalLoginActivityReward(totalLoginList.Find(model => !model.IsTake).Days);
+            TotalLoginModel day = totalLoginList == null ? null : totalLoginList.Find(model => !model.IsTake);
+            if (day == null)
+            {
+                return;
+            }
+            NetMessageHandle.Instance.RequestPlayerTotalLoginActivityReward(day.Days);
         }
 
         private void HandleTotalLoginDays(object parameter)
