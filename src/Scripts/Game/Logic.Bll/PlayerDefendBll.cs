@@ -317,6 +317,7 @@ namespace MelvaLio.Bll
                     if (i == 0)
                     {
                         upgradeResult.StartLevel = resultAction.ResultData.StartLevel;
+                        upgradeResult.UpgradeOverLevel = resultAction.ResultData.UpgradeOverLevel;
                     }
                     else
                     {
@@ -469,6 +470,7 @@ namespace MelvaLio.Bll
                     if (i == 0)
                     {
                         upgradeResult.StartLevel = newResultAction.ResultData.StartLevel;
+                        upgradeResult.UpgradeOverLevel = newResultAction.ResultData.UpgradeOverLevel;
                     }
                     else
                     {
