@@ -97,6 +97,9 @@ public class CameraShake : MonoBehaviour {
 
 	public void SetCameraShakeByPosition(float timer, float rate, Vector3 pos)
 	{
+		if(IsActive){
+			return;
+		}
 		SetCameraShakeMode(ShakeMode.POSITION_MODE);
 		float distance = Vector3.Distance(pos, tran.position);
 		if(distance >= MaxDistance){
@@ -108,6 +111,9 @@ public class CameraShake : MonoBehaviour {
 
 	public void SetCameraShakeByRotation(float timer, float rate)
 	{
+		if(IsActive){
+			return;
+		}
 		SetCameraShakeMode(ShakeMode.ROTAION_MODE);
 		SetCameraShake(timer, rate);
 	}
