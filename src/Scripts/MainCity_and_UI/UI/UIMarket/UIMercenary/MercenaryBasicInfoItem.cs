@@ -155,7 +155,7 @@ public class MercenaryBasicInfoItem : MonoBehaviour
             if (uiMercenaryBasicInfoItem.Text_Level)
             {
                 uiMercenaryBasicInfoItem.Text_Level.gameObject.SetActive(true);
-                uiMercenaryBasicInfoItem.Text_Level.text = oldLevel.ToString();
+                uiMercenaryBasicInfoItem.Text_Level.text = newlevel.ToString();
             }
 
             if (uiMercenaryBasicInfoItem.Text_Power)
