@@ -63,14 +63,14 @@ public class MercenaryCompareItem : MonoBehaviour
         tempacc = GetCurLevlProp(propl, "acc") - GetCurLevlProp(propr, "acc");
         if (!currentdata)
         {
-            tempHp = GetFullLevelProp(propr.playerEmployeeId, "hp") - tempHp;
-            curPowerHp = (int)GetFullLevelEmployeeProp(propl.playerEmployeeId, propl.EmployeeBaseProp.LevelLimit) - curPowerHp;
-            tempDef = GetFullLevelProp(propr.playerEmployeeId, "def") - tempDef;
-            tempCrit = GetFullLevelProp(propr.playerEmployeeId, "crit") - tempCrit;
-            tempres = GetFullLevelProp(propr.playerEmployeeId, "res") - tempres;
-            tempDod = GetFullLevelProp(propr.playerEmployeeId, "dod") - tempDod;
-            tempspeed = GetFullLevelProp(propr.playerEmployeeId, "speed") - tempspeed;
-            tempacc = GetFullLevelProp(propr.playerEmployeeId, "acc") - tempacc;
+            tempHp = GetFullLevelProp(propl.playerEmployeeId, "hp") - GetFullLevelProp(propr.playerEmployeeId, "hp");
+            curPowerHp = (int)GetFullLevelEmployeeProp(propl.playerEmployeeId, propl.EmployeeBaseProp.LevelLimit) - (int)GetFullLevelEmployeeProp(propr.playerEmployeeId, propr.EmployeeBaseProp.LevelLimit);
+            tempDef = GetFullLevelProp(propl.playerEmployeeId, "def") - GetFullLevelProp(propr.playerEmployeeId, "def");
+            tempCrit = GetFullLevelProp(propl.playerEmployeeId, "crit") - GetFullLevelProp(propr.playerEmployeeId, "crit");
+            tempres = GetFullLevelProp(propl.playerEmployeeId, "res") - GetFullLevelProp(propr.playerEmployeeId, "res");
+            tempDod = GetFullLevelProp(propl.playerEmployeeId, "dod") - GetFullLevelProp(propr.playerEmployeeId, "dod");
+            tempspeed = GetFullLevelProp(propl.playerEmployeeId, "speed") - GetFullLevelProp(propr.playerEmployeeId, "speed");
+            tempacc = GetFullLevelProp(propl.playerEmployeeId, "acc") - GetFullLevelProp(propr.playerEmployeeId, "acc");
         }
         UpdateOneProperData(uiMercenaryCompareItem.Text_Compare_Hp, tempHp);
         UpdateOneProperData(uiMercenaryCompareItem.Text_Compare_PowerRating, curPowerHp);
