@@ -197,7 +197,9 @@ public class NewGuidePageControl : BasicPageControl
                     recttran.transform.localScale = focusrect.transform.localScale;
                     recttran.pivot = focusrect.pivot;
                     tempButton.transform.SetParent(GameObject.Find("NewGuideControl").GetComponent<NewGuidePageControl>().PageObj.gameObject.transform);
-                    tempButton.GetComponent<Button>().onClick = markButton.GetComponent<Button>().onClick;
+                    var markClick = markButton.GetComponent<Button>().onClick;
+                    tempButton.GetComponent<Button>().onClick = new Button.ButtonClickedEvent();
+                    tempButton.GetComponent<Button>().onClick.AddListener(() => { markClick.Invoke(); });
                     tempButton.GetComponent<Button>().onClick.AddListener(() => { ClickNextStep(); });
                     markButton.GetComponent<Button>().onClick.RemoveListener(() => { ClickNextStep(); });
                     tempButton.GetComponent<Button>().targetGraphic = markButton.GetComponent<Button>().targetGraphic;
@@ -247,7 +249,11 @@ public class NewGuidePageControl : BasicPageControl
                     });
                 }
                 else
-                    tempToggle.GetComponent<Toggle>().onValueChanged = markButton.GetComponent<Toggle>().onValueChanged;
+                {
+                    var markChanged = markButton.GetComponent<Toggle>().onValueChanged;
+                    tempToggle.GetComponent<Toggle>().onValueChanged = new Toggle.ToggleEvent();
+                    tempToggle.GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool change) { markChanged.Invoke(change); });
+                }
                 tempToggle.GetComponent<Toggle>().onValueChanged.AddListener(delegate(bool change) { ClickNextStep(); });
                 markButton.GetComponent<Toggle>().onValueChanged.RemoveListener(delegate(bool change) { ClickNextStep(); });
                 tempToggle.GetComponent<Toggle>().targetGraphic = markButton.GetComponent<Toggle>().targetGraphic;
