@@ -438,6 +438,10 @@ public class AdvanceSuccessPageControl : BasicPageControl
         {
             AddAdvance = PlayerWeaponBll.GetWeaonUpgradeColorLevelAfterWeaponProp(weaponiId, (int)playerwWeaponMode.Quality);
         }
+        else
+        {
+            AddAdvance = Advance;
+        }
 
         if (uiAdvanceSuccessitem.Damage)
         {
