@@ -105,7 +105,10 @@ public class StorageChoosePageControl : BasicPageControl
         UICommonPageData.Instance.CurrentChoose_WeaponId = 0;
 
         //选择第0个页面
-        SmallPageChooseList[currentSmallPagenumber].SetPageDeactive();
+        if (currentSmallPagenumber < SmallPageChooseList.Length)
+        {
+            SmallPageChooseList[currentSmallPagenumber].SetPageDeactive();
+        }
         SmallPageChooseList[0].SetPageActive();
     }
 
