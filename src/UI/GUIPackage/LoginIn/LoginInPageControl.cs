@@ -133,9 +133,11 @@ public class LoginInPageControl : BasicPageControl
         {
             if (UserNumberList[i] == username)
             {
+                UserNumberList.RemoveAt(i);
                 UserDic.Remove(username);
-                PlayerPrefs.DeleteKey(string.Format("UserName{0}", i));
-                PlayerPrefs.DeleteKey(string.Format("Passward{0}", i));
+                int slot = FindUserSlot(username);
+                PlayerPrefs.DeleteKey(string.Format("UserName{0}", slot));
+                PlayerPrefs.DeleteKey(string.Format("Passward{0}", slot));
                 if (UserDic.Count == 0)
                 {
                     PlayerPrefs.DeleteKey("UserNumber");
@@ -143,17 +145,31 @@ public class LoginInPageControl : BasicPageControl
                 }
                 else
                 {
-                    for (int j = i + 1; j < UserNumber; j++)
+                    for (int j = slot + 1; j < UserNumber; j++)
                     {
                         string name = PlayerPrefs.GetString(string.Format("UserName{0}", j), string.Empty);
                         string passward = PlayerPrefs.GetString(string.Format("Passward{0}", j), string.Empty);
                         PlayerPrefs.SetString(string.Format("UserName{0}", j - 1), name);
                         PlayerPrefs.SetString(string.Format("Passward{0}", j - 1), passward);
                     }
+                    PlayerPrefs.DeleteKey(string.Format("UserName{0}", UserNumber - 1));
+                    PlayerPrefs.DeleteKey(string.Format("Passward{0}", UserNumber - 1));
+                    PlayerPrefs.SetInt("UserNumber", UserNumber - 1);
                 }
                 UserNumber -= 1;
             }
         }
+    }
+    private int FindUserSlot(string username)
+    {
+        for (int s = 0; s < UserNumber; s++)
+        {
+            if (PlayerPrefs.GetString(string.Format("UserName{0}", s), string.Empty) == username)
+            {
+                return s;
+            }
+        }
+        return -1;
     }
     #endregion
 
