@@ -111,7 +111,8 @@ public class SignInShowPageControl : BasicPageControl
         }
         else
         {
-            OnClick_TakeAccumulateSignMaterial();
+            CommonToolPageManager.Instance.Current_Tips = "领取失败 ";
+            CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage", true);
         }
         
     }
