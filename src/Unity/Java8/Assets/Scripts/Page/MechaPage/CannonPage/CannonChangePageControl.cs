@@ -33,7 +33,7 @@ public class CannonChangePageControl : BasicPageControl
 		
 	}
 
-	public void SetPageActive()
+	public override void SetPageActive()
 	{
 		InitCannonList();
 		base.SetPageActive();
