@@ -595,9 +595,12 @@ public class GamePropRefreshControl : MonoBehaviour
     /// </summary>
     public void GetRefreshPropPvp(bool isfriend)
     {
-        if (!isfriend && enemyPropObj != null)
+        if (!isfriend)
         {
-            UnityEngine.Object.Destroy(enemyPropObj);
+            if (enemyPropObj != null)
+            {
+                UnityEngine.Object.Destroy(enemyPropObj);
+            }
         }
         else
         {
