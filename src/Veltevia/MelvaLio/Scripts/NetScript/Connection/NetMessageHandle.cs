@@ -50,6 +50,7 @@ namespace MelvaLio.Scripts.NetScript.Connection
             Connection.RegisterHandler("smfar", HandlerMakeFriendApplyToReceiver);
             Connection.RegisterHandler("mfar", HandlerMakeFriendApplyResult);
             Connection.RegisterHandler("getServerList", HandleServerList);
+            Connection.RegisterHandler("getNotices", HandleGetNotices);
             Connection.RegisterHandler("checkVersion", HandleCheckVersion);
             Connection.RegisterHandler("changeVersion", HandleChangeVersion);
             Connection.RegisterHandler("rgsc", HandleReloadSystemConfig);
