@@ -75,7 +75,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 
 			mfWeaponComponentLevelPropMap =
