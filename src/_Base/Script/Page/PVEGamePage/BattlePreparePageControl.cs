@@ -162,6 +162,11 @@ public class BattlePreparePageControl : BasicPageControl
             Button_SettingTeam.gameObject.SetActive(true);            
             return ComeFromPage;
         }
+        if (ComeFromPage == "CTGame_Page")
+        {
+            Button_SettingTeam.gameObject.SetActive(true);
+            return ComeFromPage;
+        }
         Button_SettingTeam.gameObject.SetActive(true);
         return ("ChooseFriend_Page");
     }
@@ -327,8 +332,8 @@ public class BattlePreparePageControl : BasicPageControl
             if (isCanResult != null)
             {
                 enable = isCanResult.IsSuccess;
+                errorCode = isCanResult.ErrorMsg;
             }
-            errorCode = isCanResult.ErrorMsg;
             if (enable)
             {
                 Singleton<PVEManager>.Instance.RegisterHandler("OnEnterPVESectionTwoResponse" , Action_EnterPVESection);
