@@ -97,7 +97,7 @@ public class GiftShowForWeaponPageController : BasicPageControl
         if (weaponStarNumber >= 6)
         {
             oneStar = moonSample;
-            weaponStarNumber %= 5;
+            weaponStarNumber = (weaponStarNumber - 1) % 5 + 1;
         }
         else
         {
