@@ -83,7 +83,7 @@ public class OnPartyPageControl : BasicPageControl
     }
     public void Onclick_TipLable(LableTip click_Temp)
     {
-        this.NowLableTip.UILableItem.Clickframe.SetActive(false);
+        if (this.NowLableTip != null) this.NowLableTip.UILableItem.Clickframe.SetActive(false);
         this.NowLableTip = click_Temp;
         this.NowLableTip.UILableItem.Clickframe.SetActive(true);
     }
