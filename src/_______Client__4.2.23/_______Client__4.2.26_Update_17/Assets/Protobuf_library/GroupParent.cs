@@ -163,8 +163,8 @@ public class GroupParent : MonoBehaviour
 		ChangeFocus (p);
 		toggleList = transform.GetComponentsInChildren<Toggle> ();
 		for (int i = toggleList.Length -1; i >= 0; i--) {
-			if (i == 0) {
-				toggleList [0].isOn = true;
+			if (i == p) {
+				toggleList [p].isOn = true;
 			} else {
 				toggleList [i].isOn = false;
 			}
