@@ -70,6 +70,7 @@ public class VIPGiftPageControl : BasicPageControl
 		{
 			CommonToolPageManager.Instance.Current_Tips = "领取成功";
 			CommonToolPageManager.Instance.OpenToolPageWithName("SimpleErrorTipsPage",true);
+			itemList = VIPManager.Instance.GetVIPGiftBagInfo(UICommonPageData.Instance.PageCurrentVIPLevel).itemList;
 			StartCoroutine(UICommonUtils.ShowReward(itemList));
 			AddItemToStorage();
 		}else{
