@@ -159,7 +159,7 @@ public class ChatControl : BasicPageControl
     // Update is called once per frame
     void Update ()
     {
-        if (Input.GetKeyDown(KeyCode.Z))
+        if (Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Z))
         {
             Test();
         }
@@ -307,6 +307,14 @@ public class ChatControl : BasicPageControl
     private GameObject gveChatItem;
     private GameObject teamChatItem;
     public GameObject otherChatItem;
+
+    private void OnEnable()
+    {
+        if (!waitInitYv)
+        {
+            Singleton<ChatControlSingleton>.Instance.AddListener();
+        }
+    }
 
     private void OnDisable()
     {
