@@ -219,6 +219,8 @@ namespace MelvaLio.Model
         /// </summary>
         public double CalcBulletDamage(double monsterDefVal, float distance)
         {
+            if (CheckParamsIsNull())
+            {   return 0;   }
             param.PutDouble("def", monsterDefVal);
             return RuleManager.Instance.GetBulletDamage(param, distance);
         }
