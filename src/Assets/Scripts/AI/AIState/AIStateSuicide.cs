@@ -15,6 +15,7 @@ public class AIStateSuicide : AIState {
         {
             case 9:
             case 10:
+            case 49:
             case 50:
                 suicideBehavior = new SuicideBehaivorHostageFemale(function, ai);break;
             default :
