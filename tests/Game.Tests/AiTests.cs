@@ -21,13 +21,13 @@ namespace Game.Tests
         }
 
         // The trooper's model as its asset bundle holds it: an animated body, the gun and the head AIScriptConfig names.
-        internal static void RegisterTrooper()
+        internal static void RegisterTrooper(int type = 1)
         {
-            var prefab = new GameObject("ID1");
+            var prefab = new GameObject("ID" + type);
             new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
             new GameObject("gun").transform.SetParent(prefab.transform);
             new GameObject("head").transform.SetParent(prefab.transform);
-            Resources.Register("ID1", prefab);
+            Resources.Register("ID" + type, prefab);
             var box = new GameObject("AIMessageBox");
             box.AddComponent<AIMessage_Box>();
             Resources.Register("Prefabs/Enemy/AIMessageBox", box);
@@ -110,6 +110,28 @@ namespace Game.Tests
             Assert.False(enemy);
         }
     
+        [Fact]
+        public void HostagesAreNoEnemiesSoKillingTheLastEnemyWinsWhileTheyLive()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            RegisterTrooper(9);
+            RegisterTrooper(49);
+            new GameObject("EnemyTimeWarmming").AddComponent<EnemyTimeWarmmingControl>();
+            Engine.RunFrames(10);
+            AIWaveData hostage = Wave(15, 100), harry = Wave(16, 100);
+            hostage.Property.Type = 9;
+            harry.Property.Type = 49;
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.AddRange(new[] { Wave(14, 100), hostage, harry });
+            game.SetGameBegin();
+
+            AIFactory.Instance.AllAliveAIDic[14].AIDecreaseHealth(new DamageData { Damage = 100, Type = DamageType.DOT });
+            Assert.Equal(new[] { 15, 16 }, AIFactory.Instance.AllAliveAIDic.Keys);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+        }
+
         [Fact]
         public void BuffsChangeTheEnemyForTheirTimeAndAreThenTakenOff()
         {
