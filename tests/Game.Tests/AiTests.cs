@@ -232,6 +232,25 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void SpaceTimeMonitorCallsItsWaveOnlyOnceItsTimeHasPassed()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            AIWaveData leader = Wave(22, 100), called = Wave(23, 100);
+            called.BornType = AIBornType.CALLED;
+            var monitor = new AIActionData { ActionReason = new AIActionReason { Type = 4, Value = "2" } };
+            monitor.ActionResultList.Add(new AIActionResult { Type = AIData.ActionContent.RoutineName, ID = 23 });
+            leader.ActionDataList.Add(monitor);
+            factory.AIWaveDataList.AddRange(new[] { leader, called });
+            factory.CreateAIByIC(22);
+
+            Engine.RunSeconds(1.5f);
+            Assert.False(factory.AllAliveAIDic.ContainsKey(23));
+            Engine.RunSeconds(1f);
+            Assert.True(factory.AllAliveAIDic.ContainsKey(23));
+        }
+    
+        [Fact]
         public void BurningTakesTwoHealthASecondForTenSeconds()
         {
             EngineRun.NewScene();
