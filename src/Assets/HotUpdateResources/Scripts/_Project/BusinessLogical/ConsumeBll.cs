@@ -45,7 +45,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             consumeMap = new Dictionary<int, ConsumeModel>();
             foreach (DataRow dr in dt.Rows)
