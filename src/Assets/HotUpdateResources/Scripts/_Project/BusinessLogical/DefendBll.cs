@@ -43,7 +43,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             defendDic = new Dictionary<DefendTypeEnum, DefendModel>();
             foreach (DataRow dr in dt.Rows)
