@@ -44,7 +44,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             defendComponentDic = new Dictionary<int, DefendComponentModel>();
             DefendComponentModel model = null;
