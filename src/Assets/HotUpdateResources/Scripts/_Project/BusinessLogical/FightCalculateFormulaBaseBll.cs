@@ -60,7 +60,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
              formulaBaseValDic = new Dictionary<string, double>();
             FightCalculateFormulaBaseModel model = null;
