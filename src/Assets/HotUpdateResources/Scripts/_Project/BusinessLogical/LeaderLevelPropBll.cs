@@ -44,7 +44,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             leaderLevelPropDic = new Dictionary<int, Dictionary<string, double>>();
             LeaderLevelPropModel model = null;
