@@ -43,7 +43,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             materialsPriceList = new List<MaterialsPriceModel>();
             foreach (DataRow dr in dt.Rows)
