@@ -42,7 +42,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             sensitiveWordList = new List<string>();
             foreach (DataRow dr in dt.Rows)
