@@ -44,7 +44,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             levelExpValDic = new Dictionary<int, int>();
             ProtagonistExpValModel model = null;
