@@ -44,7 +44,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             protagonistPropList = new List<ProtagonistPropModel>();
             foreach (DataRow dr in dt.Rows)
