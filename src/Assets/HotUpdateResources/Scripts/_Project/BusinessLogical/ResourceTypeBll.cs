@@ -43,7 +43,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             resourceTypeDic = new Dictionary<ResourceTypeEnum, ResourceTypeModel>();
             ResourceTypeModel model = null;
