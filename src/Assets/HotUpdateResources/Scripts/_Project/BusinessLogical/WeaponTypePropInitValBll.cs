@@ -45,7 +45,7 @@ namespace MelvaLio.Bll
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             weaponPropInitValDic = new Dictionary<int, Dictionary<string, double>>();
             foreach (DataRow dr in dt.Rows)
