@@ -43,7 +43,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
 
             weaponColorLevelPropDic = new Dictionary<int, Dictionary<int, Dictionary<string, double>>>();
