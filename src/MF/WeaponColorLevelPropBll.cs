@@ -52,7 +52,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception e)
             {
-                return;
+                throw;
             }
 
             weaponColorLevePropDic = new Dictionary<int, Dictionary<int, Dictionary<string, double>>>();
