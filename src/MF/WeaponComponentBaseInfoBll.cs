@@ -44,7 +44,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             componentBaseInfoDic = new Dictionary<WeaponTypeEnum, Dictionary<WeaponComponentTypeEnum, WeaponComponentBaseInfoModel>>();
             WeaponComponentBaseInfoModel model = null;
