@@ -50,7 +50,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception e)
             {
-                return;
+                throw;
             }
 
             weaponComponentDic = new Dictionary<int, Dictionary<WeaponTypeEnum, Dictionary<WeaponComponentTypeEnum, WeaponComponentMatModel>>>();
