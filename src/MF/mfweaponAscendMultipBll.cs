@@ -44,7 +44,7 @@ namespace MelvaLio.Bll.MF
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
             ascendMultipDic = new Dictionary<int, Dictionary<int, double>>();
             mfweaponAscendMultipModel model = null;
