@@ -49,7 +49,7 @@ namespace MelvaLio.Bll
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 			leaderDefendLevelPropMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, List<DefendLevelPropModel>>>>();
 			employeeDefendLevelPropMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, List<DefendLevelPropModel>>>>();
