@@ -47,7 +47,7 @@ namespace MelvaLio.Bll
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 			leaderDefendPropInitValMap = new Dictionary<DefendTypeEnum, Dictionary<string, Dictionary<string, double>>>();
 			employeeDefendPropInitValMap = new Dictionary<DefendTypeEnum, Dictionary<string, Dictionary<string, double>>>();
