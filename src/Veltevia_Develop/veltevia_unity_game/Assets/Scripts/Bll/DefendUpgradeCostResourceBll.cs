@@ -47,7 +47,7 @@ namespace MelvaLio.Bll
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 			leaderDefendUpgradeCostResourceMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, DefendUpgradeCostResourceModel>>>();
 			employeeDefendUpgradeCostResourceMap = new Dictionary<int, Dictionary<string, Dictionary<DefendTypeEnum, DefendUpgradeCostResourceModel>>>();
