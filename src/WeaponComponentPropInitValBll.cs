@@ -68,7 +68,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 		
 			mfWeaponComponentPropInitValMap =
