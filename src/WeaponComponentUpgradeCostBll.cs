@@ -69,7 +69,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 
 			mfWeaponComponentUpgradeCostMap =
