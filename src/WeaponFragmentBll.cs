@@ -58,7 +58,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 
 			weaponFragmentDic = new Dictionary<int, WeaponFragmentModel>();
