@@ -66,7 +66,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 
 			weaponLevelPropDic = new Dictionary<int, Dictionary<int, Dictionary<string, double>>>();
