@@ -66,7 +66,7 @@ namespace MelvaLio.Bll.MF
 			}
 			catch (Exception)
 			{
-				return;
+				throw;
 			}
 
 			weaponUpgradeConfigDic = new Dictionary<int, Dictionary<int, WeaponUpgradeConfigModel>>();
