@@ -45,7 +45,7 @@ namespace Game.Tests
                 "insert into gamemodedata(gameMode,reviveTime,timerPlus,gameTime) values (1,5,0,180);" +
                 "insert into pvestore(matType,matId,matCount,moneyType,moneyCost,sectionType) values (9,1,1,1,30,1),(5,2,1,1,10,1),(5,3,1,1,12,1),(5,4,5,1,40,2);" +
                 "insert into systemconfig(strKey,value) values ('PveSectionMopUpStarNumCommonUser','3'),('PveSectionMopUpStarNumVipUser','1')," +
-                "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000');" +
+                "('PerDayPvpGradeScoreLimit','1000'),('PerDayPvpMilitaryRankScoreLimit','1000'),('PvpGradeScoreExchangePKMoneyNumLimit','1');" +
                 "insert into pvpgrade(grade,name,minScore,maxScore,baseValue) values (1,'青铜',0,99,20),(2,'白银',100,299,30),(3,'黄金',300,399,0);" +
                 "insert into pvprank(rank,name,minScore,maxScore,gradeAdditional) values (1,'列兵',0,49,0.5),(2,'下士',50,199,0.6);" +
                 "insert into gveconfig(bid,type,name,playernum,description,openlevel,battery,forces,fire,sidlist,rewardlist,awardexp,replaymoneynum) values (11,1,'废墟',4,'守住废墟',10,6,0,0,'[111,112]','3001,1',30,3);" +
@@ -440,6 +440,11 @@ namespace Game.Tests
             Assert.True(page.PageObj.activeSelf);
             Assert.True(page.Rank.Type.activeSelf);
             Assert.False(page.Grade.Type.activeSelf);
+
+            // the day's one PK-money exchange is used: the next win pays no PK money
+            Assert.Equal(12, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
+            Singleton<PVPManager>.Instance.PvpMatchOver(3, 1, 0);
+            Assert.Equal(12, PlayerResourceBll.GetPlayerResourceByType(ResourceTypeEnum.PK_Money));
             UnityEngine.Object.Destroy(page.gameObject);
             Engine.RunFrame();
         }
