@@ -192,6 +192,11 @@ namespace Game.Tests
             Assert.Equal(new[] { 0, 1 }, calls.Select(c => c.Params.GetInt("type")));
             Assert.Equal(new[] { Ace, King }, calls.Select(c => c.Params.GetLong("empId")));
             Assert.Equal(1, calls[1].Params.GetInt("cell"));
+
+            // put straight into the taken cell, the one in it leaves it
+            Assert.True(PlayerEmployeeBll.EmployeeGetInFightCell(Ace, 1).IsSuccess);
+            Assert.Equal(1, PlayerEmployeeBll.GetPlayerEmployeeInfo(Ace).FightCell);
+            Assert.Equal(0, PlayerEmployeeBll.GetPlayerEmployeeInfo(King).FightCell);
         }
 
         [Fact]
