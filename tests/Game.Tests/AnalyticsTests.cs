@@ -78,6 +78,14 @@ namespace Game.Tests
             StandInServer.ConnectionFails = false;
             Engine.RunSeconds(SystemConfig.pvpReconnectDealyTime + 1);
             Assert.Equal("box", sent.GetUtfString("d"));
+
+            // a connection that keeps failing is given up after the threshold of tries
+            StandInServer.ConnectionFails = true;
+            MonoSingleton<DataAnalyticsConnection>.Instance.LogData(new DaModel(DALogType.SHOP_TEN, "ten"));
+            Engine.RunSeconds((SystemConfig.pvpReconnectDealyTime + 1) * SystemConfig.pvpReconnectThreshold);
+            StandInServer.ConnectionFails = false;
+            Engine.RunSeconds(SystemConfig.pvpReconnectDealyTime + 1);
+            Assert.Equal("box", sent.GetUtfString("d"));
         }
 
         [Fact]
