@@ -380,6 +380,13 @@ namespace Game.Tests
             Assert.Equal("150/200", hud.Text_HealthBloodValue.text);
             Assert.Equal(0.75f, hud.Slider_HealthRate.value);
 
+            // at a tenth of its health the low-health alarm sounds; healed to almost half, it stops
+            health.PlayerDecreaseHealth(new DamageData { Damage = 130, Type = DamageType.PROP_GRENADE_DAMAGE });
+            Assert.Contains(MusicManager.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "71");
+            health.AddPlayerBloodByValue(70);
+            Assert.Equal("90/200", hud.Text_HealthBloodValue.text);
+            Assert.DoesNotContain(MusicManager.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "71");
+
             health.PlayerDecreaseHealth(new DamageData { Damage = 500, Type = DamageType.PROP_GRENADE_DAMAGE });
             Assert.Equal("0/200", hud.Text_HealthBloodValue.text);
             Assert.True(health.IsDead);
