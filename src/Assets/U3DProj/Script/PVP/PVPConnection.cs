@@ -61,7 +61,7 @@ public class PVPConnection {
     private int                     matchType;                                      // 匹配类型
     private string                  matchRoom;                                      // 匹配组号
     private int[]                   randomRand;                                     // 相同随机种子
-    private int                     reconnectCount;                                 // 重新连接次数
+    protected int                   reconnectCount;                                 // 重新连接次数
     private ConnectionState         state;                                          // 状态
     private bool                    isTest;                                         // 网速测试
     private float                   testTimeStart;                                  // 测试开始

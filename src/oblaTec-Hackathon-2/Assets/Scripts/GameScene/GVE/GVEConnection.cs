@@ -49,5 +49,6 @@ public class GVEConnection : PVPConnection {
         smartFox.Send(new LoginRequest(loginUser.ToString(), loginPassword, zoneName, parameters));
 
         ChangeState(ConnectionState.LOGINING);
+        reconnectCount++;
     }
 }
