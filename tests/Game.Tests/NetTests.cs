@@ -396,11 +396,17 @@ namespace Game.Tests
             version.AddComponent<MelvaLio.Scripts.Init.CheckClientVersionManager>();
             Engine.RunFrame();
             StandInServer.ConnectionFails = true;
+            int faults = 0;
+            System.Action<string, MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum> count = (name, status) => { if (status == MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.ConnectFault) faults++; };
+            MelvaLio.Scripts.Init.CheckClientVersionManager.CheckClientVersionStatusChangeAction += count;
 
             ReConnection.Instance.TrueReConnectionStart();
             Assert.Equal("重连中.", tips.errorTips.text);
             Engine.RunFrames(10);
+            MelvaLio.Scripts.Init.CheckClientVersionManager.CheckClientVersionStatusChangeAction -= count;
 
+            // the first try and one retry both reach the server before the reconnection gives up
+            Assert.Equal(2, faults);
             Assert.False(ReConnection.Instance.IsLinking);
             Assert.Equal("重连错误，请重启游戏", tips.errorTips.text);
             Assert.Equal(MelvaLio.Scripts.Init.CheckClientVersionManager.InitStatusEnum.ConnectFault, MelvaLio.Scripts.Init.CheckClientVersionManager.currentStatus);
