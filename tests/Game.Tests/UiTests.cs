@@ -155,10 +155,13 @@ namespace Game.Tests
             bar.SetActive(true);
             Engine.RunFrame();
 
+            models.Model_parent.gameObject.SetActive(false);
             manager.ChangePageWithButtonClick("MainUI_Page", false);
             taskBar.SetPageActive();
 
             Assert.True(main.PageObj.activeSelf);
+            Assert.True(models.Model_parent.gameObject.activeSelf);
+            Assert.False(SystemControl.Instance.isHideBefore);
             Assert.Equal("Ann", basic.uiPlayerBasicInfoItem.Text_NickName.text);
             Assert.Equal("1", basic.uiPlayerBasicInfoItem.Text_Level.text);
             Assert.Equal("1500", money.uiUserBasicInfoItem.Text_SoftMoney.text);
