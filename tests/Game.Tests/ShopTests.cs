@@ -727,6 +727,19 @@ namespace Game.Tests
             int before = Consumables(9102);
 
             SignInShowPageControl page = SignInShowPage(new AccumulateSignModel(login.GetSFSArray("accu").GetSFSObject(1)));
+            // a refused take is told and not asked again (the server here refuses only the first)
+            StandInServer.OnExtension("pgasm", call =>
+            {
+                ISFSObject reply = new SFSObject();
+                reply.PutBool("success", StandInServer.Received.FindAll(c => c.Command == "pgasm").Count > 1);
+                call.Reply("pgasm", reply);
+            });
+            page.OnClick_TakeAccumulateSignMaterial();
+            connection.ProcessEvents();
+            Assert.Equal("领取失败 ", tools.Current_Tips);
+            Assert.Single(StandInServer.Received, c => c.Command == "pgasm");
+            Assert.Equal(before, Consumables(9102));
+
             page.OnClick_TakeAccumulateSignMaterial();
             Assert.Equal(3, StandInServer.Received.Find(c => c.Command == "pgasm").Params.GetInt("days"));
             connection.ProcessEvents();
