@@ -289,6 +289,11 @@ namespace Game.Tests
             page.OnClick_ApplyToFriend();
             Assert.Equal("添加的好友不存在", tools.Current_Tips);
             Assert.Empty(StandInServer.Received);
+            tools.Current_Tips = string.Empty;
+            page.SearchFriendIdText.text = "10o2";
+            page.OnClick_ApplyToFriend();
+            Assert.Equal("添加的好友不存在", tools.Current_Tips);
+            Assert.Empty(StandInServer.Received);
 
             page.SearchFriendIdText.text = "1002";
             page.OnClick_ApplyToFriend();
