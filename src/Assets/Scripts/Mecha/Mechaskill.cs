@@ -257,7 +257,7 @@ public class MechaSkills : MonoBehaviour
             MercenaryControl control = list[i].GetComponent<MercenaryControl>();
             if (control.GetMercenaryData.NowHp >= 0)
             {
-                control.GetMercenaryData.NowHp += (int)(control.GetMercenaryData.MaxHp * 0.5f);
+                control.GetMercenaryData.NowHp = Mathf.Min(control.GetMercenaryData.NowHp + (int)(control.GetMercenaryData.MaxHp * 0.5f), control.GetMercenaryData.MaxHp);
                 if (UIMercenaryInfo.MercenaryBloodChange != null)
                 {
                     UIMercenaryInfo.MercenaryBloodChange(control.GetMercenaryData.mercenaryModel.playerEmployeeId, control.GetMercenaryData.NowHp);
