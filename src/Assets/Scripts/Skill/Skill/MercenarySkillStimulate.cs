@@ -34,6 +34,5 @@ public class MercenarySkillStimulate : MercenarySkillBase
 
     ~MercenarySkillStimulate()
     {
-        RuleManager.Instance.AdditiveAttack(0); 
     }
 }
