@@ -37,7 +37,7 @@ public class MechaChangePageControl : BasicPageControl
 	/// <summary>
 	/// 激活
 	/// </summary>
-	public void SetPageActive()
+	public override void SetPageActive()
 	{
 		InitMechaList();
 		base.SetPageActive();
