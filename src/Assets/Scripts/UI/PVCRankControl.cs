@@ -105,17 +105,20 @@ public class PVCRankControl : MonoBehaviour
 	void CheckCurrentPaging()
 	{
 		//当前页数计算
-		currentPaging = (int)System.Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2));
+		int targetPaging = (int)System.Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2));
 
 
-		//如果当前页数不为lastpage并且不小于负一页,刷新页面
-		if (lastPaging != currentPaging)
+		//如果当前页数不为lastpage并且在有效页范围内,逐页刷新页面
+		while (lastPaging != targetPaging)
 		{
-			if (currentPaging >= 0)
+			int nextPaging = lastPaging + (targetPaging > lastPaging ? 1 : -1);
+			if (nextPaging < 0 || nextPaging >= MaxPaging)
 			{
-				UpdatePaging();
-				lastPaging = currentPaging;
+				break;
 			}
+			currentPaging = nextPaging;
+			UpdatePaging();
+			lastPaging = currentPaging;
 		}
 	}
 
