@@ -101,9 +101,15 @@ public class PowerRankControl : MonoBehaviour
     }
     void CheckCurrentPaging()
     {
-        currentPaging = (int)Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2), 0);
-        if (lastPaging != currentPaging && currentPaging >= 0)
+        int targetPaging = (int)Math.Round((ParentList.anchoredPosition.y - pagingHeight) / (pagingHeight * 2), 0);
+        while (lastPaging != targetPaging)
         {
+            int nextPaging = lastPaging + (targetPaging > lastPaging ? 1 : -1);
+            if (nextPaging < 0 || nextPaging >= MaxPaging)
+            {
+                break;
+            }
+            currentPaging = nextPaging;
             UpdatePaging();
             lastPaging = currentPaging;
         }
