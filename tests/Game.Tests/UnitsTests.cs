@@ -248,6 +248,9 @@ namespace Game.Tests
             Assert.False(fire.WeaponParticle.activeSelf);
 
             var function = mercenary.GetComponent<MercenaryFunction>();
+            // A heal stops at full health.
+            function.MercnearyAddHealth(50);
+            Assert.Equal(300, mercenary.GetComponent<MercenaryData>().NowHp);
             function.MercenaryDecreaseHealth(new DamageData { Damage = 100 });
             Assert.Equal(200, mercenary.GetComponent<MercenaryData>().NowHp);
             Assert.Equal(200, mercenary.GetComponentInChildren<AIMessage_Box>().Hp);
