@@ -1005,6 +1005,13 @@ namespace Game.Tests
             Assert.Equal("6", sixth.armyUI.Text_ArmyRankNum.text);
             Assert.False(control.PagingItemDic[1][1].gameObject.activeSelf);
             Assert.Equal("4", mine.armyUI.Text_ArmyRankNum.text);
+            // A fling past the last page and back leaves the second page's rows where they were.
+            control.ParentList.anchoredPosition = new Vector2(0, 225f + 450f * 5);
+            Engine.RunFrame();
+            control.ParentList.anchoredPosition = new Vector2(0, 225f + 450f);
+            Engine.RunFrame();
+            Assert.Equal("6", sixth.armyUI.Text_ArmyRankNum.text);
+            Assert.Equal("战队1", first.armyUI.Image_ArmyName.text);
             self.SetActive(false);
         }
 
