@@ -435,6 +435,13 @@ namespace Game.Tests
             List<PlayerWeaponModel> list = storage.SortWeapon();
 
             Assert.Equal(new[] { M4, M4Copy, Used, M4Max, AK }, list.Select(w => w.PlayerWeaponId));
+
+            // a player with only his primary and a mercenary's weapon
+            ISFSArray two = new SFSArray();
+            two.AddSFSObject(Weapon(M4, 9001, 1, 1, 1, 1));
+            two.AddSFSObject(Weapon(Used, 9002, 1, 1, 2));
+            PlayerWeaponBll.InitPlayrWeapon(two, new SFSArray());
+            Assert.Equal(new[] { M4, Used }, storage.SortWeapon().Select(w => w.PlayerWeaponId));
         }
 
 
