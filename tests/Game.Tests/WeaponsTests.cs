@@ -222,11 +222,21 @@ namespace Game.Tests
         public void ExpCardsChosenOnTheLevelPageShowTheirCostAndRaiseTheWeaponsLevel()
         {
             NewLobby(1000, 5);
+            NewWarningPage();
             WeaponUpgradeLevelPageControl page;
             WeaponUpgradeInfoItem info = NewLevelPage(out page);
             UICommonPageData.Instance.OnfocusWeapon_Id = M4;
             page.SetPageActive();
             Assert.Equal("100", info.uiWeaponUpgradeInfoItem.Text_NeededExp.text);
+
+            // a weapon chosen and taken off again is not eaten
+            UICommonPageData.Instance.UpdateTempChooseGoodDic(new UICommonPageData.ChooseGood { Goodid = AK, Type = UICommonPageData.ChooseGoodType.Weapon, Number = 1 });
+            UICommonPageData.Instance.UpdateChooseGoodList();
+            UICommonPageData.Instance.UpdateTempChooseGoodDic(new UICommonPageData.ChooseGood { Goodid = AK, Type = UICommonPageData.ChooseGoodType.Weapon, Number = 0 });
+            UICommonPageData.Instance.UpdateChooseGoodList();
+            page.OnClick_UpgradeWeaponLevel();
+            Assert.NotNull(PlayerWeaponBll.GetPlayerWeaponInfo(AK));
+            Assert.Empty(StandInServer.Received);
 
             ChooseCards(SmallCard, 3);
             Assert.Equal("1/6", info.uiWeaponUpgradeInfoItem.Text_ChooseNumberRate.text);
@@ -698,8 +708,11 @@ namespace Game.Tests
             option.transform.SetParent(Warning.transform, false);
             var one = new GameObject("OneButtonPanel");
             one.transform.SetParent(option.transform, false);
-            new GameObject("DoubleButtonPanel").transform.SetParent(option.transform, false);
+            var two = new GameObject("DoubleButtonPanel");
+            two.transform.SetParent(option.transform, false);
             Child<UnityEngine.UI.Text>(Child<UnityEngine.UI.Button>(one.transform, "Button_Sure"), "Text");
+            Child<UnityEngine.UI.Text>(Child<UnityEngine.UI.Button>(two.transform, "Button_Sure"), "Text");
+            Child<UnityEngine.UI.Text>(Child<UnityEngine.UI.Button>(two.transform, "Button_Cancel"), "Text");
         }
 
         [Fact]
