@@ -21,13 +21,13 @@ namespace Game.Tests
         }
 
         // The trooper's model as its asset bundle holds it: an animated body, the gun and the head AIScriptConfig names.
-        internal static void RegisterTrooper()
+        internal static void RegisterTrooper(int type = 1)
         {
-            var prefab = new GameObject("ID1");
+            var prefab = new GameObject("ID" + type);
             new GameObject("model").AddComponent<Animator>().transform.SetParent(prefab.transform);
             new GameObject("gun").transform.SetParent(prefab.transform);
             new GameObject("head").transform.SetParent(prefab.transform);
-            Resources.Register("ID1", prefab);
+            Resources.Register("ID" + type, prefab);
             var box = new GameObject("AIMessageBox");
             box.AddComponent<AIMessage_Box>();
             Resources.Register("Prefabs/Enemy/AIMessageBox", box);
@@ -110,6 +110,28 @@ namespace Game.Tests
             Assert.False(enemy);
         }
     
+        [Fact]
+        public void HostagesAreNoEnemiesSoKillingTheLastEnemyWinsWhileTheyLive()
+        {
+            EngineRun.NewScene();
+            MainGameControl game = IngameTests.PveBattle();
+            RegisterTrooper();
+            RegisterTrooper(9);
+            RegisterTrooper(49);
+            new GameObject("EnemyTimeWarmming").AddComponent<EnemyTimeWarmmingControl>();
+            Engine.RunFrames(10);
+            AIWaveData hostage = Wave(15, 100), harry = Wave(16, 100);
+            hostage.Property.Type = 9;
+            harry.Property.Type = 49;
+            InGameDataSingleton.Instance.GameDataMan.ThisGameAIData.ThisAIWaveDataList.AddRange(new[] { Wave(14, 100), hostage, harry });
+            game.SetGameBegin();
+
+            AIFactory.Instance.AllAliveAIDic[14].AIDecreaseHealth(new DamageData { Damage = 100, Type = DamageType.DOT });
+            Assert.Equal(new[] { 15, 16 }, AIFactory.Instance.AllAliveAIDic.Keys);
+            Assert.Equal(MainGameControl.GameStatus.READYTOEND, game.gameStatus);
+            Assert.True(InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin);
+        }
+
         [Fact]
         public void BuffsChangeTheEnemyForTheirTimeAndAreThenTakenOff()
         {
@@ -207,6 +229,25 @@ namespace Game.Tests
             Engine.RunFrames(3);
             Assert.True(factory.AllAliveAIDic.ContainsKey(21));
             Assert.Equal(new Vector3(0f, 0f, 10f), factory.AllAliveAIDic[21].transform.position);
+        }
+    
+        [Fact]
+        public void SpaceTimeMonitorCallsItsWaveOnlyOnceItsTimeHasPassed()
+        {
+            EngineRun.NewScene();
+            var factory = Factory();
+            AIWaveData leader = Wave(22, 100), called = Wave(23, 100);
+            called.BornType = AIBornType.CALLED;
+            var monitor = new AIActionData { ActionReason = new AIActionReason { Type = 4, Value = "2" } };
+            monitor.ActionResultList.Add(new AIActionResult { Type = AIData.ActionContent.RoutineName, ID = 23 });
+            leader.ActionDataList.Add(monitor);
+            factory.AIWaveDataList.AddRange(new[] { leader, called });
+            factory.CreateAIByIC(22);
+
+            Engine.RunSeconds(1.5f);
+            Assert.False(factory.AllAliveAIDic.ContainsKey(23));
+            Engine.RunSeconds(1f);
+            Assert.True(factory.AllAliveAIDic.ContainsKey(23));
         }
     
         [Fact]
