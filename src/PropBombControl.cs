@@ -343,7 +343,7 @@ public class PropBombControl : MonoBehaviour {
 						int playerBlood = order.Object.GetComponent<RoleStatusManager>().RoleData.Blood;
 						int damage = (int)(playerBlood * PropData.PVPMultiple + skillPlus);
 						DamageData tempdamageData = new DamageData();
-						tempdamageData.Damage = (int)damage;
+						tempdamageData.Damage = damage;
 						tempdamageData.DamageFrom = ownPlayerID;
 						
 						if(PropData.Type == PropType.Grenade)
@@ -413,7 +413,7 @@ public class PropBombControl : MonoBehaviour {
 		if(distance <= PropData.Rang)
 		{
 			int damage = (int)(PropData.Damage * PropData.PlayerMultiple);
-			damageData.Damage = (int)damage;
+			damageData.Damage = damage;
 			if(PropData.Type == PropType.Grenade)
 			{
 				damageData.Type = DamageType.PROP_GRENADE_DAMAGE;

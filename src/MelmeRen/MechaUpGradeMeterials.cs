@@ -26,7 +26,7 @@ public class MechaUpGradeMeterials : MonoBehaviour {
     public void InitData(int type,int id,int num,int q)
     {
         uiMeterials.textUpGradeNum.gameObject.SetActive(true);
-        Parameters param = Singleton<PrimaryData>.Instance.GetMaterialsInfo((MaterialsTypeEnum)type, (int)id);
+        Parameters param = Singleton<PrimaryData>.Instance.GetMaterialsInfo((MaterialsTypeEnum)type, id);
         if (type == (int )MaterialsTypeEnum .ChallengeMedalGoodsType)
         {
 

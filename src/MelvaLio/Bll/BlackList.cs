@@ -56,7 +56,7 @@ namespace MelvaLio.Bll
         /// <param name="obj"></param>
         public void InitBlakcList(ISFSArray obj)
         {
-            ISFSArray array = (ISFSArray)obj;
+            ISFSArray array = obj;
             blacklist = new List<BlackPlayerModel>();
             for (int i = 0; i < array.Count; i++)
             {

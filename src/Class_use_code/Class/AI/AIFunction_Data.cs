@@ -409,7 +409,7 @@ public class AIFunction_Data : MonoBehaviour
         lock (this) {
             Debug.Log("同步AI前AI的同步信息：" + waveData.IC + ",路点:" + nowPoint + ",事件点:" + nowPointActionNum
                 + ",事件次数:" + actionNum + ",状态:" + state + ",位置:" + transform.position
-                + ",行为:" + actionindex + (AIActionType)actionindex);
+                + ",行为:" + actionindex + actionindex);
 
             Debug.Log("同步AI：" + infomodel.AIIC + ",路点:" + infomodel.nowPoint + ",事件点:" + infomodel.nowPointActionNum
                 + ",事件次数:" + infomodel.actionNum + ",状态:" + (UpdateBehaviorState)infomodel.state 

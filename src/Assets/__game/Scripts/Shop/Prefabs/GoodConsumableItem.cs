@@ -78,7 +78,7 @@ public class GoodConsumableItem : GoodBasicItem
         if (this.uiConsumableItem.Text_Name)
         {
             this.uiConsumableItem.Text_Name.text = this.playerConsume.ConsumeBaseInfo.Name;
-            this.uiConsumableItem.Text_Name.color = UICommonUtils.GetColorByQuality((int)consume.Quality);
+            this.uiConsumableItem.Text_Name.color = UICommonUtils.GetColorByQuality(consume.Quality);
         }
 
         if (this.uiConsumableItem.Quality)

@@ -207,7 +207,7 @@ public class GoodMaterialItem : GoodBasicItem
             soldMoney = material.Price;
             uiGoodMaterialItem.soldType = material.ResourceType;
         }
-        ColorLevel = (int)this.mechaMaterial.MechaMatBaseInfo.ColorLevel;
+        ColorLevel = this.mechaMaterial.MechaMatBaseInfo.ColorLevel;
         if (this.uiGoodMaterialItem.Image_Icon && UICommonUtils.LoadSprite(IconName) != null)
         {
             this.uiGoodMaterialItem.Image_Icon.sprite = UICommonUtils.LoadSprite(IconName);
