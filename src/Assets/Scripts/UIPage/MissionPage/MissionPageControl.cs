@@ -52,7 +52,7 @@ public class MissionPageControl : BasicPageControl
             var MissionInfoModel=MissionInfoBll.Instance.GetMissionInfo(PlayerMissionBll.Instance.missionList[i].MissionID);
            if (MissionInfoModel == null)
             {continue;}
-            if (MissionInfoModel.MissionType == 2)
+            if (MissionInfoModel.MissionType == (int)MissionTypeEnum.EveryDay)
             {
                   EveryDayList.Add(PlayerMissionBll.Instance.missionList[i]);
             }else

@@ -351,7 +351,7 @@ public class RedPointControl : MonoBehaviour
             if (missionList[i].MissionStatus == true)
             {
                 MissionInfoModel modes = Singleton<MissionInfoBll>.Instance.GetMissionInfo(missionList[i].MissionID);
-                if (modes.MissionType == 1) { missionSecondStatus.MainLine = true; }
+                if (modes.MissionType == (int)MissionTypeEnum.MainLine) { missionSecondStatus.MainLine = true; }
                 else { missionSecondStatus.EveryDay = true; }
                 this.MissionStatus = true;
                 this.MissionCompleteStatus = false;
