@@ -466,19 +466,19 @@ public static class UICommonUtils {
     public static Sprite GetCostType(int type)
     {
         StringBuilder spritename = new StringBuilder(20);
-        if (type == 1)
+        if (type == (int)ResourceTypeEnum.HardMoney)
         {
             spritename.Append("Icon_Gem");
         }
-        if (type == 2)
+        if (type == (int)ResourceTypeEnum.SoftMoney)
         {
             spritename.Append("Icon_GoldCoin");
         }
-        if (type == 3)
+        if (type == (int)ResourceTypeEnum.PK_Money)
         {
             spritename.Append("Icon_PKCoin");
         }
-        if (type == 4)
+        if (type == (int)ResourceTypeEnum.ChallengeMoney)
         {
             spritename.Append("Icon_ChallengeCoin");
         }
