@@ -173,8 +173,8 @@ namespace MelvaLio.Bll
             //玩家功能开启解锁数据
             if (response.ContainsKey("funre"))
             {
-                ISFSArray gdere = response.GetSFSArray("funre");
-                Singleton<FunctionDataConfigBll>.Instance.HandlerServerData(gdere);
+                ISFSArray functionUnlockData = response.GetSFSArray("funre");
+                Singleton<FunctionDataConfigBll>.Instance.HandlerServerData(functionUnlockData);
             }
             //玩家好友信息数据
             if (response.ContainsKey("fris"))
