@@ -42,7 +42,7 @@ public class AIFunction_Attack : MonoBehaviour
 
     int FireEffect = 0;//开枪第几下
     AIWaveData aiData;
-    Transform ttt;
+    Transform targetTransform;
     public List<Vector3> GrenadeList;
     public GameObject TargetGrenade;
     public string GetSoundEffectName(AIControl.AIType type)
@@ -137,8 +137,8 @@ public class AIFunction_Attack : MonoBehaviour
     /// </summary>
     public void ShootAttack()
     {
-        ttt = getFunction.AI_Data.GetTarget(false).transform;
-        LookAtHorizontally(ttt);
+        targetTransform = getFunction.AI_Data.GetTarget(false).transform;
+        LookAtHorizontally(targetTransform);
         if (getFunction.AI_Data.LastStateIsCrouch())
         {
             getFunction.AI_Animator.Play("Shoot 0");  
@@ -175,9 +175,9 @@ public class AIFunction_Attack : MonoBehaviour
         }
         else
         {
-            if (ttt != null && isLookAt)
+            if (targetTransform != null && isLookAt)
             {
-                LookAtHorizontally(ttt);
+                LookAtHorizontally(targetTransform);
             }
             return false;
         }
@@ -205,10 +205,10 @@ public class AIFunction_Attack : MonoBehaviour
     public void FireLaser(GameObject o = null)
     {
         bool isSimpleLaset = true;
-        if (ttt == null)
+        if (targetTransform == null)
         {
-            ttt = getFunction.AI_Data.GetTarget(false).transform;
-            LookAtHorizontally(ttt);        
+            targetTransform = getFunction.AI_Data.GetTarget(false).transform;
+            LookAtHorizontally(targetTransform);        
         }
 
         if (o == null)
@@ -221,19 +221,19 @@ public class AIFunction_Attack : MonoBehaviour
 
         if (isAcc)
         {
-            RoleHealthControl playerRole = ttt.GetComponent<RoleHealthControl>();
+            RoleHealthControl playerRole = targetTransform.GetComponent<RoleHealthControl>();
             if (playerRole)
             {
                 ShootRay = new Ray(o.transform.position, playerRole.PlayerCollider.position - o.transform.position);
             }
             else
             {
-                ShootRay = new Ray(o.transform.position, ttt.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - o.transform.position);
+                ShootRay = new Ray(o.transform.position, targetTransform.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - o.transform.position);
             }
         }
         else
         {
-            ShootRay = new Ray(o.transform.position, ttt.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - o.transform.position);
+            ShootRay = new Ray(o.transform.position, targetTransform.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - o.transform.position);
         }
 
         if (Physics.Raycast(ShootRay, out ShootHit, 200, (int)ShootLay))//射击层
@@ -464,11 +464,11 @@ public class AIFunction_Attack : MonoBehaviour
             return;
         }
 
-        if (ttt == null
+        if (targetTransform == null
             && go == null)
         {
-            ttt = getFunction.AI_Data.GetTarget(false).transform;
-            LookAtHorizontally(ttt);   
+            targetTransform = getFunction.AI_Data.GetTarget(false).transform;
+            LookAtHorizontally(targetTransform);   
         }
 
 
@@ -476,19 +476,19 @@ public class AIFunction_Attack : MonoBehaviour
         {
             if (isAcc)
             {
-                RoleHealthControl playerRole = ttt.GetComponent<RoleHealthControl>();
+                RoleHealthControl playerRole = targetTransform.GetComponent<RoleHealthControl>();
                 if (playerRole)
                 {
                     ShootRay = new Ray(GunPos.transform.position, playerRole.PlayerCollider.position - GunPos.transform.position);
                 }
                 else
                 {
-                    ShootRay = new Ray(GunPos.transform.position, ttt.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - GunPos.transform.position);
+                    ShootRay = new Ray(GunPos.transform.position, targetTransform.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - GunPos.transform.position);
                 }
             }
             else
             {
-                ShootRay = new Ray(GunPos.transform.position, ttt.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - GunPos.transform.position);
+                ShootRay = new Ray(GunPos.transform.position, targetTransform.position + new Vector3(0, 0.8f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) * 0.8f / 100 - GunPos.transform.position);
             }
         }
         else
@@ -1233,7 +1233,7 @@ public class AIFunction_Attack : MonoBehaviour
         Ray[] RayShot = new Ray[num];
         for (int i = 0; i < num; i++)
         {
-            RayShot[i] = new Ray(GunPos.transform.position, ttt.position + new Vector3(0, 0.5f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) / 100 - GunPos.transform.position);
+            RayShot[i] = new Ray(GunPos.transform.position, targetTransform.position + new Vector3(0, 0.5f, 0) + UnityEngine.Random.onUnitSphere * (100 - aiData.Property.HitRate) / 100 - GunPos.transform.position);
         }
 
         BulletControl LastBullet = null;
