@@ -1366,11 +1366,11 @@ public class AIFunction_Attack : MonoBehaviour
         }
         else
         {
-            GameObject ttttt = (GameObject)Instantiate(Resources.Load("Par_Effect_Red"));
-            ttttt.transform.parent = this.GetComponentInChildren<AIAnimationEven>().SecondWeapon.transform;
-            ttttt.transform.localScale = new Vector3(1, 1, 1);
-            ttttt.transform.localEulerAngles = Vector3.zero;
-            ttttt.transform.localPosition = Vector3.zero;
+            GameObject redEffect = (GameObject)Instantiate(Resources.Load("Par_Effect_Red"));
+            redEffect.transform.parent = this.GetComponentInChildren<AIAnimationEven>().SecondWeapon.transform;
+            redEffect.transform.localScale = new Vector3(1, 1, 1);
+            redEffect.transform.localEulerAngles = Vector3.zero;
+            redEffect.transform.localPosition = Vector3.zero;
         }
 
         myPropbombPrefabInit2.GetComponent<PropBombControl>().InitData(propData, false, aiData.IC);
