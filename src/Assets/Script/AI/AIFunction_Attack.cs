@@ -1186,12 +1186,12 @@ public class AIFunction_Attack : MonoBehaviour
         int num = (int)(this.getFunction.AI_Data.waveData.Property.Attack * 1.5f);
         for (int j = 0; j < hurtList.Count; j++)
         {
-            DamageData ddd = new DamageData();
-            ddd.DamageFrom = -1;
-            ddd.Damage = num;
-            ddd.Type = DamageType.PROP_DAMAGE;
-            ddd.DamageScreenPosition = Camera.main.WorldToScreenPoint(hurtList[j].transform.position + Vector3.up * 0.8f);
-            hurtList[j].AIDecreaseHealth(ddd);
+            DamageData damageData = new DamageData();
+            damageData.DamageFrom = -1;
+            damageData.Damage = num;
+            damageData.Type = DamageType.PROP_DAMAGE;
+            damageData.DamageScreenPosition = Camera.main.WorldToScreenPoint(hurtList[j].transform.position + Vector3.up * 0.8f);
+            hurtList[j].AIDecreaseHealth(damageData);
             if (hurtList[j].rigidbody)
                 hurtList[j].rigidbody.AddExplosionForce(0.2f, transform.position, dis, 3, ForceMode.Impulse);
 
