@@ -32,7 +32,7 @@ public class LegionSettingPage : BasicPageControl
         Icon.sprite = UICommonUtils.LoadSprite(HasLegionPage.Instance.uiInfo.LegionIcon.sprite.name.ToString());
         LegionCheck();
         LegionJoinLevel();
-        if ((HasLegionPage.Duty)HasLegionPage.Instance.duty == HasLegionPage.Duty.low)
+        if (HasLegionPage.Instance.duty == HasLegionPage.Duty.low)
         {
             imageShield.gameObject.SetActive(true);
             buttonsShield.gameObject.SetActive(true);
@@ -213,7 +213,7 @@ public class LegionSettingPage : BasicPageControl
     public void OutLegion()
     {
         //更改条件2  如果战队人数大于1人且并且为队长则不能退出战队  必须转移队长
-        if (HasLegionPage.Instance.allLegionMemberList.Count > 1 && (HasLegionPage.Duty)HasLegionPage.Instance.duty == HasLegionPage.Duty.high)
+        if (HasLegionPage.Instance.allLegionMemberList.Count > 1 && HasLegionPage.Instance.duty == HasLegionPage.Duty.high)
         {
             HasLegionPage.Instance.uiInfo.LegionIcon.sprite = UICommonUtils.LoadSprite(HasLegionPage.Instance.legionBaseInfo.LegionIcon);
             CommonToolPageManager.Instance.Current_Tips = "需转移战队长才可退出战队";

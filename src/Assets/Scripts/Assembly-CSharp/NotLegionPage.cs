@@ -88,7 +88,7 @@ public class NotLegionPage : BasicPageControl
         {
             allLegionList = new List<LegionSimpleInfoModel>();
             //获得全部战队
-            allLegionList = (List<LegionSimpleInfoModel>)LegionSystemManager.Instance.AllLegionList;
+            allLegionList = LegionSystemManager.Instance.AllLegionList;
             if (allLegionList != null)
             {
                 GetTenLegionData(allLegionList);

@@ -1710,7 +1710,7 @@ public class GamePlayerManager : MonoBehaviour
     //速度更新处理
     private void OnNetSpeedCommandHandlerGve(ISFSObject parameter)
     {
-        int sendstance = (int)parameter.GetInt(GVEConst.GVE_POSITION);
+        int sendstance = parameter.GetInt(GVEConst.GVE_POSITION);
         if (GamePlayerManager.Instance.IsLocalPlayer(sendstance))
         {
             float sendtimer = parameter.GetFloat(GVEConst.TIME_STAMP);

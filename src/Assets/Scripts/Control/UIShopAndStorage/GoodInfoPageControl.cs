@@ -96,7 +96,7 @@ public class GoodInfoPageControl : BasicPageControl
                         MaterialsPriceModel materialspricemodel = MaterialsPriceBll.Instance.GetMateriaslPriceModel(MaterialsTypeEnum.Consumption, id, PriceTypeEnum.Sale);
                         if (materialspricemodel != null)
                         {
-                            goodSoldPageControl.InitData(playerconsummodel.ConsumeBaseInfo.Name, playerconsummodel.Number, materialspricemodel.Price, materialspricemodel.ResourceType, (int)playerconsummodel.ConsumeBaseInfo.Quality, playerconsummodel.ConsumeBaseInfo.IconName);
+                            goodSoldPageControl.InitData(playerconsummodel.ConsumeBaseInfo.Name, playerconsummodel.Number, materialspricemodel.Price, materialspricemodel.ResourceType, playerconsummodel.ConsumeBaseInfo.Quality, playerconsummodel.ConsumeBaseInfo.IconName);
                         }
                         else
                         {

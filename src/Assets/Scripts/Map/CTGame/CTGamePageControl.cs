@@ -46,7 +46,7 @@ public class CTGamePageControl : BasicPageControl
         base.SetPageActive();
 
         //设置游戏模式和难度
-        (InGameDataSingleton.Instance as InGameDataSingleton).GameDataMan.SetGameData(MainGameMode.PVC, MainGameDifficulty.EASY, 0);
+        InGameDataSingleton.Instance.GameDataMan.SetGameData(MainGameMode.PVC, MainGameDifficulty.EASY, 0);
 
         message = PlayerGameDataInfoBll.GetPlayerInfo();
 

@@ -129,7 +129,7 @@ public class PVCRelifeControl : BasicPageControl
 
     public void CancelButton()
     {
-        (InGameDataSingleton.Instance as InGameDataSingleton).GameStatisticsManager.CommonStatisticsData.GameWin = false;
+        InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin = false;
 
         if (GamePlayerManager.Instance.MainPlayer)
         {

@@ -30,7 +30,7 @@ public class PVCResultPage : BasicPageControl
 
     public void Init()
     {
-        bool state = (InGameDataSingleton.Instance as InGameDataSingleton).GameStatisticsManager.CommonStatisticsData.GameWin;
+        bool state = InGameDataSingleton.Instance.GameStatisticsManager.CommonStatisticsData.GameWin;
         if (state)
         {
             winPage.SetPageActive();

@@ -76,7 +76,7 @@ public class AIAppearControl : BasicPageControl
                 else
                 {
                     TipsPath = string.Format("{0}_{1}", PlayerGameDataInfoBll.GetPlayerInfo().PlayerId, conditionList[i].GetInt("ic"));
-                    int showTips =(int) PlayerPrefs.GetInt(TipsPath, 0);
+                    int showTips = PlayerPrefs.GetInt(TipsPath, 0);
                     if (showTips == 0)
                     {
                         IshaveTips = true;
@@ -112,7 +112,7 @@ public class AIAppearControl : BasicPageControl
             {
                 Invoke("FightFreshTouch", 2.0f);
                 TipsPath = string.Format("{0}_{1}", PlayerGameDataInfoBll.GetPlayerInfo().PlayerId, conditionList[i].GetInt("ic"));
-                int showTips = (int)PlayerPrefs.GetInt(TipsPath, 0);
+                int showTips = PlayerPrefs.GetInt(TipsPath, 0);
                 if (showTips == 0)
                 {
                     ShowNormalTips(conditionList[i].GetUtfString("tips"));

@@ -127,7 +127,7 @@ public class MercenaryFunction : MonoBehaviour {
         {
             PropEffect.gameObject.SetActive(true);
         }
-        control.GetMercenaryData.NowHp = Mathf.Min(control.GetMercenaryData.NowHp + (int)AddBlood, (int)control.GetMercenaryData.MaxHp);
+        control.GetMercenaryData.NowHp = Mathf.Min(control.GetMercenaryData.NowHp + (int)AddBlood, control.GetMercenaryData.MaxHp);
         control.GetMercenaryData.Message.SetBoold(-AddBlood);
         if ( UIMercenaryInfo.MercenaryBloodChange != null)
         {
