@@ -255,8 +255,7 @@ public class BunkerFactory : MonoBehaviour {
         string path  = string.Format("Par_{0}(Clone)", currentBunkerName);
         if (BunkerParDic.ContainsKey(path))
         {
-            GameObject tempobj = BunkerParDic[path];
-            return tempobj;
+            return BunkerParDic[path];
         }
         return null;
     }

@@ -375,12 +375,10 @@ public class VIPPageControl : BasicPageControl {
 		switch(vipmodel.textType)
 		{
 		case TextTypeEnum.Int:
-			string te = string.Format(vipmodel.Description, vipmodel.VIPLevelEffect[currentVIPLevel]) + "\n";
-			return te;
+			return string.Format(vipmodel.Description, vipmodel.VIPLevelEffect[currentVIPLevel]) + "\n";
 		case TextTypeEnum.Percent:
-			te = string.Format(vipmodel.Description, 
+			return string.Format(vipmodel.Description, 
 			                              vipmodel.VIPLevelEffect[currentVIPLevel] * 100) + "\n";
-			return te;
 		default:
 			return string.Empty;
 		}
