@@ -48,7 +48,7 @@ public class MoveBehaviorCommon : MoveBehavior
                 }
                 break;
             case MoveState.OverBehavior:
-                if (getFunction.AI_Data.waveData.Property.Type == 10)
+                if (getFunction.AI_Data.waveData.Property.Type == (int)AIControl.AIType.HostageFemale)
                 {
                     if (source)
                     {

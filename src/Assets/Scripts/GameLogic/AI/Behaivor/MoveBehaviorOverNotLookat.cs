@@ -39,7 +39,7 @@ public class MoveBehaviorOverNotLookat : MoveBehavior
                 }
                 break;
             case MoveState.UpdateBehavior:
-				if (getFunction.AI_Data.waveData.Property.Type == 10)
+				if (getFunction.AI_Data.waveData.Property.Type == (int)AIControl.AIType.HostageFemale)
 				{
 					if(source == null)
 						source = MusicManager.Instance.PlayAudioOrStop("59", true, null, getFunction.gameObject);
@@ -51,7 +51,7 @@ public class MoveBehaviorOverNotLookat : MoveBehavior
                 }
                 break;
             case MoveState.OverBehavior:
-                if (getFunction.AI_Data.waveData.Property.Type == 10)
+                if (getFunction.AI_Data.waveData.Property.Type == (int)AIControl.AIType.HostageFemale)
                 {
                     if (source)
                     {
