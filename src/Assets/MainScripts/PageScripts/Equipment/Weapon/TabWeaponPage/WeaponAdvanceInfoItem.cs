@@ -86,7 +86,7 @@ using MelvaLio.Model.MF;
         {
             foreach(var item in cost)
             {
-                if(item.MatType==1)
+                if(item.MatType==(int)MaterialsTypeEnum.Weapon)
                 {
                     sameWeaponNum = item.MatNum;
                 }
