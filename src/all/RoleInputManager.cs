@@ -310,8 +310,8 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnChangeWeaponCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             this.roleStatusManager.ChangePlayerStatus(PlayerStatus.CHANGEWEAPON);
         }
@@ -323,8 +323,8 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             this.roleStatusManager.ChangePlayerStatus(PlayerStatus.CHANGEWEAPON);
         }
@@ -332,9 +332,9 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnFireCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
         int num = parameter.GetInt(GVEConst.FIRE_IS_FIRE);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             if (parameter.ContainsKey(GVEConst.FIRE_SCOPE))
             {
@@ -350,9 +350,9 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
         int num = parameter.GetInt(PVPConst.FIRE_IS_FIRE);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             if (parameter.ContainsKey(PVPConst.FIRE_SCOPE))
             {
@@ -364,8 +364,8 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnHiddenCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int) && (this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_ATTACK || this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_READYTOATTACK))
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position) && (this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_ATTACK || this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_READYTOATTACK))
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
             this.roleStatusManager.ChangePlayerStatus(PlayerStatus.HIDDEN);
@@ -378,8 +378,8 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId && (this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_ATTACK || this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_READYTOATTACK))
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId && (this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_ATTACK || this.roleStatusManager.ThisPlayerStatus == PlayerStatus.MODE2_READYTOATTACK))
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
             this.roleStatusManager.ChangePlayerStatus(PlayerStatus.HIDDEN);
@@ -388,10 +388,10 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnMoveCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
         int num = parameter.GetInt(GVEConst.MOVE_WAY);
         int num1 = parameter.GetInt(GVEConst.MOVE_POS);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
             if (num == 0)
@@ -417,10 +417,10 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
         int num = parameter.GetInt(PVPConst.MOVE_WAY);
         int num1 = parameter.GetInt(PVPConst.MOVE_POS);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
             if (num == 0)
@@ -442,9 +442,9 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnPropCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
         int num = parameter.GetInt(GVEConst.PROP_TYPE);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             Debug.LogError(string.Concat(base.name, "使用到道具", num));
             if (parameter.ContainsKey(GVEConst.PROP_SCOPE))
@@ -466,9 +466,9 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
         int num = parameter.GetInt(PVPConst.PROP_TYPE);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             if (parameter.ContainsKey(PVPConst.PROP_SCOPE))
             {
@@ -484,8 +484,8 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnReloadCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             this.roleStatusManager.SetPlayerReloadInPvp();
         }
@@ -497,8 +497,8 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             this.roleStatusManager.SetPlayerReloadInPvp();
         }
@@ -506,8 +506,8 @@ public class RoleInputManager : MonoBehaviour
 
     private void OnScopeCommandHandlerGve(ISFSObject parameter)
     {
-        int @int = parameter.GetInt(GVEConst.GVE_POSITION);
-        if (this.roleStatusManager.IsThisRole(@int) && !GamePlayerManager.Instance.IsLocalPlayer(@int))
+        int position = parameter.GetInt(GVEConst.GVE_POSITION);
+        if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             float[] floatArray = parameter.GetFloatArray(GVEConst.SCOPE_SCOPE);
             if (floatArray.Length != 3)
@@ -525,8 +525,8 @@ public class RoleInputManager : MonoBehaviour
         {
             return;
         }
-        int @int = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        if (this.roleStatusManager.RoleData.PlayerID == @int && @int != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
+        int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
+        if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             float[] floatArray = parameter.GetFloatArray(PVPConst.SCOPE_SCOPE);
             if (floatArray.Length != 3)
