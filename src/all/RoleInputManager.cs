@@ -333,14 +333,14 @@ public class RoleInputManager : MonoBehaviour
     private void OnFireCommandHandlerGve(ISFSObject parameter)
     {
         int position = parameter.GetInt(GVEConst.GVE_POSITION);
-        int num = parameter.GetInt(GVEConst.FIRE_IS_FIRE);
+        int firing = parameter.GetInt(GVEConst.FIRE_IS_FIRE);
         if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             if (parameter.ContainsKey(GVEConst.FIRE_SCOPE))
             {
                 this.ProcessScopeGve(parameter.GetFloatArray(GVEConst.FIRE_SCOPE), 1);
             }
-            this.roleStatusManager.UpdatePlayerFireInPvp(num);
+            this.roleStatusManager.UpdatePlayerFireInPvp(firing);
         }
     }
 
@@ -351,14 +351,14 @@ public class RoleInputManager : MonoBehaviour
             return;
         }
         int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        int num = parameter.GetInt(PVPConst.FIRE_IS_FIRE);
+        int firing = parameter.GetInt(PVPConst.FIRE_IS_FIRE);
         if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             if (parameter.ContainsKey(PVPConst.FIRE_SCOPE))
             {
                 this.ProcessScopePvp(parameter.GetFloatArray(PVPConst.FIRE_SCOPE), 1);
             }
-            this.roleStatusManager.UpdatePlayerFireInPvp(num);
+            this.roleStatusManager.UpdatePlayerFireInPvp(firing);
         }
     }
 
@@ -389,22 +389,22 @@ public class RoleInputManager : MonoBehaviour
     private void OnMoveCommandHandlerGve(ISFSObject parameter)
     {
         int position = parameter.GetInt(GVEConst.GVE_POSITION);
-        int num = parameter.GetInt(GVEConst.MOVE_WAY);
-        int num1 = parameter.GetInt(GVEConst.MOVE_POS);
+        int moveWay = parameter.GetInt(GVEConst.MOVE_WAY);
+        int movePos = parameter.GetInt(GVEConst.MOVE_POS);
         if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
-            if (num == 0)
+            if (moveWay == 0)
             {
                 this.roleStatusManager.ChangePlayerStatus(PlayerStatus.ROLLING_LEFT);
                 return;
             }
-            if (num == 1)
+            if (moveWay == 1)
             {
                 this.roleStatusManager.ChangePlayerStatus(PlayerStatus.ROLLING_RIGHT);
                 return;
             }
-            if (num == 2)
+            if (moveWay == 2)
             {
                 this.roleStatusManager.SetRollingOver();
             }
@@ -418,22 +418,22 @@ public class RoleInputManager : MonoBehaviour
             return;
         }
         int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        int num = parameter.GetInt(PVPConst.MOVE_WAY);
-        int num1 = parameter.GetInt(PVPConst.MOVE_POS);
+        int moveWay = parameter.GetInt(PVPConst.MOVE_WAY);
+        int movePos = parameter.GetInt(PVPConst.MOVE_POS);
         if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             this.roleStatusManager.ResumePlayerRotationInPvp();
-            if (num == 0)
+            if (moveWay == 0)
             {
                 this.roleStatusManager.ChangePlayerStatus(PlayerStatus.ROLLING_LEFT);
                 return;
             }
-            if (num == 1)
+            if (moveWay == 1)
             {
                 this.roleStatusManager.ChangePlayerStatus(PlayerStatus.ROLLING_RIGHT);
                 return;
             }
-            if (num == 2)
+            if (moveWay == 2)
             {
                 this.roleStatusManager.SetRollingOver();
             }
@@ -443,10 +443,10 @@ public class RoleInputManager : MonoBehaviour
     private void OnPropCommandHandlerGve(ISFSObject parameter)
     {
         int position = parameter.GetInt(GVEConst.GVE_POSITION);
-        int num = parameter.GetInt(GVEConst.PROP_TYPE);
+        int propType = parameter.GetInt(GVEConst.PROP_TYPE);
         if (this.roleStatusManager.IsThisRole(position) && !GamePlayerManager.Instance.IsLocalPlayer(position))
         {
-            Debug.LogError(string.Concat(base.name, "使用到道具", num));
+            Debug.LogError(string.Concat(base.name, "使用到道具", propType));
             if (parameter.ContainsKey(GVEConst.PROP_SCOPE))
             {
                 float[] floatArray = parameter.GetFloatArray(GVEConst.PROP_SCOPE);
@@ -456,7 +456,7 @@ public class RoleInputManager : MonoBehaviour
                     Debug.LogError(string.Concat("道具坐标为：", this.roleStatusManager.PropPosInNet));
                 }
             }
-            this.roleStatusManager.UsePropInPvp(num);
+            this.roleStatusManager.UsePropInPvp(propType);
         }
     }
 
@@ -467,7 +467,7 @@ public class RoleInputManager : MonoBehaviour
             return;
         }
         int ownerId = parameter.GetInt(PVPConst.PVP_OWNER_ID);
-        int num = parameter.GetInt(PVPConst.PROP_TYPE);
+        int propType = parameter.GetInt(PVPConst.PROP_TYPE);
         if (this.roleStatusManager.RoleData.PlayerID == ownerId && ownerId != Singleton<MelvaLio.Bll.PlayerData>.Instance.BaseData.PlayerId)
         {
             if (parameter.ContainsKey(PVPConst.PROP_SCOPE))
@@ -478,7 +478,7 @@ public class RoleInputManager : MonoBehaviour
                     this.roleStatusManager.PropPosInNet = new Vector3(floatArray[0], floatArray[1], floatArray[2]);
                 }
             }
-            this.roleStatusManager.UsePropInPvp(num);
+            this.roleStatusManager.UsePropInPvp(propType);
         }
     }
 
