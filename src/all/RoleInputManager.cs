@@ -41,8 +41,8 @@ public class RoleInputManager : MonoBehaviour
             this.RoleCenter = base.transform.FindChild("RoleCenter").transform;
         }
         this.AimTrans.LookAt(target);
-        Vector3 vector3 = new Vector3(0f, this.AimTrans.eulerAngles.y + fixAngle, 0f);
-        this.RoleCenter.eulerAngles = vector3;
+        Vector3 angle = new Vector3(0f, this.AimTrans.eulerAngles.y + fixAngle, 0f);
+        this.RoleCenter.eulerAngles = angle;
     }
 
     public void AIChangeWeapon()
@@ -514,8 +514,8 @@ public class RoleInputManager : MonoBehaviour
             {
                 return;
             }
-            Vector3 vector3 = new Vector3(0f, floatArray[1], 0f);
-            this.roleStatusManager.UpdatePlayerRotationInPvp(vector3);
+            Vector3 angle = new Vector3(0f, floatArray[1], 0f);
+            this.roleStatusManager.UpdatePlayerRotationInPvp(angle);
         }
     }
 
@@ -533,8 +533,8 @@ public class RoleInputManager : MonoBehaviour
             {
                 return;
             }
-            Vector3 vector3 = new Vector3(0f, floatArray[1], 0f);
-            this.roleStatusManager.UpdatePlayerRotationInPvp(vector3);
+            Vector3 angle = new Vector3(0f, floatArray[1], 0f);
+            this.roleStatusManager.UpdatePlayerRotationInPvp(angle);
         }
     }
 
@@ -550,9 +550,9 @@ public class RoleInputManager : MonoBehaviour
             {
                 return;
             }
-            Vector3 vector3 = new Vector3(scope[0], scope[1], scope[2]);
-            Vector3 vector31 = new Vector3(scope[3], scope[4], scope[5]);
-            this.roleStatusManager.PVPShootRay = new Ray(vector3, vector31);
+            Vector3 origin = new Vector3(scope[0], scope[1], scope[2]);
+            Vector3 direction = new Vector3(scope[3], scope[4], scope[5]);
+            this.roleStatusManager.PVPShootRay = new Ray(origin, direction);
             return;
         }
         if (scopeMode != 2)
@@ -578,9 +578,9 @@ public class RoleInputManager : MonoBehaviour
             {
                 return;
             }
-            Vector3 vector3 = new Vector3(scope[0], scope[1], scope[2]);
-            Vector3 vector31 = new Vector3(scope[3], scope[4], scope[5]);
-            this.roleStatusManager.PVPShootRay = new Ray(vector3, vector31);
+            Vector3 origin = new Vector3(scope[0], scope[1], scope[2]);
+            Vector3 direction = new Vector3(scope[3], scope[4], scope[5]);
+            this.roleStatusManager.PVPShootRay = new Ray(origin, direction);
             return;
         }
         if (scopeMode != 2)
