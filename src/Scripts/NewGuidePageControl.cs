@@ -62,7 +62,7 @@ public class NewGuidePageControl : BasicPageControl
         base.SetPageDeactive();
     }
 
-    static string tttt = string.Empty;
+    static string lastGuideStep = string.Empty;
     public void Init(Parameters guide)
     {
         if (guide.GetInt("id") == 1014 && TechDataConfigBll.Instance.GuideRecord.ContainsKey(1014))
@@ -75,12 +75,12 @@ public class NewGuidePageControl : BasicPageControl
         PlayerPrefs.SetInt("NowStep",guide.GetInt("id"));
         if (guide.GetInt("isReconnect") == 1 && guide.GetInt("isReconnectPass") == 1)
             return;
-        if (tttt.Equals(guide.GetInt("id") + "___" + guide.GetInt("stepId")))
+        if (lastGuideStep.Equals(guide.GetInt("id") + "___" + guide.GetInt("stepId")))
         {
             SetPageActive();
             return;
         }
-        tttt = guide.GetInt("id") + "___" + guide.GetInt("stepId");
+        lastGuideStep = guide.GetInt("id") + "___" + guide.GetInt("stepId");
         markButton = temptemp;
         if (guide.GetInt("isShowPeople") == 1)
         {
