@@ -1513,7 +1513,7 @@ namespace MelvaLio.Game.PVE
             {
                 PlayerData.Instance.AddRewardToStore(currentRandomRewardDic[key], 1);
             }
-            if((int)sectionserverid == MechaSystemManager.Instance.UnLockMechaSection && !MechaSystemManager.Instance.MechaSystemIsActive)
+            if(sectionserverid == MechaSystemManager.Instance.UnLockMechaSection && !MechaSystemManager.Instance.MechaSystemIsActive)
             {
                MechaSystemManager.Instance.CreateNewMechaData();
             }

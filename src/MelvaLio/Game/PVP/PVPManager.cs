@@ -419,7 +419,7 @@ namespace MelvaLio.Game.PVP
 		{
 			if(teammatesInfoList.ContainsKey(position))
             {
-                Parameters parameters = (Parameters)teammatesInfoList[position].GetParameters(WeaponOnHandTypeEnum.Primary.ToString());
+                Parameters parameters = teammatesInfoList[position].GetParameters(WeaponOnHandTypeEnum.Primary.ToString());
                 return parameters;
 			}
 			return null;

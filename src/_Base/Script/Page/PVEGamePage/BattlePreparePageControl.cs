@@ -271,7 +271,7 @@ public class BattlePreparePageControl : BasicPageControl
         if (message.IsSuccess)
         {
             Refresh();
-            CheckIn((int)Message.CurrentBagId);
+            CheckIn(Message.CurrentBagId);
         }
         else
         {

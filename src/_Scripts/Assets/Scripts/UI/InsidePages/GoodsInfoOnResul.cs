@@ -27,7 +27,7 @@ public class GoodsInfoOnResul : MonoBehaviour
         if (WeaponFragmentIcon)
         {
             WeaponFragmentIcon.SetActive(false);
-            if ((int)goodsValue.GetInt("matType") == 3)
+            if (goodsValue.GetInt("matType") == 3)
             {
                 WeaponFragmentIcon.SetActive(true);
             }
