@@ -1343,7 +1343,7 @@ namespace MelvaLio.Game.PVE
             Parameters buffer = null;
             foreach (var item in Store)
             {
-                if (item.GetInt("matType") == 9)
+                if (item.GetInt("matType") == (int)MaterialsTypeEnum.Buffer)
                 {
                     buffer = item;
                     break;

@@ -132,7 +132,7 @@ public class DropGoodInfoPageController : BasicPageControl
             if (DropUIInfo.Image_WeaponFragmentIcon)
             {
                 DropUIInfo.Image_WeaponFragmentIcon.SetActive(false);
-                if (materialType == 3)
+                if (materialType == (int)MaterialsTypeEnum.WeaponFragment)
                 {
                     DropUIInfo.Image_WeaponFragmentIcon.SetActive(true);
                 }

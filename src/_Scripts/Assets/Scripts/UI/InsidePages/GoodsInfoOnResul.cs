@@ -27,7 +27,7 @@ public class GoodsInfoOnResul : MonoBehaviour
         if (WeaponFragmentIcon)
         {
             WeaponFragmentIcon.SetActive(false);
-            if (goodsValue.GetInt("matType") == 3)
+            if (goodsValue.GetInt("matType") == (int)MaterialsTypeEnum.WeaponFragment)
             {
                 WeaponFragmentIcon.SetActive(true);
             }

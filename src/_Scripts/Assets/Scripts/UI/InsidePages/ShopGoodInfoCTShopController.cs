@@ -81,7 +81,7 @@ public class ShopGoodInfoCTShopController : BasicPageControl
             {
                 uiCTShopGoodsinfo.Qulity.color = UICommonUtils.GetColorByQuality(param.GetInt("quality"));
 
-                if (id == 3)
+                if (id == (int)MaterialsTypeEnum.WeaponFragment)
                 {
                     WeaponFragmentModel mWeaponFragment = WeaponFragmentBll.Instance.GetWeaponFragmentBaseInfo(value);
                     if (mWeaponFragment != null)
@@ -103,7 +103,7 @@ public class ShopGoodInfoCTShopController : BasicPageControl
             }
             
             uiCTShopGoodsinfo.Icon_Goods.sprite = sprite;
-            if (id == 3)
+            if (id == (int)MaterialsTypeEnum.WeaponFragment)
             {
                 uiCTShopGoodsinfo.Icon_Goods.GetComponent<RectTransform>().sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
             }
