@@ -214,13 +214,13 @@ public class WeaponControl : MonoBehaviour
         {
             ShootLayer = 7680;
         }
-        bool flag = false;
+        bool isLoopEffect = false;
         if (weaponData.Type == WeaponTypeEnum.MachineGun || weaponData.Type == WeaponTypeEnum.Rifle)
         {
-            flag = true;
+            isLoopEffect = true;
         }
         weaponEffect = base.transform.GetComponent<WeaponEffect>();
-        weaponEffect.InitData(weaponData.CDTimer, flag, (int)weaponData.Type);
+        weaponEffect.InitData(weaponData.CDTimer, isLoopEffect, (int)weaponData.Type);
     }
 
     public void SetIsActive(bool active)
@@ -477,9 +477,9 @@ public class WeaponControl : MonoBehaviour
                         {
                             bulletBaseDatas[bulletnum].FunctionValue.DamageDistance = v.Value;
                         }
-                        bool flag = false;
-                        flag = ((weaponDataModel == null) ? (Random.Range(1, 100) <= weaponData.CriticalProbability * 100f) : weaponDataModel.CheckCritical());
-                        bool flag2 = bulletBaseDatas[bulletnum].RayHit.transform.CompareTag("Head");
+                        bool isCritical = false;
+                        isCritical = ((weaponDataModel == null) ? (Random.Range(1, 100) <= weaponData.CriticalProbability * 100f) : weaponDataModel.CheckCritical());
+                        bool isHeadShot = bulletBaseDatas[bulletnum].RayHit.transform.CompareTag("Head");
                         if (weaponDataModel != null)
                         {
                             int defend = bulletBaseDatas[bulletnum].FunctionObject.GetComponent<AIFunction_Data>().getData.Defend;
@@ -489,12 +489,12 @@ public class WeaponControl : MonoBehaviour
                         {
                             damage = weaponData.Damage / weaponData.OneShootNumber;
                         }
-                        if (flag2)
+                        if (isHeadShot)
                         {
                             bulletBaseDatas[bulletnum].FunctionValue.Type = DamageType.HEAD_DAMAGE;
                             damage = (int)((float)damage * weaponData.CriticalMultipier);
                         }
-                        if (flag)
+                        if (isCritical)
                         {
                             bulletBaseDatas[bulletnum].FunctionValue.Type = DamageType.CRITICAL_DAMAGE;
                             damage = (int)((float)damage * weaponData.CriticalMultipier);
@@ -517,18 +517,18 @@ public class WeaponControl : MonoBehaviour
                         {
                             damage = weaponData.Damage / weaponData.OneShootNumber;
                         }
-                        bool flag3 = bulletBaseDatas[bulletnum].RayHit.transform.CompareTag("Head");
-                        bool flag4 = false;
+                        bool isPvpHeadShot = bulletBaseDatas[bulletnum].RayHit.transform.CompareTag("Head");
+                        bool isPvpCritical = false;
                         if (pvpWeaponDataModel != null)
                         {
-                            flag4 = pvpWeaponDataModel.CheckCritical();
+                            isPvpCritical = pvpWeaponDataModel.CheckCritical();
                         }
-                        if (flag3)
+                        if (isPvpHeadShot)
                         {
                             bulletBaseDatas[bulletnum].FunctionValue.Type = DamageType.HEAD_DAMAGE;
                             damage = (int)((float)damage * weaponData.CriticalMultipier);
                         }
-                        else if (flag4)
+                        else if (isPvpCritical)
                         {
                             bulletBaseDatas[bulletnum].FunctionValue.Type = DamageType.CRITICAL_DAMAGE;
                             damage = (int)((float)damage * weaponData.CriticalMultipier);
@@ -588,15 +588,15 @@ public class WeaponControl : MonoBehaviour
 
     private void CreateBullet(int bulletindex)
     {
-        bool flag = Random.Range(1, 100) <= 40;
+        bool isSpecialBullet = Random.Range(1, 100) <= 40;
         if (currentmode == MainGameMode.PVP || currentmode == MainGameMode.GVE)
         {
             if (!isLocal)
             {
-                flag = true;
+                isSpecialBullet = true;
             }
         }
-        if (!flag)
+        if (!isSpecialBullet)
         {
             (Object.Instantiate(BulletCommon, BulletCreateTarget.position, Quaternion.LookRotation(ShootRay.direction)) as GameObject).GetComponent<BulletControl>().SetBulletActive(bulletBaseDatas[bulletindex], weaponData.BulletSpeed);
         }
