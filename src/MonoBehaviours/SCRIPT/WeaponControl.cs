@@ -370,8 +370,8 @@ public class WeaponControl : MonoBehaviour
             }
             else
             {
-                Vector2 vector = Random.insideUnitCircle * (1f - weaponData.Precise) * weaponData.PreciseRange;
-                ShootOrigin = AimOrigin + new Vector3(vector.x, vector.y, 0f);
+                Vector2 spread = Random.insideUnitCircle * (1f - weaponData.Precise) * weaponData.PreciseRange;
+                ShootOrigin = AimOrigin + new Vector3(spread.x, spread.y, 0f);
             }
             ShootRay = FireCamera.ScreenPointToRay(ShootOrigin);
             Physics.Raycast(ShootRay, out shootRaycastHit, weaponData.Range, (int)ShootLayer);
@@ -395,8 +395,8 @@ public class WeaponControl : MonoBehaviour
                 }
                 else
                 {
-                    Vector2 vector = Random.insideUnitCircle * (1f - weaponData.Precise) * weaponData.PreciseRange;
-                    ShootOrigin = AimOrigin + new Vector3(vector.x, vector.y, 0f);
+                    Vector2 spread = Random.insideUnitCircle * (1f - weaponData.Precise) * weaponData.PreciseRange;
+                    ShootOrigin = AimOrigin + new Vector3(spread.x, spread.y, 0f);
                 }
                 ShootRay = FireCamera.ScreenPointToRay(ShootOrigin);
                 Physics.Raycast(ShootRay, out shootRaycastHit, weaponData.Range, (int)ShootLayer);
@@ -418,8 +418,8 @@ public class WeaponControl : MonoBehaviour
                 ShootRay = roleStatusManager.PVPShootRay;
                 if (weaponData.Type == WeaponTypeEnum.ShotGun)
                 {
-                    Vector3 vector2 = Random.insideUnitSphere * weaponData.PreciseRange / 100f;
-                    ShootRay = new Ray(ShootRay.origin, ShootRay.GetPoint(15f) + vector2 - ShootRay.origin);
+                    Vector3 spread = Random.insideUnitSphere * weaponData.PreciseRange / 100f;
+                    ShootRay = new Ray(ShootRay.origin, ShootRay.GetPoint(15f) + spread - ShootRay.origin);
                 }
                 Physics.Raycast(ShootRay, out shootRaycastHit, weaponData.Range, (int)ShootLayer);
                 UpdateBulletDataInDislocal(i, shootRaycastHit, ShootRay.direction);
@@ -438,8 +438,8 @@ public class WeaponControl : MonoBehaviour
             ShootRay = roleStatusManager.PVPShootRay;
             if (weaponData.Type == WeaponTypeEnum.ShotGun)
             {
-                Vector3 vector = Random.insideUnitSphere * weaponData.PreciseRange / 100f;
-                ShootRay = new Ray(ShootRay.origin, ShootRay.GetPoint(15f) + vector - ShootRay.origin);
+                Vector3 spread = Random.insideUnitSphere * weaponData.PreciseRange / 100f;
+                ShootRay = new Ray(ShootRay.origin, ShootRay.GetPoint(15f) + spread - ShootRay.origin);
             }
             Physics.Raycast(ShootRay, out shootRaycastHit, weaponData.Range, (int)ShootLayer);
             UpdateBulletDataInDislocal(i, shootRaycastHit, ShootRay.direction);
