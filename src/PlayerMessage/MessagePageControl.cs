@@ -75,11 +75,11 @@ public class MessagePageControl : BasicPageControl
         {
             uiMessage.ExpSlider.value = (float)(m.UserExperience) / (float)(LeaderMaxExp);
         }
-        double num = PlayerGameDataInfoBll.GetLeaderFightPower();
+        double fightPower = PlayerGameDataInfoBll.GetLeaderFightPower();
   
         if (uiMessage.Text_Power)
         {
-            uiMessage.Text_Power.text = string.Format("战力：<color=#ffffff>{0}</color>", num);
+            uiMessage.Text_Power.text = string.Format("战力：<color=#ffffff>{0}</color>", fightPower);
         }
 
         PlayerWeaponModel LeaderPrimaryWeaponM = PlayerWeaponBll.GetLeaderPrimaryWeapon();
@@ -92,10 +92,10 @@ public class MessagePageControl : BasicPageControl
         {
             uiMessage.Text_Section.text = pvesectionPar.GetUtfString("name");
         }
-        int num2 = Singleton<PVEManager>.Instance.GetAllPVEChapterDeliveredStar();
+        int starNum = Singleton<PVEManager>.Instance.GetAllPVEChapterDeliveredStar();
         if(uiMessage.Text_StarNum)
         {
-            uiMessage.Text_StarNum.text = string.Format("{0}", num2);
+            uiMessage.Text_StarNum.text = string.Format("{0}", starNum);
         }
 
         string pvcMaxsectionName = Singleton<PVCManager>.Instance.GetPlayerMaxSectionName();

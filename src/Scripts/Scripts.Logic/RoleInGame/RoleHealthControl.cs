@@ -305,12 +305,12 @@ public class RoleHealthControl : MonoBehaviour
     {
         if (bloodchange != 0f)
         {
-            float num = this.nowPlayerBlood + bloodchange;
-            num = Mathf.Max(num, 0f);
-            num = Mathf.Min(num, this.maxPlayerBlood);
-            if (this.nowPlayerBlood != num)
+            float newBlood = this.nowPlayerBlood + bloodchange;
+            newBlood = Mathf.Max(newBlood, 0f);
+            newBlood = Mathf.Min(newBlood, this.maxPlayerBlood);
+            if (this.nowPlayerBlood != newBlood)
             {
-                this.nowPlayerBlood = num;
+                this.nowPlayerBlood = newBlood;
                 if (this.OnPlayerHealthChangeAction != null)
                 {
                     this.OnPlayerHealthChangeAction(
