@@ -758,11 +758,11 @@ public class ChatControl : BasicPageControl
             
             tempTime -= Time.deltaTime;
             
-            int a=(int)tempTime;
+            int secondsLeft=(int)tempTime;
             
             if (ChatButton)
             {
-                ChatButton.text = "发送 "+a.ToString();
+                ChatButton.text = "发送 "+secondsLeft.ToString();
             }
             if (tempTime <= 0)
             {
