@@ -557,32 +557,8 @@ namespace MelvaLio.Model
             {
                 pDEF = double.Parse(row["pDEF"].ToString());
             }
-            costItemList = new List<CommonItemModel>();
-            costReList = new List<CommonItemModel>();
-            if (costItem != null)
-            {
-                string[] costStrList = costItem.Split(new char[] { ';' });
-                for (int i = 0; i < costStrList.Length; i++)
-                {
-                    if (costStrList[i].Length < 16)
-                    {
-                        break;
-                    }
-                    costItemList.Add(new CommonItemModel(costStrList[i]));
-                }
-            }
-            if (costRe != null)
-            {
-                string[] costStrList = costRe.Split(new char[] { ';' });
-                for (int i = 0; i < costStrList.Length; i++)
-                {
-                    if (costStrList[i].Length < 16)
-                    {
-                        break;
-                    }
-                    costReList.Add(new CommonItemModel(costStrList[i]));
-                }
-            }
+            costItemList    = BuildCostList(costItem);
+            costReList      = BuildCostList(costRe);
         }
         public int Lv { get; private set; }
         public string costRe { get; private set; }
