@@ -259,7 +259,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ServerListIsReadOverHttpFromTheAddressTheSettingPointsAtAndAMissingOneShowsTheError()
+        public void ServerListIsReadOverHttpsFromTheAddressTheSettingPointsAtAndAMissingOneShowsTheError()
         {
             EngineRun.NewScene();
             var files = new System.Collections.Generic.Dictionary<string, string>();
@@ -297,6 +297,7 @@ namespace Game.Tests
                     System.Threading.Thread.Sleep(5);
                 }
                 Assert.Equal(2, servers.ServerList.Count);
+                Assert.StartsWith("https://", ((WWW)typeof(GameUpdateManager).GetField("www", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(updater)).url);
                 servers.SetCurrentServer("Dusk");
                 Assert.Equal(5, servers.CurrentServer.ServerId);
                 Assert.Equal("10.1.2.4", servers.CurrentServer.ServerIP);

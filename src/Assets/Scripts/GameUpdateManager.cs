@@ -37,28 +37,28 @@ public class GameUpdateManager : MonoBehaviour
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                url = "http://cdn.gamehost.example/game/android/serverlist.xml";
+                url = "https://cdn.gamehost.example/game/android/serverlist.xml";
             }
             if (Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                url = "http://cdn.gamehost.example/game/ios/serverlisttest.xml";
+                url = "https://cdn.gamehost.example/game/ios/serverlisttest.xml";
             }
             if (Application.platform == RuntimePlatform.WindowsEditor)
             {
-                url = "http://cdn.gamehost.example/game/android/serverlisttest.xml";
+                url = "https://cdn.gamehost.example/game/android/serverlisttest.xml";
             }
             if (Application.platform == RuntimePlatform.WindowsPlayer)
             {
-                url = "http://cdn.gamehost.example/game/ios/serverlisttest.xml";
+                url = "https://cdn.gamehost.example/game/ios/serverlisttest.xml";
             }
             if (Application.platform == RuntimePlatform.OSXEditor)
             {
-                url = "http://cdn.gamehost.example/game/ios/serverlisttest.xml";
+                url = "https://cdn.gamehost.example/game/ios/serverlisttest.xml";
             }
         }
         else
         {
-            url = "http://www.gamesite.example/pub/serverlist.xml";
+            url = "https://www.gamesite.example/pub/serverlist.xml";
         }
         www = new WWW(url);
         yield return www;
