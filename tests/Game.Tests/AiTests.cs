@@ -62,6 +62,17 @@ namespace Game.Tests
         }
     
         [Fact]
+        public void FactoryTestSceneBringsItsTestWave()
+        {
+            EngineRun.NewScene();
+            Factory();
+            new GameObject("AIFactoryTest").AddComponent<AIFactoryTest>();
+            Engine.RunFrame();
+
+            Assert.Equal(new[] { 10101 }, AIFactory.Instance.AllAliveAIDic.Keys);
+        }
+
+        [Fact]
         public void BattleBeginBringsTheWaveAndTheEnemyWalksToItsPointFacingThePlayer()
         {
             EngineRun.NewScene();

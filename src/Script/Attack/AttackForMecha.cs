@@ -145,8 +145,8 @@ public class AttackForMecha : MonoBehaviour
 		ToolsForMecha.Instance.PlayAnimation ("Shoot", 2);
         ShootRay = FireCamera.ScreenPointToRay(ShootOrigin);
         Physics.Raycast(ShootRay, out shootRaycastHit, weaponData.Range,ShootLayer);
-        UpdateBulletDataInLocal(shootRaycastHit, ShootRay.direction);
         damage = dam;
+        UpdateBulletDataInLocal(shootRaycastHit, ShootRay.direction);
         GameObject BulletSingle = Instantiate(BulletCommon, BulletCreateTarget.position, Quaternion.LookRotation(ShootRay.direction)) as GameObject;
         BulletSingle.GetComponent<BulletControl>().SetBulletActive(bulletBaseDatas, weaponData.BulletSpeed); //bulletdata传入自定义数据  
 		BulletSingle.GetComponent<BulletControl> ().bulletData.BulletOwn = "Mecha";

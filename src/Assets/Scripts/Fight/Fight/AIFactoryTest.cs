@@ -64,6 +64,7 @@ public class AIFactoryTest : MonoBehaviour {
         wavedata.Property.Critical = 1;
         wavedata.Property.Deadliness = 0.2f;
         wavedata.Property.Type = 1;
+        AIFactory.Instance.AIWaveDataList.Add(wavedata);
     }
 
     #endregion
