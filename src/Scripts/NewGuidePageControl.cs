@@ -328,7 +328,7 @@ public class NewGuidePageControl : BasicPageControl
         if (tempButton != null)
             Destroy(tempButton);
 
-        if (newGuideList[UICommonPageData.Instance.newGuideId].GetInt("id") != newGuideList[UICommonPageData.Instance.newGuideId - 1].GetInt("id"))
+        if (UICommonPageData.Instance.newGuideId >= newGuideList.Count || newGuideList[UICommonPageData.Instance.newGuideId].GetInt("id") != newGuideList[UICommonPageData.Instance.newGuideId - 1].GetInt("id"))
         {
             SetPageDeactive();
             DataMonitorManager.Instance.Record("startGuideNow", 1);

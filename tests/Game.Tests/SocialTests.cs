@@ -1107,5 +1107,43 @@ namespace Game.Tests
 
             Assert.Equal("无", page.uiMessage.Text_MaxRank.text);
         }
+
+        [Fact]
+        public void TheManagerPageShowsTheJoinApplicationsAndOpensAgain()
+        {
+            EngineRun.NewScene();
+            var page = new GameObject("LegionManagerPage").AddComponent<LegionManagerPage>();
+            page.PageObj = page.gameObject;
+            LegionManagerItem person;
+            page.UIcreateChildrenPerson = NewList("Persons", out person);
+            person.gameObject.AddComponent<Button>();
+            LegionJionItem join;
+            page.UICreateChildrenJion = NewList("Joins", out join);
+            join.Name = ChildText(join, "Name");
+            join.LV = ChildText(join, "LV");
+            join.ApplyTime = ChildText(join, "ApplyTime");
+            join.Icon = new GameObject("Icon").AddComponent<Image>();
+            join.Icon.transform.SetParent(join.transform);
+            ISFSObject reply = Reply(true, 0);
+            ISFSArray form = new SFSArray();
+            foreach (string name in new[] { "阿狼", "小七" })
+            {
+                ISFSObject apply = new SFSObject();
+                apply.PutUtfString("nickName", name);
+                apply.PutLong("applyTime", 0);
+                foreach (string key in new[] { "playerId", "iconId", "userlevel" }) apply.PutInt(key, 1);
+                form.AddSFSObject(apply);
+            }
+            reply.PutSFSArray("form", form);
+            Singleton<LegionSystemManager>.Instance.HandleGetApplyForLegionListResponse(reply);
+
+            page.SetPageActive();
+            Transform joins = page.UICreateChildrenJion.Parent_List;
+            Assert.Equal(2, joins.childCount);
+            Assert.Equal("阿狼", joins.GetChild(0).GetComponent<LegionJionItem>().Name.text);
+            Assert.Equal("小七", joins.GetChild(1).GetComponent<LegionJionItem>().Name.text);
+
+            page.SetPageActive();
+        }
     }
 }

@@ -103,5 +103,22 @@ namespace Game.Tests
             Assert.True(TechDataConfigBll.Instance.GuideIsToggle(1002));
             Assert.False(page.uiGuide.shade.activeSelf);
         }
+
+        [Fact]
+        public void NextOnTheLastGuideStepClosesTheGuidePage()
+        {
+            EngineRun.NewScene();
+            new GameObject("UICommonPageData").AddComponent<UICommonPageData>();
+            var page = new GameObject("NewGuideControl").AddComponent<NewGuidePageControl>();
+            page.PageObj = new GameObject("NewGuidePage");
+            page.uiGuide = new NewGuidePageControl.UIGuide { Shade = new GameObject("Shade") };
+            DataMonitorManager.Instance.Record("startGuideNow", 0);
+            UICommonPageData.Instance.newGuideId = page.newGuideList.Count - 1;
+
+            page.ClickNextStep();
+
+            Assert.False(page.PageObj.activeSelf);
+            Assert.Equal(1, Convert.ToInt32(DataMonitorManager.Instance.Get("startGuideNow")));
+        }
     }
 }

@@ -1,5 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
+using MelvaLio.Bll;
+using MelvaLio.Model;
+using MelvaLio.Base.Utils;
 
 public class LegionManagerPage : BasicPageControl {
     public UICreateChildren UIcreateChildrenPerson;
@@ -37,10 +40,12 @@ public class LegionManagerPage : BasicPageControl {
         }
         UIcreateChildrenPerson.UpdateParentGrid();
 
-        for (int i = 0; i < 10; i++)
+        List<ApplyForJoinLegionModel> list = Singleton<LegionSystemManager>.Instance.ApplyForJoinLegionList;
+        for (int i = 0; i < list.Count; i++)
         {
             GameObject go = UICreateChildrenJion.CreateOneItem();
             LegionJionItem temp = go.GetComponent<LegionJionItem>();
+            temp.Init(list[i]);
             //设置同意 返回函数
             temp.SetJionBack(new LegionJionItem.JionBack(JionFun));
             //设置拒绝 返回函数
@@ -110,7 +115,7 @@ public class LegionManagerPage : BasicPageControl {
             
         }
 
-        for (int j = 0; j < i; j++)
+        for (int j = 0; j < UICreateChildrenJion.Parent_List.transform.childCount; j++)
         {
             Destroy(UICreateChildrenJion.Parent_List.transform.GetChild(j).gameObject);
 
