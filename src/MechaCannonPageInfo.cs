@@ -92,12 +92,12 @@ public class MechaCannonPageInfo : MonoBehaviour
 		nowCannon.DMG.text = mechaPageModel.CannonATK.ToString("f0"); //火炮等级伤害
 		nowCannon.Reload.text = mechaPageModel.CannonReload.ToString("f0"); //火炮装填时间
 		nowCannon.Area.text = mechaPageModel.CannonArea.ToString("f2"); //范围伤害
-		nowCannon.FireRate.text = mechaPageModel.CannonArea.ToString("f0"); //攻速
+		nowCannon.FireRate.text = mechaPageModel.CannonClip.ToString("f0"); //攻速
 
 		nextCannon.DMG.text = "+" + mechaPageModel.NextCannonATK.ToString("f0"); //火炮等级伤害
 		nextCannon.Reload.text = "+" + mechaPageModel.NextCannonReload.ToString("f0"); //火炮装填时间
 		nextCannon.Area.text = "+" + mechaPageModel.NextCannonArea.ToString("f2"); //范围伤害
-		nextCannon.FireRate.text = "+" + mechaPageModel.NextCannonArea.ToString("f0"); //攻速
+		nextCannon.FireRate.text = "+" + mechaPageModel.NextCannonClip.ToString("f0"); //攻速
 
 		List<MechaSkillUpGradeModel> saveList = mechaPageModel.cannonSkillLevelList;
 

@@ -79,12 +79,12 @@ namespace Game.Tests
         // ones shorter than 16 characters). Queen, a sniper, is in the handbook only.
         // A grade-A mercenary has 120 hp and 10 attack at level 3 (and, from DataTests' rows, 300 hp and 42.5 attack at
         // level 5): fight power counts attack twice. A grade-A mercenary's helmet goes to level 2 for three colour-1 helmet
-        // materials and 200 gold, to level 3 for three more and 100 gold; the part page works out the dodge and accuracy rates
-        // with the last fight constants (the others are DataTests' and WeaponsTests').
+        // materials and 200 gold, to level 3 for three more and 100 gold, and gives 40 hp at level 2; mercenaries' props are multiplied
+        // by 1; the part page works out the dodge and accuracy rates with the last fight constants (the others are DataTests' and WeaponsTests').
         // Mecha 1, Titan (its next star is mecha 2), levels 1 and 2 (100 and 200 gold), stars 1 to 3 capping levels at 10,
         // 20, 30; its skill 1001 and the four cannon-ball skills (2001-2004) of cannon stages 1 and 2; cannons 1 to 3 and
         // cannon levels 22 to 24 (a stage being 11 levels, level 22, the last of stage 1, takes a stage-up for two of mecha
-        // material 803); the seven units' levels 0 and 1, trained with mecha material 802.
+        // material 803; a burst of 3 shots, 4 from level 24); the seven units' levels 0 and 1, trained with mecha material 802.
         // TestData puts these rows in before any test.
         internal static void Rows()
         {
@@ -102,6 +102,9 @@ namespace Game.Tests
                 + "insert into employeelevelprop(level,grade,propKey,propVal) values (3,'A','hp',120),(3,'A','atk',10);"
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (2,'A',1,2,1,3),(2,'A',1,3,1,3);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (2,'A',1,2,2,200),(2,'A',1,3,2,100);"
+                + "insert into defendpropinitval(userType,defendId,grade,propKey,propVal) values (2,1,'A','hp',0);"
+                + "insert into defendlevelprop(userType,level,grade,componentType,propKey,propVal) values (2,2,'A',1,'hp',40);"
+                + "insert into coefficient(type,grade,star,coefficient) values (1,'E',0,1);"
                 + "insert into fightcalcbase(propKey,propVal) values ('DODGE_O1',1),('MIN_DOD',0),('MAX_RATE_DOD',0.5),('MIN_ACC',0),('MAX_RATE_ACC',0.5);"
                 + "insert into mechabasedataconfig(mechaId,mechaName,DMG,CRT,fireRate,Clip,pHP,pDEF) values (1,'Titan',50,5,2,30,100,20),(2,'Titan II',80,6,2,30,150,30);"
                 + "insert into mechalevelupgradeconfig(Lv,costRe,costItem,DMG,clip,pHP,pDEF) values (1,'1-2-100-0-1-1-0-0','',0,0,0,0),(2,'1-2-200-0-1-1-0-0','',10,2,50,5);"
@@ -112,7 +115,7 @@ namespace Game.Tests
                 + "(2001,2,1,2,1,0.1,10),(2002,2,1,2,1,0.1,10),(2003,2,1,2,1,0.1,10),(2004,2,1,2,1,0.1,10),(2001,2,1,1,1,0.1,10),(2002,2,1,1,1,0.1,10),(2003,2,1,1,1,0.1,10),(2004,2,1,1,1,0.1,10);"
                 + "insert into mechacannonbasedataconfig(cannonId,cannonName,cannonIcon) values (1,'Howitzer','cannon1'),(2,'Railgun','cannon2'),(3,'Ion','cannon3');"
                 + "insert into mechacannonupgradeconfig(Lv,costRe,costMat,starLevel,type,Exp,DMG,reload,area,burst) values "
-                + "(22,'','11-803-2-0-1-1-0-0',10,2,100,280,2,5,3),(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,3);"
+                + "(22,'','11-803-2-0-1-1-0-0',10,2,100,280,2,5,3),(23,'1-2-50-0-1-1-0-0','',0,1,100,300,2,5,3),(24,'1-2-50-0-1-1-0-0','',1,1,100,330,2,5,4);"
                 + "insert into mechaunitupgradeconfig(unitType,Lv,EXP) values (1,0,100),(2,0,100),(3,0,100),(4,0,100),(5,0,100),(6,0,100),(7,0,100),(1,1,200),(2,1,200),(3,1,200),(4,1,200),(5,1,200),(6,1,200),(7,1,200);"
                 + "insert into systemconfig(strKey,value) values ('MechaUnitUpGradeConsumeItemID','802'),('MechaMaxCannonLevel','100');");
         }
@@ -465,11 +468,13 @@ namespace Game.Tests
             page.PageObj = page.gameObject;
             page.gameObject.AddComponent<UITogglePage>();
             page.uiPlayerPartUpgradePageControl = new MercenaryPartUpgradePageControl.UIPlayerPartUpgradePageControl { Text_Cost = NewText("Cost") };
+            MercenaryDepthInfoItem added = null;
             foreach (string name in new[] { "CurrentMercenaryDepthInfo", "AddMercenaryDepthInfo" })
             {
                 var info = ChildOf<MercenaryDepthInfoItem>(page.gameObject, name);
-                info.uiMercenaryBasicInfoItem = new MercenaryBasicInfoItem.UIMercenaryBasicInfoItem();
+                info.uiMercenaryBasicInfoItem = new MercenaryBasicInfoItem.UIMercenaryBasicInfoItem { Text_Power = ChildOf<Text>(info.gameObject, "Power") };
                 info.uiMercenaryDepthInfoItem = new MercenaryDepthInfoItem.UIMercenaryDepthInfoItem();
+                added = info;
             }
             Engine.RunFrame();
             UICommonPageData.Instance.CurrentCompare_EmployeeId = Ace;
@@ -477,6 +482,9 @@ namespace Game.Tests
 
             page.SetPageActive();
             Assert.Equal("200", page.uiPlayerPartUpgradePageControl.Text_Cost.text);
+            // the helmet's next level adds 40 hp to Ace's 385 fight power
+            Assert.Equal("425", added.uiMercenaryBasicInfoItem.Text_Power.text);
+            Assert.True(added.uiMercenaryBasicInfoItem.Text_Power.gameObject.activeSelf);
 
             page.OnClick_UpgradePlayerComponent();
             Assert.Equal(2, PlayerDefendBll.GetEmployeeDefendById(Ace, DefendTypeEnum.DefendHelmet).Level);
@@ -496,6 +504,26 @@ namespace Game.Tests
             Assert.Equal(LocalizationBll.Instance.GetContentByCode(MelvaLio.Constant.LocalizetionKeyConstant.PlayerSoftMoneyNotEnough), CommonToolPageManager.Instance.Current_Tips);
             Assert.Equal(2, PlayerDefendBll.GetEmployeeDefendById(Ace, DefendTypeEnum.DefendHelmet).Level);
             Assert.Single(StandInServer.Received, c => c.Command == "defendUpgrade");
+        }
+
+        [Fact]
+        public void TheUpgradeViewShowsTheExpBarAndTheExpOfTheFullLevel()
+        {
+            EngineRun.NewScene();
+            var info = new GameObject("PlayerInfoPage").AddComponent<PlayerInfoController>();
+            Prefab(info, info.gameObject);
+            info.UpgradeShowPart = ChildOf<UpGradeInfoShow>(info.gameObject, "UpgradeShowPart");
+            Prefab(info.UpgradeShowPart, info.UpgradeShowPart.gameObject);
+            info.BasiInfoPart = ChildOf<BasiInfoShow>(info.gameObject, "BasiInfoPart");
+            info.BasiInfoPart.PageObj = info.BasiInfoPart.gameObject;
+            info.DetailAttributePart = ChildOf<AttributeInfoShow>(info.gameObject, "DetailAttributePart");
+            info.DetailAttributePart.PageObj = info.DetailAttributePart.gameObject;
+            info.BasiInfoImages = new BasiInfoImages { power = 900, level = 4, nowExp = 250, nowMaxExp = 1000 };
+
+            info.UpgradeQuality();
+
+            Assert.Equal(0.25f, info.UpgradeShowPart.NowSlider.value);
+            Assert.Equal("满级所需要的经验： 1000", info.UpgradeShowPart.RemainExpValue.text);
         }
 
         // Every Text, Image, Slider and GameObject field (and those of its serialized parts) left empty gets an object of its
@@ -724,7 +752,8 @@ namespace Game.Tests
             advance.MechaPage = mechaPage.gameObject;
             Prefab(advance, advance.gameObject);
             advance.gameObject.SetActive(false);
-            var cannonPage = new GameObject("MechaCannon_Page").AddComponent<MechaCannonPageInfo>().gameObject.AddComponent<MechaCannonPageController>();
+            var info = new GameObject("MechaCannon_Page").AddComponent<MechaCannonPageInfo>();
+            var cannonPage = info.gameObject.AddComponent<MechaCannonPageController>();
             StandInServer.OnExtension("mclug", call =>
             {
                 ISFSObject reply = new SFSObject();
@@ -765,6 +794,19 @@ namespace Game.Tests
             Assert.True(mechaPage.gameObject.activeSelf);
             Assert.False(other.UnitShade.activeSelf);
             Assert.False(advance.gameObject.activeSelf);
+
+            // the cannon page shows the fire rate as the burst (3 at level 23, one more at 24), not the area (5)
+            new GameObject("ShowModel").AddComponent<ShowModelController>();
+            Prefab(info, info.gameObject);
+            info.cannonBall = Enumerable.Range(0, 4).Select(i =>
+            {
+                var ball = new MechaCannonPageInfo.CannonBall();
+                Prefab(ball, new GameObject("Ball" + i));
+                return ball;
+            }).ToList();
+            cannonPage.UpdataMechaCannonPage();
+            Assert.Equal("3", info.nowCannon.FireRate.text);
+            Assert.Equal("+1", info.nextCannon.FireRate.text);
         }
 
         [Fact]

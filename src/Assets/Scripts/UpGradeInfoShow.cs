@@ -25,6 +25,7 @@ public class UpGradeInfoShow :BasicPageControl {
 	//赋值
 	public void SetImageValue(BasiInfoImages basiInfoTemp)
 	{
+		MaxExp = basiInfoTemp.nowMaxExp;
 		Power.text = string.Format("战力      <size=28>   {0}</size>",basiInfoTemp.power);
 		Level.text =string.Format("LV.{0}", basiInfoTemp.level);
 		NowSlider.value = (float)basiInfoTemp.nowExp/(float)MaxExp;

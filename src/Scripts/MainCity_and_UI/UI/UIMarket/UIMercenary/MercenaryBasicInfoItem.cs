@@ -202,7 +202,8 @@ public class MercenaryBasicInfoItem : MonoBehaviour
         employeeProperty = property;
         if (employeeProperty == null) return;
         double oldvalue = employeeProperty.EmployeeFightPower;
-        UpdateOneItem(uiMercenaryBasicInfoItem.Text_Power, oldvalue, employeeProperty.EmployeeFightPower);
+        double newvalue = MelvaLio.Bll.PlayerEmployeeBll.GetEmployeeDefendLevelUpgradeAfterFightPower(property.playerEmployeeId, DefendType, MelvaLio.Bll.PlayerEmployeeBll.GetPlayerEmployeeDefendInfo(property.playerEmployeeId, DefendType).Level + 1);
+        UpdateOneItem(uiMercenaryBasicInfoItem.Text_Power, newvalue, oldvalue);
     }
 
     public virtual void EmptyData()
