@@ -367,16 +367,16 @@ public class WeaponDepthInfoItem : WeaponBasicInfoItem
         if (WeaponPropByCompLevl.ContainsKey("hit"))
         {
             double hit = (double)this.WeaponPropByCompLevl["hit"];
-            if (uiWeaponDepthInfoItem.Text_RateOfFire)
+            if (uiWeaponDepthInfoItem.Text_Precision)
             {
                 if (hit != (double)playerWeaponModel.WeaponPropDic["hit"])
                 {
-                    uiWeaponDepthInfoItem.Text_RateOfFire.gameObject.SetActive(true);
-                    uiWeaponDepthInfoItem.Text_RateOfFire.text = UICommonPageData.Instance.GetPropPercent(WeaponPropByCompLevl, "hit", WeaponPropInitVal);
+                    uiWeaponDepthInfoItem.Text_Precision.gameObject.SetActive(true);
+                    uiWeaponDepthInfoItem.Text_Precision.text = UICommonPageData.Instance.GetPropPercent(WeaponPropByCompLevl, "hit", WeaponPropInitVal);
                 }
                 else
                 {
-                    uiWeaponDepthInfoItem.Text_RateOfFire.gameObject.SetActive(false);
+                    uiWeaponDepthInfoItem.Text_Precision.gameObject.SetActive(false);
                 }
             }
         }
@@ -412,16 +412,16 @@ public class WeaponDepthInfoItem : WeaponBasicInfoItem
         if (WeaponPropByCompLevl.ContainsKey("speed"))
         {
             double speed = (double)this.WeaponPropByCompLevl["speed"];
-            if (uiWeaponDepthInfoItem.Text_Precision)
+            if (uiWeaponDepthInfoItem.Text_RateOfFire)
             {
                 if (speed != (double)playerWeaponModel.WeaponPropDic["speed"])
                 {
-                    uiWeaponDepthInfoItem.Text_Precision.gameObject.SetActive(true);
-                    uiWeaponDepthInfoItem.Text_Precision.text = UICommonPageData.Instance.GetPropPercent(WeaponPropByCompLevl, "speed", WeaponPropInitVal);
+                    uiWeaponDepthInfoItem.Text_RateOfFire.gameObject.SetActive(true);
+                    uiWeaponDepthInfoItem.Text_RateOfFire.text = UICommonPageData.Instance.GetPropPercent(WeaponPropByCompLevl, "speed", WeaponPropInitVal);
                 }
                 else
                 {
-                    uiWeaponDepthInfoItem.Text_Precision.gameObject.SetActive(false);
+                    uiWeaponDepthInfoItem.Text_RateOfFire.gameObject.SetActive(false);
                 }
             }
         }

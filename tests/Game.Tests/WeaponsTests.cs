@@ -68,6 +68,8 @@ namespace Game.Tests
                 + "insert into defendupgradematerials(userType,grade,defendTypeId,level,qualityId,number) values (1,'A',2,2,1,4),(1,'A',2,3,1,4);"
                 + "insert into defendupgradecostresource(userType,grade,defendTypeId,level,resourceId,resourceNum) values (1,'A',2,2,2,100),(1,'A',2,3,2,100);"
                 + "insert into mfweaponcomupgradecostresource(componentType,starLevel,level,resourceId,resourceNum) values (2,1,2,2,40),(2,1,3,2,40),(2,1,4,2,40);"
+                // the M4's gun body adds 1 precision and 2 fire rate a level
+                + "insert into mfweaponcomponentpropinitval(weaponId,componentId,propKey,propVal) values (9001,2,'hit',1),(9001,2,'speed',2);"
                 // the small, medium and big weapon exp cards the weapon page shows by their ids
                 + "insert into consume(id,name,type,descript,iconname,superimPosition,colorlv) values (12,'exp S',4,'','c12',99,1),(13,'exp M',4,'','c13',99,2),(14,'exp L',4,'','c14',99,3);"
                 // the rifle body's materials of colour 1 and 2 and the colour-1 bulletproof clothes material, as the storage names them
@@ -307,6 +309,10 @@ namespace Game.Tests
             Assert.Equal("body 1", body.ComponentList[0].uiUpgradeComponentItem.Text_Name.text);
             Assert.Equal("8/5", body.ComponentList[0].uiUpgradeComponentItem.Text_Number.text);
             Assert.False(body.ComponentList[1].gameObject.activeSelf);
+            // the body at level 2 raises precision and fire rate, each shown in its own text (the rifle fires one bullet a cycle)
+            WeaponDepthInfoItem.UIWeaponDepthInfoItem add = page.transform.Find("AddWeaponDepthInfo").GetComponent<WeaponDepthInfoItem>().uiWeaponDepthInfoItem;
+            Assert.Equal("39.03", add.Text_Precision.text);
+            Assert.Equal("1.00", add.Text_RateOfFire.text);
 
             page.OnClick_UpgradeWeaponComponent();
             Assert.Equal(2, PlayerWeaponBll.GetPlayerWeaponInfo(M4Copy).WeaponComponentDic[WeaponComponentTypeEnum.GUNBODY].Level);
@@ -382,6 +388,17 @@ namespace Game.Tests
             Assert.Equal("72", item.uiWeaponBasicInfoItem.Text_Power.text);
         }
 
+
+        [Fact]
+        public void ALeadersGunWithoutPropertiesFiresWithNoOffset()
+        {
+            NewLobby(1000, 0);
+            // the AK has no properties in the tables: its fight data have no parameters
+            ISFSArray weapons = new SFSArray();
+            weapons.AddSFSObject(Weapon(AK, 9002, 2, 1, (int)RoleTypeEnum.Leader, (int)WeaponOnHandTypeEnum.Primary));
+            PlayerWeaponBll.InitPlayrWeapon(weapons, new SFSArray());
+            Assert.Equal(Vector3.zero, PlayerWeaponBll.GetLeaderPrimaryWeaponFightingData().GetFireOffset());
+        }
 
         [Fact]
         public void TheSettingsPagePutsTheChosenWeaponInTheLeadersFreeSecondHand()
@@ -831,10 +848,11 @@ namespace Game.Tests
             Assert.True(m4.uiWeapon.Text_IsHave.gameObject.activeSelf);
             Assert.False(m4.uiWeapon.Image_IsHave.gameObject.activeSelf);
 
-            // the M4 at its top level 40 and colour 4: attack 20 times 1.5 for star 5 and 1.5 at colour 4, counted twice in fire power
+            // the M4 at its top level 40 and colour 4: attack 20 counted twice in fire power, its level-40 gun body's precision 40
+            // counted half and fire rate 80, all times 1.5 for star 5 and 1.5 at colour 4
             m4.OnClick_GotoWeaponMore();
             Assert.Equal("M4A1", info.uiWeaponinfo.Text_Name.text);
-            Assert.Equal("90", info.uiWeaponinfo.Text_Fire.text);
+            Assert.Equal("315", info.uiWeaponinfo.Text_Fire.text);
         }
     }
 }

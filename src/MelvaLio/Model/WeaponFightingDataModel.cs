@@ -254,6 +254,8 @@ namespace MelvaLio.Model
         /// <returns></returns>
         public Vector3 GetFireOffset()
         {
+            if (CheckParamsIsNull())
+            {   return Vector3.zero;   }
             if (!fireState)
             {
                 // 上膛时间
